@@ -1,0 +1,984 @@
+namespace DorteRel
+{
+    using Basic;
+    using Host;
+    using Loader;
+    using PropertyGridEx;
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.ComponentModel.Design;
+    using System.Drawing;
+    using System.Drawing.Design;
+    using System.IO;
+    using System.Text;
+    using System.Windows.Forms;
+    using System.Xml;
+    using WeifenLuo.WinFormsUI.Docking;
+
+    public partial class MainForm : Form
+    {
+        private object CustomEventItem_OnClick(object sender, EventArgs e)
+        {
+            // The sender is the grid's property descriptor, and the value edited is the event
+            // binding string of that property; the value returned is what the grid keeps, so every
+            // early return hands back the unchanged value.
+            PropertyGridEx.CustomProperty customProperty1 = (PropertyGridEx.CustomProperty) ((PropertyGridEx.CustomProperty.CustomPropertyDescriptor) sender).CustomProperty;
+            EventSetupForm form1 = new EventSetupForm();
+            // An event binding is stored as "#kind#content#" or "#kind#content#value#". For
+            // example, kind A, content B and value C are stored as "#A#B#C#", and without a value
+            // as "#A#B#".
+            string text1 = customProperty1.Value.ToString();
+            // An empty string means no event is bound, so the dialog opens with all three fields
+            // blank.
+            if (text1 == "")
+            {
+                form1.sComboxContent = "";
+                form1.sContent = "";
+                form1.sValue = "";
+            }
+            else if (text1.Length > 0)
+            {
+                int num1 = text1.IndexOf('#');
+                // The string must start with '#'. Anything else is rejected without opening the
+                // dialog.
+                if (num1 == 0)
+                {
+                    text1 = text1.Remove(0, 1);
+                    num1 = text1.IndexOf('#');
+                    // The kind must be at least one character long; "##..." fails here because the
+                    // next '#' would be at index 0.
+                    if (num1 > 0)
+                    {
+                        form1.sComboxContent = text1.Substring(0, num1);
+                        text1 = text1.Remove(0, num1 + 1);
+                    }
+                    else
+                    {
+                        MessageBox.Show("事件字符串格式错误!");
+                        return customProperty1.Value;
+                    }
+                }
+                else
+                {
+                    MessageBox.Show("事件字符串格式错误!");
+                    return customProperty1.Value;
+                }
+                // The content segment is required. A string that ends after the kind is rejected.
+                num1 = text1.IndexOf('#');
+                if (num1 > 0)
+                {
+                    form1.sContent = text1.Substring(0, num1);
+                    text1 = text1.Remove(0, num1 + 1);
+                }
+                else
+                {
+                    MessageBox.Show("事件字符串格式错误,没有选择事件内容!");
+                    return customProperty1.Value;
+                }
+                // After "#kind#content#" the rest is either empty, meaning no value, or one more
+                // "value#" segment.
+                if (text1 != "")
+                {
+                    num1 = text1.IndexOf('#');
+                    if (num1 > 0)
+                    {
+                        form1.sValue = text1.Substring(0, num1);
+                        text1 = text1.Remove(0, num1 + 1);
+                        // Any text after the value's closing '#' only raises a warning. Unlike the
+                        // other format errors, it does not return, so the dialog still opens with
+                        // the parsed fields.
+                        if (text1 != "")
+                        {
+                            MessageBox.Show("事件字符串格式错误!");
+                        }
+                    }
+                    else
+                    {
+                        MessageBox.Show("事件字符串格式错误,没有设置变量串!");
+                        return customProperty1.Value;
+                    }
+                }
+                else
+                {
+                    form1.sValue = "";
+                }
+            }
+            form1.ShowDialog();
+            if (form1.DialogResult == DialogResult.OK)
+            {
+                // Clearing the kind in the dialog removes the binding entirely.
+                if (form1.sComboxContent == "")
+                {
+                    customProperty1.Value = "";
+                }
+                else
+                {
+                    // A kind without content is refused, and the old value is kept.
+                    if (form1.sContent == "")
+                    {
+                        MessageBox.Show("没有选择事件内容!");
+                        form1.Dispose();
+                        return customProperty1.Value;
+                    }
+                    // Only this kind carries a third value segment, and it must be non-empty.
+                    // Every other kind is saved in the two-segment form.
+                    if (form1.sComboxContent == "设置变量值")
+                    {
+                        if (form1.sValue == "")
+                        {
+                            MessageBox.Show("没有设定变量串!");
+                            form1.Dispose();
+                            return customProperty1.Value;
+                        }
+                        PropertyGridEx.CustomProperty local1 = customProperty1;
+                        string[] textArray1 = new string[] { "#", form1.sComboxContent, "#", form1.sContent, "#", form1.sValue, "#" };
+                        local1.Value = string.Concat(textArray1);
+
+                    }
+                    else
+                    {
+                        PropertyGridEx.CustomProperty local2 = customProperty1;
+                        string[] textArray2 = new string[] { "#", form1.sComboxContent, "#", form1.sContent, "#" };
+                        local2.Value = string.Concat(textArray2);
+                    }
+                }
+            }
+            form1.Dispose();
+            return customProperty1.Value;
+        }
+
+        private object CustomActionItem_OnClick(object sender, EventArgs e)
+        {
+            // Animation bindings are edited through VarForm. The fill-color property uses a
+            // structured string; every other property stores the bare variable expression.
+            PropertyGridEx.CustomProperty customProperty1 = (PropertyGridEx.CustomProperty) ((PropertyGridEx.CustomProperty.CustomPropertyDescriptor) sender).CustomProperty;
+            VarForm form1 = new VarForm();
+            if (customProperty1.Name == "填充色")
+            {
+                if (customProperty1.Value.ToString() != "")
+                {
+                    // Fill-color format is "#expression#argb#", where argb is the signed decimal
+                    // from Color.ToArgb. Opaque red, for example, is stored as "#expr#-65536#".
+                    string text1 = customProperty1.Value.ToString();
+                    int num1 = text1.IndexOf('#');
+                    if (num1 == 0)
+                    {
+                        text1 = text1.Remove(0, 1);
+                        num1 = text1.IndexOf('#');
+                        if (num1 > 0)
+                        {
+                            form1.VarExpress = text1.Substring(0, num1);
+                            text1 = text1.Remove(0, num1 + 1);
+                        }
+                        else
+                        {
+                            MessageBox.Show("动画字符串格式错误!");
+                            return customProperty1.Value;
+                        }
+                    }
+                    else
+                    {
+                        MessageBox.Show("动画字符串格式错误!");
+                        return customProperty1.Value;
+                    }
+                    num1 = text1.IndexOf('#');
+                    // The color segment must be non-empty. Convert.ToInt32 throws if it is not an
+                    // integer, and nothing here catches that.
+                    if (num1 > 0)
+                    {
+                        form1.FillColor = Color.FromArgb(Convert.ToInt32(text1.Substring(0, num1)));
+                        text1 = text1.Remove(0, num1 + 1);
+                        // Unlike the event parser, trailing text after the color segment rejects
+                        // the whole string.
+                        if (text1 != "")
+                        {
+                            MessageBox.Show("动画字符串格式错误!");
+                            return customProperty1.Value;
+                        }
+                    }
+                    else
+                    {
+                        MessageBox.Show("动画字符串格式错误,没有选择动画内容!");
+                        return customProperty1.Value;
+                    }
+                    form1.actionList(DeviceFormList);
+                    form1.SetFillColorVisible(true);
+                    form1.ShowDialog();
+                    if (form1.DialogResult == DialogResult.OK)
+                    {
+                        PropertyGridEx.CustomProperty local1 = customProperty1;
+                        string[] textArray1 = new string[] { "#", form1.VarExpress, "#", form1.FillColor.ToArgb().ToString(), "#" };
+                        local1.Value = string.Concat(textArray1);
+                    }
+                }
+                else
+                {
+                    form1.VarExpress = "";
+                    form1.actionList(DeviceFormList);
+                    form1.SetFillColorVisible(true);
+                    form1.ShowDialog();
+                    if (form1.DialogResult == DialogResult.OK)
+                    {
+                        PropertyGridEx.CustomProperty local2 = customProperty1;
+                        string[] textArray2 = new string[] { "#", form1.VarExpress, "#", form1.FillColor.ToArgb().ToString(), "#" };
+                        local2.Value = string.Concat(textArray2);
+                    }
+                }
+            }
+            else
+            {
+                // Non-fill properties are copied straight into the expression and back with no '#'
+                // framing.
+                form1.VarExpress = customProperty1.Value.ToString();
+                form1.actionList(DeviceFormList);
+                form1.SetFillColorVisible(false);
+                form1.ShowDialog();
+                if (form1.DialogResult == DialogResult.OK)
+                {
+                    customProperty1.Value = form1.VarExpress;
+                }
+            }
+            form1.Dispose();
+            return customProperty1.Value;
+        }
+
+        /// <summary>
+        /// This tears down every open window of the project: screen editors, their design hosts,
+        /// device forms and control-logic forms. Each list is cleared after its loop so that a
+        /// later open or new starts empty.
+        /// </summary>
+        public void CloseProject()
+        {
+            if (this.editFormList.Count > 0)
+            {
+                // Each editor is first assigned to m_editWindow, so after this loop the field
+                // points at a closed form until another editor becomes current.
+                foreach (EditForm form3 in this.editFormList)
+                {
+                    this.m_editWindow = form3;
+                    this.m_editWindow.Close();
+                }
+                this.editFormList.Clear();
+                // The host controls are disposed separately from their editor windows and kept in
+                // their own list, hcList.
+                foreach (HostControl control1 in this.hcList)
+                {
+                    this.activeHostControl = control1;
+                    this.activeHostControl.Dispose();
+                }
+                this.hcList.Clear();
+            }
+            if (DeviceFormList.Count > 0)
+            {
+                foreach (virtualForm form2 in DeviceFormList)
+                {
+                    this.DevForm = form2;
+                    // Variable lists of each device are emptied before the form closes.
+                    foreach (DeviceManage manage in this.DevForm.DeviceList)
+                    {
+                        if (manage.AllVarList.Count > 0)
+                        {
+                            manage.AllVarList.Clear();
+                        }
+                    }
+                    this.DevForm.Close();
+                }
+                DeviceFormList.Clear();
+            }
+            if (this.controlFormlist.Count > 0)
+            {
+                foreach (FBDForm form1 in this.controlFormlist)
+                {
+                    this.frmControl = form1;
+                    this.frmControl.Close();
+                }
+                this.controlFormlist.Clear();
+            }
+        }
+
+        /// <summary>
+        /// Creating a new project over an open one first saves it. bDirty is forced true and Save
+        /// is clicked, and only then is everything closed and the tree reset.
+        /// </summary>
+        private void New_Click(object sender, EventArgs e)
+        {
+            if (this.myProjectPath != "")
+            {
+                if (System.Windows.Forms.DialogResult.No == MessageBox.Show("工程已经存在，确实要新建吗？", "重要提示", MessageBoxButtons.YesNo))
+                {
+                    return;
+                }
+                else
+                {
+                    this.bDirty = true;
+                    this.Save.PerformClick();
+                    this.CloseProject();
+                    this.m_soluWindow.closeTree();
+                    this.m_soluWindow.initTree();
+                    this.myProjectPath = "";
+                }
+            }
+            FormNewProject project1 = new FormNewProject();
+            if (project1.ShowDialog() == DialogResult.OK)
+            {
+                string text1 = project1.prjPath;
+                string text2 = project1.prjName;
+                // The project folder is the chosen path plus the project name, with a single
+                // backslash between them. For example, "D:\Proj" and "P1" give folder
+                // "D:\Proj\P1\" and file "D:\Proj\P1\P1.daltedor". A path that already ends in "\"
+                // gets no second one.
+                string text3 = text1.Substring(text1.Length - 1, 1);
+                if (text3 == @"\")
+                {
+                    this.myProjectPath = text1 + text2 + @"\";
+                    this.myProjectFullName = this.myProjectPath + text2 + ".daltedor";
+                }
+                else
+                {
+                    this.myProjectPath = text1 + @"\" + text2 + @"\";
+                    this.myProjectFullName = this.myProjectPath + text2 + ".daltedor";
+                }
+                // DirectoryInfo.Create does nothing if the folder already exists, so reusing a
+                // name does not fail here.
+                DirectoryInfo info1 = new DirectoryInfo(this.myProjectPath);
+                info1.Create();
+                this.m_soluWindow.saveTreeSolution(this.myProjectFullName);
+                this.bDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// The design host is taken as the first child control of the current editor. OpenOneForm
+        /// parents the host to the editor, which is what makes index 0 hold it.
+        /// </summary>
+        private HostControl CurrentDocumentsHostControl
+        {
+            get
+            {
+                if (this.m_editWindow != null)
+                {
+                    return (HostControl) this.m_editWindow.Controls[0];
+                }
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Save writes one file per open item into the project folder, named after the window
+        /// title: screens as .xml, devices as .dev, control logic as .ctrl. The start screen's name
+        /// goes into first.form. Renaming a window therefore changes its file name.
+        /// </summary>
+        private void Save_Click(object sender, EventArgs e)
+        {
+            // No project is open until New or Open sets the path, so saving does nothing before
+            // that.
+            if (this.myProjectPath == "")
+                return;
+            this.m_soluWindow.saveTreeSolution(this.myProjectFullName);
+            foreach (EditForm form4 in this.editFormList)
+            {
+                // CurrentDocumentsHostControl reads m_editWindow, so the field must be pointed at
+                // each editor before its host is fetched.
+                this.m_editWindow = form4;
+                string text1 = this.myProjectPath + form4.Text + ".xml";
+                HostControl control1 = this.CurrentDocumentsHostControl;
+                ((BasicHostLoader) control1.HostSurface.Loader).Save(text1);
+            }
+            foreach (virtualForm form3 in DeviceFormList)
+            {
+                string text2 = this.myProjectPath + form3.Text + ".dev";
+                form3.SaveVar(text2);
+            }
+            foreach (FBDForm form2 in this.controlFormlist)
+            {
+                string text3 = this.myProjectPath + form2.Text + ".ctrl";
+                form2.SaveControl(text3);
+            }
+            try
+            {
+                string text4 = this.myProjectPath + "first.form";
+                // FileMode.Create truncates an existing first.form, so the file holds only the
+                // current start screen name, written as UTF-8.
+                using (FileStream stream1 = new FileStream(text4, FileMode.Create))
+                {
+                    if (stream1 != null)
+                    {
+                        StreamWriter writer1 = new StreamWriter(stream1, Encoding.UTF8);
+                        writer1.Write(this.MainFirstForm);
+                        writer1.Flush();
+                        stream1.Close();
+                    }
+                }
+            }
+            catch (Exception exception1)
+            {
+                MessageBox.Show("Exception:" + exception1.ToString(), " 载入启动画面错误!");
+            }
+
+        }
+
+        /// <summary>
+        /// Opening over a project that is already open closes it without saving, unlike New.
+        /// </summary>
+        private void Open_Click(object sender, EventArgs e)
+        {
+            if (this.myProjectPath != "")
+            {
+                if (System.Windows.Forms.DialogResult.No == MessageBox.Show("工程已经存在，确实要新打开这个工程吗？", "重要提示", MessageBoxButtons.YesNo))
+                {
+                    return;
+                }
+                else
+                {
+                    this.CloseProject();
+                    this.m_soluWindow.closeTree();
+                    this.m_soluWindow.initTree();
+                    this.bDirty = true;
+                }
+            }
+            OpenFileDialog dialog1 = new OpenFileDialog();
+            dialog1.Filter = "DALTEDOR Files (*.daltedor)|*.daltedor";
+            dialog1.InitialDirectory = "";
+            dialog1.Title = "打开工程文件";
+            dialog1.FileName = "";
+            if (dialog1.ShowDialog() == DialogResult.OK)
+            {
+                string text1 = dialog1.FileName;
+                this.myProjectFullName = text1;
+                // The project folder is the directory of the chosen .daltedor file, with a trailing
+                // backslash so that file names can be appended directly.
+                this.myProjectPath = new FileInfo(text1).DirectoryName;
+                this.myProjectPath = this.myProjectPath + @"\";
+                string text2 = new FileInfo(text1).Name;
+                string text3 = "";
+                if (text2.Contains(".daltedor"))
+                {
+                    text3 = text2.Substring(0, text2.Length - 5);
+                }
+                // The solution tree is loaded before first.form is read. The tree loader receives
+                // this form, so screens and devices can be opened through it.
+                this.m_soluWindow.openTreeSolution(text1, this);
+                try
+                {
+                    string text4 = this.myProjectPath + "first.form";
+                    // A missing first.form raises an exception that is shown in a message box. The
+                    // project stays open, and MainFirstForm keeps its previous value.
+                    using (FileStream stream1 = new FileStream(text4, FileMode.Open))
+                    {
+                        StreamReader reader1 = new StreamReader(stream1, Encoding.UTF8);
+                        this.MainFirstForm = reader1.ReadToEnd();
+                        stream1.Close();
+                    }
+                }
+                catch (Exception exception1)
+                {
+                    MessageBox.Show("Exception:" + exception1.ToString(), "载入启动画面错误!");
+                }
+                this.bDirty = true;
+            }
+        }
+
+        /// <summary>
+        /// The control-logic form is created first, so that frmControl refers to it before its
+        /// .ctrl file is loaded and redrawn.
+        /// </summary>
+        public void openControlForm(string name)
+        {
+            this.newFBDForm(name);
+            string text1 = this.myProjectPath + name + ".ctrl";
+            this.frmControl.OpenControl(text1);
+            this.frmControl.ControlDrawArea.Invalidate();
+        }
+
+        /// <summary>
+        /// This opens a saved screen, name.xml, in a new design host inside a docked editor. It
+        /// also makes that host the active surface for the toolbox, the selection events and the
+        /// property grid.
+        /// </summary>
+        public void OpenOneForm(string name)
+        {
+            try
+            {
+                string text1 = this.myProjectPath + name + ".xml";
+                this.activeHostControl = this._hostSurfaceManager.GetNewHost(text1);
+                this.m_toolWindow.ToolBox.DesignerHost = this.activeHostControl.DesignerHost;
+                this.hcList.Add(this.activeHostControl);
+                this.m_editWindow = new EditForm();
+                this.editFormList.Add(this.m_editWindow);
+                this.m_editWindow.Tag = this.CurrentMenuSelectionLoaderType;
+                this.activeHostControl.Parent = this.m_editWindow;
+                // The fixed 1024 x 768 size is overridden by Dock.Fill once the host is shown.
+                this.activeHostControl.Width = 0x400;
+                this.activeHostControl.Height = 0x300;
+                this.activeHostControl.Dock = DockStyle.Fill;
+                this.activeHostControl.Refresh();
+                this.m_editWindow.Text = name;
+                this.m_editWindow.TabText = name;
+                this.m_editWindow.Show(this.dockPanel1);
+                this._hostSurfaceManager.ActiveDesignSurface = (DesignSurface) this.activeHostControl.HostSurface;
+                this.activeHostControl.HostSurface._selectionService.SelectionChanged += new EventHandler(this._selectionService_SelectionChanged);
+                this.m_editWindow.Activated += new EventHandler(this.m_editWindow_Activated);
+                // The property grid for the screen itself is built from the "UserControl" entry of
+                // mXDoc, and applied to the first component of the host's container.
+                XmlNode node1 = this.mXDoc.SelectSingleNode("Components/Component[@Name=\"UserControl\"]");
+                XmlNodeList list1 = node1.SelectNodes("Propertys/Property");
+                CustomProperty property1 = new CustomProperty(this.activeHostControl.HostSurface.ComponentContainer.Components[0], list1);
+                this.m_propertyWindow.property.SelectedObject = property1;
+                this.m_propertyWindow.Invalidate();
+
+            }
+            catch
+            {
+                MessageBox.Show("创建画面实例错误", "DALTEDOR Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            }
+        }
+        private void selectAllToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.CurrentDocumentsHostControl == null)
+            {
+                MessageBox.Show("当前画面实例为空!");
+            }
+            else
+            {
+                UndoEngineExt ext1 = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(UndoEngine)) as UndoEngineExt;
+                ext1.Undo();
+            }
+        }
+
+        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            if (this.CurrentDocumentsHostControl == null)
+            {
+                MessageBox.Show("当前画面实例为空!");
+            }
+            else
+            {
+                UndoEngineExt ext1 = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(UndoEngine)) as UndoEngineExt;
+                ext1.Redo();
+            }
+        }
+
+        private void pasteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.bPaste = true;
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void undoToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void redoToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        /// <summary>
+        /// Editing commands are chosen by the exact menu item text, including the '&amp;' mnemonic.
+        /// Renaming a menu item silently disables its command, and so do two items that share a
+        /// text.
+        /// </summary>
+        private void PerformAction(string text)
+        {
+            if (this.CurrentDocumentsHostControl == null)
+            {
+                MessageBox.Show("当前画面实例为空!");
+            }
+            else
+            {
+                IMenuCommandService service1 = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(IMenuCommandService)) as IMenuCommandService;
+                try
+                {
+                    switch (text)
+                    {
+                        case "剪切(&T)":
+                            service1.GlobalInvoke(StandardCommands.Cut);
+                            break;
+
+                        case "复制(&C)":
+                            service1.GlobalInvoke(StandardCommands.Copy);
+                            break;
+
+                        case "粘贴(&P)":
+                            service1.GlobalInvoke(StandardCommands.Paste);
+                            break;
+
+                        case "删除(&D)":
+                            service1.GlobalInvoke(StandardCommands.Delete);
+                            break;
+
+                        case "全选(&S)":
+                            service1.GlobalInvoke(StandardCommands.SelectAll);
+                            break;
+
+                        case "左对齐(&L)":
+                            service1.GlobalInvoke(StandardCommands.AlignLeft);
+                            break;
+
+                        case "居中对齐(&C)":
+                            service1.GlobalInvoke(StandardCommands.AlignHorizontalCenters);
+                            break;
+
+                        case "右对齐(&R)":
+                            service1.GlobalInvoke(StandardCommands.AlignRight);
+                            break;
+
+                        case "顶端对齐(&S)":
+                            service1.GlobalInvoke(StandardCommands.AlignTop);
+                            break;
+
+                        case "中间对齐(&M)":
+                            service1.GlobalInvoke(StandardCommands.AlignVerticalCenters);
+                            break;
+
+                        case "底部对齐(&B)":
+                            service1.GlobalInvoke(StandardCommands.AlignBottom);
+                            break;
+
+                        case "置于顶层(&B)":
+                            service1.GlobalInvoke(StandardCommands.BringToFront);
+                            break;
+
+                        case "置于底层(&S)":
+                            service1.GlobalInvoke(StandardCommands.SendToBack);
+                            break;
+
+                        case "前移一层(&U)":
+                            bool flag1 = service1.GlobalInvoke(StandardCommands.BringForward);
+                            break;
+
+                        case "后移一层(&D)":
+                            bool flag2 = service1.GlobalInvoke(StandardCommands.SendBackward);
+                            break;
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+
+        private void jiaToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.bPaste = true;
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void moveForwordToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void sendTobackToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void leftsToolStripMenuItem1_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void centerToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void rightToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void topToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void middlesToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        private void bottomsToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            this.PerformAction((sender as ToolStripMenuItem).Text);
+        }
+
+        /// <summary>
+        /// The toolbar buttons do not call the services themselves; each one clicks a menu item,
+        /// and that item's handler does the work.
+        /// </summary>
+        private void Undo_Click(object sender, EventArgs e)
+        {
+            this.selectAllToolStripMenuItem.PerformClick();
+        }
+
+        private void Redo_Click(object sender, EventArgs e)
+        {
+            this.copyToolStripMenuItem.PerformClick();
+        }
+
+        private void Cut_Click(object sender, EventArgs e)
+        {
+            this.bPaste = true;
+            this.jiaToolStripMenuItem.PerformClick();
+        }
+
+        private void Copy_Click(object sender, EventArgs e)
+        {
+            this.bPaste = true;
+            this.pasteToolStripMenuItem.PerformClick();
+        }
+
+        private void Paste_Click(object sender, EventArgs e)
+        {
+            this.deleteToolStripMenuItem.PerformClick();
+        }
+
+        private void Delete_Click(object sender, EventArgs e)
+        {
+            this.redoToolStripMenuItem.PerformClick();
+        }
+
+        private void SelectAll_Click(object sender, EventArgs e)
+        {
+            this.undoToolStripMenuItem.PerformClick();
+        }
+
+        private void AlignLeft_Click(object sender, EventArgs e)
+        {
+            this.leftsToolStripMenuItem1.PerformClick();
+        }
+
+        private void AlignCenter_Click(object sender, EventArgs e)
+        {
+            this.centerToolStripMenuItem.PerformClick();
+        }
+
+        private void AlignRight_Click(object sender, EventArgs e)
+        {
+            this.rightToolStripMenuItem.PerformClick();
+        }
+
+        private void AlignTop_Click(object sender, EventArgs e)
+        {
+            this.topToolStripMenuItem.PerformClick();
+        }
+
+        private void AlignMiddle_Click(object sender, EventArgs e)
+        {
+            this.middlesToolStripMenuItem.PerformClick();
+        }
+
+        private void AlignBottom_Click(object sender, EventArgs e)
+        {
+            this.bottomsToolStripMenuItem.PerformClick();
+        }
+
+        private void BringForward_Click(object sender, EventArgs e)
+        {
+            this.moveForwordToolStripMenuItem.PerformClick();
+        }
+
+        private void SendBackward_Click(object sender, EventArgs e)
+        {
+            this.sendTobackToolStripMenuItem.PerformClick();
+        }
+
+        /// <summary>
+        /// The start screen can only be chosen from the screens that are open at the moment.
+        /// </summary>
+        private void HomePage_Click(object sender, EventArgs e)
+        {
+            if (this.editFormList.Count > 0)
+            {
+                List<string> formList = new List<string>();
+                foreach (EditForm form3 in this.editFormList)
+                {
+                    formList.Add(form3.Text);
+                }
+                SetupForm form2 = new SetupForm();
+                form2.SetFormList(formList);
+                form2.FirstForm = this.MainFirstForm;
+                if (form2.ShowDialog() == DialogResult.OK)
+                {
+                    this.MainFirstForm = form2.FirstForm;
+                }
+            }
+        }
+
+        private void Help_Click(object sender, EventArgs e)
+        {
+            About about1 = new About();
+            about1.ShowDialog();
+        }
+        private void VirtualMenuItem_Click(object sender, EventArgs e)
+        {
+            // Only one driver node of each kind may exist under the selected tree node. The check
+            // compares node text.
+            foreach (TreeNode node2 in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
+            {
+                if (node2.Text == "虚拟驱动")
+                {
+                    MessageBox.Show("该设备已经建立!");
+                    return;
+                }
+            }
+            string text2 = "虚拟驱动";
+            TreeNode node1 = new TreeNode(text2);
+            node1.ImageIndex = 4;
+            node1.SelectedImageIndex = 4;
+            this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node1);
+            this.m_soluWindow.solutionwindow.ExpandAll();
+        }
+        private void OPCMenuItem_Click(object sender, EventArgs e)
+        {
+            foreach (TreeNode node2 in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
+            {
+                if (node2.Text == "OPC驱动")
+                {
+                    MessageBox.Show("该设备已经建立!");
+                    return;
+                }
+            }
+            string text2 = "OPC驱动";
+            TreeNode node1 = new TreeNode(text2);
+            node1.ImageIndex = 4;
+            node1.SelectedImageIndex = 4;
+            this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node1);
+            this.m_soluWindow.solutionwindow.ExpandAll();
+        }
+
+        private void MainForm_Load(object sender, EventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// The selected node's text decides the driver type of a new device. Text that matches
+        /// neither kind adds nothing.
+        /// </summary>
+        private void MenuItemNewDevice_Click(object sender, EventArgs e)
+        {
+            string text1 = this.m_soluWindow.solutionwindow.SelectedNode.Text;
+            if (text1.Contains("虚拟驱动"))
+            {
+                // The device name becomes the tree node text, the form title and the tab text.
+                // Save later uses that title as the .dev file name.
+                string text3 = this.CreateFormName(text1);
+                TreeNode node1 = new TreeNode(text3);
+                node1.ImageIndex = 5;
+                node1.SelectedImageIndex = 5;
+                this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node1);
+                this.m_soluWindow.solutionwindow.ExpandAll();
+                this.DevForm = new virtualForm();
+                DeviceFormList.Add(this.DevForm);
+                DeviceManage manage1 = new DeviceManage();
+                this.DevForm.DeviceList.Add(manage1);
+                manage1.DeviceName = text3;
+                this.DevForm.Text = text3;
+                this.DevForm.TabText = text3;
+                this.DevForm.loadvirtualme();
+                this.DevForm.Show(this.dockPanel1);
+
+                // Grid and activation handlers are attached for each new form, so that activating
+                // it makes it the current DevForm.
+                this.DevForm.virGrid.MouseDown += new MouseEventHandler(this.virGrid_MouseDown);
+                this.DevForm.virGrid.MouseDoubleClick += new MouseEventHandler(this.virGrid_MouseDoubleClick);
+
+                this.DevForm.Activated += new EventHandler(this.DevForm_Activated);
+
+            }
+            else if (text1.Contains("OPC驱动"))
+            {
+                string text4 = this.CreateFormName(text1);
+                TreeNode node2 = new TreeNode(text4);
+                node2.ImageIndex = 5;
+                node2.SelectedImageIndex = 5;
+                this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node2);
+                this.m_soluWindow.solutionwindow.ExpandAll();
+                this.DevForm = new virtualForm();
+                DeviceFormList.Add(this.DevForm);
+                DeviceManage manage2 = new DeviceManage();
+                this.DevForm.DeviceList.Add(manage2);
+                manage2.DeviceName = text4;
+                this.DevForm.Text = text4;
+                this.DevForm.TabText = text4;
+                this.DevForm.loadOPCme();
+                this.DevForm.Show(this.dockPanel1);
+
+                this.DevForm.virGrid.MouseDown += new MouseEventHandler(this.virGrid_MouseDown);
+                this.DevForm.virGrid.MouseDoubleClick += new MouseEventHandler(this.virGrid_MouseDoubleClick);
+
+                this.DevForm.Activated += new EventHandler(this.DevForm_Activated);
+
+            }
+        }
+
+        /// <summary>
+        /// The device form is found by title, and the first match wins. It becomes the target of
+        /// later AddOPCItem calls.
+        /// </summary>
+        public bool ShowDevForm(string sFormname)
+        {
+            foreach (virtualForm form2 in DeviceFormList)
+            {
+                if (form2.Text == sFormname)
+                {
+                    this.DevForm = form2;
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        private void DevForm_Activated(object sender,EventArgs e)
+        {
+            bool flag = false;
+            virtualForm form1 = (virtualForm) sender;
+            flag = this.ShowDevForm(form1.Text);
+            // bActiveIForm is set to 3 even when no matching form is found.
+            this.bActiveIForm = 3;
+            if (!flag)
+            {
+                MessageBox.Show("没发现该设备窗体！");
+            }
+        }
+        /// <summary>
+        /// Each row gives a name from column 0 and a tag from column 1. Every row goes to the
+        /// current DevForm.
+        /// </summary>
+        public void AddALLOPCItem(ListView list)
+        {
+            int num1 = list.Items.Count;
+            for (int num2 = 0; num2 < num1; num2++)
+            {
+                string text1 = list.Items[num2].SubItems[0].Text;
+                string text2 = list.Items[num2].SubItems[1].Text;
+                this.AddOPCItem(text1, text2);
+            }
+        }
+
+        public void AddOPCItem(string sname, string sTag)
+        {
+            this.DevForm.addOPCItemrow(sname, sTag);
+        }
+
+        public void AddOPCServer(string sServer)
+        {
+            foreach (virtualForm form1 in DeviceFormList)
+            {
+                if (form1.IsActivated && form1.Text.Contains("OPC设备"))
+                {
+                    this.DevForm.addOPCrow(this);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,6211 @@
+using System;
+using System.Threading;
+using System.IO;
+using System.Data;
+using System.Drawing;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing.Drawing2D;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Windows.Forms;
+using System.Xml;
+using System.Reflection;
+using System.Data.OleDb;
+using System.Text.RegularExpressions;
+using System.Diagnostics;
+using System.Data.SqlTypes;
+
+using Basic;
+using Host;
+using iScadaFBD;
+using Library;
+using MonCon;
+using OPC.Data;
+
+using Meters;
+using Temperature;
+using Loader;
+
+using Report;
+
+using WeifenLuo.WinFormsUI.Docking;
+
+using Timer = System.Windows.Forms.Timer;
+using Button = Library.Button;
+using TextBox = Library.TextBox;
+using RichTextBox = Library.RichTextBox;
+using RadioButton = Library.RadioButton;
+using PictureBox = Library.PictureBox;
+using Switch = Library.Switch;
+
+namespace JaldaLix
+{
+    public class MainForm : Form
+    {
+
+        //播放声音
+        public const int SND_FILENAME = 0x00020000;
+        public const int SND_ASYNC = 0x0001;
+        [DllImport("winmm.dll")]
+        public static extern bool PlaySound(string pszSound, int hmod, int fdwSound);
+
+        //执行程序
+
+        [DllImport("Kernel32.dll")]
+        public static extern int WinExec(string lpCmdLine, int nShowCmd);    
+
+        //全屏显示
+
+        public class WinApi
+        {
+            const int SM_CXSCREEN = 0;     // width   
+            const int SM_CYSCREEN = 1;     // height   
+            static IntPtr HWND_TOP = IntPtr.Zero;
+            const uint SWP_SHOWWINDOW = 0x0040;
+
+            [DllImport("user32.dll")]
+            public static extern int GetSystemMetrics(int which);
+
+            [DllImport("user32.dll")]
+            public static extern void
+                SetWindowPos(IntPtr hwnd, IntPtr hwndInsertAfter,
+                                int X, int Y, int width, int height, uint flags);
+
+            public static int ScreenX
+            {
+                get { return GetSystemMetrics(SM_CXSCREEN); }
+            }
+            public static int ScreenY
+            {
+                get { return GetSystemMetrics(SM_CYSCREEN); }
+            }
+            public static void SetWinFullScreen(IntPtr hwnd)
+            {
+                // Places the window at the origin at full primary-screen size and shows it.
+                SetWindowPos(hwnd, HWND_TOP, 0, 0, ScreenX, ScreenY, SWP_SHOWWINDOW);
+            }
+        }
+        public class FormState
+        {
+            private bool IsMaximized = false;
+            private FormWindowState winState;
+            private FormBorderStyle brdStyle;
+            private bool topMost;
+            private Rectangle bounds;
+           
+
+            public void Maximize(Form targetForm)
+            {
+                // Maximize runs once. The current state is saved before it is changed, so Restore
+                // can return to it.
+                if (!IsMaximized)
+                {
+                    IsMaximized = true;
+                    Save(targetForm);
+                    targetForm.WindowState = FormWindowState.Maximized;
+                    targetForm.FormBorderStyle = FormBorderStyle.None;
+                    targetForm.TopMost = true;
+                    WinApi.SetWinFullScreen(targetForm.Handle);
+                }
+            }
+            public void Save(Form targetForm)
+            {
+                winState = targetForm.WindowState;
+                brdStyle = targetForm.FormBorderStyle;
+                topMost = targetForm.TopMost;
+                bounds = targetForm.Bounds;
+            }
+            public void Restore(Form targetForm)
+            {
+                targetForm.WindowState = winState;
+                targetForm.FormBorderStyle = brdStyle;
+                targetForm.TopMost = topMost;
+                targetForm.Bounds = bounds;
+                IsMaximized = false;
+            }
+        }
+
+        // only a plain string is expected in the start screen file
+        private sealed class FirstFormBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                // Every type lookup fails. A plain string is stored as a primitive record that
+                // does not go through the binder, so only a lone string can be read from the start
+                // screen file.
+                throw new SerializationException("不允许的类型: " + typeName);
+            }
+        }
+
+
+        //Form
+
+        private FBDForm frmControl;
+        private virtualForm DevForm;
+        private static List<virtualForm> DeviceFormList = new List<virtualForm>();
+
+        private string myProjectPath = "";                                     //保存工程文件的目录  
+        private string myProjectFullName = "";                                 //工程文件全称：目录\文件名
+
+        private TreeView treeExplore = new TreeView();
+        private EditForm m_editWindow = null;                                  //编辑窗口
+        private List<EditForm> editFormList = new List<EditForm>();
+
+        private List<FBDForm> controlFormList = new List<FBDForm>();
+        private HostSurfaceManager _hostSurfaceManager = null;
+        private Timer FBDTimer;
+        
+        private OleDbConnection connection = null;
+        private AccidenceAnalyzer express;
+
+        private List<OPCDriver> OPCList = new List<OPCDriver>();
+
+        private delegate void DataArrivedMessage(object sender, DataChangeEventArgs e);
+        private DataArrivedMessage DataMessage = null;
+        private Timer virTimer;
+
+        private Timer countTimer = null;
+        private string MainFirstForm = "";
+        private uint ncountes =0;
+        private ArrayList tempList = new ArrayList();
+
+        private DockPanel dockPanel1;
+        private System.ComponentModel.IContainer components = null;
+
+        public MainForm()
+        {           
+            InitializeComponent();
+
+            _hostSurfaceManager = new HostSurfaceManager();
+            DataMessage = new DataArrivedMessage(OnDataArrivedMessage);
+
+            countTimer = new Timer();
+            countTimer.Interval = 60 * 1000;
+            countTimer.Tick += new EventHandler(countTimer_Tick);
+            countTimer.Enabled = true;
+            countTimer.Start();
+        }
+
+        private void countTimer_Tick(object sender, EventArgs e)
+        {
+            // Ticks every 60 s. After 30 ticks, about 30 minutes, the runtime closes and exits.
+            ncountes++;
+            if (ncountes >= 30)
+            {
+                this.Close();
+                CloseDriver();
+                Application.Exit();
+            }
+        }
+
+        private void OnDataArrivedMessage(object sender, DataChangeEventArgs e)
+        {
+            OpcGroup myGroup = (OpcGroup)sender;
+
+            //find the  OPCDriver by myServer.
+            foreach (OPCDriver driver in OPCList)
+            {
+                if (driver.DriverName == myGroup.Name)
+                {
+                    // The latest transaction ID is kept per driver so that WriteToOPC can pass it
+                    // to Group.Write.
+                    driver.transactionID = e.transactionID;                    
+                    break;
+                }
+            }
+
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("OPC设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        if (dev.DeviceName == myGroup.Name)
+                        {
+                            foreach (OPCItemState iterm in e.sts)
+                            {
+                                if (OPC.Common.HRESULTS.Succeeded(iterm.Error))
+                                {
+                                    foreach (Variable v in dev.AllVarList)
+                                    {
+                                        // HandleClient is the index given in ConnectOPCServer, so
+                                        // this finds the variable that was registered at that
+                                        // position.
+                                        if ((long)v.nCounter == iterm.HandleClient)
+                                        {
+                                            v.Value = iterm.DataValue;
+                                            v.DateStamp = DateTime.FromFileTime(iterm.TimeStamp);
+                                            //Write to SCADA
+                                            var_OnVirDataChanged(v);
+                                            var_OnVirEventDataChange(v);
+                                            var_OnDataBaseDataChange(v);
+                                            break;
+                                        }
+                                    }
+                                }
+                            }
+                            // Only the first device whose name matches the group is updated. Other
+                            // forms are not searched.
+                            return;
+                        }
+                    }
+                }
+            }
+        }
+
+        //打开画面文件
+        public void OpenOneForm(string name)
+        {
+            try
+            {
+                string spath;
+                spath = myProjectPath + name + ".xml";
+                HostControl hostControl = _hostSurfaceManager.LoadNewHost(spath);//调用加载窗口，Host类
+                m_editWindow = new EditForm();
+                editFormList.Add(m_editWindow);
+                m_editWindow.Text = name;
+                m_editWindow.TabText = name;
+
+                UserControl control = new UserControl();
+
+                // Component 0 is the screen's root view, and the loop below starts at 1 for the
+                // controls on it. Each control is rebuilt as a new instance of the same type, with
+                // its designer properties and bindings copied across.
+                UserControl view = (UserControl)_hostSurfaceManager.basicHostLoader.mComponents[0];
+                control.BackColor = view.BackColor;
+                control.BackgroundImage = view.BackgroundImage;
+                control.BackgroundImageLayout = view.BackgroundImageLayout;
+                control.BorderStyle = view.BorderStyle;
+                control.Font = view.Font;
+                control.ForeColor = view.ForeColor;
+                control.Size = view.Size;
+                control.Location = new Point(0, 0);
+                control.Name = view.Name;
+
+                //every control
+                int i =1;
+                for (;i<_hostSurfaceManager.basicHostLoader.mComponents.Count; i++)
+                {
+                    Type type = _hostSurfaceManager.basicHostLoader.mComponents[i].GetType();
+
+                    if (type.Name.Equals("Button"))
+                    {
+                        Button button1 = (Button)Activator.CreateInstance(type);
+                        Button button2 = (Button)_hostSurfaceManager.basicHostLoader.mComponents[i] as Button;
+
+                        button1.BackColor = button2.BackColor;
+                        button1.Image = button2.Image;
+                        button1.ImageAlign = button2.ImageAlign;
+                        button1.Font = button2.Font;
+                        button1.ForeColor = button2.ForeColor;
+                        button1.FlatStyle = button2.FlatStyle;
+                        button1.Text = button2.Text;
+                        button1.TextAlign = button2.TextAlign;
+                        button1.TextImageRelation = button2.TextImageRelation;
+                        button1.Size = button2.Size;
+                        button1.Location = button2.Location;
+                        button1.Name = button2.Name;
+
+                        //侦察
+                        button1.isRuntime = true;
+                        button1.isVisible = button2.isVisible;
+                        //属性绑定
+                        button1.bHaveAction = button2.bHaveAction;
+                        button1.Format = button2.Format;
+                        button1.textName = button2.textName;
+                        button1.xName = button2.xName;
+                        button1.yName = button2.yName;
+                        button1.widthName = button2.widthName;
+                        button1.heightName = button2.heightName;
+                        button1.visibleName = button2.visibleName;
+
+                        button1.FillColorName = button2.FillColorName;
+                        button1.newFillColor = button2.newFillColor;
+                        button1.oldFillColor = button2.oldFillColor;
+                        // The "off" colour is always the control's designed colour, so the copied
+                        // oldFillColor is replaced.
+                        button1.oldFillColor = button1.BackColor;
+
+                        //事件绑定
+                        button1.ClickEvent = button2.ClickEvent;
+                        button1.DoubleEvent = button2.DoubleEvent;
+                        if (button1.ClickEvent != null)
+                        {
+                            button1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (button1.DoubleEvent != null)
+                        {
+                            button1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        button1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(button1);
+                    }
+                    else if (type.Name.Equals("Lable"))
+                    {
+                        Lable lable1 = (Lable)Activator.CreateInstance(type);
+                        Lable lable2 = (Lable)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lable;
+
+                        lable1.BackColor = lable2.BackColor;
+                        lable1.BorderStyle = lable2.BorderStyle;
+                        lable1.Font = lable2.Font;
+                        lable1.ForeColor = lable2.ForeColor;
+                        lable1.Image = lable2.Image;
+                        lable1.ImageAlign = lable2.ImageAlign;
+                        lable1.Text = lable2.Text;
+                        lable1.TextAlign = lable2.TextAlign;
+                        lable1.Size = lable2.Size;
+                        lable1.Location = lable2.Location;
+                        lable1.Name = lable2.Name;
+
+                        //侦察
+                        lable1.isRuntime = true;
+                        lable1.isVisible = lable2.isVisible;
+                        //属性绑定
+                        lable1.bHaveAction = lable2.bHaveAction;
+                        lable1.Format = lable2.Format;
+                        lable1.textName = lable2.textName;
+                        lable1.xName = lable2.xName;
+                        lable1.yName = lable2.yName;
+                        lable1.widthName = lable2.widthName;
+                        lable1.heightName = lable2.heightName;
+                        lable1.visibleName = lable2.visibleName;
+
+                        lable1.FillColorName = lable2.FillColorName;
+                        lable1.newFillColor = lable2.newFillColor;
+                        lable1.oldFillColor = lable2.oldFillColor;
+                        lable1.oldFillColor = lable1.BackColor;
+
+                        //事件绑定
+                        lable1.ClickEvent = lable2.ClickEvent;
+                        lable1.DoubleEvent = lable2.DoubleEvent;
+                        if (lable1.ClickEvent != null)
+                        {
+                            lable1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (lable1.DoubleEvent != null)
+                        {
+                            lable1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        lable1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(lable1);
+                    }
+                    else if (type.Name.Equals("PictureBox"))
+                    {
+                        PictureBox pic1 = (PictureBox)Activator.CreateInstance(type);
+                        PictureBox pic2 = (PictureBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as PictureBox;
+                        pic1.BackColor = pic2.BackColor;
+                        pic1.BorderStyle = pic2.BorderStyle;
+                        pic1.Image = pic2.Image;
+                        pic1.SizeMode = pic2.SizeMode;
+                        pic1.Size = pic2.Size;
+                        pic1.Location = pic2.Location;
+                        pic1.Name = pic2.Name;
+
+                        //侦察
+                        pic1.isRuntime = true;
+                        pic1.isVisible = pic2.isVisible;
+                        //属性绑定
+                        pic1.bHaveAction = pic2.bHaveAction;
+                        pic1.xName = pic2.xName;
+                        pic1.yName = pic2.yName;
+                        pic1.widthName = pic2.widthName;
+                        pic1.heightName = pic2.heightName;
+                        pic1.visibleName = pic2.visibleName;
+
+                        //事件绑定
+                        pic1.ClickEvent = pic2.ClickEvent;
+                        pic1.DoubleEvent = pic2.DoubleEvent;
+                        if (pic1.ClickEvent != null)
+                        {
+                            pic1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (pic1.DoubleEvent != null)
+                        {
+                            pic1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        pic1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(pic1);
+                    }
+                    else if (type.Name.Equals("RadioButton"))
+                    {
+                        RadioButton rbtn1 = (RadioButton)Activator.CreateInstance(type);
+                        RadioButton rbtn2 = (RadioButton)_hostSurfaceManager.basicHostLoader.mComponents[i] as RadioButton;
+                        rbtn1.BackColor = rbtn2.BackColor;
+                        rbtn1.CheckAlign = rbtn2.CheckAlign;
+                        rbtn1.Checked = rbtn2.Checked;
+                        rbtn1.FlatStyle = rbtn2.FlatStyle;
+                        rbtn1.Font = rbtn2.Font;
+                        rbtn1.ForeColor = rbtn2.ForeColor;
+                        rbtn1.Text = rbtn2.Text;
+                        rbtn1.RightToLeft = rbtn2.RightToLeft;
+                        rbtn1.Size = rbtn2.Size;
+                        rbtn1.Location = rbtn2.Location;
+                        rbtn1.Name = rbtn2.Name;
+
+                        //事件绑定
+                        rbtn1.ClickEvent = rbtn2.ClickEvent;
+                        rbtn1.DoubleEvent = rbtn2.DoubleEvent;
+                        if (rbtn1.ClickEvent != null)
+                        {
+                            rbtn1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (rbtn1.DoubleEvent != null)
+                        {
+                            rbtn1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        rbtn1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(rbtn1);
+                    }
+                    else if (type.Name.Equals("TextBox"))
+                    {
+                        TextBox txt1 = (TextBox)Activator.CreateInstance(type);
+                        TextBox txt2 = (TextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as TextBox;
+                        txt1.BackColor = txt2.BackColor;
+                        txt1.BorderStyle = txt2.BorderStyle;
+                        txt1.Font = txt2.Font;
+                        txt1.ForeColor = txt2.ForeColor;
+                        txt1.Text = txt2.Text;
+                        txt1.TextAlign = txt2.TextAlign;
+                        txt1.Size = txt2.Size;
+                        txt1.Location = txt2.Location;
+                        txt1.Name = txt2.Name;
+
+                        //侦察
+                        txt1.isRuntime = true;
+                        txt1.isVisible = txt2.isVisible;
+                        //属性绑定
+                        txt1.bHaveAction = txt2.bHaveAction;
+                        txt1.Format = txt2.Format;
+                        txt1.textName = txt2.textName;
+                        txt1.xName = txt2.xName;
+                        txt1.yName = txt2.yName;
+                        txt1.widthName = txt2.widthName;
+                        txt1.heightName = txt2.heightName;
+                        txt1.visibleName = txt2.visibleName;
+
+                        txt1.FillColorName = txt2.FillColorName;
+                        txt1.newFillColor = txt2.newFillColor;
+                        txt1.oldFillColor = txt2.oldFillColor;
+                        txt1.oldFillColor = txt1.BackColor;
+
+                        //事件绑定
+                        txt1.ClickEvent = txt2.ClickEvent;
+                        txt1.DoubleEvent = txt2.DoubleEvent;
+                        if (txt1.ClickEvent != null)
+                        {
+                            txt1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (txt1.DoubleEvent != null)
+                        {
+                            txt1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        txt1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(txt1);
+                    }
+                    else if (type.Name.Equals("RichTextBox"))
+                    {
+                        RichTextBox rmt1 = (RichTextBox)Activator.CreateInstance(type);
+                        RichTextBox rmt2 = (RichTextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as RichTextBox;
+
+                        rmt1.BackColor = rmt2.BackColor;
+                        rmt1.BorderStyle = rmt2.BorderStyle;
+                        rmt1.Font = rmt2.Font;
+                        rmt1.ForeColor = rmt2.ForeColor;
+                        rmt1.Text = rmt2.Text;
+                        rmt1.Size = rmt2.Size;
+                        rmt1.Location = rmt2.Location;
+                        rmt1.Name = rmt2.Name;
+
+                        //侦察
+                        rmt1.isRuntime = true;
+                        rmt1.isVisible = rmt2.isVisible;
+                        //属性绑定
+                        rmt1.bHaveAction = rmt2.bHaveAction;
+                        rmt1.Format = rmt2.Format;
+                        rmt1.textName = rmt2.textName;
+                        rmt1.xName = rmt2.xName;
+                        rmt1.yName = rmt2.yName;
+                        rmt1.widthName = rmt2.widthName;
+                        rmt1.heightName = rmt2.heightName;
+                        rmt1.visibleName = rmt2.visibleName;
+
+                        rmt1.FillColorName = rmt2.FillColorName;
+                        rmt1.newFillColor = rmt2.newFillColor;
+                        rmt1.oldFillColor = rmt2.oldFillColor;
+                        rmt1.oldFillColor = rmt1.BackColor;
+
+                        //事件绑定
+                        rmt1.ClickEvent = rmt2.ClickEvent;
+                        rmt1.DoubleEvent = rmt2.DoubleEvent;
+                        if (rmt1.ClickEvent != null)
+                        {
+                            rmt1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (rmt1.DoubleEvent != null)
+                        {
+                            rmt1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        rmt1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(rmt1);
+                    }
+                    else if (type.Name.Equals("Lines"))
+                    {
+                        Lines lin1 = (Lines)Activator.CreateInstance(type);
+                        Lines lin2 = (Lines)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lines;
+
+                        lin1.LineColor = lin2.LineColor;
+                        lin1.LineWidth = lin2.LineWidth;
+                        lin1.DashStyle = lin2.DashStyle;
+                        lin1.LineAlpha = lin2.LineAlpha;
+                        lin1.LinePattern = lin2.LinePattern;
+                        lin1.Size = lin2.Size;
+                        lin1.Location = lin2.Location;
+                        lin1.Name = lin2.Name;
+
+                        //侦察
+                        lin1.isRuntime = true;
+                        lin1.isVisible = lin2.isVisible;
+                        //属性绑定
+                        lin1.bHaveAction = lin2.bHaveAction;
+                        lin1.xName = lin2.xName;
+                        lin1.yName = lin2.yName;
+                        lin1.widthName = lin2.widthName;
+                        lin1.heightName = lin2.heightName;
+                        lin1.visibleName = lin2.visibleName;
+
+                        lin1.FillColorName = lin2.FillColorName;
+                        lin1.newFillColor = lin2.newFillColor;
+                        lin1.oldFillColor = lin2.oldFillColor;
+                        lin1.oldFillColor = lin1.LineColor;
+
+                        //事件绑定
+                        lin1.ClickEvent = lin2.ClickEvent;
+                        lin1.DoubleEvent = lin2.DoubleEvent;
+                        if (lin1.ClickEvent != null)
+                        {
+                            lin1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (lin1.DoubleEvent != null)
+                        {
+                            lin1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        lin1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(lin1);
+                    }
+                    else if (type.Name.Equals("Bezier"))
+                    {
+                        Bezier bez1 = (Bezier)Activator.CreateInstance(type);
+                        Bezier bez2 = (Bezier)_hostSurfaceManager.basicHostLoader.mComponents[i] as Bezier;
+
+                        bez1.LineColor = bez2.LineColor;
+                        bez1.LineWidth = bez2.LineWidth;
+                        bez1.DashStyle = bez2.DashStyle;
+                        bez1.LineAlpha = bez2.LineAlpha;
+                        bez1.Size = bez2.Size;
+                        bez1.Location = bez2.Location;
+                        bez1.Name = bez2.Name;
+
+                        bez1.p1 = bez2.p1;
+                        bez1.p2 = bez2.p2;
+                        bez1.p3 = bez2.p3;
+                        bez1.p4 = bez2.p4;
+
+                        //侦察
+                        bez1.isRuntime = true;
+                        bez1.isVisible = bez2.isVisible;
+                        //属性绑定
+                        bez1.bHaveAction = bez2.bHaveAction;
+                        bez1.xName = bez2.xName;
+                        bez1.yName = bez2.yName;
+                        bez1.widthName = bez2.widthName;
+                        bez1.heightName = bez2.heightName;
+                        bez1.visibleName = bez2.visibleName;
+
+                        bez1.FillColorName = bez2.FillColorName;
+                        bez1.newFillColor = bez2.newFillColor;
+                        bez1.oldFillColor = bez2.oldFillColor;
+                        bez1.oldFillColor = bez1.LineColor;
+
+                        //事件绑定
+                        bez1.ClickEvent = bez2.ClickEvent;
+                        bez1.DoubleEvent = bez2.DoubleEvent;
+                        if (bez1.ClickEvent != null)
+                        {
+                            bez1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (bez1.DoubleEvent != null)
+                        {
+                            bez1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        bez1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(bez1);
+                    }
+                    else if (type.Name.Equals("Arc"))
+                    {
+
+                        Arc arc1 = (Arc)Activator.CreateInstance(type);
+                        Arc arc2 = (Arc)_hostSurfaceManager.basicHostLoader.mComponents[i] as Arc;
+
+                        arc1.LineColor = arc2.LineColor;
+                        arc1.LineWidth = arc2.LineWidth;
+                        arc1.DashStyle = arc2.DashStyle;
+                        arc1.LineAlpha = arc2.LineAlpha;
+                        arc1.Size = arc2.Size;
+                        arc1.Location = arc2.Location;
+                        arc1.Name = arc2.Name;
+
+                        arc1.StartAngle = arc2.StartAngle;
+                        arc1.SweepAngle = arc2.SweepAngle;
+
+                        //侦察
+                        arc1.isRuntime = true;
+                        arc1.isVisible = arc2.isVisible;
+                        //属性绑定
+                        arc1.bHaveAction = arc2.bHaveAction;
+                        arc1.xName = arc2.xName;
+                        arc1.yName = arc2.yName;
+                        arc1.widthName = arc2.widthName;
+                        arc1.heightName = arc2.heightName;
+                        arc1.visibleName = arc2.visibleName;
+
+                        arc1.FillColorName = arc2.FillColorName;
+                        arc1.newFillColor = arc2.newFillColor;
+                        arc1.oldFillColor = arc2.oldFillColor;
+                        arc1.oldFillColor = arc1.LineColor;
+
+                        //事件绑定
+                        arc1.ClickEvent = arc2.ClickEvent;
+                        arc1.DoubleEvent = arc2.DoubleEvent;
+                        if (arc1.ClickEvent != null)
+                        {
+                            arc1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (arc1.DoubleEvent != null)
+                        {
+                            arc1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        arc1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(arc1);
+                    }
+                    else if (type.Name.Equals("Polygon"))
+                    {
+                        Polygon pol1 = (Polygon)Activator.CreateInstance(type);
+                        Polygon pol2 = (Polygon)_hostSurfaceManager.basicHostLoader.mComponents[i] as Polygon;
+
+                        pol1.FillPattern = pol2.FillPattern;
+                        pol1.FillColor = pol2.FillColor;
+                        pol1.HatchStyle = pol2.HatchStyle;
+
+                        pol1.LineColor = pol2.LineColor;
+                        pol1.LineWidth = pol2.LineWidth;
+                        pol1.DashStyle = pol2.DashStyle;
+                        pol1.LineAlpha = pol2.LineAlpha;
+
+                        pol1.isVisible = pol2.isVisible;
+                        pol1.Size = pol2.Size;
+                        pol1.Location = pol2.Location;
+                        pol1.Name = pol2.Name;
+
+                        pol1.p1 = pol2.p1;
+                        pol1.p2 = pol2.p2;
+                        pol1.p3 = pol2.p3;
+                        pol1.p4 = pol2.p4;
+                        pol1.p5 = pol2.p5;
+                        pol1.p6 = pol2.p6;
+
+                        //侦察
+                        pol1.isRuntime = true;
+                        pol1.isVisible = pol2.isVisible;
+                        //属性绑定
+                        pol1.bHaveAction = pol2.bHaveAction;
+                        pol1.xName = pol2.xName;
+                        pol1.yName = pol2.yName;
+                        pol1.widthName = pol2.widthName;
+                        pol1.heightName = pol2.heightName;
+                        pol1.visibleName = pol2.visibleName;
+
+                        pol1.FillColorName = pol2.FillColorName;
+                        pol1.newFillColor = pol2.newFillColor;
+                        pol1.oldFillColor = pol2.oldFillColor;
+                        pol1.oldFillColor = pol1.FillColor;
+
+                        //事件绑定
+                        pol1.ClickEvent = pol2.ClickEvent;
+                        pol1.DoubleEvent = pol2.DoubleEvent;
+                        if (pol1.ClickEvent != null)
+                        {
+                            pol1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (pol1.DoubleEvent != null)
+                        {
+                            pol1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        pol1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(pol1);
+                    }
+                    else if (type.Name.Equals("Pie"))
+                    {
+                        Pie pie1 = (Pie)Activator.CreateInstance(type);
+                        Pie pie2 = (Pie)_hostSurfaceManager.basicHostLoader.mComponents[i] as Pie;
+                        pie1.FillPattern = pie2.FillPattern;
+                        pie1.FillColor = pie2.FillColor;
+                        pie1.HatchStyle = pie2.HatchStyle;
+
+                        pie1.LineColor = pie2.LineColor;
+                        pie1.LineWidth = pie2.LineWidth;
+                        pie1.DashStyle = pie2.DashStyle;
+                        pie1.LineAlpha = pie2.LineAlpha;
+
+                        pie1.isVisible = pie2.isVisible;
+                        pie1.Size = pie2.Size;
+                        pie1.Location = pie2.Location;
+                        pie1.Name = pie2.Name;
+
+                        pie1.StartAngle = pie2.StartAngle;
+                        pie1.SweepAngle = pie2.SweepAngle;
+
+                        //侦察
+                        pie1.isRuntime = true;
+                        pie1.isVisible = pie2.isVisible;
+                        //属性绑定
+                        pie1.bHaveAction = pie2.bHaveAction;
+                        pie1.xName = pie2.xName;
+                        pie1.yName = pie2.yName;
+                        pie1.widthName = pie2.widthName;
+                        pie1.heightName = pie2.heightName;
+                        pie1.visibleName = pie2.visibleName;
+
+                        pie1.FillColorName = pie2.FillColorName;
+                        pie1.newFillColor = pie2.newFillColor;
+                        pie1.oldFillColor = pie2.oldFillColor;
+
+                        pie1.angleName = pie2.angleName;
+
+                        pie1.oldFillColor = pie1.FillColor;
+
+                        //事件绑定
+
+                        pie1.ClickEvent = pie2.ClickEvent;
+                        pie1.DoubleEvent = pie2.DoubleEvent;
+                        if (pie1.ClickEvent != null)
+                        {
+                            pie1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (pie1.DoubleEvent != null)
+                        {
+                            pie1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        pie1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(pie1);
+                    }
+                    else if (type.Name.Equals("Ellipse"))
+                    {
+                        Ellipse ell1 = (Ellipse)Activator.CreateInstance(type);
+                        Ellipse ell2 = (Ellipse)_hostSurfaceManager.basicHostLoader.mComponents[i] as Ellipse;
+
+                        ell1.FillPattern = ell2.FillPattern;
+                        ell1.FillColor = ell2.FillColor;
+                        ell1.HatchStyle = ell2.HatchStyle;
+
+                        ell1.LineColor = ell2.LineColor;
+                        ell1.LineWidth = ell2.LineWidth;
+                        ell1.DashStyle = ell2.DashStyle;
+                        ell1.LineAlpha = ell2.LineAlpha;
+
+                        ell1.isVisible = ell2.isVisible;
+                        ell1.Size = ell2.Size;
+                        ell1.Location = ell2.Location;
+                        ell1.Name = ell2.Name;
+
+                        //侦察
+                        ell1.isRuntime = true;
+                        ell1.isVisible = ell2.isVisible;
+                        //属性绑定
+                        ell1.bHaveAction = ell2.bHaveAction;
+                        ell1.xName = ell2.xName;
+                        ell1.yName = ell2.yName;
+                        ell1.widthName = ell2.widthName;
+                        ell1.heightName = ell2.heightName;
+                        ell1.visibleName = ell2.visibleName;
+
+                        ell1.FillColorName = ell2.FillColorName;
+                        ell1.newFillColor = ell2.newFillColor;
+                        ell1.oldFillColor = ell2.oldFillColor;
+                        ell1.oldFillColor = ell1.FillColor;
+
+                        //事件绑定
+                        ell1.ClickEvent = ell2.ClickEvent;
+                        ell1.DoubleEvent = ell2.DoubleEvent;
+                        if (ell1.ClickEvent != null)
+                        {
+                            ell1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (ell1.DoubleEvent != null)
+                        {
+                            ell1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        ell1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(ell1);
+                    }
+                    else if (type.Name.Equals("Rectangles"))
+                    {
+                        Rectangles rec1 = (Rectangles)Activator.CreateInstance(type);
+                        Rectangles rec2 = (Rectangles)_hostSurfaceManager.basicHostLoader.mComponents[i] as Rectangles;
+
+                        rec1.FillPattern = rec2.FillPattern;
+                        rec1.FillColor = rec2.FillColor;
+                        rec1.HatchStyle = rec2.HatchStyle;
+
+                        rec1.LineColor = rec2.LineColor;
+                        rec1.LineWidth = rec2.LineWidth;
+                        rec1.DashStyle = rec2.DashStyle;
+                        rec1.LineAlpha = rec2.LineAlpha;
+
+                        rec1.isVisible = rec2.isVisible;
+                        rec1.Size = rec2.Size;
+                        rec1.Location = rec2.Location;
+                        rec1.Name = rec2.Name;
+
+                        //侦察
+                        rec1.isRuntime = true;
+                        rec1.isVisible = rec2.isVisible;
+                        //属性绑定
+                        rec1.bHaveAction = rec2.bHaveAction;
+                        rec1.xName = rec2.xName;
+                        rec1.yName = rec2.yName;
+                        rec1.widthName = rec2.widthName;
+                        rec1.heightName = rec2.heightName;
+                        rec1.visibleName = rec2.visibleName;
+
+                        rec1.FillColorName = rec2.FillColorName;
+                        rec1.newFillColor = rec2.newFillColor;
+                        rec1.oldFillColor = rec2.oldFillColor;
+                        rec1.oldFillColor = rec1.FillColor;
+
+                        //事件绑定
+                        rec1.ClickEvent = rec2.ClickEvent;
+                        rec1.DoubleEvent = rec2.DoubleEvent;
+                        if (rec1.ClickEvent != null)
+                        {
+                            rec1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (rec1.DoubleEvent != null)
+                        {
+                            rec1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        rec1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(rec1);
+                    }
+                    else if (type.Name.Equals("RotaryImage"))
+                    {
+                        RotaryImage rio1 = (RotaryImage)Activator.CreateInstance(type);
+                        RotaryImage rio2 = (RotaryImage)_hostSurfaceManager.basicHostLoader.mComponents[i] as RotaryImage;
+
+                        rio1.bHavePic = rio2.bHavePic;
+                        rio1.angle = rio2.angle;
+                        rio1.Rect = rio2.Rect;
+                        rio1.Path = rio2.Path;
+                        rio1.Size = rio2.Size;
+                        rio1.Location = rio2.Location;
+                        rio1.Name = rio2.Name;
+
+                        //侦察
+                        rio1.bHaveAction = rio2.bHaveAction;
+                        rio1.rotateName = rio2.rotateName;
+
+                        //事件绑定
+                        rio1.ClickEvent = rio2.ClickEvent;
+                        rio1.DoubleEvent = rio2.DoubleEvent;
+                        if (rio1.ClickEvent != null)
+                        {
+                            rio1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (rio1.DoubleEvent != null)
+                        {
+                            rio1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        rio1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(rio1);
+                    }
+                    else if (type.Name.Equals("Switch"))
+                    {
+                        Switch swt1 = (Switch)Activator.CreateInstance(type);
+                        Switch swt2 = (Switch)_hostSurfaceManager.basicHostLoader.mComponents[i] as Switch;
+
+                        swt1.bHavePic1 = swt2.bHavePic1;
+                        swt1.bHavePic2 = swt2.bHavePic2;
+                        swt1.value1 = swt2.value1;
+                        swt1.value2 = swt2.value2;
+                        swt1.Rect = swt2.Rect;
+                        swt1.Path1 = swt2.Path1;
+                        swt1.Path2 = swt2.Path2;
+                        swt1.Size = swt2.Size;
+                        swt1.Location = swt2.Location;
+                        swt1.Name = swt2.Name;
+
+                        //侦察
+                        swt1.bHaveAction = swt2.bHaveAction;
+                        swt1.LinkName = swt2.LinkName;
+
+                        //事件绑定
+                        swt1.ClickEvent = swt2.ClickEvent;
+                        swt1.DoubleEvent = swt2.DoubleEvent;
+                        if (swt1.ClickEvent != null)
+                        {
+                            swt1.MouseClick += new MouseEventHandler(control_MouseClick);
+                        }
+                        if (swt1.DoubleEvent != null)
+                        {
+                            swt1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                        }
+                        swt1.KeyDown += new KeyEventHandler(control_KeyDown);
+
+                        control.Controls.Add(swt1);
+                    }
+                    else if (type.Name.Equals("Date"))
+                    {
+                        Date sys1 = (Date)Activator.CreateInstance(type);
+                        Date sys2 = (Date)_hostSurfaceManager.basicHostLoader.mComponents[i] as Date;
+
+                        sys1.BackColor = sys2.BackColor;
+                        sys1.BorderStyle = sys2.BorderStyle;
+                        sys1.Size = sys2.Size;
+                        sys1.Location = sys2.Location;
+                        sys1.Name = sys2.Name;
+
+                        sys1.Font = sys2.Font;
+                        sys1.ForeColor = sys2.ForeColor;
+                        sys1.Text = sys2.Text;
+                        sys1.TextAlign = sys2.TextAlign;
+                        sys1.Image = sys2.Image;
+                        sys1.ImageAlign = sys2.ImageAlign;
+
+                        control.Controls.Add(sys1);
+
+                        sys1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    else if (type.Name.Equals("AlarmList"))
+                    {
+                        AlarmList ala1 = (AlarmList)Activator.CreateInstance(type);
+                        AlarmList ala2 = (AlarmList)_hostSurfaceManager.basicHostLoader.mComponents[i] as AlarmList;
+
+                        ala1.AlarmBackColor = ala2.AlarmBackColor;
+                        ala1.BorderStyle = ala2.BorderStyle;
+                        ala1.Size = ala2.Size;
+                        ala1.Location = ala2.Location;
+                        ala1.Name = ala2.Name;
+                        ala1.Font = ala2.Font;
+
+                        control.Controls.Add(ala1);
+
+                        ala1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    else if (type.Name.Equals("Led"))
+                    {
+                        Led led1 = (Led)Activator.CreateInstance(type);
+                        Led led2 = (Led)_hostSurfaceManager.basicHostLoader.mComponents[i] as Led;
+                        led1.FillColor = led2.FillColor;
+                        led1.CenterColor = led2.CenterColor;
+                        led1.Size = led2.Size;
+                        led1.Location = led2.Location;
+                        led1.Name = led2.Name;
+
+                        led1.LedName = led2.LedName;
+                        led1.bHaveAction = led2.bHaveAction;
+                        led1.newFillColor = led2.newFillColor;
+                        led1.oldFillColor = led2.oldFillColor;
+                        led1.oldFillColor = led1.FillColor;
+
+                        control.Controls.Add(led1);
+
+                        led1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    else if (type.Name.Equals("Scale"))
+                    {
+                        Scale sca1 = (Scale)Activator.CreateInstance(type);
+                        Scale sca2 = (Scale)_hostSurfaceManager.basicHostLoader.mComponents[i] as Scale;
+
+                        sca1.ScaleRange = sca2.ScaleRange;
+                        sca1.LargeTicksCount = sca2.LargeTicksCount;
+                        sca1.LargeTicksLength = sca2.LargeTicksLength;
+
+                        sca1.SmallTickCount = sca2.SmallTickCount;
+                        sca1.SmallTickLength = sca2.SmallTickLength;
+                        sca1.ShadowEnabled = sca2.ShadowEnabled;
+                        sca1.ShadowColor = sca2.ShadowColor;
+                        sca1.NeedleColor = sca2.NeedleColor;
+                        sca1.Orientation = sca2.Orientation;
+                        sca1.Size = sca2.Size;
+                        sca1.Location = sca2.Location;
+                        sca1.Name = sca2.Name;
+
+                        sca1.Value = sca2.Value;
+                        sca1.ScaleName = sca2.ScaleName;
+                        sca1.bHaveAction = sca2.bHaveAction;
+
+                        control.Controls.Add(sca1);
+                        sca1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    else if (type.Name.Equals("Meter"))
+                    {
+                        Meter mer1 = (Meter)Activator.CreateInstance(type);
+                        Meter mer2 = (Meter)_hostSurfaceManager.basicHostLoader.mComponents[i] as Meter;
+
+                        mer1.BodyColor = mer2.BodyColor;
+                        mer1.NeedleColor = mer2.NeedleColor;
+                        mer1.ViewGlass = mer2.ViewGlass;
+                        mer1.ScaleColor = mer2.ScaleColor;
+                        mer1.MinValue = mer2.MinValue;
+                        mer1.MaxValue = mer2.MaxValue;
+                        mer1.ScaleDivisions = mer2.ScaleDivisions;
+
+                        mer1.NeedleColor = mer2.NeedleColor;
+                        mer1.ScaleSubDivisions = mer2.ScaleSubDivisions;
+                        mer1.Size = mer2.Size;
+                        mer1.Location = mer2.Location;
+                        mer1.Name = mer2.Name;
+
+                        mer1.Value = mer2.Value;
+                        mer1.ScaleName = mer2.ScaleName;
+                        mer1.bHaveAction = mer2.bHaveAction;
+
+                        control.Controls.Add(mer1);
+                        mer1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    else if (type.Name.Equals("Curve"))
+                    {
+                        Curve cur1 = (Curve)Activator.CreateInstance(type);
+                        Curve cur2 = (Curve)_hostSurfaceManager.basicHostLoader.mComponents[i] as Curve;
+
+                        cur1.MaxValue = cur2.MaxValue;
+                        cur1.sName = cur2.sName;
+                        cur1.Title = cur2.Title;
+
+                        cur1.TextColor = cur2.TextColor;
+                        cur1.AxisColor = cur2.AxisColor;
+                        cur1.CurveColor = cur2.CurveColor;
+                        cur1.DashStyle = cur2.DashStyle;
+                        cur1.LineStyle = cur2.LineStyle;
+                        cur1.FontSize = cur2.FontSize;
+                        cur1.Font = cur2.Font;
+
+                        cur1.CurveSize = cur2.CurveSize;
+                        cur1.LineColor = cur2.LineColor;
+                        cur1.LineWidth = cur2.LineWidth;
+                        cur1.LineAlpha = cur2.LineAlpha;
+
+                        cur1.Size = cur2.Size;
+                        cur1.Location = cur2.Location;
+                        cur1.Name = cur2.Name;
+
+                        cur1.CurrentValue = cur2.CurrentValue;
+                        cur1.ScaleName = cur2.ScaleName;
+                        cur1.bHaveAction = cur2.bHaveAction;
+
+                        control.Controls.Add(cur1);
+
+                        cur1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    else if (type.Name.Equals("Report"))
+                    {
+                        Report.Report rep1 = (Report.Report)Activator.CreateInstance(type);
+                        Report.Report rep2 = (Report.Report)_hostSurfaceManager.basicHostLoader.mComponents[i] as Report.Report;
+
+                        rep1.BorderStyle = rep2.BorderStyle; 
+                        rep1.Font = rep2.Font;
+                        rep1.ForeColor = rep2.ForeColor;
+                        rep1.Size = rep2.Size;
+                        rep1.Location = rep2.Location;
+                        rep1.Name = rep2.Name;
+
+                        control.Controls.Add(rep1);
+
+                        rep1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    else if (type.Name.Equals("Temperature"))
+                    {
+                        Temperature.Temperature tem1 = (Temperature.Temperature)Activator.CreateInstance(type);
+                        Temperature.Temperature tem2 = (Temperature.Temperature)_hostSurfaceManager.basicHostLoader.mComponents[i] as Temperature.Temperature;
+
+                        tem1.BorderStyle = tem2.BorderStyle;
+                        tem1.BackgroundImage = tem2.BackgroundImage;
+                        tem1.BackgroundImageLayout = tem2.BackgroundImageLayout;
+                        tem1.Size = tem2.Size;
+                        tem1.Location = tem2.Location;
+                        tem1.Name = tem2.Name;
+
+                        tem1.Value = tem2.Value;
+                        tem1.bRun = tem2.bRun;
+                        // The thermometer is always set running at runtime, whatever was saved.
+                        tem1.bRun = true;
+                        tem1.ScaleName = tem2.ScaleName;
+                        tem1.bHaveAction = tem2.bHaveAction;
+
+                        control.Controls.Add(tem1);
+
+                        tem1.KeyDown += new KeyEventHandler(control_KeyDown);
+                    }
+                    
+                }
+
+                FormState state = new FormState();
+                // The main form is hidden while the screen is maximized so it does not show over
+                // it.
+                this.SetVisibleCore(false);                
+                state.Maximize(m_editWindow);
+                this.SetVisibleCore(true);               
+                m_editWindow.Controls.Add(control);
+                // Alt+Q/Alt+E also works when focus is on the screen's background.
+                control.KeyDown += new KeyEventHandler(f_KeyDown);
+            }
+            catch 
+            {
+                MessageBox.Show("载入画面错误!", "DALTEDOR Load Error Message",
+                       System.Windows.Forms.MessageBoxButtons.OK,
+                       System.Windows.Forms.MessageBoxIcon.Error);
+            }
+        }
+        //支持Alt+Q退出
+        private void control_KeyDown(object sender, KeyEventArgs e)
+        {
+            // Alt+Q or Alt+E asks to stop monitoring, closes the drivers and exits.
+            if (e.Alt && (e.KeyCode == Keys.Q ||e.KeyCode == Keys.E))
+            {
+                if (MessageBox.Show("确定要退出APMC监控程序吗？", "重要提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                {
+                    CloseDriver();
+                    Application.Exit();
+                }
+            }
+        }
+        //支持Alt+Q退出
+        private void f_KeyDown(object sender, KeyEventArgs e)
+        {
+            if (e.Alt && (e.KeyCode == Keys.Q || e.KeyCode == Keys.E))
+            {
+                if (MessageBox.Show("确定要退出APMC监控程序吗？", "重要提示", MessageBoxButtons.YesNo) == DialogResult.Yes)
+                {
+                    CloseDriver();
+                    Application.Exit();
+                }
+            }
+        }
+
+        private void ExcEvent(object sender)
+        {
+            Type type = sender.GetType();
+
+            if (type.Name.Equals("Button"))
+            {
+                Button button1 = (Button)sender;
+                DealEvent(button1.ClickEvent);
+            }
+            else if (type.Name.Equals("Lable"))
+            {
+                Lable lable1 = (Lable)sender;
+                DealEvent(lable1.ClickEvent);
+            }
+            else if (type.Name.Equals("TextBox"))
+            {
+                TextBox tex1 = (TextBox)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("RichTextBox"))
+            {
+                RichTextBox tex1 = (RichTextBox)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("RadioButton"))
+            {
+                RadioButton tex1 = (RadioButton)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("PictureBox"))
+            {
+                PictureBox tex1 = (PictureBox)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("Lines"))
+            {
+                Lines tex1 = (Lines)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("Arc"))
+            {
+                Arc tex1 = (Arc)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("Bezier"))
+            {
+                Bezier tex1 = (Bezier)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("Pie"))
+            {
+                Pie tex1 = (Pie)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("Polygon"))
+            {
+                Polygon tex1 = (Polygon)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("Ellipse"))
+            {
+                Ellipse tex1 = (Ellipse)sender;
+                DealEvent(tex1.ClickEvent);
+            }
+            else if (type.Name.Equals("Rectangles"))
+            {
+                Rectangles tex1 = (Rectangles)sender;
+                DealEvent(tex1.ClickEvent);
+            }            
+            else if (type.Name.Equals("Switch"))
+            {
+                Switch tex1 = (Switch)sender;
+                // A Switch toggles its displayed picture on click. It does not run an event
+                // string.
+                tex1.infront = !tex1.infront;
+            }
+        }
+
+        private void control_MouseDoubleClick(object sender, MouseEventArgs e)
+        {
+            ExcEvent(sender);
+        }
+        private void control_MouseClick(object sender, MouseEventArgs e)
+        {
+            ExcEvent(sender);
+        }
+        
+
+        public void newFBDForm(string name)
+        {
+            frmControl = new FBDForm();
+            controlFormList.Add(frmControl);
+            frmControl.Text = name;
+            frmControl.TabText = name;
+        }
+
+        public void openControlForm(string name)
+        {
+            newFBDForm(name);
+            string spath;
+            spath = myProjectPath + name + ".ctrl";
+            frmControl.OpenControl(spath);//调用加载窗口，Host类
+
+            frmControl.ControlDrawArea.Invalidate();           
+        }
+
+        private void OpenDevForm(string spath)
+        {
+            string spath0;
+            spath0 = myProjectPath + spath + ".dev";
+            
+            string _projectName = spath;
+
+            // Each .dev file gets its own form with a single device named after the tree node.
+            // Later code finds device kinds by searching the form text for fixed words.
+            DevForm = new virtualForm();
+            DeviceFormList.Add(DevForm);
+            DeviceManage dev = new DeviceManage();
+            DevForm.DeviceList.Add(dev);
+            dev.DeviceName = _projectName;
+            DevForm.Text = _projectName;
+            DevForm.TabText = _projectName;
+
+            DevForm.LoadVar(spath0);
+        }
+
+        private void ChildNodes(XmlNode ParentNode, System.Windows.Forms.TreeNode tvNode)
+        {
+            TreeNode childtvNode;
+            //循环遍历子节点
+            foreach (XmlNode Node in ParentNode.ChildNodes)
+            {
+                childtvNode = tvNode.Nodes.Add(Node.Name);
+                // The parent node's text in the project file decides how a child is loaded: as a
+                // screen (.xml), as control logic (.ctrl), or as a device file (.dev) for all
+                // device kinds.
+                if (childtvNode.Parent.Text.Equals("画面编辑"))
+                {
+                    OpenOneForm(Node.Name);
+                }               
+                if (childtvNode.Parent.Text.Equals("控制策略"))
+                {
+                    openControlForm(Node.Name);
+                }
+                if (childtvNode.Parent.Text.Equals("虚拟驱动"))
+                {
+                    OpenDevForm(Node.Name);
+                }
+                if (childtvNode.Parent.Text.Equals("OPC驱动"))
+                {
+                    OpenDevForm(Node.Name);
+                }
+                if (childtvNode.Parent.Text.Equals("报警设置"))
+                {
+                    OpenDevForm(Node.Name);
+                }
+                if (childtvNode.Parent.Text.Equals("事件设置"))
+                {
+                    OpenDevForm(Node.Name);
+                }
+                if (childtvNode.Parent.Text.Equals("实时数据库"))
+                {
+                    OpenDevForm(Node.Name);
+                }
+                if (Node.ChildNodes != null)
+                {
+                    ChildNodes(Node, childtvNode);//递归调用自定义函数
+                }
+            }
+        }
+
+        private void openTreeSolution(String path)
+        {
+            treeExplore.Nodes.Clear();
+            XmlDocument xmldoc = new XmlDataDocument();
+            //加载XML文档
+            xmldoc.Load(path);
+
+
+            //遍历所有的节点
+            TreeNode tvNode;
+            // The document element is skipped, so its children become the tree's top-level nodes.
+            foreach (XmlNode ParentNode in xmldoc.ChildNodes[0].ChildNodes)
+            {
+                tvNode = treeExplore.Nodes.Add(ParentNode.Name);
+                if (ParentNode.ChildNodes != null)
+                {
+                    ChildNodes(ParentNode, tvNode);//调用自定义函数
+                }
+            }
+        }
+
+        // define function of calling back in expression evaluation library.
+        // called back when accidency event occur.
+        private static bool express_OnAccidenceAnalysis(ref Operand opd)
+        { 
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("虚拟设备")||service.Text.Contains("OPC设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                            if (v.Name.Equals(opd.Value.ToString()))
+                            {
+                                // Variables referenced in expressions are always reported as Bool,
+                                // whatever their type. Unknown names evaluate to 0 and return
+                                // false.
+                                opd.Type =Basic.OperandType.Bool;
+                                opd.Value = v.Value;
+                                return true;
+                            }
+                        }
+                    }
+                }
+            }
+            opd.Type = Basic.OperandType.Bool;
+            opd.Value =0;
+            return false;
+
+        }
+
+        private static object express_OnCallBack(string funcName, object[] param, ref bool isOk)
+        {
+            isOk = true;
+            string str = funcName.ToUpper();
+
+            if (str.Equals("SIN"))
+            {
+                return Math.Sin(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("COS"))
+            {
+                return Math.Cos(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("LOG10"))
+            {
+                return Math.Log10(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("EXP"))
+            {
+                return Math.Exp(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("ASIN"))
+            {
+                return Math.Asin(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("ACOS"))
+            {
+                return Math.Acos(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("ABS"))
+            {
+                // ABS uses decimal, so very large or non-finite doubles throw here.
+                return Math.Abs(Convert.ToDecimal(param[0]));
+            }
+            else if (str.Equals("ATAN"))
+            {
+                return Math.Atan(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("CEILING"))
+            {
+                return Math.Ceiling(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("COSH"))
+            {
+                return Math.Cosh(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("FLOOR"))
+            {
+                return Math.Floor(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("SINH"))
+            {
+                return Math.Sinh(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("SQRT"))
+            {
+                return Math.Sqrt(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("TAN"))
+            {
+                return Math.Tan(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("TANH"))
+            {
+                return Math.Tanh(Convert.ToDouble(param[0]));
+            }
+            else if (str.Equals("TRUNCATE"))
+            {
+                return Math.Truncate(Convert.ToDouble(param[0]));
+            }
+            else
+            {
+                // Unknown function names report failure to the evaluator and return 0.
+                isOk = false;
+                return 0;
+            }
+        }
+
+
+        //连接数据库
+        private bool ConnectDataBae()
+        {
+            bool bExit=false;
+            string sConnect="";
+            //找到虚拟设备下的设备属性信息
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("数据库设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        sConnect = dev.DeviceAddr;
+
+                        bExit = true;
+                        break;
+                    }
+                    break;
+                }
+            }
+            // A database device with an empty connection string fails. A project with no database
+            // device at all passes.
+            if (sConnect != "")
+            {
+                try
+                {
+                    connection = new OleDbConnection(sConnect);
+                    connection.Open();
+
+                }
+                catch(Exception ex)
+                {
+                    if (connection != null)
+                    {
+                        connection.Close();
+                    }
+                    MessageBox.Show(ex.ToString());
+                    return false;
+                }
+            }
+            if (bExit)
+            {
+                if (sConnect == "")
+                {
+                    MessageBox.Show("数据库的连接串为空，请在开发环境中实时数据库项的属性栏中设置!");
+                    return false;
+                }
+            }
+            return true;
+        }
+
+        //需要启动虚拟设备中已经运行中的变量
+        private void OnVirDeviceDataChange(bool brun)
+        {
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("虚拟设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                            if (brun)
+                            {
+                                v.Start(v.MTime);
+                            }
+                            else 
+                            {
+                                v.Stop();
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        //关闭驱动
+        private bool CloseDriver()
+        {
+            // Timers stop before drivers and the database close, so no tick runs against a
+            // released server or connection.
+            if (FBDTimer != null)
+            {
+                FBDTimer.Stop();
+            }
+            if (virTimer != null)
+            {
+                virTimer.Stop();
+            }
+            OnVirDeviceDataChange(false);
+
+             CloseOPCServer();
+            CloseDataBase();
+
+            foreach (EditForm f in editFormList)
+            {
+                    f.Close();                
+            }
+            editFormList.Clear();
+
+            foreach (FBDForm f in controlFormList)
+            {
+                f.Close();
+            }
+            controlFormList.Clear();
+
+            return true;
+        }
+        private void CloseDataBase()
+        {
+            if (connection != null)
+            {
+                try
+                {
+                    if (connection.State == ConnectionState.Open)
+                    {
+                        connection.Close();
+                    }
+                }
+                catch
+                {
+                }
+            }
+        }
+        private bool CloseOPCServer()
+        {
+            int[] errors;//错误
+
+            if (OPCList.Count > 0)
+            {
+                foreach (OPCDriver driver in OPCList)
+                {
+                    try
+                    {
+                        // Unsubscribe before removing items and the group, so no further callbacks
+                        // arrive for a group that is being torn down.
+                        driver.theGrp.DataChanged -= new DataChangeEventHandler(theGrp_DataChanged);
+                        // The server handles collected at connect time are the ones released here.
+                        driver.theGrp.RemoveItems(driver.handlesSrv, out errors);
+                        driver.theGrp.Remove(false);//移除组
+
+                        driver.theSrv.Disconnect();	//断开连接
+                        driver.theGrp = null;
+                        driver.theSrv = null;
+                    }
+                    catch
+                    {
+                    }
+                }
+                OPCList.Clear();
+            }
+            return true;
+        }
+        private bool ConnnectDriver()
+        {
+
+            // The database connects first. If it fails, no variables, timers or OPC connections
+            // are started.
+            bool bExit1 = ConnectDataBae();
+            if (!bExit1)
+            {
+                MessageBox.Show("数据库连接失败，监控未启动，请按要求修改错误!");
+                return false;
+            }
+
+            express = new AccidenceAnalyzer();
+            express.OnAccidenceAnalysis += new AccidenceAnalyzer.AccidenceAnalysis(express_OnAccidenceAnalysis);
+            express.OnCallBack += new AccidenceAnalyzer.CallBack(express_OnCallBack);
+            //启动变量
+            OnVirDeviceDataChange(true);
+            virTimer = new Timer();
+            virTimer.Interval = 10;	//每10ms轮询一次变量
+            virTimer.Tick += new EventHandler(virTimer_Tick);
+            virTimer.Start();
+
+            // Virtual variables and their 10 ms timer are already running if the OPC connection
+            // fails.
+            bool bExit = ConnectOPCServer();
+
+            if (!bExit)
+            {
+                MessageBox.Show("OPC服务器连接错误!");
+                return false;
+            }
+
+                return true; 
+        }
+        //连接OPC服务器
+
+        private bool ConnectOPCServer()
+        {
+            //底层函数
+            OPCItemDef[] itemDefs;    //添加
+            OPCItemResult[] results;  //结果
+            try
+            {
+                OPCList.Clear();
+                foreach (virtualForm service in DeviceFormList)
+                {
+                    if (service.Text.Contains("OPC设备"))
+                    {
+                        foreach (DeviceManage dev in service.DeviceList)
+                        {
+                            string sDriverName = dev.DeviceAddr;
+                            int nodeRefTime = dev.RefreshTime;
+
+                            OPCDriver driver = new OPCDriver();
+                            OPCList.Add(driver);
+                            driver.DriverName = service.Text;
+                            driver.theSrv = new OpcServer();
+                            driver.theSrv.Connect(sDriverName);     //连接opc服务器
+                            // A fixed 500 ms pause after connecting to each server, before its
+                            // group is created.
+                            Thread.Sleep(500);
+                            // The group is only created when RefreshTime is positive. With 0 or
+                            // less, theGrp stays null and the AddItems call below throws, which
+                            // lands in the catch.
+                            if (nodeRefTime > 0)
+                            {
+                                driver.theGrp = driver.theSrv.AddGroup(driver.DriverName, true, nodeRefTime);	//创建组
+                            }
+                            int i = 0;
+                            int num = dev.AllVarList.Count;
+                            if (num >0)
+                            {
+                                itemDefs = new OPCItemDef[num];
+                                driver.handlesSrv = new int[num];
+                            }
+                            else
+                            {
+                                // A device with no variables aborts the whole connection step,
+                                // including any devices after it.
+                                MessageBox.Show("OPC服务器下未添加数据项!");
+                                return false;
+                            }
+
+                            foreach (Variable v in dev.AllVarList)
+                            {
+                                // nCounter doubles as the OPC client handle. It is the item's
+                                // index in itemDefs and in results. OnDataArrivedMessage matches
+                                // HandleClient against it, and WriteToOPC uses it to index
+                                // handlesSrv. Variables in other lists use nCounter differently:
+                                // as a tick count, or as the 0/99 and 0/66 latch state.
+                                v.nCounter =(uint) i;
+
+                                OPCItemDef itemDef = new OPCItemDef(v.Addr, true, i, VarEnum.VT_EMPTY);
+                                itemDefs[i] = itemDef;
+                                //实体化一个itemDef
+                                i++;
+                            }
+                            driver.theGrp.AddItems(itemDefs, out results);
+
+                            if (results == null)
+                            {
+                                MessageBox.Show("OPC添加项错误1!");
+                                return false;
+                            }
+                            foreach (Variable v in dev.AllVarList)
+                            {
+                                // results is in the same order as itemDefs, so nCounter indexes
+                                // both the result and handlesSrv.
+                                if (OPC.Common.HRESULTS.Failed(results[v.nCounter].Error))
+                                {
+                                    MessageBox.Show("OPC添加项错误2!");
+                                    driver.theGrp.Remove(true);//移除组
+                                    driver.theSrv.Disconnect();	//断开连接
+                                    return false;
+                                }
+                                // The canonical type reported by the server sets Valuetype.
+                                // Valuetype decides later whether a value is read as bool or as a
+                                // number.
+                                v.Valuetype = VT2TypeCode(results[v.nCounter].CanonicalDataType);
+                                driver.handlesSrv[v.nCounter] = results[v.nCounter].HandleServer;
+                            }
+
+                            driver.theGrp.DataChanged += new DataChangeEventHandler(theGrp_DataChanged);//new一个datachanged事件到某方法
+                        }
+                    }
+                }
+                return true;
+            }
+            catch
+            {
+                MessageBox.Show("连接OPC驱动过程中发生错误!");
+                return false;
+            } 
+        }
+
+        private void theGrp_DataChanged(object sender, DataChangeEventArgs e)
+        {
+            DataArrivedMessage d = DataMessage;
+            // The OPC wrapper raises DataChanged off the UI thread. BeginInvoke queues the handler
+            // onto the form's thread, where controls and the shared lists are touched.
+            BeginInvoke(d, new object[] { sender, e });
+        }
+
+        // insert at my sql database.
+        private void insert2DataBase(Variable p, Variable s)
+        {
+            string sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
+            OleDbParameter[] oleDbParameters = new OleDbParameter[6];
+            oleDbParameters[0] = new OleDbParameter("@名称", OleDbType.VarChar, 255);
+            oleDbParameters[0].Value = p.Name;
+            oleDbParameters[1] = new OleDbParameter("@参数值", OleDbType.VarChar, 50);
+            if (p.Valuetype == TypeCode.Boolean)
+            {
+                // Boolean values are stored as 1 or 0 in the text column.
+                if ( Convert.ToBoolean(p.Value))
+                {
+                    oleDbParameters[1].Value = 1;
+                }
+                else
+                {
+                    oleDbParameters[1].Value = 0;
+                }
+            }
+            else
+            {
+                oleDbParameters[1].Value = p.Value.ToString();
+            }
+            oleDbParameters[2] = new OleDbParameter("@时间", OleDbType.VarChar, 50);
+            oleDbParameters[2].Value = p.DateStamp.ToString();
+
+            oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar,255);
+            oleDbParameters[3].Value = s.Varway;
+
+            oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+            oleDbParameters[4].Value = s.Description;
+
+            oleDbParameters[5] = new OleDbParameter("@类型", OleDbType.VarChar, 50);
+            // Record type "1" marks a value row. Events use "2" and alarms "3", all in the same
+            // iscada table.
+            oleDbParameters[5].Value = "1";
+
+            OleDbCommand myCommand;
+
+            try
+            {
+                if (connection.State == ConnectionState.Open)
+                {
+                    myCommand = new OleDbCommand(sSQL, connection);
+                    myCommand.Parameters.AddRange(oleDbParameters);
+                    myCommand.ExecuteNonQuery();
+
+                }
+            }
+            catch (Exception ex)
+            {
+                throw ex;
+            }
+        }
+
+        /// <summary>
+        /// 通过接受数据库驱动变量改变事件，存储相应数据
+        /// </summary>
+        /// <param name="var"></param>
+        private void var_OnDataBaseDataChange(Variable var)
+        {
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("数据库设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                            // Database variables whose name contains the changed variable's name
+                            // and whose Addr marks conditional storage store a row when their
+                            // expression is true or nonzero.
+                            if (v.Addr.Contains("条件存储"))
+                            {
+                                if (v.Name.Contains(var.Name))
+                                {
+                                    bool bFa = express.Parse(v.Varway);
+
+                                    if (bFa)
+                                    {
+                                        bool bIn = false;
+                                        
+                                        object m = express.Evaluate(out bIn);
+                                        if (bIn)
+                                        {
+                                            if (m is bool)
+                                            {
+                                                if (Convert.ToBoolean(m))
+                                                {
+                                                    insert2DataBase(var, v);
+                                                }                                
+                                            }
+                                            else
+                                            {
+                                                decimal d;
+
+                                                if (decimal.TryParse(Convert.ToString(m), out d))
+                                                {
+                                                    if (Convert.ToDecimal(m) != 0)
+                                                    {
+                                                        insert2DataBase(var, v);
+                                                    }
+                                                }         
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            else if (v.Addr.Contains("变化存储"))
+                            {
+                                if (v.Name.Contains(var.Name))
+                                {
+                                    if (v.Varway == "" || v.Varway == " ")
+                                    {
+                                        // Only changes are stored. OldValue is updated just before
+                                        // inserting, so the next comparison is against the last
+                                        // stored value.
+                                        if (var.OldValue != var.Value)
+                                        {
+                                            var.OldValue = var.Value;
+                                            insert2DataBase(var, v);
+
+                                        }
+                                    }
+                                    //增加阀值
+                                    else
+                                    {
+
+                                        Regex rex = new Regex("^[-+]?[0-9]+[.]?[0-9]*([eE][-+]?[0-9]+)?$");
+                                        Match ma = rex.Match(v.Varway);
+                                        if (ma.Success)
+                                        {
+                                            // Threshold storage. With Varway "0.5", a change from
+                                            // 10 to 10.6 is stored, but 10 to 10.4 is not. The
+                                            // comparison is always against the last stored value,
+                                            // not the previous sample.
+                                            if (Math.Abs(Convert.ToSingle(var.Value) - Convert.ToSingle(var.OldValue)) > Convert.ToSingle(v.Varway))
+                                            {
+                                                var.OldValue = var.Value;
+                                                insert2DataBase(var, v);
+                                            }
+
+                                        }
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+          
+        }
+        private bool DealEvent(string sEvent)
+        {
+            // Event strings take the form "#type#content#value#" or "#type#content#". For example,
+            // "#设置变量值#Tank1#5#" sets Tank1 to "5". Any text after the last '#' makes the string
+            // invalid and returns false.
+            string str = sEvent;
+            if (str == "") return false;
+            sEventType = "";
+            sEventContent = "";
+            sEventValue = "";
+
+            int nPos;
+            if (str.Length > 0)
+            {
+                nPos = str.IndexOf('#');
+                // The string must start with '#'. Otherwise it is rejected.
+                if (nPos == 0)
+                {
+                    str = str.Remove(0, 1);
+                    nPos = str.IndexOf('#');
+                    if (nPos > 0)
+                    {
+                        sEventType = str.Substring(0, nPos);
+                        str = str.Remove(0, nPos + 1);
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+                else
+                {
+                    return false;
+                }
+
+                nPos = str.IndexOf('#');
+                if (nPos > 0)
+                {
+                    sEventContent = str.Substring(0, nPos);
+                    str = str.Remove(0, nPos + 1);
+                }
+                else
+                {
+                    return false;
+                }
+
+                // An empty remainder means the event has no value part.
+                if (str != "")
+                {
+                    nPos = str.IndexOf('#');
+                    if (nPos > 0)
+                    {
+                        sEventValue = str.Substring(0, nPos);
+                        str = str.Remove(0, nPos + 1);
+                        if (str != "")
+                        {
+                            return false;
+                        }
+                    }
+                    else
+                    {
+                        return false;
+                    }
+                }
+                else
+                {
+                    sEventValue = "";
+                }
+            }
+
+            switch (sEventType)
+            {
+                case "打开画面":
+
+                    foreach (EditForm f in editFormList)
+                    {
+                        if (sEventContent.Equals(f.Text))
+                        {
+                            m_editWindow = f;
+                            m_editWindow.Show();
+                            m_editWindow.BringToFront();
+
+                            break;
+                        }
+                    }
+
+                    break;
+                case "设置变量值":
+
+                    // Writing, launching and playing run on a separate thread so the UI thread
+                    // does not wait. Opening a screen stays on the UI thread because it shows a
+                    // form.
+                    Thread thWriteVar = new Thread(new ThreadStart(Event_Thread));
+                    thWriteVar.Start();
+                    break;
+
+                case "执行程序":
+
+                    Thread threadapp = new Thread(new ThreadStart(Event_Thread));
+                    threadapp.Start();
+                    break;
+
+                case "播放声音":
+
+                    Thread thsound = new Thread(new ThreadStart(Event_Thread));
+                    thsound.Start();
+                    break;
+            }
+            return true;
+        }
+        /// <summary>
+        /// These fields are shared with Event_Thread. The thread reads them after it starts, so a
+        /// second DealEvent call before then changes what the first thread acts on.
+        /// </summary>
+        private string sEventType = "";
+        private string sEventContent = "";
+        private string sEventValue = "";
+
+        //执行事件处理函数线程
+        private void Event_Thread()
+        {
+            switch (sEventType)
+            {
+                case "打开画面":
+
+                    break;
+                case "设置变量值":
+
+                    //在专案区寻找该变量
+                    foreach (virtualForm service in DeviceFormList)
+                    {
+                        foreach (DeviceManage dev in service.DeviceList)
+                        {
+                            foreach (Variable v in dev.AllVarList)
+                            {
+                                if (v.Name.Equals(sEventContent))
+                                {
+                                    if (sEventValue != "")
+                                    {
+                                        // The value is stored as a string and also written to the
+                                        // server when the device's name marks it as an OPC device.
+                                        // The search stops at the first matching variable that has
+                                        // a value to write.
+                                        v.Value = sEventValue;
+                                        if (dev.DeviceName.Contains("OPC设备"))
+                                        {
+                                            WriteToOPC(v, dev, sEventValue);
+                                        }
+                                        return;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                    break;
+
+                case "执行程序":
+                    if (sEventContent != "")
+                    {
+                        // nShowCmd 1 opens the launched program's window normally.
+                        WinExec(sEventContent, 1);
+                    }
+                    break;
+
+                case "播放声音":
+                    if (sEventContent != "")
+                    {
+                        // 0x00020001 combines SND_FILENAME and SND_ASYNC: the content is a file
+                        // path, and the call returns without waiting for playback.
+                        PlaySound(sEventContent, 0, (int)0x00020001);
+                    }
+                    break;
+            }
+        } 
+
+
+        // write to OPC server
+        private bool WriteToOPC(Variable v, DeviceManage dev, string var)
+        {
+            int WriteCount;
+            int[] errors;
+
+            // A variable with mbUse set is never written to the server.
+            if (v.mbUse)
+                return false;
+            
+                foreach (OPCDriver driver in OPCList)
+                {
+                    if (driver.DriverName == dev.DeviceName)
+                    {
+                        object[] values = new object[1];//new一个写入的值的数据
+                        values[0] = var; //给数据赋值      
+                        int[] serverHandles = new int[1];
+                        // Server handle for this item, looked up by the client index stored in
+                        // nCounter.
+                        serverHandles[0] = driver.handlesSrv[v.nCounter];
+
+                        bool bres= driver.theGrp.Write(serverHandles, values, driver.transactionID, out WriteCount, out errors);
+
+                        return bres;
+                    }
+                    
+                }
+                
+            return false;
+        }
+
+        // inset or delete the event and alarm dataBase record.
+        private void var_OnEventDataBaseChange(Variable var,bool bFa)
+        {
+            string sSQL ;
+
+            OleDbParameter[] oleDbParameters;
+
+            OleDbCommand myCommand;
+
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("数据库设备"))
+                {
+                    sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
+                    oleDbParameters = new OleDbParameter[6];
+                    oleDbParameters[0] = new OleDbParameter("@名称", OleDbType.VarChar, 255);
+                    oleDbParameters[0].Value = var.Name;
+                    oleDbParameters[1] = new OleDbParameter("@参数值", OleDbType.VarChar, 50);
+                    oleDbParameters[1].Value = var.Varway;
+                    oleDbParameters[2] = new OleDbParameter("@时间", OleDbType.VarChar, 50);
+                    oleDbParameters[2].Value = var.DateStamp.ToString();
+
+                    if (bFa)
+                    {
+                        oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar, 255);
+                        oleDbParameters[3].Value = var.Addr;
+                    }
+                    else
+                    {
+                        oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar, 255);
+                        oleDbParameters[3].Value = var.sType;
+                    }
+
+                    if (bFa)
+                    {
+                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4].Value = "事件发生:" + var.Description;
+                    }
+                    else
+                    {
+                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4].Value = "事件消失:" + var.Description;
+                    }
+
+                    oleDbParameters[5] = new OleDbParameter("@类型", OleDbType.VarChar, 50);
+                    oleDbParameters[5].Value = "2";
+
+                    try
+                    {
+                        if (connection.State == ConnectionState.Open)
+                        {
+                            myCommand = new OleDbCommand(sSQL, connection);
+                            myCommand.Parameters.AddRange(oleDbParameters);
+                            myCommand.ExecuteNonQuery();
+
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        throw ex;
+                    }
+                }
+            }
+        }
+
+        private void var_OnVirEventDataChange(Variable sender)
+        {
+            string sAddr;
+            DateTime d;
+            string sContent;
+
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("事件设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                            // Only event definitions whose expression text contains the changed
+                            // variable's name are re-evaluated.
+                            if (v.Varway.Contains(sender.Name))
+                            {
+                                bool bFa = express.Parse(v.Varway);
+
+                                if (bFa)
+                                {
+                                    bool bIn = false;
+                                    object m = express.Evaluate(out bIn);
+                                    if (bIn)
+                                    {
+                                        if (m is bool)
+                                        {
+                                            if (Convert.ToBoolean(m))
+                                            {
+                                                // nCounter latches the event state. 0 means inactive
+                                                // and 99 means active. The Addr action fires only on
+                                                // the false→true edge, and the sType action only on
+                                                // true→false. Repeated evaluations with the same
+                                                // result therefore do not fire again.
+                                                if (v.nCounter == 0)
+                                                {
+                                                    sAddr = v.Addr;
+                                                    DealEvent(sAddr);
+                                                    v.nCounter = 99;
+                                                    v.Value = m;
+                                                    d = new DateTime();
+                                                    d = DateTime.Now;
+                                                    v.DateStamp = d;
+                                                    var_OnEventDataBaseChange(v, true);
+                                                }
+                                            }
+
+                                            else
+                                            {
+                                                if (v.nCounter == 99)
+                                                {
+                                                    v.nCounter = 0;
+                                                    sContent = v.sType;
+                                                    DealEvent(sContent);
+                                                    v.Value = m;
+                                                    d = new DateTime();
+                                                    d = DateTime.Now;
+                                                    v.DateStamp = d;
+                                                    var_OnEventDataBaseChange(v, false);
+                                                }
+                                            }
+                                        }
+                                        else
+                                        {
+                                            decimal dr;
+                                            if (decimal.TryParse(Convert.ToString(m), out dr))
+                                            {
+                                                if (Convert.ToDecimal(m) != 0)
+                                                {
+                                                    if (v.nCounter == 0)
+                                                    {
+                                                        sAddr = v.Addr;
+                                                        DealEvent(sAddr);
+                                                        v.nCounter = 99;
+                                                        v.Value = m;
+                                                        d = new DateTime();
+                                                        d = DateTime.Now;
+                                                        v.DateStamp = d;
+                                                        var_OnEventDataBaseChange(v, true);
+                                                    }
+                                                }
+                                                else
+                                                {
+                                                    if (v.nCounter == 99)
+                                                    {
+                                                        v.nCounter = 0;
+
+                                                        sContent = v.sType;
+                                                        DealEvent(sContent);
+                                                        v.Value = m;
+                                                        d = new DateTime();
+                                                        d = DateTime.Now;
+                                                        v.DateStamp = d;
+                                                        var_OnEventDataBaseChange(v, false);
+                                                    }
+                                                }
+                                            }
+                                        }
+
+                                    }
+                                }
+
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+
+
+        /// <summary>
+        /// 通过接受驱动变量改变事件，改变显示屏中相应图素的属性
+        /// 当变量的数值有改变时，判断显示屏中有哪些屏幕元素引用了这个变量,有引用该变量的图素则相应更改
+        /// </summary>
+        /// <param name="sender"></param>
+        private void var_OnVirDataChanged(Variable sender)
+        {
+            // Locks on the variable object so that two updates of the same variable do not
+            // interleave. The catch swallows any conversion error, leaving the remaining controls
+            // for this change without an update.
+            Monitor.Enter(sender);
+
+            try
+            {
+   
+            Variable var = sender;
+            foreach (EditForm f in editFormList)
+            {
+                //逐屏幕存放多组值
+                int nPanelCount = f.Controls[0].Controls.Count;
+                for (int t = 0; t < nPanelCount; t++)
+                {
+                    Control ctrl = f.Controls[0].Controls[t];
+                    Type type = ctrl.GetType();
+                    switch (type.Name)
+                    {
+                        case "TextBox":
+                            TextBox tb = (TextBox)ctrl;
+                            if (tb.bHaveAction)
+                            {
+                                //用户添加扩展属性表中的属性
+                                if (tb.textName != null)
+                                {
+                                    if (tb.textName.Equals(var.Name))
+                                    {
+                                        // Values with no '.' in their text go through the
+                                        // control's Format string. Values with a decimal point are
+                                        // shown as they are, so Format only shapes integers and
+                                        // other non-decimal text.
+                                        if (var.Value.ToString().IndexOf('.') < 0)
+                                        {
+                                            tb.Text = string.Format(tb.Format, var.Value);
+                                        }
+                                        else
+                                        {
+                                            tb.Text = var.Value.ToString();
+                                        }
+                                    }
+                                    else if (tb.textName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tb.textName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                tb.Text = ot.ToString();
+                                            }
+                                            else
+                                            {
+                                                if (ot.ToString().IndexOf('.') < 0)
+                                                {
+                                                    tb.Text = string.Format(tb.Format, ot);
+                                                }
+                                                else
+                                                {
+                                                    tb.Text = ot.ToString();
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (tb.xName != null)
+                                {
+                                    if (tb.xName.Equals(var.Name))
+                                    {
+                                        tb.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (tb.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tb.xName);
+                                        if (ot != null)
+                                        {
+                                            // Boolean results are ignored for position and size.
+                                            // Only numeric results move or resize the control.
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                tb.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (tb.yName != null)
+                                {
+                                    if (tb.yName.Equals(var.Name))
+                                    {
+                                        tb.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (tb.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tb.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                tb.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (tb.widthName != null)
+                                {
+                                    if (tb.widthName.Equals(var.Name))
+                                    {
+                                        tb.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (tb.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tb.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                tb.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (tb.heightName != null)
+                                {
+                                    if (tb.heightName.Equals(var.Name))
+                                    {
+                                        tb.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (tb.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tb.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                tb.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (tb.visibleName != null)
+                                {
+                                    //因为visiblename是布尔型表达式
+                                    if (tb.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            tb.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            // Non-boolean values count as true when nonzero.
+                                            // Convert.ToDecimal throws on non-numeric text, which
+                                            // ends the update through the catch.
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            tb.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (tb.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tb.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                tb.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                tb.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (tb.FillColorName != null)
+                                {
+                                    if (tb.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            // True shows newFillColor. False returns to
+                                            // oldFillColor, which OpenOneForm sets to the
+                                            // control's designed colour.
+                                            if (bm)
+                                            {
+                                                tb.BackColor = tb.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                tb.BackColor = tb.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                tb.BackColor = tb.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                tb.BackColor = tb.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (tb.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tb.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    tb.BackColor = tb.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    tb.BackColor = tb.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    tb.BackColor = tb.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    tb.BackColor = tb.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "RichTextBox":
+                            RichTextBox rtb = (RichTextBox)ctrl;
+                            if (rtb.bHaveAction)
+                            {
+                                if (rtb.textName != null)
+                                {
+                                    if (rtb.textName.Equals(var.Name))
+                                    {
+                                        if (var.Value.ToString().IndexOf('.') < 0)
+                                        {
+                                            rtb.Text = string.Format(rtb.Format, var.Value);
+                                        }
+                                        else
+                                        {
+                                            rtb.Text = var.Value.ToString();
+                                        }
+                                    }
+                                    else if (rtb.textName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rtb.textName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                rtb.Text = ot.ToString();
+                                            }
+                                            else
+                                            {
+                                                if (ot.ToString().IndexOf('.') < 0)
+                                                {
+                                                    rtb.Text = string.Format(rtb.Format, ot);
+                                                }
+                                                else
+                                                {
+                                                    rtb.Text = ot.ToString();
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                if (rtb.xName != null)
+                                {
+                                    if (rtb.xName.Equals(var.Name))
+                                    {
+                                        rtb.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rtb.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rtb.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rtb.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (rtb.yName != null)
+                                {
+                                    if (rtb.yName.Equals(var.Name))
+                                    {
+                                        rtb.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rtb.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rtb.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rtb.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (rtb.widthName != null)
+                                {
+                                    if (rtb.widthName.Equals(var.Name))
+                                    {
+                                        rtb.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rtb.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rtb.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rtb.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (rtb.heightName != null)
+                                {
+                                    if (rtb.heightName.Equals(var.Name))
+                                    {
+                                        rtb.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rtb.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rtb.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rtb.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (rtb.visibleName != null)
+                                {
+                                    //因为visiblename是布尔型表达式
+                                    if (rtb.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            rtb.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            rtb.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (rtb.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rtb.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                rtb.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                rtb.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (rtb.FillColorName != null)
+                                {
+                                    if (rtb.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                rtb.BackColor = rtb.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                rtb.BackColor = rtb.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                rtb.BackColor = rtb.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                rtb.BackColor = rtb.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (rtb.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rtb.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    rtb.BackColor = rtb.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    rtb.BackColor = rtb.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    rtb.BackColor = rtb.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    rtb.BackColor = rtb.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            break;
+
+                        case "Button":
+                            Button btn = (Button)ctrl;
+                            if (btn.bHaveAction)
+                            {
+                                if (btn.textName != null)
+                                {
+                                    if (btn.textName.Equals(var.Name))
+                                    {
+                                        if (var.Value.ToString().IndexOf('.') < 0)
+                                        {
+                                            btn.Text = string.Format(btn.Format, var.Value);
+                                        }
+                                        else
+                                        {
+                                            btn.Text = var.Value.ToString();
+                                        }
+                                    }
+                                    else if (btn.textName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(btn.textName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                btn.Text = ot.ToString();
+                                            }
+                                            else
+                                            {
+                                                if (ot.ToString().IndexOf('.') < 0)
+                                                {
+                                                    btn.Text = string.Format(btn.Format, ot);
+                                                }
+                                                else
+                                                {
+                                                    btn.Text = ot.ToString();
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                if (btn.xName != null)
+                                {
+                                    if (btn.xName.Equals(var.Name))
+                                    {
+                                        btn.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (btn.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(btn.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                btn.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (btn.yName != null)
+                                {
+                                    if (btn.yName.Equals(var.Name))
+                                    {
+                                        btn.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (btn.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(btn.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                btn.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (btn.widthName != null)
+                                {
+                                    if (btn.widthName.Equals(var.Name))
+                                    {
+                                        btn.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (btn.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(btn.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                btn.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (btn.heightName != null)
+                                {
+                                    if (btn.heightName.Equals(var.Name))
+                                    {
+                                        btn.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (btn.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(btn.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                btn.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (btn.visibleName != null)
+                                {
+                                    if (btn.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            btn.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            btn.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (btn.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(btn.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                btn.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                btn.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (btn.FillColorName != null)
+                                {
+                                    if (btn.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                btn.BackColor = btn.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                btn.BackColor = btn.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                btn.BackColor = btn.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                btn.BackColor = btn.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (btn.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(btn.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    btn.BackColor = btn.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    btn.BackColor = btn.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    btn.BackColor = btn.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    btn.BackColor = btn.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+
+                            }
+
+                            break;
+
+                        case "Lable":
+                            Lable lb = (Lable)ctrl;
+                            if (lb.bHaveAction)
+                            {
+                                if (lb.textName != null)
+                                {
+                                    if (lb.textName.Equals(var.Name))
+                                    {
+                                        if (var.Value.ToString().IndexOf('.') < 0)
+                                        {
+                                            lb.Text = string.Format(lb.Format, var.Value);
+                                        }
+                                        else
+                                        {
+                                            lb.Text = var.Value.ToString();
+                                        }
+                                    }
+                                    else if (lb.textName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lb.textName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                lb.Text = ot.ToString();
+                                            }
+                                            else
+                                            {
+                                                if (ot.ToString().IndexOf('.') < 0)
+                                                {
+                                                    lb.Text = string.Format(lb.Format, ot);
+                                                }
+                                                else
+                                                {
+                                                    lb.Text = ot.ToString();
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                                if (lb.xName != null)
+                                {
+                                    if (lb.xName.Equals(var.Name))
+                                    {
+                                        lb.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lb.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lb.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lb.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (lb.yName != null)
+                                {
+                                    if (lb.yName.Equals(var.Name))
+                                    {
+                                        lb.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lb.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lb.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lb.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (lb.widthName != null)
+                                {
+                                    if (lb.widthName.Equals(var.Name))
+                                    {
+                                        lb.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lb.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lb.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lb.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (lb.heightName != null)
+                                {
+                                    if (lb.heightName.Equals(var.Name))
+                                    {
+                                        lb.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lb.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lb.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lb.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (lb.visibleName != null)
+                                {
+                                    if (lb.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            lb.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            lb.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (lb.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lb.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                lb.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                lb.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (lb.FillColorName != null)
+                                {
+                                    if (lb.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                lb.BackColor = lb.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                lb.BackColor = lb.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                lb.BackColor = lb.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                lb.BackColor = lb.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (lb.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lb.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    lb.BackColor = lb.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    lb.BackColor = lb.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    lb.BackColor = lb.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    lb.BackColor = lb.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "PictureBox":
+                            PictureBox pb = (PictureBox)ctrl;
+                            if (pb.bHaveAction)
+                            {
+                                if (pb.xName != null)
+                                {
+                                    if (pb.xName.Equals(var.Name))
+                                    {
+                                        pb.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pb.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pb.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pb.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (pb.yName != null)
+                                {
+                                    if (pb.yName.Equals(var.Name))
+                                    {
+                                        pb.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pb.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pb.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pb.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (pb.widthName != null)
+                                {
+                                    if (pb.widthName.Equals(var.Name))
+                                    {
+                                        pb.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pb.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pb.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pb.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (pb.heightName != null)
+                                {
+                                    if (pb.heightName.Equals(var.Name))
+                                    {
+                                        pb.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pb.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pb.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pb.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (pb.visibleName != null)
+                                {
+                                    if (pb.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            pb.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            pb.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (pb.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pb.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                pb.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                pb.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            break;
+
+                        case "Lines":
+                            Lines lin = (Lines)ctrl;
+                            if (lin.bHaveAction)
+                            {
+                                if (lin.xName != null)
+                                {
+                                    if (lin.xName.Equals(var.Name))
+                                    {
+                                        lin.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lin.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lin.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lin.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (lin.yName != null)
+                                {
+                                    if (lin.yName.Equals(var.Name))
+                                    {
+                                        lin.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lin.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lin.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lin.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (lin.widthName != null)
+                                {
+                                    if (lin.widthName.Equals(var.Name))
+                                    {
+                                        lin.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lin.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lin.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lin.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    //改变大小要重载
+                                    lin.Invalidate();
+                                }
+                                if (lin.heightName != null)
+                                {
+                                    if (lin.heightName.Equals(var.Name))
+                                    {
+                                        lin.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (lin.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lin.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                lin.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    //改变大小要重载
+                                    lin.Invalidate();
+                                }
+
+                                if (lin.visibleName != null)
+                                {
+                                    if (lin.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            lin.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            lin.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (lin.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lin.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                lin.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                lin.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (lin.FillColorName != null)
+                                {
+                                    if (lin.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                lin.LineColor = lin.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                lin.LineColor = lin.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                lin.LineColor = lin.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                lin.LineColor = lin.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (lin.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(lin.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    lin.LineColor = lin.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    lin.LineColor = lin.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    lin.LineColor = lin.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    lin.LineColor = lin.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            break;
+
+                        case "Bezier":
+                            Bezier bez = (Bezier)ctrl;
+                            if (bez.bHaveAction)
+                            {
+                                if (bez.xName != null)
+                                {
+                                    if (bez.xName.Equals(var.Name))
+                                    {
+                                        bez.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (bez.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(bez.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                bez.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (bez.yName != null)
+                                {
+                                    if (bez.yName.Equals(var.Name))
+                                    {
+                                        bez.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (bez.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(bez.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                bez.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (bez.widthName != null)
+                                {
+                                    if (bez.widthName.Equals(var.Name))
+                                    {
+                                        bez.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (bez.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(bez.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                bez.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    bez.Invalidate();
+                                }
+                                if (bez.heightName != null)
+                                {
+                                    if (bez.heightName.Equals(var.Name))
+                                    {
+                                        bez.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (bez.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(bez.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                bez.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    bez.Invalidate();
+                                }
+
+                                if (bez.visibleName != null)
+                                {
+                                    if (bez.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bez.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            bez.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (bez.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(bez.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bez.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                bez.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (bez.FillColorName != null)
+                                {
+                                    if (bez.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                bez.LineColor = bez.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                bez.LineColor = bez.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                bez.LineColor = bez.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                bez.LineColor = bez.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (bez.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(bez.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    bez.LineColor = bez.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    bez.LineColor = bez.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    bez.LineColor = bez.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    bez.LineColor = bez.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            break;
+
+                        case "Arc":
+                            Arc arc = (Arc)ctrl;
+                            if (arc.bHaveAction)
+                            {
+                                if (arc.xName != null)
+                                {
+                                    if (arc.xName.Equals(var.Name))
+                                    {
+                                        arc.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (arc.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(arc.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                arc.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (arc.yName != null)
+                                {
+                                    if (arc.yName.Equals(var.Name))
+                                    {
+                                        arc.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (arc.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(arc.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                arc.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (arc.widthName != null)
+                                {
+                                    if (arc.widthName.Equals(var.Name))
+                                    {
+                                        arc.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (arc.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(arc.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                arc.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    arc.Invalidate();
+                                }
+                                if (arc.heightName != null)
+                                {
+                                    if (arc.heightName.Equals(var.Name))
+                                    {
+                                        arc.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (arc.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(arc.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                arc.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    arc.Invalidate();
+                                }
+
+                                if (arc.visibleName != null)
+                                {
+                                    if (arc.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            arc.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            arc.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (arc.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(arc.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                arc.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                arc.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (arc.FillColorName != null)
+                                {
+                                    if (arc.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                arc.LineColor = arc.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                arc.LineColor = arc.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                arc.LineColor = arc.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                arc.LineColor = arc.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (arc.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(arc.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    arc.LineColor = arc.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    arc.LineColor = arc.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    arc.LineColor = arc.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    arc.LineColor = arc.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+
+                            }
+
+                            break;
+                        case "Pie":
+                            Pie pie = (Pie)ctrl;
+                            if (pie.bHaveAction)
+                            {
+                                if (pie.xName != null)
+                                {
+                                    if (pie.xName.Equals(var.Name))
+                                    {
+                                        pie.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pie.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pie.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pie.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (pie.yName != null)
+                                {
+                                    if (pie.yName.Equals(var.Name))
+                                    {
+                                        pie.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pie.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pie.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pie.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (pie.widthName != null)
+                                {
+                                    if (pie.widthName.Equals(var.Name))
+                                    {
+                                        pie.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pie.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pie.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pie.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    pie.Invalidate();
+                                }
+                                if (pie.heightName != null)
+                                {
+                                    if (pie.heightName.Equals(var.Name))
+                                    {
+                                        pie.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pie.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pie.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pie.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    pie.Invalidate();
+                                }
+
+                                if (pie.visibleName != null)
+                                {
+                                    if (pie.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            pie.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            pie.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (pie.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pie.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                pie.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                pie.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (pie.angleName != null)
+                                {
+                                    if (pie.angleName.Equals(var.Name))
+                                    {
+                                        // SweepAngle follows the variable in degrees, so a value
+                                        // of 90 draws a quarter pie.
+                                        pie.SweepAngle = Convert.ToSingle(var.Value);
+                                    }
+                                    else if (pie.angleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pie.angleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pie.SweepAngle = Convert.ToSingle(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (pie.FillColorName != null)
+                                {
+                                    if (pie.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                pie.FillColor = pie.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                pie.FillColor = pie.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                pie.FillColor = pie.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                pie.FillColor = pie.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (pie.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pie.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    pie.FillColor = pie.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    pie.FillColor = pie.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    pie.FillColor = pie.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    pie.FillColor = pie.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+
+                            }
+
+                            break;
+
+                        case "Polygon":
+                            Polygon pol = (Polygon)ctrl;
+                            if (pol.bHaveAction)
+                            {
+                                if (pol.xName != null)
+                                {
+                                    if (pol.xName.Equals(var.Name))
+                                    {
+                                        pol.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pol.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pol.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pol.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (pol.yName != null)
+                                {
+                                    if (pol.yName.Equals(var.Name))
+                                    {
+                                        pol.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pol.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pol.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pol.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (pol.widthName != null)
+                                {
+                                    if (pol.widthName.Equals(var.Name))
+                                    {
+                                        pol.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pol.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pol.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pol.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    pol.Invalidate();
+                                }
+                                if (pol.heightName != null)
+                                {
+                                    if (pol.heightName.Equals(var.Name))
+                                    {
+                                        pol.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (pol.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pol.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                pol.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    pol.Invalidate();
+                                }
+
+                                if (pol.visibleName != null)
+                                {
+                                    if (pol.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            pol.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            pol.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (pol.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pol.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                pol.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                pol.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (pol.FillColorName != null)
+                                {
+                                    if (pol.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                pol.FillColor = pol.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                pol.FillColor = pol.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                pol.FillColor = pol.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                pol.FillColor = pol.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (pol.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(pol.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    pol.FillColor = pol.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    pol.FillColor = pol.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    pol.FillColor = pol.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    pol.FillColor = pol.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            break;
+
+                        case "Ellipse":
+                            Ellipse ell = (Ellipse)ctrl;
+                            if (ell.bHaveAction)
+                            {
+                                if (ell.xName != null)
+                                {
+                                    if (ell.xName.Equals(var.Name))
+                                    {
+                                        ell.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (ell.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(ell.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                ell.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (ell.yName != null)
+                                {
+                                    if (ell.yName.Equals(var.Name))
+                                    {
+                                        ell.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (ell.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(ell.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                ell.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (ell.widthName != null)
+                                {
+                                    if (ell.widthName.Equals(var.Name))
+                                    {
+                                        ell.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (ell.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(ell.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                ell.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    ell.Invalidate();
+                                }
+                                if (ell.heightName != null)
+                                {
+                                    if (ell.heightName.Equals(var.Name))
+                                    {
+                                        ell.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (ell.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(ell.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                ell.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    ell.Invalidate();
+                                }
+
+                                if (ell.visibleName != null)
+                                {
+                                    if (ell.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            ell.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            ell.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (ell.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(ell.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                ell.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                ell.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (ell.FillColorName != null)
+                                {
+                                    if (ell.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                ell.FillColor = ell.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                ell.FillColor = ell.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                ell.FillColor = ell.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                ell.FillColor = ell.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (ell.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(ell.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    ell.FillColor = ell.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    ell.FillColor = ell.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    ell.FillColor = ell.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    ell.FillColor = ell.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            break;
+
+                        case "Rectangles":
+                            Rectangles rec = (Rectangles)ctrl;
+                            if (rec.bHaveAction)
+                            {
+                                if (rec.xName != null)
+                                {
+                                    if (rec.xName.Equals(var.Name))
+                                    {
+                                        rec.Left = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rec.xName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rec.xName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rec.Left = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                                if (rec.yName != null)
+                                {
+                                    if (rec.yName.Equals(var.Name))
+                                    {
+                                        rec.Top = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rec.yName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rec.yName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rec.Top = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (rec.widthName != null)
+                                {
+                                    if (rec.widthName.Equals(var.Name))
+                                    {
+                                        rec.Width = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rec.widthName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rec.widthName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rec.Width = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    rec.Invalidate();
+                                }
+                                if (rec.heightName != null)
+                                {
+                                    if (rec.heightName.Equals(var.Name))
+                                    {
+                                        rec.Height = Convert.ToInt32(var.Value);
+                                    }
+                                    else if (rec.heightName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rec.heightName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rec.Height = Convert.ToInt32(ot);
+                                            }
+                                        }
+                                    }
+                                    rec.Invalidate();
+                                }
+
+                                if (rec.visibleName != null)
+                                {
+                                    if (rec.visibleName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            rec.isVisible = Convert.ToBoolean(var.Value);
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            rec.isVisible = bm;
+                                        }
+
+                                    }
+                                    else if (rec.visibleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rec.visibleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                rec.isVisible = Convert.ToBoolean(ot);
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                rec.isVisible = bm;
+                                            }
+                                        }
+                                    }
+                                }
+
+                                if (rec.FillColorName != null)
+                                {
+                                    if (rec.FillColorName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                rec.FillColor = rec.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                rec.FillColor = rec.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                rec.FillColor = rec.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                rec.FillColor = rec.oldFillColor;
+                                            }
+                                        }
+
+                                    }
+                                    else if (rec.FillColorName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rec.FillColorName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    rec.FillColor = rec.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    rec.FillColor = rec.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    rec.FillColor = rec.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    rec.FillColor = rec.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "RotaryImage":
+                            RotaryImage rio = (RotaryImage)ctrl;                          
+                            if (rio.bHaveAction)
+                            {
+                                if (rio.rotateName != null)
+                                {
+                                    if (rio.rotateName.Equals(var.Name))
+                                    {
+                                        // The bound value sets the rotation angle.
+                                        rio.angle = Convert.ToSingle(var.Value);
+                                    }
+                                    else if (rio.rotateName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(rio.rotateName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                rio.angle = Convert.ToSingle(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+
+                            break;
+
+                        case "Switch":
+                            Switch sw = (Switch)ctrl;
+                            if (sw.bHaveAction)
+                            {
+                                if (sw.LinkName != null)
+                                {
+
+                                }
+                            }
+
+                            break;
+
+                        case "Led":
+                            Led led = (Led)ctrl;
+                            if (led.bHaveAction)
+                            {
+                                if (led.LedName != null)
+                                {
+                                    if (led.LedName.Equals(var.Name))
+                                    {
+                                        if (var.Valuetype == TypeCode.Boolean)
+                                        {
+                                            bool bm = Convert.ToBoolean(var.Value);
+                                            if (bm)
+                                            {
+                                                led.FillColor = led.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                led.FillColor = led.oldFillColor;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (bm)
+                                            {
+                                                led.FillColor = led.newFillColor;
+                                            }
+                                            else
+                                            {
+                                                led.FillColor = led.oldFillColor;
+                                            }
+                                        }
+                                    }
+                                    else if (led.LedName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(led.LedName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+                                                bool bm = Convert.ToBoolean(ot);
+                                                if (bm)
+                                                {
+                                                    led.FillColor = led.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    led.FillColor = led.oldFillColor;
+                                                }
+                                            }
+                                            else
+                                            {
+                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
+                                                if (bm)
+                                                {
+                                                    led.FillColor = led.newFillColor;
+                                                }
+                                                else
+                                                {
+                                                    led.FillColor = led.oldFillColor;
+                                                }
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "Scale":
+                            Scale scale = (Scale)ctrl;
+                            if (scale.bHaveAction)
+                            {
+                                if (scale.ScaleName != null)
+                                {
+                                    if (scale.ScaleName.Equals(var.Name))
+                                    {
+                                        // Gauges ignore boolean values. They only take numbers.
+                                        if (var.Value is bool)
+                                        {
+                                        }
+                                        else
+                                        {
+                                            scale.Value = Convert.ToDouble(var.Value);
+                                        }
+                                    }
+                                    else if (scale.ScaleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(scale.ScaleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                scale.Value = Convert.ToDouble(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "Meter":
+                            Meter mer = (Meter)ctrl;
+                            if (mer.bHaveAction)
+                            {
+                                if (mer.ScaleName != null)
+                                {
+                                    if (mer.ScaleName.Equals(var.Name))
+                                    {
+                                        if( var.Value is bool )
+                                        {
+                                        }
+                                        else
+                                        {
+                                            mer.Value = Convert.ToDouble(var.Value);
+                                        }
+                                    }
+                                    else if (mer.ScaleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(mer.ScaleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                mer.Value = Convert.ToDouble(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "Curve":
+                            Curve curv = (Curve)ctrl;
+
+                            if (curv.bHaveAction)
+                            {
+                                if (curv.ScaleName != null)
+                                {
+                                    if (curv.ScaleName.Equals(var.Name))
+                                    {
+                                        if (var.Value is bool)
+                                        {
+                                        }
+                                        else
+                                        {
+                                            // Each change adds one point to the curve, so the
+                                            // curve's spacing follows the update rate, not
+                                            // wall-clock time.
+                                            curv.AddPoint(Convert.ToSingle(var.Value));
+                                        }
+                                    }
+                                    else if (curv.ScaleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(curv.ScaleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                curv.AddPoint(Convert.ToSingle(ot));
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "Temperature":
+                            Temperature.Temperature tem = (Temperature.Temperature)ctrl;
+
+                            if (tem.bHaveAction)
+                            {
+                                if (tem.ScaleName != null)
+                                {
+                                    if (tem.ScaleName.Equals(var.Name))
+                                    {
+                                        if (var.Value is bool)
+                                        {
+                                        }
+                                        else
+                                        {
+                                            tem.Value = Convert.ToSingle(var.Value);
+                                        }
+                                    }
+                                    else if (tem.ScaleName.Contains(var.Name))
+                                    {
+                                        object ot = ExpressValue(tem.ScaleName);
+                                        if (ot != null)
+                                        {
+                                            if ((ot is bool))
+                                            {
+
+                                            }
+                                            else
+                                            {
+                                                tem.Value = Convert.ToSingle(ot);
+                                            }
+                                        }
+                                    }
+                                }
+                            }
+                            break;
+
+                        case "AlarmList":
+                            AlarmList ala = (AlarmList)ctrl;
+                            foreach (virtualForm service in DeviceFormList)
+                            {
+                                if (service.Text.Contains("报警设备"))
+                                {
+                                    foreach (DeviceManage dev in service.DeviceList)
+                                    {
+                                        foreach (Variable v in dev.AllVarList)
+                                        {
+                                            // Alarms are evaluated while the screens are updated,
+                                            // once for every AlarmList control. With two AlarmList
+                                            // controls, the alarm expressions are evaluated twice
+                                            // per change, but the 0/66 latch still writes one row
+                                            // per edge.
+                                            if (v.Varway.Contains(var.Name))
+                                            {
+                                                bool bFa = express.Parse(v.Varway);
+
+                                                if (bFa)
+                                                {
+                                                    bool bIn = false;
+                                                    object m = express.Evaluate(out bIn);
+                                                    if (bIn)
+                                                    {
+                                                        if (m is bool)
+                                                        {
+                                                            bool bm = Convert.ToBoolean(m);
+                                                            DateTime d = new DateTime();
+                                                            d = DateTime.Now;
+                                                            v.DateStamp = d;
+                                                            // The alarm list gets an entry on every evaluation.
+                                                            // The database row is written only on edges, with
+                                                            // nCounter 0 = clear and 66 = active.
+                                                            ala.AddToList(v.Addr,v.Name, v.DateStamp.ToString(), v.Description, v.sType, bm);
+                                                            if (bm)
+                                                            {
+                                                                if (v.nCounter == 0)
+                                                                {
+                                                                    v.nCounter = 66;
+                                                                    var_OnAlarmDataBaseChange(v, bm);
+                                                                }
+                                                            }
+                                                            else
+                                                            {
+                                                                if (v.nCounter == 66)
+                                                                {
+                                                                    v.nCounter = 0;
+                                                                    var_OnAlarmDataBaseChange(v, bm);
+                                                                }
+                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            decimal dr;
+                                                            if (decimal.TryParse(Convert.ToString(m), out dr))
+                                                            {
+                                                                bool bv = Convert.ToDecimal(m) == 0 ? false : true;
+
+                                                                DateTime d = new DateTime();
+                                                                d = DateTime.Now;
+                                                                v.DateStamp = d;
+                                                                ala.AddToList(v.Addr, v.Name, v.DateStamp.ToString(), v.Description, v.sType, bv);
+                                                                if (bv)
+                                                                {
+                                                                    if (v.nCounter == 0)
+                                                                    {
+                                                                        v.nCounter = 66;
+                                                                        var_OnAlarmDataBaseChange(v, bv);
+                                                                    }
+                                                                }
+                                                                else
+                                                                {
+                                                                    if (v.nCounter == 66)
+                                                                    {
+                                                                        v.nCounter = 0;
+                                                                        var_OnAlarmDataBaseChange(v, bv);
+                                                                    }
+                                                                }
+
+                                                            }
+                                                        }
+
+                                                    }
+                                                }
+
+                                            }
+
+                                        }
+                                    }
+
+                                }
+                            }
+
+                            break;
+
+                         default:
+                            break;
+                         }//end switch
+
+                     }
+
+               }     
+
+            }
+            catch
+            {
+                
+            }
+            Monitor.Exit(sender);
+        }
+        public System.TypeCode VT2TypeCode(System.Runtime.InteropServices.VarEnum vevt)
+        {
+            switch (vevt)
+            {
+                case VarEnum.VT_I1: return System.TypeCode.SByte;
+                case VarEnum.VT_I2: return System.TypeCode.Int16;
+                case VarEnum.VT_I4: return System.TypeCode.Int32;
+                case VarEnum.VT_I8: return System.TypeCode.Int64;
+                case VarEnum.VT_UI1: return System.TypeCode.Byte;
+                case VarEnum.VT_UI2: return System.TypeCode.UInt16;
+                case VarEnum.VT_UI4: return System.TypeCode.UInt32;
+                case VarEnum.VT_UI8: return System.TypeCode.UInt64;
+                case VarEnum.VT_R4: return System.TypeCode.Single;
+                case VarEnum.VT_R8: return System.TypeCode.Double;
+                case VarEnum.VT_BSTR: return System.TypeCode.String;
+                case VarEnum.VT_BOOL: return System.TypeCode.Boolean;
+                case VarEnum.VT_DATE: return System.TypeCode.DateTime;
+                case VarEnum.VT_DECIMAL: return System.TypeCode.Decimal;
+                // Currency values are mapped to Double.
+                case VarEnum.VT_CY: return System.TypeCode.Double;
+                default: return System.TypeCode.Object;
+            }
+        }
+
+        // inset or delete the alarm dataBase record.
+        private void var_OnAlarmDataBaseChange(Variable var, bool bFa)
+        {
+            string sSQL ;
+
+            OleDbParameter[] oleDbParameters;
+
+            OleDbCommand myCommand;
+
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("数据库设备"))
+                {
+                    sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
+                    oleDbParameters = new OleDbParameter[6];
+                    oleDbParameters[0] = new OleDbParameter("@名称", OleDbType.VarChar, 255);
+                    oleDbParameters[0].Value = var.Name;
+                    oleDbParameters[1] = new OleDbParameter("@参数值", OleDbType.VarChar, 50);
+                    oleDbParameters[1].Value = var.Varway;
+                    oleDbParameters[2] = new OleDbParameter("@时间", OleDbType.VarChar, 50);
+                    oleDbParameters[2].Value = var.DateStamp.ToString();
+
+                    oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar, 255);
+                    // The alarm ID and type are stored together in one text field.
+                    oleDbParameters[3].Value = "报警ID" + var.Addr + ":" + var.sType;
+
+                    if (bFa)
+                    {
+                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4].Value = "报警发生:" + var.Description;
+                    }
+                    else
+                    {
+                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4].Value = "报警消失:" + var.Description;
+                    }
+
+                    oleDbParameters[5] = new OleDbParameter("@类型", OleDbType.VarChar, 50);
+                    oleDbParameters[5].Value = "3";
+
+                    try
+                    {
+                        if (connection.State == ConnectionState.Open)
+                        {
+                            myCommand = new OleDbCommand(sSQL, connection);
+                            myCommand.Parameters.AddRange(oleDbParameters);
+                            myCommand.ExecuteNonQuery();
+
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        throw ex;
+                    }
+                }
+            }
+        }
+
+        //inset or delete the dataBase record by timer.
+        private void var_OnDataBaseTimerChange(Variable var)
+        {
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("数据库设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                            
+                            if (v.Addr.Contains("定时存储"))
+                            {
+                                if (v.Name.Contains(var.Name))
+                                {
+                                    if (v.Varway == "" || v.Varway == " ")
+                                    {
+                                        v.Varway = "1000";
+                                      
+                                    }
+                                    else
+                                    {
+
+                                        Regex rex = new Regex("^[-+]?[0-9]+[.]?[0-9]*([eE][-+]?[0-9]+)?$");
+                                        Match ma = rex.Match(v.Varway);
+                                        if (ma.Success)
+                                        {
+                                            int time = Convert.ToInt32(v.Varway);
+                                            v.nCounter++;
+                                            // Timed storage counts 10 ms virTimer ticks, and
+                                            // Varway holds the period in milliseconds. With Varway
+                                            // "1000", a row is written on the 100th tick (100 × 10
+                                            // ≥ 1000), about once a second. Convert.ToInt32 is
+                                            // used here, so a decimal period that passed the
+                                            // regex, such as "500.5", would throw.
+                                            if (v.nCounter * 10 >= time)
+                                            {
+                                                v.nCounter = 0;
+                                                insert2DataBase(var, v);
+                                            }
+
+                                        }
+                                    }
+                                }                            
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        //虚拟设备的监控器
+        private void virTimer_Tick(object sender, EventArgs e)
+        {
+            foreach (virtualForm service in DeviceFormList)
+            {
+                if (service.Text.Contains("虚拟设备")||service.Text.Contains("OPC设备"))
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                           
+                            // Timed storage is checked on every tick for both virtual and OPC
+                            // variables, before the OPC skip below. Periodic logging therefore
+                            // works for OPC tags too.
+                            var_OnDataBaseTimerChange(v);
+                            if (service.Text.Contains("OPC设备"))
+                            {
+                                continue;
+                            }
+                            v.nCounter++;
+                            // MTime is in milliseconds and each tick is 10 ms. With MTime 500, the
+                            // variable refreshes screens, events and storage on every 50th tick.
+                            // OPC variables skip this step because their updates come from the
+                            // server's DataChanged callback.
+                            if ( v.nCounter*10 >= v.MTime)
+                            {
+                                v.nCounter = 0;
+                                var_OnVirDataChanged(v);
+                                var_OnVirEventDataChange(v);
+                                var_OnDataBaseDataChange(v);
+                            }
+
+                        }
+                    }
+                }
+            }
+        }
+
+
+        
+        private void OpenSolution()
+        {
+            OpenFileDialog fileDialog = new OpenFileDialog();
+            fileDialog.Title = "打开工程文件";
+            fileDialog.InitialDirectory = "";
+            fileDialog.FileName = "";
+            fileDialog.Filter = "DALTEDOR Files (*.daltedor)|*.daltedor";//打开的工程文件以".daltedor"结尾
+
+            if (fileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)//选择是否是当前要打开的工程，true则是
+            {
+                String fileNameAndPath = fileDialog.FileName; //工程的绝对路径是完全路径
+                myProjectFullName = fileNameAndPath;//myProjectFullName是全项目的工程名
+                myProjectPath = new FileInfo(fileNameAndPath).DirectoryName;    //先截取fileNameAndPath的目录名称，再截取文件名 
+                // The trailing separator lets screen, control and device file names be appended
+                // directly.
+                myProjectPath += "\\";  //在myProjectPath后加上"\\"，方便读取文件
+                String projectName = new FileInfo(fileNameAndPath).Name; //截取projectName，截取fileNameAndPath的文件名称
+                string _projectName = "";
+                if (projectName.Contains(".daltedor"))//projectName里包含".daltedor"则执行截取
+                {
+                    // Removes the five characters of ".daltedor".
+                    _projectName = projectName.Substring(0, projectName.Length - 5);//截取工程名，截掉".daltedor"
+                    openTreeSolution(fileNameAndPath);
+
+                    try//该try..catch，目的是读取启动画面名称    
+                    {
+                        string fileName = myProjectPath + "first.form";//从根目录下读取first.form的form文件内容
+                        using (FileStream fs = new FileStream(fileName, FileMode.Open))//实例化fs
+                        {
+                            BinaryFormatter bf = new BinaryFormatter();//实例化bf，作用是串行化，通过fs、Stream流文件类来读取
+                            // The binder limits what the start screen file can contain to a plain
+                            // string.
+                            bf.Binder = new FirstFormBinder();
+                            MainFirstForm = (string)bf.Deserialize(fs);//MainFirstForm是启动画面的名称
+                            fs.Close();//fs关闭
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        MessageBox.Show("Exception:" + ex.ToString(), "载入启动画面错误!");
+                        return;
+                    }
+                    // If the named start screen is not found, the first loaded screen is shown
+                    // instead.
+                    if (editFormList.Count > 0)
+                    {
+                        bool bFind = false;
+
+                        foreach (EditForm f in editFormList)
+                        {
+                            if (f.Text.Equals(MainFirstForm))
+                            {
+                                bFind = true;
+                                m_editWindow = f;
+                                break;
+                            }
+                        }
+                        if (bFind)
+                        {
+                            m_editWindow.Show();                            
+                            m_editWindow.BringToFront();
+                            // Drivers only start once a screen is shown. If there are no screens,
+                            // the method returns first and nothing connects.
+                            ConnnectDriver();
+                        }
+                        else
+                        {
+                            if (editFormList.Count > 0)
+                            {
+                                m_editWindow = editFormList[0];
+                                    m_editWindow.Show();
+                                    m_editWindow.BringToFront();
+                             
+                                ConnnectDriver();
+                            }
+                        }
+                    }
+                    else
+                    {
+                        MessageBox.Show("Exception:没有监控画面", "没有发现监控画面错误!");
+                        return;
+                    }
+                    // Each control form is ordered once before the 20 ms timer starts running
+                    // them.
+                    if (controlFormList.Count > 0)
+                    {
+                        foreach (FBDForm f in controlFormList)
+                        {
+                            sort(f);
+                        }
+
+                        FBDTimer = new Timer();
+                        FBDTimer.Interval = 20; //每20ms循环运行控制策略
+                        FBDTimer.Enabled = true;
+                        FBDTimer.Tick += new EventHandler(FBDTimer_Tick);
+                        FBDTimer.Start();
+                    }
+                }
+                else
+                {
+                    MessageBox.Show("没有发现工程文件");
+                }
+            }
+            else
+            {
+                // Cancelling the file dialog disposes the main form.
+                base.Dispose();
+            }
+            fileDialog.Dispose();//释放fileDialog对象
+        }
+
+        //Cfg
+        private void sort(FBDForm SelectedFBD)
+        {
+            int count = 0;
+            tempList.Clear();
+            SelectedFBD.ControlDrawArea.OrderList.Clear();
+            count = SelectedFBD.ControlDrawArea.ObjList.Count();
+            for (int i = 0; i < count; i++)
+            {
+                if (SelectedFBD.ControlDrawArea.ObjList[i].ObjectType == GlobalParam.ObjectType.FBObject)
+                {
+                    FBObject temp = (FBObject)SelectedFBD.ControlDrawArea.ObjList[i];
+                    SelectedFBD.ControlDrawArea.OrderList.Add(temp);
+                }
+                else if (SelectedFBD.ControlDrawArea.ObjList[i].ObjectType == GlobalParam.ObjectType.Connection)
+                {
+                    Connection t = (Connection)SelectedFBD.ControlDrawArea.ObjList[i];
+                    tempList.Add(t);
+                }
+            }
+
+            int m, n;
+            object tempObject;
+            bool pd = false;
+            n = 1;
+            // pd stays true after a pass with no swap, which ends the sort early. Each pass n
+            // leaves the n largest ExecuteOrder values at the end.
+            while (n < SelectedFBD.ControlDrawArea.OrderList.Count && !pd)
+            {
+                pd = true;
+                for (m = 0; m < SelectedFBD.ControlDrawArea.OrderList.Count - n; m++)
+                {
+                    if (((FBObject)SelectedFBD.ControlDrawArea.OrderList[m]).ExecuteOrder > ((FBObject)SelectedFBD.ControlDrawArea.OrderList[m + 1]).ExecuteOrder)
+                    {
+                        pd = false;
+                        tempObject = (FBObject)SelectedFBD.ControlDrawArea.OrderList[m];
+                        SelectedFBD.ControlDrawArea.OrderList[m] = SelectedFBD.ControlDrawArea.OrderList[m + 1];
+                        SelectedFBD.ControlDrawArea.OrderList[m + 1] = tempObject;
+                    }
+                }
+                n++;
+            }
+
+            for (int i = 0; i < tempList.Count; i++)
+            {
+                SelectedFBD.ControlDrawArea.OrderList.Add(tempList[i]);
+            }
+            // ObjList is cleared and refilled so that PLCSIMURUN, which indexes OrderList by
+            // ObjList's count, sees both lists in the same order.
+            SelectedFBD.ControlDrawArea.ObjList.RemoveAll();
+
+            for (int i = 0; i < SelectedFBD.ControlDrawArea.OrderList.Count; i++)
+            {
+                SelectedFBD.ControlDrawArea.ObjList.AddObject((DrawObject)SelectedFBD.ControlDrawArea.OrderList[i]);
+            }
+
+        }
+
+        //Cfg
+        //运行控制器
+        private void FBDTimer_Tick(object sender, EventArgs e)
+        {
+            PLCSIMURUN();
+        }
+
+
+        private object ExpressValue(string sExpress)
+        {
+            bool bFa = express.Parse(sExpress);
+
+            if (bFa)
+            {
+                bool bIn = false;
+                object m = express.Evaluate(out bIn);
+                if (bIn)
+                {
+                    return m;                    
+                }
+            }        
+            return null;
+        }
+
+        //根据变量对象，获值
+        private object GetValueByName(string name)
+        {
+            //按表达式查找
+            foreach (virtualForm service in DeviceFormList)
+            {
+                foreach (DeviceManage dev in service.DeviceList)
+                {
+                    // Alarm, event and database devices are not process variables and are left out
+                    // of name lookup.
+                    if (dev.DeviceName.Contains("报警设备") || dev.DeviceName.Contains("事件设备") || dev.DeviceName.Contains("数据库设备"))
+                    {
+                        continue;
+                    }
+                    foreach (Variable v in dev.AllVarList)
+                    {
+                        if (v.Name.Equals(name))
+                        {
+                            return v.Value;
+                        }
+                        else if (name.Contains(v.Name))
+                        {
+                            object ot = ExpressValue(name);
+                            if (ot != null)
+                            {
+                                if ((ot is bool))
+                                {
+                                    if (Convert.ToBoolean(ot))
+                                    {
+                                        return 1;
+                                    }
+                                    else
+                                    {
+                                        return 0;
+                                    }
+                                }
+                                else
+                                {
+                                    return ot;
+                                }
+                            }
+                            else
+                            {
+                                return null;
+                            }
+                        }
+                    }
+                }
+            }                
+            return null;
+        }
+        
+        //Cfg
+        private void PLCSIMURUN()
+        {
+            //函数块系统计算
+            foreach (FBDForm f in controlFormList)
+            {
+                int count = f.ControlDrawArea.ObjList.Count();
+                for (int i = 0; i < count; i++)
+                {
+                    // The loop bound comes from ObjList, but indexing is into OrderList. This
+                    // depends on sort having rebuilt ObjList from OrderList, so both lists have
+                    // the same length and order.
+                    if (((iScadaFBD.DrawObject)f.ControlDrawArea.OrderList[i]).ObjectType == GlobalParam.ObjectType.FBObject) //ObjectType==0 为FBObject函数对象,ObjectType==1 为Connections对象
+                    {
+                        //函数块
+                        //模拟处理
+                            iScadaFBD.FBObject o = (FBObject)f.ControlDrawArea.OrderList[i];
+
+                            //读值函数
+                            //Cfg
+                        if (o.FBType == GlobalParam.FBType.AI || o.FBType == GlobalParam.FBType.DI || o.FBType == GlobalParam.FBType.VARIN)
+                        {
+                            //变量赋值
+                            iScadaFBD.OutNodeObject outNodeRead = (OutNodeObject)o.OutNodeList[0];
+                            //Cfg
+                            object var = GetValueByName(outNodeRead.Owner);
+                            if (var != null)
+                            {
+                                outNodeRead.CurrentValue = var.ToString();
+                            }
+                        }
+                        //常数
+                        //Cfg
+                        if (o.FBType == GlobalParam.FBType.DCONST || o.FBType == GlobalParam.FBType.ACONST)
+                        {
+                            iScadaFBD.OutNodeObject outPutStr = (OutNodeObject)o.OutNodeList[0];
+                            if (outPutStr.Owner != "")
+                            {
+                                // A constant's value is the text in Owner. A numeric literal such
+                                // as "-1.5e3" is used as is. Any other text makes the output "0".
+                                // The continue skips the rest of the loop body for numeric
+                                // constants.
+                                Regex rex = new Regex("^[-+]?[0-9]+[.]?[0-9]*([eE][-+]?[0-9]+)?$");
+                                Match ma = rex.Match(outPutStr.Owner);
+                                if (ma.Success)
+                                {
+                                    outPutStr.CurrentValue = outPutStr.Owner;
+                                    continue;
+                                }                                
+                                outPutStr.CurrentValue ="0";
+                            }
+                        }
+                        else //写值函数
+                        {
+                            //Cfg
+                            int ConCount = o.AttachConnections.Count;
+                            for (int j = 0; j < ConCount; j++)
+                            {
+                                iScadaFBD.Connection t = (Connection)o.AttachConnections[j];
+                                iScadaFBD.FBObject From = t.AttachFromFB;
+                                iScadaFBD.FBObject To = t.AttachToFB;
+                                //同一个FNC内部链接
+                                if (From.ObjName == o.ObjName)
+                                {
+                                    continue;
+                                }
+                                iScadaFBD.OutNodeObject tempOn = (OutNodeObject)From.OutNodeList[t.AttachFromNode];
+                                iScadaFBD.InNodeObject tempIn = (InNodeObject)To.InNodeList[t.AttachToNode];
+                                // Values move as strings. Each block parses them again with
+                                // Convert, so a non-numeric string from a variable makes the
+                                // Convert call throw on this timer tick.
+                                tempIn.CurrentValue = tempOn.CurrentValue;
+                            }
+
+                            switch (o.FBType)
+                            {
+                                //Cfg
+                                case GlobalParam.FBType.AND: //与
+                                    iScadaFBD.InNodeObject in1C = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject in2C = (InNodeObject)o.InNodeList[1];
+                                    // An input counts as unset while its CurrentValue is empty.
+                                    // Until both inputs have a value, the output keeps whatever it
+                                    // had before.
+                                    if (in1C.CurrentValue != "" && in2C.CurrentValue != "")
+                                    {
+                                        int Cv1 = Convert.ToInt32(in1C.CurrentValue);
+                                        int Cv2 = Convert.ToInt32(in2C.CurrentValue);
+                                        int Cvalue = Cv1 & Cv2;
+                                        iScadaFBD.OutNodeObject outputC = (OutNodeObject)o.OutNodeList[0];
+                                        outputC.CurrentValue = Cvalue.ToString();
+                                    }
+                                    break;
+                                    //Cfg
+                                case GlobalParam.FBType.ADD: //加
+                                    iScadaFBD.InNodeObject innAddC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmAddC = (InNodeObject)o.InNodeList[1];
+                                    if (innAddC.CurrentValue != "" && inmAddC.CurrentValue != "")
+                                    {
+                                        double Altertemp = Convert.ToDouble(innAddC.CurrentValue);
+                                        double Alterresult = Convert.ToDouble(inmAddC.CurrentValue);
+                                        double AddValue = Altertemp + Alterresult;
+                                        iScadaFBD.OutNodeObject outputAdd = (OutNodeObject)o.OutNodeList[0];
+                                        outputAdd.CurrentValue = AddValue.ToString();
+                                    }
+                                    break;
+                                    //Cfg
+                                case GlobalParam.FBType.SUB: //减
+                                    iScadaFBD.InNodeObject innSubC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmSubC = (InNodeObject)o.InNodeList[1];
+                                    if (innSubC.CurrentValue != "" && inmSubC.CurrentValue != "")
+                                    {
+                                        double Suptemp = Convert.ToDouble(innSubC.CurrentValue);
+                                        double Supresult = Convert.ToDouble(inmSubC.CurrentValue);
+                                        double SubValue = Suptemp - Supresult;
+                                        iScadaFBD.OutNodeObject outputSub = (OutNodeObject)o.OutNodeList[0];
+                                        outputSub.CurrentValue = SubValue.ToString();
+                                    }
+                                    break;
+                                    //Cfg
+                                case GlobalParam.FBType.MUL: //乘
+                                    iScadaFBD.InNodeObject innMulC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmMulC = (InNodeObject)o.InNodeList[1];
+                                    if (innMulC.CurrentValue != "" && inmMulC.CurrentValue != "")
+                                    {
+                                        double Multemp = Convert.ToDouble(innMulC.CurrentValue);
+                                        double Mulresult = Convert.ToDouble(inmMulC.CurrentValue);
+                                        double MulValue = Multemp * Mulresult;
+                                        iScadaFBD.OutNodeObject outputMul = (OutNodeObject)o.OutNodeList[0];
+                                        outputMul.CurrentValue = MulValue.ToString();
+                                    }
+                                    break;
+                                    //Cfg
+                                case GlobalParam.FBType.DIV: //除
+                                    iScadaFBD.InNodeObject innDivC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmDivC = (InNodeObject)o.InNodeList[1];
+                                    if (innDivC.CurrentValue != "" && inmDivC.CurrentValue != "")
+                                    {
+                                        double Divtemp = Convert.ToDouble(innDivC.CurrentValue);
+                                        double Divresult = Convert.ToDouble(inmDivC.CurrentValue);
+                                        double DivValue = 0;
+                                        // A zero divisor yields 0 instead of infinity.
+                                        if (Divresult != 0)
+                                            DivValue = Divtemp / Divresult;
+                                        iScadaFBD.OutNodeObject outputDiv = (OutNodeObject)o.OutNodeList[0];
+                                        outputDiv.CurrentValue = DivValue.ToString();
+                                    }
+                                    break;
+                                    //Cfg
+                                case GlobalParam.FBType.NOT: //非
+                                    iScadaFBD.InNodeObject in1A0 = (InNodeObject)o.InNodeList[0];
+                                    if (in1A0.CurrentValue != "")
+                                    {
+                                        int tempA0 = Convert.ToInt32(in1A0.CurrentValue);
+                                        int t = 0;
+                                        if (tempA0 == 0)
+                                            t = 1;
+                                        else t = 0;
+                                        iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
+                                        outputA0.CurrentValue = t.ToString();
+                                    }
+                                    break;
+                                    //Cfg
+                                case GlobalParam.FBType.OR: //或
+                                    iScadaFBD.InNodeObject in1A1 = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject in1A2 = (InNodeObject)o.InNodeList[1];
+                                    if (in1A1.CurrentValue != "" && in1A2.CurrentValue != "")
+                                    {
+                                        int temp1 = Convert.ToInt32(in1A1.CurrentValue);
+                                        int temp2 = Convert.ToInt32(in1A2.CurrentValue);
+                                        int tr = temp1 | temp2;
+                                        iScadaFBD.OutNodeObject psrc = (OutNodeObject)o.OutNodeList[0];
+                                        psrc.CurrentValue = tr.ToString();
+                                    }
+                                    break;
+                                    //Cfg
+                                case GlobalParam.FBType.COMPARE: //比较
+                                    iScadaFBD.InNodeObject in1 = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject in2 = (InNodeObject)o.InNodeList[1];
+                                    if (in1.CurrentValue != "" && in2.CurrentValue != "")
+                                    {
+                                        double temp1 = Convert.ToDouble(in1.CurrentValue);
+                                        double temp2 = Convert.ToDouble(in2.CurrentValue);
+                                        if (temp1 > temp2)
+                                        {
+                                            iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
+                                            outputA0.CurrentValue = "1";
+                                            iScadaFBD.OutNodeObject outputA1 = (OutNodeObject)o.OutNodeList[1];
+                                            outputA1.CurrentValue = "0";
+                                            iScadaFBD.OutNodeObject outputA2 = (OutNodeObject)o.OutNodeList[2];
+                                            outputA2.CurrentValue = "0";
+                                        }
+                                        if (temp1 < temp2)
+                                        {
+                                            iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
+                                            outputA0.CurrentValue = "0";
+                                            iScadaFBD.OutNodeObject outputA1 = (OutNodeObject)o.OutNodeList[1];
+                                            outputA1.CurrentValue = "0";
+                                            iScadaFBD.OutNodeObject outputA2 = (OutNodeObject)o.OutNodeList[2];
+                                            outputA2.CurrentValue = "1";
+                                        }
+                                        // The equality test truncates both values to int. For 1.2
+                                        // and 1.7, the "less" pattern is written first and then
+                                        // overwritten by this "equal" pattern. For 2.0 and 2.0
+                                        // only this block applies.
+                                        if ((int)temp1 == (int)temp2)
+                                        {
+                                            iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
+                                            outputA0.CurrentValue = "0";
+                                            iScadaFBD.OutNodeObject outputA1 = (OutNodeObject)o.OutNodeList[1];
+                                            outputA1.CurrentValue = "1";
+                                            iScadaFBD.OutNodeObject outputA2 = (OutNodeObject)o.OutNodeList[2];
+                                            outputA2.CurrentValue = "0";
+                                        }
+                                    }
+                                    break;
+
+                                case GlobalParam.FBType.ALT: //修正
+                                    iScadaFBD.InNodeObject innAltC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmAltC = (InNodeObject)o.InNodeList[1];
+                                    if (innAltC.CurrentValue != "" && inmAltC.CurrentValue != "")
+                                    {
+                                        double Alt = Convert.ToDouble(innAltC.CurrentValue);
+                                        double Alter = Convert.ToDouble(inmAltC.CurrentValue);
+                                        // Math.Pow(in2, in1), so the second input is the base.
+                                        // With in1=2 and in2=3 the output is 9.
+                                        double AltValue = Math.Pow(Alter, Alt);
+                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                        outputAlt.CurrentValue = AltValue.ToString();
+                                    }
+                                    break;
+                                case GlobalParam.FBType.PRO: //处理
+                                    iScadaFBD.InNodeObject innProC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmProC = (InNodeObject)o.InNodeList[1];
+                                    if (innProC.CurrentValue != "" && inmProC.CurrentValue != "")
+                                    {
+                                        double Pbr = Convert.ToDouble(innProC.CurrentValue);
+                                        double Prm = Convert.ToDouble(inmProC.CurrentValue);
+                                        // Math.Log(in1, in2): in1 is the value and in2 the base.
+                                        // With 8 and 2 the output is 3.
+                                        double PrValue = Math.Log(Pbr, Prm);
+                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                        outputAlt.CurrentValue = PrValue.ToString();
+                                    }
+                                    break;
+
+
+                                case GlobalParam.FBType.SQRT: //平方根
+                                    iScadaFBD.InNodeObject innSqrC = (InNodeObject)o.InNodeList[0];
+                                    if (innSqrC.CurrentValue != "")
+                                    {
+                                        double Sqr = Convert.ToDouble(innSqrC.CurrentValue);
+                                        double SqrValue;
+                                        // A negative input leaves the previous output unchanged.
+                                        if (Sqr >= 0)
+                                        {
+                                            SqrValue = Math.Sqrt(Sqr);
+                                            iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                            outputAlt.CurrentValue = SqrValue.ToString();
+                                        }
+                                    }
+                                    break;
+                                case GlobalParam.FBType.ABS: //绝对值
+                                    iScadaFBD.InNodeObject innAbsC = (InNodeObject)o.InNodeList[0];
+                                    if (innAbsC.CurrentValue != "")
+                                    {
+                                        double Abs = Convert.ToDouble(innAbsC.CurrentValue);
+                                        double AbsValue;
+                                        AbsValue = Math.Abs(Abs);
+                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                        outputAlt.CurrentValue = AbsValue.ToString();
+                                    }
+                                    break;
+                                case GlobalParam.FBType.SIN: //正弦
+                                    iScadaFBD.InNodeObject innSinC = (InNodeObject)o.InNodeList[0];
+                                    if (innSinC.CurrentValue != "")
+                                    {
+                                        double Sin = Convert.ToDouble(innSinC.CurrentValue);
+                                        double SinValue;
+                                        SinValue = Math.Sin(Sin);
+                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                        outputAlt.CurrentValue = SinValue.ToString();
+                                    }
+                                    break;
+                                case GlobalParam.FBType.COS: //余弦
+                                    iScadaFBD.InNodeObject innCosC = (InNodeObject)o.InNodeList[0];
+                                    if (innCosC.CurrentValue != "")
+                                    {
+                                        double Cos = Convert.ToDouble(innCosC.CurrentValue);
+                                        double CosValue;
+                                        CosValue = Math.Cos(Cos);
+                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                        outputAlt.CurrentValue = CosValue.ToString();
+                                    }
+                                    break;
+                                case GlobalParam.FBType.UP: //上升
+                                        iScadaFBD.InNodeObject innUpC = (InNodeObject)o.InNodeList[0];
+                                        iScadaFBD.InNodeObject inmUpPC = (InNodeObject)o.InNodeList[1];
+                                        if (innUpC.CurrentValue != "" && inmUpPC.CurrentValue != "")
+                                        {
+                                            decimal UpTemp = Convert.ToDecimal(innUpC.CurrentValue);
+                                            int UpTimes = Convert.ToInt32(inmUpPC.CurrentValue);
+                                            if (UpTimes > 0)
+                                            {
+                                                innUpC.UpStream ++;
+                                                // UpStream counts 20 ms FBD ticks, and the second
+                                                // input is the delay in milliseconds. With 100 ms,
+                                                // the first input is copied to the output on every
+                                                // 5th tick. A delay of 0 or less resets the count
+                                                // and leaves the output unchanged.
+                                                if (innUpC.UpStream *20 >= UpTimes)
+                                                {
+                                                    innUpC.UpStream = 0;
+                                                    iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                                    outputAlt.CurrentValue = UpTemp.ToString();
+                                                }
+                                            }
+                                            else
+                                            {
+                                                innUpC.UpStream = 0;
+                                            }
+                                        }
+                                    break;
+                                case GlobalParam.FBType.PULSE: //上升脉冲
+                                        iScadaFBD.InNodeObject innPuC = (InNodeObject)o.InNodeList[0];
+                                        iScadaFBD.InNodeObject inmPuC = (InNodeObject)o.InNodeList[1];
+                                        if (innPuC.CurrentValue != "" && inmPuC.CurrentValue != "")
+                                        {
+                                            int PuTemp = Convert.ToInt32(innPuC.CurrentValue);
+                                            int PuTimes = Convert.ToInt32(inmPuC.CurrentValue);
+                                            if (PuTemp > 0 && PuTimes > 0)
+                                            {
+                                                innPuC.UpStream ++;
+                                                // PULSE compares UpStream directly with the second
+                                                // input, so that input is a number of 20 ms ticks,
+                                                // not milliseconds. With 5, the output goes to "1"
+                                                // after 5 ticks of positive input. Once "1", it is
+                                                // only set back to "0" when the input or the count
+                                                // drops to 0 or below.
+                                                if (innPuC.UpStream >= PuTimes)
+                                                {
+                                                    innPuC.UpStream = 0;
+                                                    iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                                    outputAlt.CurrentValue = "1";
+                                                }
+                                            }
+                                            else
+                                            {
+                                                innPuC.UpStream = 0;
+                                                iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                                outputAlt.CurrentValue = "0";
+                                            }
+                                        }
+                                    break;
+                                case GlobalParam.FBType.TON: //延时上升
+                                    iScadaFBD.InNodeObject innCtiC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmCtiC = (InNodeObject)o.InNodeList[1];
+                                    if (innCtiC.CurrentValue != "" && inmCtiC.CurrentValue != "")
+                                    {
+                                        int Ctitemp = Convert.ToInt32(innCtiC.CurrentValue);
+                                        int Ctiresult = Convert.ToInt32(inmCtiC.CurrentValue);
+                                        if (Ctitemp > 0 && Ctiresult > 0)
+                                        {
+                                            innCtiC.UpStream ++;
+                                            // With a delay of 100 ms, the output becomes "1" on
+                                            // the 5th tick of positive input. UpStream is not
+                                            // reset while the input stays positive, so it keeps
+                                            // counting and the output stays "1".
+                                            if (innCtiC.UpStream*20 >= Ctiresult)
+                                            {
+                                                iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                                outputAlt.CurrentValue = "1";
+                                            }
+                                        }
+                                        else
+                                        {
+                                            innCtiC.UpStream = 0;
+                                            iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                            outputAlt.CurrentValue = "0";
+                                        }
+                                    }
+                                    break;
+                                case GlobalParam.FBType.TOF: //延时下降
+                                    iScadaFBD.InNodeObject innCtdC = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject inmCtdC = (InNodeObject)o.InNodeList[1];
+                                    if (innCtdC.CurrentValue != "" && inmCtdC.CurrentValue != "")
+                                    {
+                                        int Ctdtemp = Convert.ToInt32(innCtdC.CurrentValue);
+                                        int Ctdresult = Convert.ToInt32(inmCtdC.CurrentValue);
+                                        // The inverse of TON. The output is "1" while the input is
+                                        // positive. It drops to "0" once the input has been 0 or
+                                        // less for the delay, for example 5 ticks for 100 ms.
+                                        if (Ctdtemp <= 0 && Ctdresult > 0)
+                                        {
+                                            innCtdC.UpStream ++;
+                                            if (innCtdC.UpStream*20 >= Ctdresult)
+                                            {
+                                                iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                                outputAlt.CurrentValue = "0";
+                                            }
+                                        }
+                                        else
+                                        {
+                                            innCtdC.UpStream = 0;
+                                            iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                            outputAlt.CurrentValue = "1";
+                                        }
+                                    }
+                                    break;
+
+                                case GlobalParam.FBType.PID: //PID控制器
+                                    iScadaFBD.InNodeObject PIn1 = (InNodeObject)o.InNodeList[0];
+                                    iScadaFBD.InNodeObject PIn2 = (InNodeObject)o.InNodeList[1];
+                                    iScadaFBD.InNodeObject PIn3 = (InNodeObject)o.InNodeList[2];
+                                    iScadaFBD.InNodeObject PIn4 = (InNodeObject)o.InNodeList[3];
+                                    iScadaFBD.InNodeObject PIn5 = (InNodeObject)o.InNodeList[4];
+                                    if (PIn1.CurrentValue != "" && PIn2.CurrentValue != "" && PIn3.CurrentValue != "" && PIn4.CurrentValue != "" && PIn5.CurrentValue != "")
+                                    {
+                                        double Pa = Convert.ToDouble(PIn1.CurrentValue);
+                                        double Pb = Convert.ToDouble(PIn2.CurrentValue);
+                                        //比例
+                                        double Pp = Convert.ToDouble(PIn3.CurrentValue);
+                                        //积分
+                                        double Pi = Convert.ToDouble(PIn4.CurrentValue);
+                                        //微分
+                                        double Pd = Convert.ToDouble(PIn5.CurrentValue);
+                                        double Pp1 = 0;//误差，用于微分
+                                        double Pr = 0;
+                                        Pr = Pb - Pa;
+                                        // SumError only grows and is never reset here, so the
+                                        // integral term keeps state for as long as the runtime
+                                        // runs.
+                                        PIn1.SumError = PIn1.SumError + Pr;
+                                        // Difference of the two stored errors, taken before
+                                        // LastError is moved into PrevError. Changing the order of
+                                        // these three lines changes what the derivative term sees.
+                                        Pp1 = PIn1.LastError - PIn1.PrevError;
+                                        PIn1.PrevError = PIn1.LastError;
+                                        PIn1.LastError = Pr;
+                                        // PID output = Kp·e + Ki·Σe + Kd·(LastError − PrevError),
+                                        // with e = in2 − in1. The derivative uses the two errors
+                                        // from before this one, so it lags one tick. With Kp=1,
+                                        // Ki=0.1, Kd=0, setpoint 10 and measured 8, the first tick
+                                        // gives e=2, Σe=2 and output 2.2.
+                                        double Presult = Pp * Pr + Pi * PIn1.SumError + Pd * Pp1;
+                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
+                                        outputAlt.CurrentValue = Presult.ToString();
+                                    }
+                                    break;
+
+                                case GlobalParam.FBType.READTYPE:    //读型
+                                	break;
+                                case GlobalParam.FBType.PV_OUT: //PV_Out（过程参考）
+                                	break;
+                                case GlobalParam.FBType.CTU: //Count CTU-加计数器
+                                	break;
+                                case GlobalParam.FBType.CTD: //Count CTD-减计数器
+                                	break;
+                                default:
+                                    break;
+                            }
+
+                            //写值函数
+                            //变量赋值
+                            //Cfg
+                            if (o.FBType == GlobalParam.FBType.AO || o.FBType == GlobalParam.FBType.DO)
+                            {
+                                iScadaFBD.InNodeObject inputStr = (InNodeObject)o.InNodeList[0];
+                                iScadaFBD.OutNodeObject outputStr = (OutNodeObject)o.OutNodeList[0];
+                                outputStr.CurrentValue = inputStr.CurrentValue;
+
+                                // AO/DO blocks pass their input straight through and then write it
+                                // to the named variable. Variables on OPC devices are also written
+                                // to the server.
+                                string str = outputStr.CurrentValue;
+                                WriteValueByName(outputStr.Owner, str);
+                            }
+                            //Cfg
+                            if (o.FBType == GlobalParam.FBType.DDISPLAY || o.FBType == GlobalParam.FBType.ADISPLAY)
+                            {
+                                iScadaFBD.InNodeObject inputStr = (InNodeObject)o.InNodeList[0];
+                                iScadaFBD.OutNodeObject outputStr = (OutNodeObject)o.OutNodeList[0];
+                                outputStr.CurrentValue = inputStr.CurrentValue;
+                            }                                
+                        }
+                    }
+                }
+            }
+
+        }
+
+        //Cfg
+        //写变量赋值函数
+        private bool WriteValueByName(string name,string var)
+        {
+            //按变量名查找
+            if (name.IndexOf('.') < 0)
+            {
+                foreach (virtualForm service in DeviceFormList)
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        if (dev.DeviceName.Contains("报警设备") || dev.DeviceName.Contains("事件设备") || dev.DeviceName.Contains("数据库设备"))
+                        {
+                            continue;
+                        }
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                            if (v.Name.Equals(name))
+                            {
+                                v.Value = var;
+                                if (dev.DeviceName.Contains("OPC设备"))
+                                {
+                                    WriteToOPC(v, dev, var);
+                                }
+
+                                return true;
+                            }
+                        }
+                    }
+                }
+            }
+            else
+            {
+                //按表达式查找
+                foreach (virtualForm service in DeviceFormList)
+                {
+                    foreach (DeviceManage dev in service.DeviceList)
+                    {
+                        if (dev.DeviceName.Contains("报警设备") || dev.DeviceName.Contains("事件设备") || dev.DeviceName.Contains("数据库设备"))
+                        {
+                            continue;
+                        }
+                        foreach (Variable v in dev.AllVarList)
+                        {
+                            if (v.Name.Equals(name))
+                            {
+                                v.Value = var;
+                                if (dev.DeviceName.Contains("OPC设备"))
+                                {
+                                    WriteToOPC(v, dev, var);
+                                }
+                                return true;
+                            }
+                        }
+                    }
+                }
+            }
+            return false;
+        }
+          
+        private void Form1_Load(object sender, EventArgs e)
+        {
+            OpenSolution();         
+        }
+        private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
+        {
+            CloseDriver();
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.dockPanel1 = new DockPanel();
+            this.SuspendLayout();
+            // 
+            // dockPanel1
+            // 
+            this.dockPanel1.ActiveAutoHideContent = null;
+            this.dockPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.dockPanel1.Font = new System.Drawing.Font("Microsoft Sans Serif", 12F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.World);
+            this.dockPanel1.Location = new System.Drawing.Point(0, 0);
+            this.dockPanel1.Name = "dockPanel1";
+            this.dockPanel1.Size = new System.Drawing.Size(700, 434);
+            this.dockPanel1.TabIndex = 0;
+            // 
+            // MainForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(700, 434);
+            this.Controls.Add(this.dockPanel1);
+            this.IsMdiContainer = true;
+            this.Name = "MainForm";
+            this.Text = "MainRun";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
+            this.Load += new System.EventHandler(this.Form1_Load);
+            this.ResumeLayout(false);
+
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace iScadaFBD
+{
+	/// <summary>
+	/// TON功能块
+	/// </summary>
+	[Serializable]
+    public class TON_FB: FBObject
+    {
+        /// <summary>
+        /// Creates a block with a digital input in row 1, a TIME input in row 2 and one
+        /// digital-named output.
+        /// </summary>
+        public TON_FB(Point point, DrawArea drawArea)
+		{
+			//根据鼠标拖动位置确定矩形框（包围盒）
+            ObjName = drawArea.CreateObjName();
+            InCount = 2;
+            OutCount = 1;
+
+			//根据鼠标位置确定功能块所在矩形框的大小和位置
+			int width = 100;
+			// Two input rows give a height of 64.
+			int height = 40+8*Math.Max(InCount,OutCount)+8*(Math.Max(InCount,OutCount)-1);
+			FBRect=new Rectangle(point.X,point.Y,width,height);
+
+            FBType = GlobalParam.FBType.TON;
+			// The node numbers fix the rows, so IN_D must stay 1 and TIME must stay 2.
+			InNodeObject objINDNode = new InNodeObject(FBRect, 1, "IN_D");
+            InNodeList.Add(objINDNode);
+			InNodeObject objValueNode = new InNodeObject(FBRect, 2, "TIME");
+            InNodeList.Add(objValueNode);
+			OutNodeObject objOutNode = new OutNodeObject(FBRect, 1, "OUT_D");
+            OutNodeList.Add(objOutNode);
+        }
+
+        public override void Draw(Graphics g, DrawArea drawArea)
+		{
+            DrawBackground(InCount, OutCount, g);
+			
+			//绘制输入节点
+			for(int i = 0; i <InNodeList.Count; i++)
+			{
+				InNodeObject objInNode = (InNodeObject)InNodeList[i];
+				// Copies the current block rectangle into the node so it follows a moved block.
+				objInNode.FBRect = FBRect;
+				objInNode.Draw(g,drawArea);
+			}
+			//绘制输出节点
+			OutNodeObject objOutNode = (OutNodeObject)OutNodeList[0];
+			objOutNode.FBRect = FBRect;
+			objOutNode.Draw(g,drawArea);
+        }
+    }
+}
