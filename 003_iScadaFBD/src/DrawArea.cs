@@ -289,6 +289,8 @@ namespace iScadaFBD
 			{
 				ControlPaint.DrawGrid(e.Graphics, ClientRectangle, gridSize, BackColor);
 			}
+			// Blocks, frame and wire preview are shifted by the scroll position, as ScalePoint assumes.
+			e.Graphics.TranslateTransform(AutoScrollPosition.X / M_Scalef, AutoScrollPosition.Y / M_Scalef);
 			//画功能块
 			if(objList != null)
 			{
@@ -917,13 +919,14 @@ namespace iScadaFBD
 		{
 			//自动生成该功能块的名字
 			int i = 1;
-			// One pass over the list in stored order. Example: with AND1 and AND2 stored in that
-			// order, the counter goes 1 to 2 to 3 and the result is AND3.
+			// The scan restarts after every hit, so the result is the lowest number not in use,
+			// whatever order the list is in. Example: with AND2 and AND1 stored, the result is AND3.
 			for(int j=0; j<=this.ObjList.Count()-1; j++)
 			{
 				if(this.ObjList[j].ObjName == ActivedFBType.ToString()+i.ToString())
 				{
 					i ++;
+					j = -1;
 				}
 			}
 

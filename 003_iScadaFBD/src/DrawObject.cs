@@ -906,7 +906,7 @@ namespace iScadaFBD
                     this.flagA = true;
                     this.flagB = false;
                 }
-                if (startPoint.X > endPoint.X)
+                if (startPoint.X >= endPoint.X)
                 {
                     mid0 = attachFromFB.FBRect.Right + 15;
                     mid1 = (attachFromFB.FBRect.Bottom + attachToFB.FBRect.Top) / 2;
