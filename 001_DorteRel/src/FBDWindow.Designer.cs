@@ -92,7 +92,6 @@ namespace DorteRel
             System.Windows.Forms.TreeNode treeNode37 = new System.Windows.Forms.TreeNode("高级功能块", new System.Windows.Forms.TreeNode[] {
             treeNode35,
             treeNode36});
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(FBDWindow));
             this.treeView1 = new System.Windows.Forms.TreeView();
             this.imageList1 = new System.Windows.Forms.ImageList(this.components);
             this.SuspendLayout();
@@ -213,7 +212,9 @@ namespace DorteRel
             // 
             // imageList1
             // 
-            this.imageList1.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageList1.ImageStream")));
+            // The two tree images are blank placeholders.
+            this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16));
+            this.imageList1.Images.Add(new System.Drawing.Bitmap(16, 16));
             this.imageList1.TransparentColor = System.Drawing.Color.Transparent;
             this.imageList1.Images.SetKeyName(0, "Contro.bmp");
             this.imageList1.Images.SetKeyName(1, "Reference.ico");
@@ -223,7 +224,6 @@ namespace DorteRel
             this.ClientSize = new System.Drawing.Size(171, 496);
             this.Controls.Add(this.treeView1);
             this.HideOnClose = true;
-            this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.Name = "FBDWindow";
             this.ShowHint = WeifenLuo.WinFormsUI.Docking.DockState.DockLeft;
             this.TabText = "控制策略";

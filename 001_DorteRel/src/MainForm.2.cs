@@ -10,12 +10,12 @@ using System.Xml;
 using Host;
 using WeifenLuo.WinFormsUI.Docking;
 using Basic;
+using JaldaLix;
 
 namespace DorteRel
 {
     public partial class MainForm : System.Windows.Forms.Form
     {
-        private System.ComponentModel.IContainer components = null;
         private HostSurfaceManager _hostSurfaceManager = null;
         private HostControl activeHostControl = null;
         private List<HostControl> hcList = new List<HostControl>();
@@ -25,6 +25,7 @@ namespace DorteRel
         private string myProjectFullName = "";
         private XmlDocument mXDoc = new XmlDocument();
         private List<OPCDriver> OPCList = new List<OPCDriver>();
+        private static List<virtualForm> DeviceFormList = new List<virtualForm>();
         private bool bDirty = false;
         private bool bPaste = false;
         private bool bMoreComponentSeected = false;
@@ -122,10 +123,10 @@ namespace DorteRel
             if (editFormList.Count > 0)  //when the EditForm is opened
             {
                 // The editor surface is found by walking the first child three levels down from
-                // the edit window. This only works while that nesting holds and each level has at
+                // the current edit window, if there is one. This only works while that nesting holds and each level has at
                 // least one child; otherwise the indexer throws. The count of controls at that
                 // depth decides whether the editing commands are offered.
-                if (m_editWindow.Controls[0].Controls[0].Controls[0].Controls.Count > 0) //when there are controls on the EditForm
+                if (m_editWindow != null && m_editWindow.Controls[0].Controls[0].Controls[0].Controls.Count > 0) //when there are controls on the EditForm
                 {
                     Undo.Enabled = true;
                     Redo.Enabled = true;
@@ -434,7 +435,7 @@ namespace DorteRel
         /// <summary>
         /// This maps a block name from the logic tree onto the block type that the drawing area
         /// will place next. The name must match exactly, including case. A name with no match
-        /// leaves the previous type in place. Null resets the type to FB_NONE.
+        /// leaves the previous type in place. Null resets the type to POINTER.
         /// </summary>
         protected void GetActivedFBType(string s)
         {
@@ -447,114 +448,114 @@ namespace DorteRel
                 // Every test below runs even after a match is found. Each tested name is compared
                 // for equality, so at most one distinct type is assigned.
                 if (s == null)
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_NONE;
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.POINTER;
                 if (s == "CMP")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_CMP;//CMP
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.CMP;//CMP
                 if (s == "AND")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_AND;//AND
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.AND;//AND
                 if (s == "NOT")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_NOT;//NOT
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.NOT;//NOT
                 if (s == "CND")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_CND;//CND
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.CND;//CND
                 if (s == "OR")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_OR;//OR
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.OR;//OR
                 
                 if (s == "DC")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_DC;//DC
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.DC;//DC
                 if (s == "RS")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_RS;//DC RS
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.RS;//DC RS
                 if (s == "SR")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_SR;//DC SR
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.SR;//DC SR
                 if (s == "TP")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_TP;//DC TP
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.TP;//DC TP
 
                 if (s == "BFI")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_BFI;//BFI
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.BFI;//BFI
                 if (s == "BFO")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_BFO;//BFO
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.BFO;//BFO
                 if (s == "PEG")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_PEG;//PEG
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.PEG;//PEG
                 if (s == "NEG")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_NEG;//NEG
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.NEG;//NEG
 
                 if (s == "TON")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_TON;//TON
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.TON;//TON
                 if (s == "TOF")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_TOF;//TOF
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.TOF;//TOF
                 if (s == "AI")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_AI;//AI
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.AI;//AI
                 if (s == "AO")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_AO;//AO
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.AO;//AO
                 if (s == "DI")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_DI;//DI
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.DI;//DI
                 if (s == "DO")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_DO;//DO
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.DO;//DO
 
                 if (s == "CALC")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_CALC;//CALC
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.CALC;//CALC
                 if (s == "PID")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_PID;//PID
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.PID;//PID
                 if (s == "XFR")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_XFR;//XFR
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.XFR;//XFR
                 if (s == "ADD")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_ADD;//ADD
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.ADD;//ADD
                 if (s == "SUB")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_SUB;//SUB
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.SUB;//SUB
                 if (s == "MUL")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_MUL;//MUL
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.MUL;//MUL
                 if (s == "DIV")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_DIV;//DIV
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.DIV;//DIV
 
                 if (s == "MAI")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_MAI;//MAI
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.MAI;//MAI
                 if (s == "MAO")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_MAO;//MAO
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.MAO;//MAO
                 if (s == "MDI")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_MDI;//MDI
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.MDI;//MDI
                 if (s == "MDO")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_MDO;//MDO
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.MDO;//MDO
 
                 if (s == "SIN")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_SIN;//SIN
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.SIN;//SIN
                 if (s == "COS")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_COS;//COS
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.COS;//COS
                 if (s == "TAN")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_TAN;//TAN
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.TAN;//TAN
                 if (s == "COT")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_COT;//COT
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.COT;//COT
                 if (s == "POW")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_POW;//POW
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.POW;//POW
                 if (s == "LOG")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_LOG;//LOG
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.LOG;//LOG
                 if (s == "COUNTER")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_COUNTER;//COUNTER
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.COUNTER;//COUNTER
                 if (s == "TIMER")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_TIMER;//TIMER
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.TIMER;//TIMER
 
                 if (s == "PID")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_PID;//PID
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.PID;//PID
                 if (s == "GPC")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_GPC;//GPC
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.GPC;//GPC
                 if (s == "MPC")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_MPC;//MPC
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.MPC;//MPC
                 if (s == "FUZZY")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_FUZZY;//FUZZY
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FUZZY;//FUZZY
                 if (s == "NNET")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_NNET;//NNET
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.NNET;//NNET
                 if (s == "ABS")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_ABS;//ABS
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.ABS;//ABS
                 if (s == "SQR")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_SQR;//SQR
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.SQR;//SQR
                 if (s == "PI")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_PI;//PI
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.PI;//PI
                 if (s == "AI_IN")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_AI_IN;//AI_IN
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.AI_IN;//AI_IN
                 if (s == "AO_OUT")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_AO_OUT;//AO_OUT
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.AO_OUT;//AO_OUT
                 if (s == "DI_IN")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_DI_IN;//DI_IN
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.DI_IN;//DI_IN
                 if (s == "DO_OUT")
-                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.FB_DO_OUT;//DO_OUT
+                    frmControl.ControlDrawArea.ActivedFBType = iScadaFBD.GlobalParam.FBType.DO_OUT;//DO_OUT
             }
 
         }

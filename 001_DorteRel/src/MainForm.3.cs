@@ -8,6 +8,7 @@ using Library;
 using Meters;
 using Temperature;
 using Host;
+using JaldaLix;
 namespace DorteRel
 {
     public partial class MainForm : Form

@@ -37,11 +37,13 @@ namespace DorteRel
                 m_editWindow.Show(this.dockPanel1);
 
 			_hostSurfaceManager.ActiveDesignSurface = activeHostControl.HostSurface;
+			bActiveIForm = 1;
 
 			// A handler is attached for each new surface and never detached here, so every open
 			// design surface keeps reporting selection changes.
 			activeHostControl.HostSurface._selectionService.SelectionChanged += new EventHandler(_selectionService_SelectionChanged);
 			m_editWindow.Activated += new EventHandler(m_editWindow_Activated);
+			m_editWindow.DockStateChanged += new EventHandler(m_editWindow_DockStateChanged);
 
 
 			// Only a template named exactly "UserControl" is looked up; if mXDoc has no such
@@ -214,6 +216,26 @@ namespace DorteRel
                     // NewOneForm sets it as the only child.
                     activeHostControl = (HostControl)m_editWindow.Controls[0];
                     bActiveIForm = 1;
+                    break;
+                }
+            }
+        }
+        //编辑窗口被关闭或删除时触发此事件
+        private void m_editWindow_DockStateChanged(object sender, System.EventArgs e)
+        {
+            // A closed or deleted screen stops being the current one: the edit commands move to
+            // another shown screen, or to none.
+            EditForm form = (EditForm)sender;
+            if (form != m_editWindow || (form.DockState != DockState.Hidden && form.DockState != DockState.Unknown))
+                return;
+            m_editWindow = null;
+            activeHostControl = null;
+            foreach (EditForm editForm in editFormList)
+            {
+                if (editForm.DockState != DockState.Hidden && editForm.DockState != DockState.Unknown)
+                {
+                    m_editWindow = editForm;
+                    activeHostControl = (HostControl)m_editWindow.Controls[0];
                     break;
                 }
             }

@@ -1427,7 +1427,7 @@ namespace DorteRel
 						if ( m_Led.LedName == null ) m_Led.LedName = "";			
 						
 						//脚本
-						actionGrid.Item.Add("填充色","" + m_Led.LedName , false, "颜色","填充色",true);
+						actionGrid.Item.Add("填充色", m_Led.LedName == "" ? "" : "#" + m_Led.LedName + "#" + m_Led.newFillColor.ToArgb() + "#", false, "颜色","填充色",true);
 						cp = actionGrid.Item[actionGrid.Item.Count-1];
 						cp.OnClick += new UICustomEventEditor.OnClick(CustomActionItem_OnClick);
 						

@@ -2,6 +2,7 @@ namespace DorteRel
 {
     using Basic;
     using Host;
+    using JaldaLix;
     using Loader;
     using PropertyGridEx;
     using System;
@@ -252,8 +253,7 @@ namespace DorteRel
         {
             if (this.editFormList.Count > 0)
             {
-                // Each editor is first assigned to m_editWindow, so after this loop the field
-                // points at a closed form until another editor becomes current.
+                // Each editor is first assigned to m_editWindow; no editor is current afterwards.
                 foreach (EditForm form3 in this.editFormList)
                 {
                     this.m_editWindow = form3;
@@ -268,6 +268,8 @@ namespace DorteRel
                     this.activeHostControl.Dispose();
                 }
                 this.hcList.Clear();
+                this.m_editWindow = null;
+                this.activeHostControl = null;
             }
             if (DeviceFormList.Count > 0)
             {
@@ -376,6 +378,7 @@ namespace DorteRel
             if (this.myProjectPath == "")
                 return;
             this.m_soluWindow.saveTreeSolution(this.myProjectFullName);
+            EditForm current = this.m_editWindow;
             foreach (EditForm form4 in this.editFormList)
             {
                 // CurrentDocumentsHostControl reads m_editWindow, so the field must be pointed at
@@ -385,6 +388,8 @@ namespace DorteRel
                 HostControl control1 = this.CurrentDocumentsHostControl;
                 ((BasicHostLoader) control1.HostSurface.Loader).Save(text1);
             }
+            // The edit commands stay with the screen that was current before saving.
+            this.m_editWindow = current;
             foreach (virtualForm form3 in DeviceFormList)
             {
                 string text2 = this.myProjectPath + form3.Text + ".dev";
@@ -435,6 +440,7 @@ namespace DorteRel
                     this.m_soluWindow.closeTree();
                     this.m_soluWindow.initTree();
                     this.bDirty = true;
+                    this.myProjectPath = "";
                 }
             }
             OpenFileDialog dialog1 = new OpenFileDialog();
@@ -517,8 +523,10 @@ namespace DorteRel
                 this.m_editWindow.TabText = name;
                 this.m_editWindow.Show(this.dockPanel1);
                 this._hostSurfaceManager.ActiveDesignSurface = (DesignSurface) this.activeHostControl.HostSurface;
+                this.bActiveIForm = 1;
                 this.activeHostControl.HostSurface._selectionService.SelectionChanged += new EventHandler(this._selectionService_SelectionChanged);
                 this.m_editWindow.Activated += new EventHandler(this.m_editWindow_Activated);
+                this.m_editWindow.DockStateChanged += new EventHandler(this.m_editWindow_DockStateChanged);
                 // The property grid for the screen itself is built from the "UserControl" entry of
                 // mXDoc, and applied to the first component of the host's container.
                 XmlNode node1 = this.mXDoc.SelectSingleNode("Components/Component[@Name=\"UserControl\"]");

@@ -21,6 +21,7 @@ using SourceGrid.Cells.Models;
 using SourceGrid.Selection;
 using SourceGrid.Conditions;
 using WeifenLuo.WinFormsUI.Docking;
+using JaldaLix;
 
 
 namespace DorteRel
@@ -39,9 +40,9 @@ namespace DorteRel
             SourceGrid.Grid cnGrid = (Grid)sender;
             int RowIndex = cnGrid.MouseDownPosition.Row; //当前点击行的行号
             int ColumnIndex = cnGrid.MouseDownPosition.Column;  //当前点击列的列号
-            // A negative row or column means the mouse was not over a cell, so there is nothing to
-            // edit.
-            if(RowIndex < 0 || ColumnIndex < 0)//如果该位置为标题行或者列则直接返回
+            // Row 0 is the header row; a negative row or column means the mouse was not over a
+            // cell. Neither has anything to edit.
+            if(RowIndex < 1 || ColumnIndex < 0)//如果该位置为标题行或者列则直接返回
             {
                 return;
             }
@@ -465,30 +466,33 @@ namespace DorteRel
                     iScadaFBD.DrawObject dobj = frmControl.ControlDrawArea.ObjList.GetSelectedObject(0);
                     // Only function blocks get special handling; any other selected object type
                     // leaves the property window as it was.
-                    if (dobj.ObjectType != iScadaFBD.GlobalParam.ObjectType.fb)
+                    if (dobj.ObjectType != iScadaFBD.GlobalParam.ObjectType.FunctionBlock)
                     {
                         return ;
                     }
                     iScadaFBD.FBObject fobj = (iScadaFBD.FBObject)dobj;
-                    // For timer and counter blocks, the editable settings live on the first output
-                    // node, so that node is shown instead of the block. These block types always
-                    // have at least one output node at index 0.
-                    if (fobj.FBType == iScadaFBD.GlobalParam.FBType.time
-                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.tof
-                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.ton
-                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.ctd
-                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.ctu)
+                    // For timer, counter and input/output blocks, the editable settings (the
+                    // Owner: variable or constant) live on the first output node, so that node is
+                    // shown instead of the block. These block types always have at least one
+                    // output node at index 0.
+                    if (fobj.FBType == iScadaFBD.GlobalParam.FBType.TIMER
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.TOF
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.TON
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.COUNTER
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.AI || fobj.FBType == iScadaFBD.GlobalParam.FBType.DI
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.AO || fobj.FBType == iScadaFBD.GlobalParam.FBType.DO
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.AI_IN || fobj.FBType == iScadaFBD.GlobalParam.FBType.DI_IN
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.AO_OUT || fobj.FBType == iScadaFBD.GlobalParam.FBType.DO_OUT
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.PI)
                     {
                         iScadaFBD.OutNodeObject inobj = (iScadaFBD.OutNodeObject)fobj.OutNodeList[0];
                         m_propertyWindow.property.SelectedObject = inobj;
                     }
-                    else  if (fobj.FBType == iScadaFBD.GlobalParam.FBType.sr
-                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.rs
-                        ||fobj.FBType == iScadaFBD.GlobalParam.FBType.ranged
-                        ||fobj.FBType == iScadaFBD.GlobalParam.FBType.ranges)
+                    else  if (fobj.FBType == iScadaFBD.GlobalParam.FBType.SR
+                        || fobj.FBType == iScadaFBD.GlobalParam.FBType.RS)
                     {
-                        // The set/reset and range blocks also expose their first output node
-                        // rather than the block.
+                        // The set/reset blocks also expose their first output node rather than
+                        // the block.
                         iScadaFBD.OutNodeObject outobj = (iScadaFBD.OutNodeObject)fobj.OutNodeList[0];
                         m_propertyWindow.property.SelectedObject = outobj;
                     }
@@ -897,10 +901,8 @@ namespace DorteRel
                             Basic.DeviceManage dev = new Basic.DeviceManage();
                             DevForm.DeviceList.Add(dev);
                             dev.DeviceName = "数据库设备";
-                                // New database tables default to an OLE DB Jet connection string.
-                                // The file name has no directory, so it resolves relative to the
-                                // working directory.
-                                dev.DeviceAddr = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=iscada.mdb";
+                                // New database tables default to the local MariaDB database.
+                                dev.DeviceAddr = "Server=localhost;Database=iscada;User ID=iscada;Password=iscada;CharSet=utf8mb4";
                             DevForm.TabText = "数据库设备";
                             DevForm.Text = "数据库设备";
                             DevForm.loadDatame();
@@ -938,9 +940,9 @@ namespace DorteRel
                     //在已经打开的窗体里面搜索虚拟设备片窗体
                     foreach (virtualForm devform in DeviceFormList)
                     {
-                        // This is a substring match, so the first form whose title contains the
-                        // node text is chosen. If no form matches, nothing happens.
-                        if (devform.Text.Contains(sname))
+                        // The form whose title equals the node text is chosen. If no form
+                        // matches, nothing happens.
+                        if (devform.Text == sname)
                         {
                             DevForm = devform;
                             DevForm.Show();

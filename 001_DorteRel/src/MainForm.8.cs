@@ -14,6 +14,7 @@ using loader;
 using OPC.Data;
 using OPCService;
 using OPC.Common;
+using JaldaLix;
 using System.Runtime.InteropServices;
 
 
@@ -376,10 +377,10 @@ namespace DorteRel
                 // later in OrderList; otherwise it arrives one tick later.
                 for (j = 0; j < all; j++)
                 {
-                    if (((DrawObject)form.ControlDrawArea.OrderList[j]).ObjectType == GlobalParam.ObjectType.FB)
+                    if (((DrawObject)form.ControlDrawArea.OrderList[j]).ObjectType == GlobalParam.ObjectType.FunctionBlock)
                     {
                         FBObject thisfbo = (FBObject)form.ControlDrawArea.OrderList[j];
-                        if (thisfbo.FBType == GlobalParam.FBType.AndInput || thisfbo.FBType == GlobalParam.FBType.DInput || thisfbo.FBType == GlobalParam.FBType.R4InputSource)
+                        if (thisfbo.FBType == GlobalParam.FBType.AI || thisfbo.FBType == GlobalParam.FBType.DI || thisfbo.FBType == GlobalParam.FBType.PI)
                         {
                             OutNodeObject oo = (OutNodeObject)thisfbo.OutNodeList[0];
                             object val = GetValueByName(oo.Owner);  //获取变量值
@@ -391,7 +392,7 @@ namespace DorteRel
                         // Constant sources take their value from the node's Owner text. Numeric
                         // text passes through unchanged, any other non-empty text becomes "0", and
                         // an empty Owner leaves the value as it was.
-                        if (thisfbo.FBType == GlobalParam.FBType.IntInputSource || thisfbo.FBType == GlobalParam.FBType.K4InputSource)  //日期时间输入类和整形数值输入类
+                        if (thisfbo.FBType == GlobalParam.FBType.DI_IN || thisfbo.FBType == GlobalParam.FBType.AI_IN)  //日期时间输入类和整形数值输入类
                         {
                             OutNodeObject oo = (OutNodeObject)thisfbo.OutNodeList[0];
                             if (oo.Owner != "")
@@ -436,7 +437,7 @@ namespace DorteRel
                             }
                             switch (thisfbo.FBType)
                             {
-                                case GlobalParam.FBType.AndFB: //AND
+                                case GlobalParam.FBType.AND: //AND
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -450,7 +451,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.AddFB: //Add
+                                case GlobalParam.FBType.ADD: //Add
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -464,7 +465,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.BreducFB: //Breduc
+                                case GlobalParam.FBType.SUB: //Breduc
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -478,7 +479,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.BmultipFB: //BmultipFB
+                                case GlobalParam.FBType.MUL: //BmultipFB
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -492,7 +493,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.BdivFB: //BdivFB
+                                case GlobalParam.FBType.DIV: //BdivFB
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -511,7 +512,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.INFB: //NFB
+                                case GlobalParam.FBType.NOT: //NFB
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
@@ -531,7 +532,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.OrFB: //OrFB
+                                case GlobalParam.FBType.OR: //OrFB
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -545,7 +546,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.CompareFB: //CompareFB
+                                case GlobalParam.FBType.CMP: //CompareFB
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -588,7 +589,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.ExpFB: //指数函数
+                                case GlobalParam.FBType.POW: //指数函数
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -604,7 +605,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.LogFB: //对数函数
+                                case GlobalParam.FBType.LOG: //对数函数
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -620,7 +621,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.SqrFB: //平方根函数
+                                case GlobalParam.FBType.SQR: //平方根函数
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
@@ -637,7 +638,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.AbsFB: //绝对值函数
+                                case GlobalParam.FBType.ABS: //绝对值函数
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
@@ -649,7 +650,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.SinFB: //Sin函数
+                                case GlobalParam.FBType.SIN: //Sin函数
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
@@ -661,7 +662,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.CosFB: //Cos函数
+                                case GlobalParam.FBType.COS: //Cos函数
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
@@ -673,7 +674,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.SampleFB: //采样函数
+                                case GlobalParam.FBType.TIMER: //采样函数
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -705,7 +706,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.CounterFB:
+                                case GlobalParam.FBType.COUNTER:
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -736,7 +737,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.ContactOpen:
+                                case GlobalParam.FBType.TON:
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -766,7 +767,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.ContactClose:
+                                case GlobalParam.FBType.TOF:
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -796,7 +797,7 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.PidFB:
+                                case GlobalParam.FBType.PID:
                                     {
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
@@ -832,28 +833,12 @@ namespace DorteRel
                                         }
                                         break;
                                     }
-                                case GlobalParam.FBType.StringToIntFB:    //字符串转换为数值函数
-                                    {
-                                        break;
-                                    }
-                                case GlobalParam.FBType.IntToStringFB:   //数值转换为字符串函数
-                                    {
-                                        break;
-                                    }
-                                case GlobalParam.FBType.AppCallBackFB:    //回调函数功能块
-                                    {
-                                        break;
-                                    }
-                                case GlobalParam.FBType.ScriptFB:        //脚本运行函数块
-                                    {
-                                        break;
-                                    }
                             }
                         }
-                        // Only lamp and digital outputs write to a tag, and the boolean result of
-                        // that write is not used. Integer and real outputs only mirror their input
-                        // on the diagram.
-                        if (thisfbo.FBType == GlobalParam.FBType.LampOut || thisfbo.FBType == GlobalParam.FBType.DOutPut)
+                        // Only the AO and DO outputs write to a tag, and the boolean result of
+                        // that write is not used. AO_OUT and DO_OUT only mirror their input on the
+                        // diagram.
+                        if (thisfbo.FBType == GlobalParam.FBType.AO || thisfbo.FBType == GlobalParam.FBType.DO)
                         {
                             InNodeObject goingInNode = (InNodeObject)thisfbo.InNodeList[0];
                             OutNodeObject goingOutNode = (OutNodeObject)thisfbo.OutNodeList[0];
@@ -861,7 +846,7 @@ namespace DorteRel
                             string var = goingOutNode.CurrentValue;
                             bool ret = WriteValueByName(goingOutNode.Owner, var);
                         }
-                        if (thisfbo.FBType == GlobalParam.FBType.IntOutPut || thisfbo.FBType == GlobalParam.FBType.R4OutPut)
+                        if (thisfbo.FBType == GlobalParam.FBType.AO_OUT || thisfbo.FBType == GlobalParam.FBType.DO_OUT)
                         {
                             InNodeObject goingInNode = (InNodeObject)thisfbo.InNodeList[0];
                             OutNodeObject goingOutNode = (OutNodeObject)thisfbo.OutNodeList[0];
@@ -945,6 +930,69 @@ namespace DorteRel
         private void FBDTimer_Tick(object sender, System.EventArgs e)
         {
             PLCSIMURUN();
+        }
+
+        /// <summary>
+        /// 运行按钮事件: the device tables are saved first, so that their rows reach AllVarList;
+        /// then the expression evaluator, the virtual variables, the OPC servers, the diagrams
+        /// (online) and the 20 ms FBDTimer are started.
+        /// </summary>
+        private void RunFBD_Click(object sender, System.EventArgs e)
+        {
+            foreach (virtualForm frm in DeviceFormList)
+            {
+                frm.SaveVar(this.myProjectPath + frm.Text + ".dev");
+            }
+            express = new AccidenceAnalyzer();
+            express.OnAccidenceAnalysis += new AccidenceAnalyzer.AccidenceAnalysis(express_OnAccidenceAnalysis);
+            express.OnCallBack += new AccidenceAnalyzer.CallBack(express_OnCallBack);
+            OnVirDeviceDataChange(true);
+            try
+            {
+                ConnectOPCServer();
+            }
+            catch
+            {
+                MessageBox.Show("连接OPC驱动过程中发生错误!");
+            }
+            foreach (FBDForm form in controlFormlist)
+            {
+                form.ControlDrawArea.RunMode = GlobalParam.RunMode.ONLINE;
+            }
+            FBDTimer.Start();
+            bFbdIsRun = true;
+        }
+
+        /// <summary>
+        /// 停止按钮事件: stops what RunFBD_Click started, in reverse order.
+        /// </summary>
+        private void StopFBD_Click(object sender, System.EventArgs e)
+        {
+            FBDTimer.Stop();
+            foreach (FBDForm form in controlFormlist)
+            {
+                form.ControlDrawArea.RunMode = GlobalParam.RunMode.EDIT;
+                form.ControlDrawArea.Invalidate();
+            }
+            try
+            {
+                CloseOPCServer();
+            }
+            catch
+            {
+            }
+            OnVirDeviceDataChange(false);
+            bFbdIsRun = false;
+        }
+
+        private void RunToolStripMenuItem_Click(object sender, System.EventArgs e)
+        {
+            RunFBD.PerformClick();
+        }
+
+        private void StopToolStripMenuItem_Click(object sender, System.EventArgs e)
+        {
+            StopFBD.PerformClick();
         }
 
         /// <summary>

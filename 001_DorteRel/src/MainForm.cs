@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Host;
 using GraphLib;
 using Basic;
+using JaldaLix;
 using FBDLib;
 
 using WeifenLuo.WinFormsUI;

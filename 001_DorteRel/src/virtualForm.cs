@@ -28,6 +28,15 @@ namespace DorteRel
         {            
             InitializeComponent();
             DeviceList = new List<DeviceManage>();  
+            // DockPanelSuite marks the activated content and raises Activated from a Windows focus
+            // hook that it leaves out under Mono, where its ActiveContent stays null; there the
+            // table taking the focus raises Activated, and holding it counts as activated.
+            grid1.GotFocus += delegate { if (DockPanel != null && DockPanel.ActiveContent == null) OnActivated(EventArgs.Empty); };
+        }
+
+        public new bool IsActivated
+        {
+            get { return base.IsActivated || (DockPanel != null && DockPanel.ActiveContent == null && ContainsFocus); }
         }
         public List<DeviceManage> DeviceList
         {
@@ -414,15 +423,30 @@ namespace DorteRel
                 MessageBox.Show("Exception:" + ex.ToString(), "Save Error:");
             }
         }
+        // The name s+n for the first n from k up that no other row's column 0 holds, so that
+        // a row added after a deletion does not repeat an existing name.
+        private string NewRowName(string s, int k)
+        {
+            for (int i = 1; i < this.grid1.RowsCount; i++)
+            {
+                if (this.grid1[i, 0].DisplayText == s + k.ToString())
+                {
+                    k++;
+                    i = 0;
+                }
+            }
+            return s + k.ToString();
+        }
+
         //数据库
-        public void addDatarow(MainForm frm)
+        public void addDatarow(Form frm)
         {
             string[] items = new string[] { "定时存储", "条件存储", "变化存储" };
             this.column = this.grid1.RowsCount;
             int k = this.column;
             this.grid1.Rows.Insert(k);
             string s = "双击选择变量名";
-            this.grid1[k, 0] = new SourceGrid.Cells.Cell(s + k.ToString(), typeof(string));
+            this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
                     
             SourceGrid.Cells.Editors.ComboBox comboOptions = new SourceGrid.Cells.Editors.ComboBox(typeof(string), items, false);
             comboOptions.Control.MaxLength = 10;
@@ -433,13 +457,13 @@ namespace DorteRel
             this.grid1.AutoSizeCells();            
         }
         //事件
-        public void addEventrow(MainForm frm)
+        public void addEventrow(Form frm)
         {
             this.column = this.grid1.RowsCount;
             int k = this.column;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
-            this.grid1[k, 0] = new SourceGrid.Cells.Cell(s + k.ToString(), typeof(string));                        
+            this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));                        
             this.grid1[k, 1] = new SourceGrid.Cells.Cell("", typeof(string));
             this.grid1[k, 2] = new SourceGrid.Cells.Cell("", typeof(string));
             this.grid1[k, 3] = new SourceGrid.Cells.Cell("", typeof(string));
@@ -448,13 +472,13 @@ namespace DorteRel
         }
 
         //报警
-        public void addAlarmrow(MainForm frm)
+        public void addAlarmrow(Form frm)
         {
             this.column = this.grid1.RowsCount;
             int k = this.column;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
-            this.grid1[k, 0] = new SourceGrid.Cells.Cell(s + k.ToString(), typeof(string));
+            this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
             this.grid1[k, 1] = new SourceGrid.Cells.Cell(k.ToString(), typeof(string));
             this.grid1[k, 2] = new SourceGrid.Cells.Cell("", typeof(string));
             this.grid1[k, 3] = new SourceGrid.Cells.Cell("", typeof(string));
@@ -474,13 +498,13 @@ namespace DorteRel
         }
 
         //OPC
-        public void addOPCrow(MainForm frm)
+        public void addOPCrow(Form frm)
         {
             this.column = this.grid1.RowsCount;
             int k = this.column;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
-            this.grid1[k, 0] = new SourceGrid.Cells.Cell(s + k.ToString(), typeof(string));
+            this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
             this.grid1[k, 1] = new SourceGrid.Cells.Cell("", typeof(string));
             this.grid1[k, 2] = new SourceGrid.Cells.CheckBox(null, true);
             this.grid1[k, 3] = new SourceGrid.Cells.Cell("", typeof(string));           
@@ -488,14 +512,14 @@ namespace DorteRel
         }
         
         //虚拟
-        public void addvirrow(MainForm frm)
+        public void addvirrow(Form frm)
         {
             string[] items = new string[] { "循环变化", "正向一周", "BOOL变化", "X^2变化", "SIN变化", "随机变化", "中间变量" };
             this.column = this.grid1.RowsCount;
             int k = this.column;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
-            this.grid1[k, 0] = new SourceGrid.Cells.Cell(s + k.ToString(), typeof(string));
+            this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
             this.grid1[k, 1] = new SourceGrid.Cells.Cell(1.0, typeof(float));
             this.grid1[k, 2] = new SourceGrid.Cells.Cell(500.0, typeof(float));
             this.grid1[k, 3] = new SourceGrid.Cells.Cell(1.0, typeof(float));
@@ -508,7 +532,7 @@ namespace DorteRel
             this.grid1.AutoSizeCells();
         }
 
-        public  bool deletevirrow(MainForm frm)
+        public  bool deletevirrow(Form frm)
         {
             int[] rows = this.grid1.Selection.GetSelectionRegion().GetRowsIndex();
             SourceGrid.RowInfo[] rowArray = new SourceGrid.RowInfo[rows.Length];

@@ -39,8 +39,6 @@ namespace JaldaLix
             this.drawArea1.M_Scalef = 1F;
             this.drawArea1.Name = "drawArea1";
             this.drawArea1.NetRectangle = new System.Drawing.Rectangle(0, 0, 0, 0);
-            this.drawArea1.ObjList = ((iScadaFBD.ObjList)(resources.GetObject("drawArea1.ObjList")));
-            this.drawArea1.OrderList = ((System.Collections.ArrayList)(resources.GetObject("drawArea1.OrderList")));
             this.drawArea1.RunMode = (iScadaFBD.GlobalParam.RunMode)0;
             this.drawArea1.ShowGrid = false;
             this.drawArea1.Size = new System.Drawing.Size(343, 284);
@@ -51,6 +49,7 @@ namespace JaldaLix
             // 
             this.ClientSize = new System.Drawing.Size(343, 284);
             this.Controls.Add(this.drawArea1);
+            this.HideOnClose = true;
             this.Name = "FBDForm";
             this.TabText = "控制画面";
             this.Text = "控制画面";

@@ -13,6 +13,9 @@ namespace JaldaLix
         public FBDForm()
         {
             InitializeComponent();
+            // DockPanelSuite raises Activated from a Windows focus hook that it leaves out under
+            // Mono, where its ActiveContent stays null; there the diagram taking the focus raises it.
+            drawArea1.GotFocus += delegate { if (DockPanel != null && DockPanel.ActiveContent == null) OnActivated(EventArgs.Empty); };
         }
 
         public DrawArea ControlDrawArea
@@ -35,6 +38,24 @@ namespace JaldaLix
             catch (Exception e)
             {
                 MessageBox.Show("Exception:" + e.ToString(), "Load FBD error!");
+            }
+        }
+
+        // Writes what OpenControl reads: the diagram's ObjList, then GlobalParam.order.
+        public void SaveControl(string s)
+        {
+            try
+            {
+                using (FileStream Myfs = new FileStream(s, FileMode.Create))
+                {
+                    BinaryFormatter Mmt = new BinaryFormatter();
+                    Mmt.Serialize(Myfs, drawArea1.ObjList);
+                    Mmt.Serialize(Myfs, GlobalParam.order);
+                }
+            }
+            catch (Exception e)
+            {
+                MessageBox.Show("Exception:" + e.ToString(), "Save FBD error!");
             }
         }
     }

@@ -13,7 +13,7 @@ using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using System.Xml;
 using System.Reflection;
-using System.Data.OleDb;
+using MySqlConnector;
 using System.Text.RegularExpressions;
 using System.Diagnostics;
 using System.Data.SqlTypes;
@@ -30,6 +30,7 @@ using Temperature;
 using Loader;
 
 using Report;
+using DorteRel;
 
 using WeifenLuo.WinFormsUI.Docking;
 
@@ -128,18 +129,6 @@ namespace JaldaLix
             }
         }
 
-        // only a plain string is expected in the start screen file
-        private sealed class FirstFormBinder : SerializationBinder
-        {
-            public override Type BindToType(string assemblyName, string typeName)
-            {
-                // Every type lookup fails. A plain string is stored as a primitive record that
-                // does not go through the binder, so only a lone string can be read from the start
-                // screen file.
-                throw new SerializationException("不允许的类型: " + typeName);
-            }
-        }
-
 
         //Form
 
@@ -158,7 +147,7 @@ namespace JaldaLix
         private HostSurfaceManager _hostSurfaceManager = null;
         private Timer FBDTimer;
         
-        private OleDbConnection connection = null;
+        private MySqlConnection connection = null;
         private AccidenceAnalyzer express;
 
         private List<OPCDriver> OPCList = new List<OPCDriver>();
@@ -1177,6 +1166,8 @@ namespace JaldaLix
             }
             catch 
             {
+                // A screen that failed to build holds no view: it leaves the list, so later updates still run.
+                if (m_editWindow != null && m_editWindow.Controls.Count == 0) editFormList.Remove(m_editWindow);
                 MessageBox.Show("载入画面错误!", "DALTEDOR Load Error Message",
                        System.Windows.Forms.MessageBoxButtons.OK,
                        System.Windows.Forms.MessageBoxIcon.Error);
@@ -1208,75 +1199,80 @@ namespace JaldaLix
             }
         }
 
-        private void ExcEvent(object sender)
+        private void ExcEvent(object sender, bool dbl)
         {
             Type type = sender.GetType();
 
             if (type.Name.Equals("Button"))
             {
                 Button button1 = (Button)sender;
-                DealEvent(button1.ClickEvent);
+                DealEvent(dbl ? button1.DoubleEvent : button1.ClickEvent);
             }
             else if (type.Name.Equals("Lable"))
             {
                 Lable lable1 = (Lable)sender;
-                DealEvent(lable1.ClickEvent);
+                DealEvent(dbl ? lable1.DoubleEvent : lable1.ClickEvent);
             }
             else if (type.Name.Equals("TextBox"))
             {
                 TextBox tex1 = (TextBox)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("RichTextBox"))
             {
                 RichTextBox tex1 = (RichTextBox)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("RadioButton"))
             {
                 RadioButton tex1 = (RadioButton)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("PictureBox"))
             {
                 PictureBox tex1 = (PictureBox)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("Lines"))
             {
                 Lines tex1 = (Lines)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("Arc"))
             {
                 Arc tex1 = (Arc)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("Bezier"))
             {
                 Bezier tex1 = (Bezier)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("Pie"))
             {
                 Pie tex1 = (Pie)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("Polygon"))
             {
                 Polygon tex1 = (Polygon)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("Ellipse"))
             {
                 Ellipse tex1 = (Ellipse)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }
             else if (type.Name.Equals("Rectangles"))
             {
                 Rectangles tex1 = (Rectangles)sender;
-                DealEvent(tex1.ClickEvent);
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
             }            
+            else if (type.Name.Equals("RotaryImage"))
+            {
+                RotaryImage tex1 = (RotaryImage)sender;
+                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+            }
             else if (type.Name.Equals("Switch"))
             {
                 Switch tex1 = (Switch)sender;
@@ -1288,11 +1284,11 @@ namespace JaldaLix
 
         private void control_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            ExcEvent(sender);
+            ExcEvent(sender, true);
         }
         private void control_MouseClick(object sender, MouseEventArgs e)
         {
-            ExcEvent(sender);
+            ExcEvent(sender, false);
         }
         
 
@@ -1536,7 +1532,7 @@ namespace JaldaLix
             {
                 try
                 {
-                    connection = new OleDbConnection(sConnect);
+                    connection = new MySqlConnection(sConnect);
                     connection.Open();
 
                 }
@@ -1810,10 +1806,10 @@ namespace JaldaLix
         private void insert2DataBase(Variable p, Variable s)
         {
             string sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
-            OleDbParameter[] oleDbParameters = new OleDbParameter[6];
-            oleDbParameters[0] = new OleDbParameter("@名称", OleDbType.VarChar, 255);
+            MySqlParameter[] oleDbParameters = new MySqlParameter[6];
+            oleDbParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
             oleDbParameters[0].Value = p.Name;
-            oleDbParameters[1] = new OleDbParameter("@参数值", OleDbType.VarChar, 50);
+            oleDbParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
             if (p.Valuetype == TypeCode.Boolean)
             {
                 // Boolean values are stored as 1 or 0 in the text column.
@@ -1830,27 +1826,27 @@ namespace JaldaLix
             {
                 oleDbParameters[1].Value = p.Value.ToString();
             }
-            oleDbParameters[2] = new OleDbParameter("@时间", OleDbType.VarChar, 50);
+            oleDbParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
             oleDbParameters[2].Value = p.DateStamp.ToString();
 
-            oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar,255);
+            oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar,255);
             oleDbParameters[3].Value = s.Varway;
 
-            oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+            oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
             oleDbParameters[4].Value = s.Description;
 
-            oleDbParameters[5] = new OleDbParameter("@类型", OleDbType.VarChar, 50);
+            oleDbParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
             // Record type "1" marks a value row. Events use "2" and alarms "3", all in the same
             // iscada table.
             oleDbParameters[5].Value = "1";
 
-            OleDbCommand myCommand;
+            MySqlCommand myCommand;
 
             try
             {
                 if (connection.State == ConnectionState.Open)
                 {
-                    myCommand = new OleDbCommand(sSQL, connection);
+                    myCommand = new MySqlCommand(sSQL, connection);
                     myCommand.Parameters.AddRange(oleDbParameters);
                     myCommand.ExecuteNonQuery();
 
@@ -1924,7 +1920,7 @@ namespace JaldaLix
                                         // Only changes are stored. OldValue is updated just before
                                         // inserting, so the next comparison is against the last
                                         // stored value.
-                                        if (var.OldValue != var.Value)
+                                        if (!object.Equals(var.OldValue, var.Value))
                                         {
                                             var.OldValue = var.Value;
                                             insert2DataBase(var, v);
@@ -2171,53 +2167,53 @@ namespace JaldaLix
         {
             string sSQL ;
 
-            OleDbParameter[] oleDbParameters;
+            MySqlParameter[] oleDbParameters;
 
-            OleDbCommand myCommand;
+            MySqlCommand myCommand;
 
             foreach (virtualForm service in DeviceFormList)
             {
                 if (service.Text.Contains("数据库设备"))
                 {
                     sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
-                    oleDbParameters = new OleDbParameter[6];
-                    oleDbParameters[0] = new OleDbParameter("@名称", OleDbType.VarChar, 255);
+                    oleDbParameters = new MySqlParameter[6];
+                    oleDbParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
                     oleDbParameters[0].Value = var.Name;
-                    oleDbParameters[1] = new OleDbParameter("@参数值", OleDbType.VarChar, 50);
+                    oleDbParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
                     oleDbParameters[1].Value = var.Varway;
-                    oleDbParameters[2] = new OleDbParameter("@时间", OleDbType.VarChar, 50);
+                    oleDbParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
                     oleDbParameters[2].Value = var.DateStamp.ToString();
 
                     if (bFa)
                     {
-                        oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar, 255);
+                        oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
                         oleDbParameters[3].Value = var.Addr;
                     }
                     else
                     {
-                        oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar, 255);
+                        oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
                         oleDbParameters[3].Value = var.sType;
                     }
 
                     if (bFa)
                     {
-                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
                         oleDbParameters[4].Value = "事件发生:" + var.Description;
                     }
                     else
                     {
-                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
                         oleDbParameters[4].Value = "事件消失:" + var.Description;
                     }
 
-                    oleDbParameters[5] = new OleDbParameter("@类型", OleDbType.VarChar, 50);
+                    oleDbParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
                     oleDbParameters[5].Value = "2";
 
                     try
                     {
                         if (connection.State == ConnectionState.Open)
                         {
-                            myCommand = new OleDbCommand(sSQL, connection);
+                            myCommand = new MySqlCommand(sSQL, connection);
                             myCommand.Parameters.AddRange(oleDbParameters);
                             myCommand.ExecuteNonQuery();
 
@@ -5219,46 +5215,46 @@ namespace JaldaLix
         {
             string sSQL ;
 
-            OleDbParameter[] oleDbParameters;
+            MySqlParameter[] oleDbParameters;
 
-            OleDbCommand myCommand;
+            MySqlCommand myCommand;
 
             foreach (virtualForm service in DeviceFormList)
             {
                 if (service.Text.Contains("数据库设备"))
                 {
                     sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
-                    oleDbParameters = new OleDbParameter[6];
-                    oleDbParameters[0] = new OleDbParameter("@名称", OleDbType.VarChar, 255);
+                    oleDbParameters = new MySqlParameter[6];
+                    oleDbParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
                     oleDbParameters[0].Value = var.Name;
-                    oleDbParameters[1] = new OleDbParameter("@参数值", OleDbType.VarChar, 50);
+                    oleDbParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
                     oleDbParameters[1].Value = var.Varway;
-                    oleDbParameters[2] = new OleDbParameter("@时间", OleDbType.VarChar, 50);
+                    oleDbParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
                     oleDbParameters[2].Value = var.DateStamp.ToString();
 
-                    oleDbParameters[3] = new OleDbParameter("@内容", OleDbType.VarChar, 255);
+                    oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
                     // The alarm ID and type are stored together in one text field.
                     oleDbParameters[3].Value = "报警ID" + var.Addr + ":" + var.sType;
 
                     if (bFa)
                     {
-                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
                         oleDbParameters[4].Value = "报警发生:" + var.Description;
                     }
                     else
                     {
-                        oleDbParameters[4] = new OleDbParameter("@描述", OleDbType.VarChar, 255);
+                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
                         oleDbParameters[4].Value = "报警消失:" + var.Description;
                     }
 
-                    oleDbParameters[5] = new OleDbParameter("@类型", OleDbType.VarChar, 50);
+                    oleDbParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
                     oleDbParameters[5].Value = "3";
 
                     try
                     {
                         if (connection.State == ConnectionState.Open)
                         {
-                            myCommand = new OleDbCommand(sSQL, connection);
+                            myCommand = new MySqlCommand(sSQL, connection);
                             myCommand.Parameters.AddRange(oleDbParameters);
                             myCommand.ExecuteNonQuery();
 
@@ -5394,11 +5390,9 @@ namespace JaldaLix
                         string fileName = myProjectPath + "first.form";//从根目录下读取first.form的form文件内容
                         using (FileStream fs = new FileStream(fileName, FileMode.Open))//实例化fs
                         {
-                            BinaryFormatter bf = new BinaryFormatter();//实例化bf，作用是串行化，通过fs、Stream流文件类来读取
-                            // The binder limits what the start screen file can contain to a plain
-                            // string.
-                            bf.Binder = new FirstFormBinder();
-                            MainFirstForm = (string)bf.Deserialize(fs);//MainFirstForm是启动画面的名称
+                            // The designer writes the start screen name as UTF-8 text.
+                            StreamReader sr = new StreamReader(fs, System.Text.Encoding.UTF8);
+                            MainFirstForm = sr.ReadToEnd();//MainFirstForm是启动画面的名称
                             fs.Close();//fs关闭
                         }
                     }
@@ -5427,8 +5421,9 @@ namespace JaldaLix
                             m_editWindow.Show();                            
                             m_editWindow.BringToFront();
                             // Drivers only start once a screen is shown. If there are no screens,
-                            // the method returns first and nothing connects.
-                            ConnnectDriver();
+                            // the method returns first and nothing connects; if connecting fails,
+                            // the control logic does not start.
+                            if (!ConnnectDriver()) return;
                         }
                         else
                         {
@@ -5438,7 +5433,7 @@ namespace JaldaLix
                                     m_editWindow.Show();
                                     m_editWindow.BringToFront();
                              
-                                ConnnectDriver();
+                                if (!ConnnectDriver()) return;
                             }
                         }
                     }
@@ -5485,7 +5480,7 @@ namespace JaldaLix
             count = SelectedFBD.ControlDrawArea.ObjList.Count();
             for (int i = 0; i < count; i++)
             {
-                if (SelectedFBD.ControlDrawArea.ObjList[i].ObjectType == GlobalParam.ObjectType.FBObject)
+                if (SelectedFBD.ControlDrawArea.ObjList[i].ObjectType == GlobalParam.ObjectType.FunctionBlock)
                 {
                     FBObject temp = (FBObject)SelectedFBD.ControlDrawArea.ObjList[i];
                     SelectedFBD.ControlDrawArea.OrderList.Add(temp);
@@ -5622,7 +5617,7 @@ namespace JaldaLix
                     // The loop bound comes from ObjList, but indexing is into OrderList. This
                     // depends on sort having rebuilt ObjList from OrderList, so both lists have
                     // the same length and order.
-                    if (((iScadaFBD.DrawObject)f.ControlDrawArea.OrderList[i]).ObjectType == GlobalParam.ObjectType.FBObject) //ObjectType==0 为FBObject函数对象,ObjectType==1 为Connections对象
+                    if (((iScadaFBD.DrawObject)f.ControlDrawArea.OrderList[i]).ObjectType == GlobalParam.ObjectType.FunctionBlock) //ObjectType==0 为FBObject函数对象,ObjectType==1 为Connections对象
                     {
                         //函数块
                         //模拟处理
@@ -5630,7 +5625,7 @@ namespace JaldaLix
 
                             //读值函数
                             //Cfg
-                        if (o.FBType == GlobalParam.FBType.AI || o.FBType == GlobalParam.FBType.DI || o.FBType == GlobalParam.FBType.VARIN)
+                        if (o.FBType == GlobalParam.FBType.AI || o.FBType == GlobalParam.FBType.DI || o.FBType == GlobalParam.FBType.PI)
                         {
                             //变量赋值
                             iScadaFBD.OutNodeObject outNodeRead = (OutNodeObject)o.OutNodeList[0];
@@ -5643,7 +5638,7 @@ namespace JaldaLix
                         }
                         //常数
                         //Cfg
-                        if (o.FBType == GlobalParam.FBType.DCONST || o.FBType == GlobalParam.FBType.ACONST)
+                        if (o.FBType == GlobalParam.FBType.DI_IN || o.FBType == GlobalParam.FBType.AI_IN)
                         {
                             iScadaFBD.OutNodeObject outPutStr = (OutNodeObject)o.OutNodeList[0];
                             if (outPutStr.Owner != "")
@@ -5785,7 +5780,7 @@ namespace JaldaLix
                                     }
                                     break;
                                     //Cfg
-                                case GlobalParam.FBType.COMPARE: //比较
+                                case GlobalParam.FBType.CMP: //比较
                                     iScadaFBD.InNodeObject in1 = (InNodeObject)o.InNodeList[0];
                                     iScadaFBD.InNodeObject in2 = (InNodeObject)o.InNodeList[1];
                                     if (in1.CurrentValue != "" && in2.CurrentValue != "")
@@ -5826,7 +5821,7 @@ namespace JaldaLix
                                     }
                                     break;
 
-                                case GlobalParam.FBType.ALT: //修正
+                                case GlobalParam.FBType.POW: //修正
                                     iScadaFBD.InNodeObject innAltC = (InNodeObject)o.InNodeList[0];
                                     iScadaFBD.InNodeObject inmAltC = (InNodeObject)o.InNodeList[1];
                                     if (innAltC.CurrentValue != "" && inmAltC.CurrentValue != "")
@@ -5840,7 +5835,7 @@ namespace JaldaLix
                                         outputAlt.CurrentValue = AltValue.ToString();
                                     }
                                     break;
-                                case GlobalParam.FBType.PRO: //处理
+                                case GlobalParam.FBType.LOG: //处理
                                     iScadaFBD.InNodeObject innProC = (InNodeObject)o.InNodeList[0];
                                     iScadaFBD.InNodeObject inmProC = (InNodeObject)o.InNodeList[1];
                                     if (innProC.CurrentValue != "" && inmProC.CurrentValue != "")
@@ -5856,7 +5851,7 @@ namespace JaldaLix
                                     break;
 
 
-                                case GlobalParam.FBType.SQRT: //平方根
+                                case GlobalParam.FBType.SQR: //平方根
                                     iScadaFBD.InNodeObject innSqrC = (InNodeObject)o.InNodeList[0];
                                     if (innSqrC.CurrentValue != "")
                                     {
@@ -5904,7 +5899,7 @@ namespace JaldaLix
                                         outputAlt.CurrentValue = CosValue.ToString();
                                     }
                                     break;
-                                case GlobalParam.FBType.UP: //上升
+                                case GlobalParam.FBType.TIMER: //上升
                                         iScadaFBD.InNodeObject innUpC = (InNodeObject)o.InNodeList[0];
                                         iScadaFBD.InNodeObject inmUpPC = (InNodeObject)o.InNodeList[1];
                                         if (innUpC.CurrentValue != "" && inmUpPC.CurrentValue != "")
@@ -5932,7 +5927,7 @@ namespace JaldaLix
                                             }
                                         }
                                     break;
-                                case GlobalParam.FBType.PULSE: //上升脉冲
+                                case GlobalParam.FBType.COUNTER: //上升脉冲
                                         iScadaFBD.InNodeObject innPuC = (InNodeObject)o.InNodeList[0];
                                         iScadaFBD.InNodeObject inmPuC = (InNodeObject)o.InNodeList[1];
                                         if (innPuC.CurrentValue != "" && inmPuC.CurrentValue != "")
@@ -5942,7 +5937,7 @@ namespace JaldaLix
                                             if (PuTemp > 0 && PuTimes > 0)
                                             {
                                                 innPuC.UpStream ++;
-                                                // PULSE compares UpStream directly with the second
+                                                // COUNTER compares UpStream directly with the second
                                                 // input, so that input is a number of 20 ms ticks,
                                                 // not milliseconds. With 5, the output goes to "1"
                                                 // after 5 ticks of positive input. Once "1", it is
@@ -6059,14 +6054,6 @@ namespace JaldaLix
                                     }
                                     break;
 
-                                case GlobalParam.FBType.READTYPE:    //读型
-                                	break;
-                                case GlobalParam.FBType.PV_OUT: //PV_Out（过程参考）
-                                	break;
-                                case GlobalParam.FBType.CTU: //Count CTU-加计数器
-                                	break;
-                                case GlobalParam.FBType.CTD: //Count CTD-减计数器
-                                	break;
                                 default:
                                     break;
                             }
@@ -6087,7 +6074,7 @@ namespace JaldaLix
                                 WriteValueByName(outputStr.Owner, str);
                             }
                             //Cfg
-                            if (o.FBType == GlobalParam.FBType.DDISPLAY || o.FBType == GlobalParam.FBType.ADISPLAY)
+                            if (o.FBType == GlobalParam.FBType.DO_OUT || o.FBType == GlobalParam.FBType.AO_OUT)
                             {
                                 iScadaFBD.InNodeObject inputStr = (InNodeObject)o.InNodeList[0];
                                 iScadaFBD.OutNodeObject outputStr = (OutNodeObject)o.OutNodeList[0];
