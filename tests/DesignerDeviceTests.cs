@@ -267,7 +267,9 @@ namespace Tests
             Variable sw = o.DeviceList[0].AllVarList[0];
             InNodeObject pv = (InNodeObject)pid.InNodeList[0];
             bool written = false;
-            for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end && !((written |= true.Equals(sw.Value)) && pv.SumError > 7); System.Threading.Thread.Sleep(10))
+            // Runs right after the designer's own DataChanged handler has stored the reported value.
+            ((OPCDriver)((System.Collections.IList)Get("OPCList"))[0]).theGrp.DataChanged += delegate { written |= true.Equals(sw.Value); };
+            for (DateTime end = DateTime.Now.AddSeconds(3); DateTime.Now < end && !(written && pv.SumError > 7); System.Threading.Thread.Sleep(10))
                 Application.DoEvents();
             Call("StopFBD_Click");
 

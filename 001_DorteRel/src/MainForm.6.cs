@@ -984,7 +984,8 @@ namespace DorteRel
             {
                 if (form1.IsActivated && form1.Text.Contains("OPC设备"))
                 {
-                    this.DevForm.addOPCrow(this);
+                    foreach (DeviceManage device in form1.DeviceList)
+                        device.DeviceAddr = sServer;
                 }
             }
         }
