@@ -518,6 +518,27 @@ namespace Tests
             });
         }
 
+        // Under Mono DockPanelSuite raises no Activated: a screen whose tab is shown takes the
+        // focus (on its root or a placed element) and becomes the current one all the same.
+        [Fact]
+        public void FocusedScreenBecomesCurrent()
+        {
+            With(main =>
+            {
+                NewProject(main, "F1");
+                NewScreen(main);
+                Form form1 = Current(main);
+                Control button = Place(main, "Button");
+                NewScreen(main);
+                Assert.NotSame(form1, Current(main));
+                ((DockContent)form1).Activate();
+                button.Focus();
+                Application.DoEvents();
+                Assert.Same(form1, Current(main));
+                Assert.Same(button.Parent, Root(main));
+            });
+        }
+
         // Slip: a closed or deleted screen stayed the target of the edit commands.
         [Fact]
         public void ClosedLookedUpAndDeletedScreens()
