@@ -226,19 +226,15 @@ namespace DorteRel
             // A closed or deleted screen stops being the current one: the edit commands move to
             // another shown screen, or to none.
             EditForm form = (EditForm)sender;
-            if (form != m_editWindow || (form.DockState != DockState.Hidden && form.DockState != DockState.Unknown))
+            if (form != m_editWindow || IsShown(form))
                 return;
-            m_editWindow = null;
-            activeHostControl = null;
-            foreach (EditForm editForm in editFormList)
-            {
-                if (editForm.DockState != DockState.Hidden && editForm.DockState != DockState.Unknown)
-                {
-                    m_editWindow = editForm;
-                    activeHostControl = (HostControl)m_editWindow.Controls[0];
-                    break;
-                }
-            }
+            m_editWindow = editFormList.Find(IsShown);
+            activeHostControl = m_editWindow == null ? null : (HostControl)m_editWindow.Controls[0];
+        }
+
+        private static bool IsShown(EditForm form)
+        {
+            return form.DockState != DockState.Hidden && form.DockState != DockState.Unknown;
         }
 	}
 }

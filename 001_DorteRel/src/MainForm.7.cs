@@ -902,7 +902,7 @@ namespace DorteRel
                             DevForm.DeviceList.Add(dev);
                             dev.DeviceName = "数据库设备";
                                 // New database tables default to the local MariaDB database.
-                                dev.DeviceAddr = "Server=localhost;Database=iscada;User ID=iscada;Password=iscada;CharSet=utf8mb4";
+                                dev.DeviceAddr = new Basic.DataBaseInfo().ConnectionString;
                             DevForm.TabText = "数据库设备";
                             DevForm.Text = "数据库设备";
                             DevForm.loadDatame();

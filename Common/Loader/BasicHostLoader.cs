@@ -22,7 +22,6 @@ namespace Loader
         public List<object> mComponents = new List<object>();
         private Type rootType;
         private string fileName;
-        private IDesignerLoaderHost host;
 
         public BasicHostLoader(Type rootType)
         {
@@ -36,7 +35,7 @@ namespace Loader
 
         protected override void PerformLoad(IDesignerSerializationManager serializationManager)
         {
-            host = LoaderHost;
+            IDesignerLoaderHost host = LoaderHost;
             if (fileName == null)
             {
                 mComponents.Add(host.CreateComponent(rootType));
@@ -60,7 +59,7 @@ namespace Loader
             doc.AppendChild(doc.CreateXmlDeclaration("1.0", "utf-8", null));
             XmlElement screen = doc.CreateElement("Screen");
             doc.AppendChild(screen);
-            Control root = (Control)host.RootComponent;
+            Control root = (Control)LoaderHost.RootComponent;
             screen.AppendChild(WriteComponent(doc, root));
             foreach (Control control in root.Controls)
             {

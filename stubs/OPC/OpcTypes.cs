@@ -10,14 +10,13 @@ namespace OPC.Data
         internal string ItemID;
         internal bool Active;
         internal int HandleClient;
-        internal VarEnum RequestedDataType;
 
+        // The stand-in server always serves the item's canonical type, whatever type is requested.
         public OPCItemDef(string itemID, bool active, int clientHandle, VarEnum requestedDataType)
         {
             ItemID = itemID;
             Active = active;
             HandleClient = clientHandle;
-            RequestedDataType = requestedDataType;
         }
     }
 
