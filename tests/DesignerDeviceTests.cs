@@ -71,24 +71,32 @@ namespace Tests
             return t;
         }
 
-        // The grid's context menu 增加 on an activated table.
+        // The table's tab is picked and a right click on the table opens its 增加/删除 menu (a table
+        // without the focus shows a message instead, closed here); 增加 is then chosen n times.
         void AddRows(virtualForm f, int n)
         {
-            f.Activate();
-            Application.DoEvents();
-            Assert.True(f.IsActivated);
+            f.Pane.ActiveContent = f;
+            Timer refused = Answer(d => d.Close());
+            Raise(f.virGrid, "OnMouseDown", new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0));
+            refused.Stop();
+            ContextMenuStrip menu = (ContextMenuStrip)Get("MenuGridRight");
+            Assert.True(menu.Visible);
+            menu.Close();
             for (int i = 0; i < n; i++) Call("MenuItemADD_Click");
         }
 
         static string[] Row(virtualForm f, int r) { return Enumerable.Range(0, f.virGrid.ColumnsCount).Select(c => f.virGrid[r, c].DisplayText).ToArray(); }
 
-        // The press sets MouseDownPosition, then the grid raises MouseDoubleClick.
+        // A click makes the cell current; of the double-click that follows, the first press goes to
+        // the grid and the rest to whatever is then under the mouse.
         static void DoubleClick(virtualForm f, int row, int col)
         {
             Rectangle r = ((DataGridView)f.virGrid).GetCellDisplayRectangle(col, row, false);
-            MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 2, r.X + 3, r.Y + 3, 0);
-            Raise(f.virGrid, "OnMouseDown", e);
-            Raise(f.virGrid, "OnMouseDoubleClick", e);
+            Point p = new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
+            for (int i = 0; i < 2; i++) Raise(f.virGrid, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0));
+            Control under = f.virGrid.GetChildAtPoint(p) ?? f.virGrid;
+            Raise(under, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
+            Raise(under, "OnMouseDoubleClick", new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
         }
 
         // 新建虚拟驱动 / 新建OPC驱动 once, then 新建设备 on the driver ("虚拟" or "OPC").
@@ -133,7 +141,14 @@ namespace Tests
             g.BeginEdit(true);
             g.EditingControl.Text = "2.5";
             g.EndEdit();
-            f.virGrid[2, 5] = new SourceGrid.Cells.Cell("SIN变化", typeof(string));
+            // 变化方式 is picked from the cell's list; the table keeps the focus for its menu.
+            Raise(f.virGrid, "OnCellClick", new DataGridViewCellEventArgs(5, 2));
+            ComboBox list = f.virGrid.Controls.OfType<ComboBox>().Single();
+            list.SelectedItem = "SIN变化";
+            list.DroppedDown = false;
+            Assert.True(f.IsActivated);
+            Tree.Focus(); // a right click on the table takes the focus back
+            AddRows(f, 1);
             Call("Save_Click");
             main.CloseProject();
             main.OpenDevForm("虚拟设备1");

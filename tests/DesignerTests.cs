@@ -400,7 +400,11 @@ namespace Tests
         static object Edit(MainForm m, PropertyGrid pane, string label, string click, string changed, Action<Form> fill)
         {
             Answer(f => f is VarForm || f is EventSetupForm || f.GetType().Name == "MessageBoxForm", f => { fill(f); f.DialogResult = DialogResult.OK; });
-            object v = Call(m, click, TypeDescriptor.GetProperties(pane.SelectedObject)[label], EventArgs.Empty);
+            // The row the grid shows under that label, in its category.
+            GridItem root = pane.SelectedGridItem;
+            while (root.Parent != null) root = root.Parent;
+            GridItem row = root.GridItems.Cast<GridItem>().SelectMany(c => c.GridItems.Cast<GridItem>()).Single(r => r.Label == label);
+            object v = Call(m, click, row.PropertyDescriptor, EventArgs.Empty);
             Call(m, changed, pane, new PropertyValueChangedEventArgs(new Item(label, v), null));
             return v;
         }
@@ -437,6 +441,8 @@ namespace Tests
                 Assert.True(b.bHaveAction);
                 Call(main, changed, pane, new PropertyValueChangedEventArgs(new Item("填充色", ""), null));
                 Assert.False(b.bHaveAction);
+                Edit(main, pane, "文本", click, changed, Var("T1", Color.Red));
+                Assert.Equal("T1", b.textName);
                 // Slip: a bound Led showed its bare name, which its "…" refused as malformed.
                 Select(main, led);
                 Edit(main, pane, "填充色", click, changed, Var("L1", Color.Lime));
@@ -482,7 +488,7 @@ namespace Tests
                     else Assert.True(Press(main, step), step);
                 object[] all = Root(main).Controls.Cast<object>().ToArray();
                 Assert.True(all.All(Selected(main).Contains));
-                Select(main, all);
+                Assert.DoesNotContain(Root(main), Selected(main));
                 Assert.True(Press(main, "Cut"));
                 Assert.Empty(Root(main).Controls);
                 Assert.True(Press(main, "Paste"));
@@ -511,7 +517,11 @@ namespace Tests
                 for (int i = 0; i < 7; i++)
                 {
                     var pane = Get<DockContent>(main, Panes[i]);
-                    pane.DockHandler.Hide();
+                    // The close button at the right end of the pane's caption.
+                    pane.Pane.ActiveContent = pane;
+                    Control caption = pane.Pane.Controls.OfType<DockPaneCaptionBase>().Single();
+                    Call(caption, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, caption.Width - 10, 10, 0));
+                    Assert.True(pane.IsHidden, Panes[i]);
                     Call(main, items[i] + "MenuItem_Click");
                     Assert.False(pane.IsHidden, Panes[i]);
                 }

@@ -95,11 +95,20 @@ namespace DorteRel
             }
             protected override int MeasureHeight() { return 20; }
             protected override void OnRefreshChanges() { Invalidate(); }
+            // The close button at the caption's right end closes (or hides) the pane's content.
+            Rectangle CloseBounds { get { return new Rectangle(Width - 20, 0, 20, 20); } }
+            protected override void OnMouseDown(MouseEventArgs e)
+            {
+                if (e.Button == MouseButtons.Left && CloseBounds.Contains(e.Location)) DockPane.CloseActiveContent();
+                else base.OnMouseDown(e);
+            }
             protected override void OnPaint(PaintEventArgs e)
             {
                 e.Graphics.FillRectangle(DockPane.IsActivated ? SystemBrushes.ActiveCaption : SystemBrushes.InactiveCaption, ClientRectangle);
-                TextRenderer.DrawText(e.Graphics, DockPane.CaptionText, Font, ClientRectangle, SystemColors.ActiveCaptionText,
+                TextRenderer.DrawText(e.Graphics, DockPane.CaptionText, Font, new Rectangle(0, 0, Width - 20, Height), SystemColors.ActiveCaptionText,
                     TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
+                TextRenderer.DrawText(e.Graphics, "×", Font, CloseBounds, SystemColors.ActiveCaptionText,
+                    TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);
             }
         }
     }

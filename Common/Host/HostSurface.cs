@@ -53,6 +53,20 @@ namespace Host
                 StandardCommands.BringForward, StandardCommands.SendBackward };
             foreach (CommandID id in layout)
                 menuCommands.AddCommand(new MenuCommand(OnLayoutCommand, id));
+            // Mono's own select-all also selects the screen itself.
+            MenuCommand selectAll = menuCommands.FindCommand(StandardCommands.SelectAll);
+            if (selectAll != null)
+                menuCommands.RemoveCommand(selectAll);
+            menuCommands.AddCommand(new MenuCommand(OnSelectAll, StandardCommands.SelectAll));
+        }
+
+        /// <summary>Selects every component on the screen but the screen itself.</summary>
+        private void OnSelectAll(object sender, EventArgs e)
+        {
+            IDesignerHost host = (IDesignerHost)GetService(typeof(IDesignerHost));
+            ArrayList components = new ArrayList(host.Container.Components);
+            components.Remove(host.RootComponent);
+            _selectionService.SetSelectedComponents(components, SelectionTypes.Replace);
         }
 
         /// <summary>

@@ -76,11 +76,13 @@ namespace PropertyGridEx
         // Called by the "…" button; the handler's return value becomes the item's value.
         public event UICustomEventEditor.OnClick OnClick;
 
-        // The grid row of an item: shown under the item's name and category.
+        // The grid row of an item: shown under the item's name and category. Mono's PropertyGrid
+        // takes an item whose name equals a category's for that category's group, so the group
+        // caption gets a trailing space and never equals an item name.
         public class CustomPropertyDescriptor : PropertyDescriptor
         {
             internal CustomPropertyDescriptor(CustomProperty item)
-                : base(item.Name, new Attribute[] { new CategoryAttribute(item.Category), new DescriptionAttribute(item.Description) })
+                : base(item.Name, new Attribute[] { new CategoryAttribute(item.Category + " "), new DescriptionAttribute(item.Description) })
             {
                 CustomProperty = item;
             }

@@ -112,7 +112,15 @@ namespace SourceGrid
         {
             HitTestInfo hit = HitTest(e.X, e.Y);
             MouseDownPosition = hit.Type == DataGridViewHitTestType.Cell ? new Position(hit.RowIndex, hit.ColumnIndex) : new Position(-1, -1);
+            if (!ContainsFocus) Focus(); // a click focuses the grid
             base.OnMouseDown(e);
+        }
+
+        // A click on the current cell does not start editing (Mono's grid would, and the edit box
+        // would take the double-click); typing or F2 does.
+        protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
+        {
+            return base.SetCurrentCellAddressCore(columnIndex, rowIndex, setAnchorCellAddress, validateCurrentCell, false);
         }
 
         // Header rows never stay selected.
@@ -155,6 +163,7 @@ namespace SourceGrid
             list.DropDownClosed -= ListClosed;
             Controls.Remove(list);
             list = null;
+            Focus();
         }
 
         // A check box click is stored at once, not when the cell is left.
