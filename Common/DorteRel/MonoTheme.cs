@@ -105,7 +105,7 @@ namespace DorteRel
             protected override void OnPaint(PaintEventArgs e)
             {
                 e.Graphics.FillRectangle(DockPane.IsActivated ? SystemBrushes.ActiveCaption : SystemBrushes.InactiveCaption, ClientRectangle);
-                TextRenderer.DrawText(e.Graphics, DockPane.CaptionText, Font, new Rectangle(0, 0, Width - 20, Height), SystemColors.ActiveCaptionText,
+                TextRenderer.DrawText(e.Graphics, DockPane.CaptionText, Font, Rectangle.FromLTRB(0, 0, CloseBounds.Left, Height), SystemColors.ActiveCaptionText,
                     TextFormatFlags.VerticalCenter | TextFormatFlags.Left | TextFormatFlags.EndEllipsis);
                 TextRenderer.DrawText(e.Graphics, "×", Font, CloseBounds, SystemColors.ActiveCaptionText,
                     TextFormatFlags.VerticalCenter | TextFormatFlags.HorizontalCenter);

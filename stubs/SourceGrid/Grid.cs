@@ -155,6 +155,7 @@ namespace SourceGrid
         {
             if (list.SelectedItem != null) listCell.Value = list.SelectedItem;
             CloseList();
+            Focus();
         }
 
         void CloseList()
@@ -163,7 +164,6 @@ namespace SourceGrid
             list.DropDownClosed -= ListClosed;
             Controls.Remove(list);
             list = null;
-            Focus();
         }
 
         // A check box click is stored at once, not when the cell is left.
