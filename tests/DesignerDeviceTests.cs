@@ -255,16 +255,18 @@ namespace Tests
             o.DeviceList[0].DeviceAddr = "Local.OPCSim.1";
             o.DeviceList[0].RefreshTime = 50;
 
-            // PID(PV = variable 3, SP 10, Kp 1, Ki 0.1, Kd 0); DI_IN 1 to a DO on a variable and one on the OPC item.
+            // PID(PV = variable 3, SP 10, Kp 1, Ki 0.1, Kd 1); DI_IN 1 to a DO on a variable and one on the OPC item;
+            // CMP(1.2, 1.7).
             Menu("控制策略", "MenuItemNewAlarm_Click");
             JaldaLix.FBDForm c = Schemes.Single();
             FBObject ai = Drop(c, "AI", 10, 10), pid = Drop(c, "PID", 300, 150), one = Drop(c, "DI_IN", 10, 400),
-                dv = Drop(c, "DO", 150, 400), dopc = Drop(c, "DO", 300, 400);
+                dv = Drop(c, "DO", 150, 400), dopc = Drop(c, "DO", 300, 400), lo = Drop(c, "AI_IN", 450, 10), hi = Drop(c, "AI_IN", 450, 80),
+                cmp = Drop(c, "CMP", 600, 10);
             Out(ai).Owner = "虚拟设备1_Var1";
             Out(dv).Owner = "虚拟设备1_Var2";
             Out(dopc).Owner = "Switch";
             Out(one).Owner = "1";
-            string[] k = { "10", "1", "0.1", "0" };
+            string[] k = { "10", "1", "0.1", "1" };
             for (int i = 0; i < 4; i++)
             {
                 FBObject p = Drop(c, "AI_IN", 150, 150 + 60 * i);
@@ -274,6 +276,10 @@ namespace Tests
             Wire(c, ai, pid, 0);
             Wire(c, one, dv, 0);
             Wire(c, one, dopc, 0);
+            Out(lo).Owner = "1.2";
+            Out(hi).Owner = "1.7";
+            Wire(c, lo, cmp, 0);
+            Wire(c, hi, cmp, 1);
 
             Call("RunFBD_Click");
             Assert.True((bool)Get("bFbdIsRun"));
@@ -281,6 +287,9 @@ namespace Tests
             Assert.Single((System.Collections.IList)Get("OPCList"));
             Variable sw = o.DeviceList[0].AllVarList[0];
             InNodeObject pv = (InNodeObject)pid.InNodeList[0];
+            double? derivative = null;
+            // Read after the designer's own tick: the derivative term of the first pass whose error (7) equals the pass before.
+            ((Timer)Get("FBDTimer")).Tick += delegate { if (derivative == null && pv.PrevError == 7) derivative = Convert.ToDouble(Out(pid).CurrentValue) - 7 - 0.1 * pv.SumError; };
             bool written = false;
             // Runs right after the designer's own DataChanged handler has stored the reported value.
             ((OPCDriver)((System.Collections.IList)Get("OPCList"))[0]).theGrp.DataChanged += delegate { written |= true.Equals(sw.Value); };
@@ -291,9 +300,19 @@ namespace Tests
             Assert.True(written);
             Assert.Equal("1", f.DeviceList[0].AllVarList[1].Value);
             Assert.Equal(7 + 0.1 * pv.SumError, Convert.ToDouble(Out(pid).CurrentValue), 6);
+            Assert.Equal(0, derivative.Value, 6);
+            Assert.Equal(new[] { "0", "0", "1" }, cmp.OutNodeList.Cast<OutNodeObject>().Select(n => n.CurrentValue));
             Assert.False((bool)Get("bFbdIsRun"));
             Assert.False(((Timer)Get("FBDTimer")).Enabled);
             Assert.Equal(GlobalParam.RunMode.EDIT, c.ControlDrawArea.RunMode);
+            Assert.Empty((System.Collections.IList)Get("OPCList"));
+
+            // An OPC device without a positive refresh time is refused with a message, and no driver is left half made.
+            o.DeviceList[0].RefreshTime = 0;
+            string refused = null;
+            Answer(d => { refused = Field<string>(d, "msgbox_text"); d.Close(); });
+            Call("RunFBD_Click");
+            Assert.Contains("刷新时间", refused);
             Assert.Empty((System.Collections.IList)Get("OPCList"));
         }
 

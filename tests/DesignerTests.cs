@@ -274,6 +274,9 @@ namespace Tests
                 AnswerFile(null);
                 Call(main, "Open_Click");
                 Assert.Equal("", Get<string>(main, "myProjectPath"));
+                // The closed project's screen is no longer the target of the edit commands.
+                AnswerMessage(DialogResult.OK);
+                Call(main, "selectAllToolStripMenuItem_Click");
                 Call(main, "Save_Click");
                 Assert.Equal(saved, File.ReadAllText(file));
             });

@@ -235,7 +235,7 @@ namespace Tests
                 Form w = (Form)F("m_editWindow");
                 Assert.True(w.Text == "主画面" && w.Visible);
                 Click(Ctl<L.Lable>());
-                Wait(() => Value("M1") == "42");
+                Assert.Equal("42", Value("M1"));
                 Click(Ctl<L.Ellipse>());
                 Wait(() => File.Exists(dir + "ran"));
                 Click(Ctl<L.Rectangles>());
@@ -280,11 +280,11 @@ namespace Tests
         {
             Sql("delete from iscada");
             Dev("虚拟设备1", "", V("V", "正向一周", 0, 100, 50), V("B", "BOOL变化"), V("M", "中间变量"));
-            Dev("数据库设备", Conn, E("V", "定时存储", "100", "", "定时"), E("V", "条件存储", "V>=50", "", "条件"), E("B", "变化存储", "", "", "变化"));
+            Dev("数据库设备", Conn, E("V", "定时存储", "100", "", "定时"), E("V", "定时存储", "50.5", "", "定时"), E("V", "条件存储", "V>=50", "", "条件"), E("B", "变化存储", "", "", "变化"));
             Dev("事件设备", "", E("E1", "#设置变量值#M#1#", "V>=100", "#设置变量值#M#0#", "满"));
             Dev("报警设备", "", E("A1", "7", "V>=100", "超限", "高"));
             Run(C("AlarmList"), "<报警设置><报警设备/></报警设置><事件设置><事件设备/></事件设置><实时数据库><数据库设备/></实时数据库>");
-            Wait(() => Rows("1", "定时", "100") > 1 && Rows("1", "条件", "V>=50") > 1 && Rows("1", "变化", "") > 1 && Rows("2", "事件发生:满", "#设置变量值#M#1#") > 0
+            Wait(() => Rows("1", "定时", "100") > 1 && Rows("1", "定时", "50.5") > 1 && Rows("1", "条件", "V>=50") > 1 && Rows("1", "变化", "") > 1 && Rows("2", "事件发生:满", "#设置变量值#M#1#") > 0
                 && Rows("2", "事件消失:满", "#设置变量值#M#0#") > 0 && Rows("3", "报警发生:高", "报警ID7:超限") > 0 && Rows("3", "报警消失:高", "报警ID7:超限") > 0, 8000);
             Assert.Equal(0, Sql("select count(*) from iscada where 描述=? and 参数值 not in (?, ?)", "条件", "50", "100"));
         }
@@ -312,7 +312,8 @@ namespace Tests
                 log = B<LOG_FB>(1, a, two), cmp = B<CMP_FB>(1, a, two), sqr = B<SQR_FB>(2, mul), abs = B<ABS_FB>(2, B<SUB_FB>(1, two, a)), sin = B<SIN_FB>(1, zero),
                 cos = B<COS_FB>(1, zero), and = B<AND_FB>(1, d, zero), or = B<OR_FB>(1, d, zero), not = B<NOT_FB>(1, d), tim = B<TIMER_FB>(1, a, t100),
                 cnt = B<COUNTER_FB>(1, d, k("3")), ton = B<TON_FB>(1, d, t100), tof = B<TOF_FB>(1, z, t100), pid = B<PID_FB>(1, a, k("10"), k("1"), k("0.1"), zero),
-                aout = B<AOUTPARAM_FB>(3, mul), dsp = B<DOUTPARAM_FB>(3, not);
+                aout = B<AOUTPARAM_FB>(3, mul), dsp = B<DOUTPARAM_FB>(3, not),
+                cmpFrac = B<CMP_FB>(1, k("1.2"), k("1.7")), pidD = B<PID_FB>(1, a, k("10"), zero, zero, k("1"));
             Own("M1", B<AO_FB>(3, add));
             Own("M2", B<DO_FB>(3, or));
             Ctrl();
@@ -326,6 +327,8 @@ namespace Tests
             Assert.Equal(new[] { "8", "10", "6", "16", "4", "256", "3", "4", "6", "0", "1", "0", "1", "0", "2.2", "16", "0", "0", "0", "0", "1" },
                 new[] { p, add, sub, mul, div, pow, log, sqr, abs, sin, cos, and, or, not, pid, aout, dsp, tim, cnt, ton, tof }.Select(o1));
             Assert.Equal(new[] { "1", "0", "0" }, outs(cmp));
+            Assert.Equal(new[] { "0", "0", "1" }, outs(cmpFrac));
+            Assert.Equal("2", o1(pidD)); // derivative only: the change from no error to 10 - 8
             Assert.Equal(new[] { "10", "1" }, new[] { Value("M1"), Value("M2") });
             Var("Z").Value = 0;
             for (int i = 0; i < 5; i++) Call("PLCSIMURUN");

@@ -152,6 +152,8 @@ namespace DorteRel
                 Undo.Enabled = false;
                 Redo.Enabled = false;
                 SelectAll.Enabled = false;
+                selectAllToolStripMenuItem.Enabled = false;
+                copyToolStripMenuItem.Enabled = false;
                 undoToolStripMenuItem.Enabled = false;
                 HomePage.Enabled = false;
                 SetStartMenuItem.Enabled = false;

@@ -57,12 +57,14 @@ namespace DorteRel
                     else
                     {
                         MessageBox.Show("事件字符串格式错误!");
+                        form1.Dispose();
                         return customProperty1.Value;
                     }
                 }
                 else
                 {
                     MessageBox.Show("事件字符串格式错误!");
+                    form1.Dispose();
                     return customProperty1.Value;
                 }
                 // The content segment is required. A string that ends after the kind is rejected.
@@ -75,6 +77,7 @@ namespace DorteRel
                 else
                 {
                     MessageBox.Show("事件字符串格式错误,没有选择事件内容!");
+                    form1.Dispose();
                     return customProperty1.Value;
                 }
                 // After "#kind#content#" the rest is either empty, meaning no value, or one more
@@ -97,6 +100,7 @@ namespace DorteRel
                     else
                     {
                         MessageBox.Show("事件字符串格式错误,没有设置变量串!");
+                        form1.Dispose();
                         return customProperty1.Value;
                     }
                 }

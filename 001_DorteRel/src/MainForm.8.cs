@@ -31,24 +31,31 @@ namespace DorteRel
             int Rate;
             foreach (virtualForm frm in DeviceFormList)
             {
-                // Forms are matched by a substring of their caption, and the driver name is that
-                // caption, so every device on one form gets the same driver and group name.
+                // Forms are matched by a substring of their caption; the driver and group are named
+                // after the device, which is what updates and writes look them up by.
                 if (frm.Text.Contains("OPC设备"))
                 {
                     foreach (DeviceManage o in frm.DeviceList)
                     {
                         Addr = o.DeviceAddr;
                         Rate = o.RefreshTime;
+                        // A device without a positive refresh time gets no group, so it is not
+                        // connected and the connection stops here, as for the other errors below.
+                        if (Rate <= 0)
+                        {
+                            MessageBox.Show(" 刷新时间不能小于0ms");
+                            return false;
+                        }
                         OPCDriver opcdriver = new OPCDriver();
                         OPCList.Add(opcdriver);
 
-                        opcdriver.DriverName = frm.Text;
+                        opcdriver.DriverName = o.DeviceName;
                         opcdriver.theSrv = new OpcServer();
                         opcdriver.theSrv.Connect(Addr);
                         // This waits a fixed half second after Connect before adding the group.
                         System.Threading.Thread.Sleep(500);
-                        // The group is only created when the refresh time is positive; AddItems
-                        // below uses theGrp either way.
+                        // The group is only created when the refresh time is positive, which the
+                        // check above ensures before AddItems below uses theGrp.
                         if (Rate > 0)
                         {
                             opcdriver.theGrp = opcdriver.theSrv.AddGroup(opcdriver.DriverName, true, Rate);
@@ -572,12 +579,9 @@ namespace DorteRel
                                                 OutNodeObject outnode3 = (OutNodeObject)thisfbo.OutNodeList[2];
                                                 outnode3.CurrentValue = "1";
                                             }
-                                            // Equality compares truncated integers, so 2.3 against
-                                            // 2.9 sets the middle output to 1 after the less-than
-                                            // branch has already set the third output to 1; with
-                                            // both set, the last branch to run wins for the
-                                            // outputs it writes.
-                                            if ((int)in1Int == (int)in2Int)
+                                            // Equality compares the values themselves, so 2.3
+                                            // against 2.9 only sets the less-than output.
+                                            if (in1Int == in2Int)
                                             {
                                                 OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                                 outnode.CurrentValue = "0";
@@ -819,12 +823,10 @@ namespace DorteRel
                                             double sAr = 0.0;
                                             sAr = Set_Value - Current_value;
                                             in1.SumError += sAr;
-                                            // The derivative term uses the two errors from earlier
-                                            // ticks, not the current error, so it lags by one
-                                            // tick: with errors 5, 3, 2 the third tick uses 5 - 0
-                                            // = 5 only when it has no history, and otherwise 3 - 5
-                                            // = -2.
-                                            TemD = in1.LastError - in1.PrevError;     //进行误差计算处理
+                                            // The derivative term is the change from the previous
+                                            // tick's error to the current one: with errors 5, 3, 2
+                                            // the third tick uses 2 - 3 = -1.
+                                            TemD = sAr - in1.LastError;     //进行误差计算处理
                                             in1.PrevError = in1.LastError;
                                             in1.LastError = sAr;
                                             double output = ratioP * sAr + ratioI * in1.SumError + ratioD * TemD;

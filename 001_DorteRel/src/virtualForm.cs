@@ -115,10 +115,14 @@ namespace DorteRel
             
             try
             {
-                FileStream fs = new FileStream(pathname, FileMode.Open);//被序列化的对象存储的位置
-                BinaryFormatter bf = new BinaryFormatter();
-                this.DeviceList = (List<DeviceManage>)bf.Deserialize(fs);            
-                fs.Close();
+                using (FileStream fs = new FileStream(pathname, FileMode.Open))//被序列化的对象存储的位置
+                {
+                    BinaryFormatter bf = new BinaryFormatter();
+                    // Only the types a device file is written with are read.
+                    bf.Binder = new ProjectFileBinder();
+                    this.DeviceList = (List<DeviceManage>)bf.Deserialize(fs);            
+                    fs.Close();
+                }
             }
             catch (Exception ex)
             {

@@ -30,6 +30,8 @@ namespace JaldaLix
                 using (FileStream Myfs = new FileStream(s, FileMode.Open))
                 {
                     BinaryFormatter Mmt = new BinaryFormatter();
+                    // Only the types a diagram file is written with are read.
+                    Mmt.Binder = new Basic.ProjectFileBinder();
                     drawArea1.ObjList = (ObjList)Mmt.Deserialize(Myfs);
                     GlobalParam.order = (int)Mmt.Deserialize(Myfs);
                     Myfs.Close();

@@ -1714,7 +1714,7 @@ namespace JaldaLix
 
                             OPCDriver driver = new OPCDriver();
                             OPCList.Add(driver);
-                            driver.DriverName = service.Text;
+                            driver.DriverName = dev.DeviceName;
                             driver.theSrv = new OpcServer();
                             driver.theSrv.Connect(sDriverName);     //连接opc服务器
                             // A fixed 500 ms pause after connecting to each server, before its
@@ -2044,38 +2044,41 @@ namespace JaldaLix
                     break;
                 case "设置变量值":
 
-                    // Writing, launching and playing run on a separate thread so the UI thread
-                    // does not wait. Opening a screen stays on the UI thread because it shows a
-                    // form.
-                    Thread thWriteVar = new Thread(new ThreadStart(Event_Thread));
-                    thWriteVar.Start();
+                    // Launching and playing run on a separate thread so the UI thread does not
+                    // wait. Opening a screen and setting a variable stay on the UI thread: the one
+                    // shows a form, the other writes the variables and the OPC group that the
+                    // timers and the DataChanged handler use there.
+                    Event_Thread(new string[] { sEventType, sEventContent, sEventValue });
                     break;
 
                 case "执行程序":
 
-                    Thread threadapp = new Thread(new ThreadStart(Event_Thread));
-                    threadapp.Start();
+                    Thread threadapp = new Thread(new ParameterizedThreadStart(Event_Thread));
+                    threadapp.Start(new string[] { sEventType, sEventContent, sEventValue });
                     break;
 
                 case "播放声音":
 
-                    Thread thsound = new Thread(new ThreadStart(Event_Thread));
-                    thsound.Start();
+                    Thread thsound = new Thread(new ParameterizedThreadStart(Event_Thread));
+                    thsound.Start(new string[] { sEventType, sEventContent, sEventValue });
                     break;
             }
             return true;
         }
         /// <summary>
-        /// These fields are shared with Event_Thread. The thread reads them after it starts, so a
-        /// second DealEvent call before then changes what the first thread acts on.
+        /// The event DealEvent parsed last. Event_Thread is handed its own copy of them, so a
+        /// second DealEvent call does not change what an earlier thread acts on.
         /// </summary>
         private string sEventType = "";
         private string sEventContent = "";
         private string sEventValue = "";
 
         //执行事件处理函数线程
-        private void Event_Thread()
+        private void Event_Thread(object state)
         {
+            // The event's type, content and value as DealEvent parsed them.
+            string[] ev = (string[])state;
+            string sEventType = ev[0], sEventContent = ev[1], sEventValue = ev[2];
             switch (sEventType)
             {
                 case "打开画面":
@@ -2347,8 +2350,8 @@ namespace JaldaLix
         private void var_OnVirDataChanged(Variable sender)
         {
             // Locks on the variable object so that two updates of the same variable do not
-            // interleave. The catch swallows any conversion error, leaving the remaining controls
-            // for this change without an update.
+            // interleave. A conversion error skips only the control it happened on, so the
+            // remaining controls and alarm rows still get this change.
             Monitor.Enter(sender);
 
             try
@@ -2363,6 +2366,8 @@ namespace JaldaLix
                 {
                     Control ctrl = f.Controls[0].Controls[t];
                     Type type = ctrl.GetType();
+                    try
+                    {
                     switch (type.Name)
                     {
                         case "TextBox":
@@ -5174,6 +5179,10 @@ namespace JaldaLix
                          default:
                             break;
                          }//end switch
+                    }
+                    catch
+                    {
+                    }
 
                      }
 
@@ -5296,14 +5305,13 @@ namespace JaldaLix
                                         Match ma = rex.Match(v.Varway);
                                         if (ma.Success)
                                         {
-                                            int time = Convert.ToInt32(v.Varway);
+                                            double time = Convert.ToDouble(v.Varway);
                                             v.nCounter++;
                                             // Timed storage counts 10 ms virTimer ticks, and
                                             // Varway holds the period in milliseconds. With Varway
                                             // "1000", a row is written on the 100th tick (100 × 10
-                                            // ≥ 1000), about once a second. Convert.ToInt32 is
-                                            // used here, so a decimal period that passed the
-                                            // regex, such as "500.5", would throw.
+                                            // ≥ 1000), about once a second. A decimal period that
+                                            // passed the regex, such as "500.5", is read as well.
                                             if (v.nCounter * 10 >= time)
                                             {
                                                 v.nCounter = 0;
@@ -5805,11 +5813,10 @@ namespace JaldaLix
                                             iScadaFBD.OutNodeObject outputA2 = (OutNodeObject)o.OutNodeList[2];
                                             outputA2.CurrentValue = "1";
                                         }
-                                        // The equality test truncates both values to int. For 1.2
-                                        // and 1.7, the "less" pattern is written first and then
-                                        // overwritten by this "equal" pattern. For 2.0 and 2.0
-                                        // only this block applies.
-                                        if ((int)temp1 == (int)temp2)
+                                        // The equality test compares the values themselves, so
+                                        // 1.2 and 1.7 keep the "less" pattern and only equal
+                                        // values, such as 2.0 and 2.0, get this one.
+                                        if (temp1 == temp2)
                                         {
                                             iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
                                             outputA0.CurrentValue = "0";
@@ -6037,15 +6044,13 @@ namespace JaldaLix
                                         // integral term keeps state for as long as the runtime
                                         // runs.
                                         PIn1.SumError = PIn1.SumError + Pr;
-                                        // Difference of the two stored errors, taken before
-                                        // LastError is moved into PrevError. Changing the order of
-                                        // these three lines changes what the derivative term sees.
-                                        Pp1 = PIn1.LastError - PIn1.PrevError;
+                                        // Change from the previous error to this one, taken before
+                                        // this error becomes LastError.
+                                        Pp1 = Pr - PIn1.LastError;
                                         PIn1.PrevError = PIn1.LastError;
                                         PIn1.LastError = Pr;
-                                        // PID output = Kp·e + Ki·Σe + Kd·(LastError − PrevError),
-                                        // with e = in2 − in1. The derivative uses the two errors
-                                        // from before this one, so it lags one tick. With Kp=1,
+                                        // PID output = Kp·e + Ki·Σe + Kd·(e − LastError),
+                                        // with e = in2 − in1. With Kp=1,
                                         // Ki=0.1, Kd=0, setpoint 10 and measured 8, the first tick
                                         // gives e=2, Σe=2 and output 2.2.
                                         double Presult = Pp * Pr + Pi * PIn1.SumError + Pd * Pp1;

@@ -43,8 +43,8 @@ namespace iScadaFBD
 			//设置输出节点参数
 			OutNodeObject objOutNode=new OutNodeObject(FBRect,1,"OUT");
             OutNodeList.Add(objOutNode);
-            // The output is typed digital while the input is typed double.
-            objOutNode.ValueType = GlobalParam.ValueType.DIGITAL;
+            // The output passes the analog input on, so both are typed double.
+            objOutNode.ValueType = GlobalParam.ValueType.DOUBLE;
         }
 
         public override void Draw(Graphics g, DrawArea drawArea)

@@ -360,10 +360,10 @@ namespace iScadaFBD
 			{
 				// 计算鼠标位置
 				Point pt = new Point(e.X, e.Y);
-				// 根据缩放因子对鼠标位置进行缩放映射
-				pt = ScalePoint(new Point(e.X, e.Y))[0];
 				// 得到功能块的位置
 				pt = this.PointToClient(pt);
+				// 根据缩放因子对鼠标位置进行缩放映射
+				pt = ScalePoint(pt)[0];
 
 				
 				//根据选择条件判断放置的是什么特定类型的功能块，初始化该类的实例
@@ -1142,6 +1142,7 @@ namespace iScadaFBD
 			// Converts from device to page space, which divides by the scale. Example: at scale 2
 			// with no scroll, (200,100) becomes (100,50).
 			Test_Graphics.TransformPoints(System.Drawing.Drawing2D.CoordinateSpace.Page, System.Drawing.Drawing2D.CoordinateSpace.Device, MP);
+			Test_Graphics.Dispose();
 			// The result is always a one-element array; callers read index 0.
 			return MP;
 		}

@@ -226,11 +226,15 @@ namespace iScadaFBD
             this.penWidth = lastUsedPenWidth;
         }
         /// <summary>
+        /// One generator for all objects, so objects made within the same clock tick get different IDs.
+        /// </summary>
+        private static readonly Random rnd1 = new Random();
+
+        /// <summary>
         /// 产生object ID
         /// </summary>
         public void GenerateID(GlobalParam.ObjectType type)
         {
-            Random rnd1 = new Random((int)DateTime.Now.Ticks);
             int hz, hm;
             int m = rnd1.Next(10000, 100000);
             switch (type)

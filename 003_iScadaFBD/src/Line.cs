@@ -89,17 +89,19 @@ namespace iScadaFBD
 		//移动线条
 		public void Move(int deltaX, int deltaY)
 		{
-			// Only the start point shifts, along the axis across the line, so a horizontal line
-			// moves up or down and a vertical one moves sideways.
+			// Both end points shift, along the axis across the line, so a horizontal line moves up
+			// or down and a vertical one moves sideways, staying parallel.
 			if(!movedAble)return;
 
 			if(lineDirection == Direction.HORIZONTAL)
 			{
 				startPoint.Y += deltaY;
+				endPoint.Y += deltaY;
 			}
 			if(lineDirection == Direction.VERTICAL)
 			{
 				startPoint.X += deltaX;
+				endPoint.X += deltaX;
 			}
 		}
 

@@ -240,7 +240,8 @@ namespace iScadaFBD
 
         /// <summary>
         /// Frees both endpoints of an edge. The output node is only decremented when its count is
-        /// above zero, so its count never goes negative. The input node is always unlinked.
+        /// above zero, so its count never goes negative, and stays linked while other edges use it.
+        /// The input node is always unlinked.
         /// </summary>
         public void ResetNode(Connection connect)	//当边删除的时候重置与之相连接的两个端点
         {
@@ -250,7 +251,7 @@ namespace iScadaFBD
             if (outObj.ConnectionCount > 0)
             {
                 outObj.ConnectionCount -= 1;
-                outObj.Linked = false;
+                outObj.Linked = outObj.ConnectionCount > 0;
                 fromObj.AttachConnections.Remove(connect);
             }
 
@@ -361,8 +362,8 @@ namespace iScadaFBD
             DeleteConnection();
             // Deletion happens in passes: edges first, then the selected function blocks. Calling
             // DeleteFB last means any selected object still in the list is a block, so the cast
-            // there holds.
-            deleted = DeleteFB();	//每次删除图元都会导致fblist里面的FB重排,再次删除必须重新查询 
+            // there holds. The result is true when either pass deleted something.
+            deleted = DeleteFB() || deleted;	//每次删除图元都会导致fblist里面的FB重排,再次删除必须重新查询 
             return deleted;
         }
 
@@ -379,11 +380,13 @@ namespace iScadaFBD
             ArrayList tempList = new ArrayList();	//t创建临时链表装克隆的FB
             tempList.Clear();
 
-            // numSelect is read once beforehand, so the clones added as selected do not extend the
-            // loop.
+            // The selection is copied into tempList first, so deselecting a source or adding a
+            // selected clone does not change which objects the loop visits.
+            for (int i = 0; i <= numSelect - 1; i ++)
+                tempList.Add(GetSelectedObject(i));
             for (int i = 0; i <= numSelect - 1; i ++)
             {
-                DrawObject o = GetSelectedObject(i);
+                DrawObject o = (DrawObject)tempList[i];
                 newPoint = new Point(o.FBRect.X + 10, o.FBRect.Y + 10);
                 o.Selected = false;
                 strCopyType = o.GetType().Name;

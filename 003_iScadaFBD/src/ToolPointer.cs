@@ -182,8 +182,8 @@ namespace iScadaFBD
 			Point scaledPoint = new Point(e.X, e.Y);
 			scaledPoint = drawArea.ScalePoint(new Point(e.X, e.Y))[0];
 
-			// No button held: only the hover cursor is updated; later checks override earlier
-			// ones, so node hover beats connector and handle cursors.
+			// No button held: only the hover cursor is updated; node hover beats the other
+			// cursors, and a resize handle beats a selected connection's line cursor.
 			if(e.Button == MouseButtons.None)
 			{
 				Cursor c = null;
@@ -207,7 +207,7 @@ namespace iScadaFBD
 					{
 						Connection connection = (Connection)drawArea.ObjList[i];
 
-						if(connection.Selected == true)
+						if(connection.Selected == true && c == null)
 						{
 							c = GetMoveLineCursor(drawArea, scaledPoint);
 						}
