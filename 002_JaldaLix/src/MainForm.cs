@@ -2025,6 +2025,8 @@ namespace JaldaLix
                 }
             }
 
+            // The copy of this event that Event_Thread works on.
+            string[] ev = new string[] { sEventType, sEventContent, sEventValue };
             switch (sEventType)
             {
                 case "打开画面":
@@ -2048,19 +2050,19 @@ namespace JaldaLix
                     // wait. Opening a screen and setting a variable stay on the UI thread: the one
                     // shows a form, the other writes the variables and the OPC group that the
                     // timers and the DataChanged handler use there.
-                    Event_Thread(new string[] { sEventType, sEventContent, sEventValue });
+                    Event_Thread(ev);
                     break;
 
                 case "执行程序":
 
                     Thread threadapp = new Thread(new ParameterizedThreadStart(Event_Thread));
-                    threadapp.Start(new string[] { sEventType, sEventContent, sEventValue });
+                    threadapp.Start(ev);
                     break;
 
                 case "播放声音":
 
                     Thread thsound = new Thread(new ParameterizedThreadStart(Event_Thread));
-                    thsound.Start(new string[] { sEventType, sEventContent, sEventValue });
+                    thsound.Start(ev);
                     break;
             }
             return true;
