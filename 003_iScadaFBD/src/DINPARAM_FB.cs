@@ -19,12 +19,12 @@ namespace iScadaFBD
 			OutCount = 1;
 			
 			// 确定功能块大小
-			int width = (int)100;
+			int width = 100;
 			
 			// Max(0,1) = 1, so the height is 40 + 8 + 0 = 48 pixels.
-			int height = (int)(40 + 
+			int height = 40 + 
 				8 * Math.Max(InCount, OutCount) +
-				8 * (Math.Max(InCount, OutCount) - 1));
+				8 * (Math.Max(InCount, OutCount) - 1);
 			
 			// 设置功能块位置
 			FBRect = new Rectangle(point.X, point.Y, width, height);
