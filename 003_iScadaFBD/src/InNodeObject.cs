@@ -117,9 +117,9 @@ namespace iScadaFBD
 			g.FillRectangle(brush,NodeRect());
 
             Point pt = GetPoint();
-            Point corner1 = new Point(pt.X + 8, pt.Y);
-            Point corner2 = new Point(pt.X + 8, pt.Y + 8);
-            Point corner3 = new Point(pt.X, pt.Y + 8);
+            Point corner1 = new Point(pt.X + GlobalParam.nodeWidth, pt.Y);
+            Point corner2 = new Point(pt.X + GlobalParam.nodeWidth, pt.Y + GlobalParam.nodeHeight);
+            Point corner3 = new Point(pt.X, pt.Y + GlobalParam.nodeHeight);
 
             // Linked is the stored flag set when a wire is attached, so the shading shows it.
             pen.Color = Linked ? Color.FromArgb(50, 50, 50) : Color.White;
@@ -178,7 +178,7 @@ namespace iScadaFBD
         /// </summary>
         public Rectangle NodeRect()
 		{
-			return new Rectangle(GetPoint().X, GetPoint().Y, 8, 8);
+			return new Rectangle(GetPoint().X, GetPoint().Y, GlobalParam.nodeWidth, GlobalParam.nodeHeight);
 		}
 
         /// <summary>
@@ -186,7 +186,7 @@ namespace iScadaFBD
         /// </summary>
         private Rectangle FontRect(int fontHeight, int CharNo)
         {
-            return new Rectangle(GetPoint().X + 8 + 1, GetPoint().Y, fontHeight * CharNo, fontHeight);
+            return new Rectangle(GetPoint().X + GlobalParam.nodeWidth + 1, GetPoint().Y, fontHeight * CharNo, fontHeight);
         }
 
 		private Point GetPoint()

@@ -188,9 +188,9 @@ namespace iScadaFBD
             Point arrow2;  //绿外左白
             Point arrow3;  //蓝外顶灰
 
-            arrow1 = new Point(GetPoint().X + 8, GetPoint().Y);
-            arrow2 = new Point(GetPoint().X + 8, GetPoint().Y + 8);
-            arrow3 = new Point(GetPoint().X, GetPoint().Y+8);
+            arrow1 = new Point(GetPoint().X + GlobalParam.nodeWidth, GetPoint().Y);
+            arrow2 = new Point(GetPoint().X + GlobalParam.nodeWidth, GetPoint().Y + GlobalParam.nodeHeight);
+            arrow3 = new Point(GetPoint().X, GetPoint().Y+GlobalParam.nodeHeight);
 
             // Linked is derived from ConnectionCount on every draw, so setting Linked directly
             // only lasts until the next paint.
@@ -302,7 +302,7 @@ namespace iScadaFBD
         /// <returns>在功能块右侧绘制</returns>
         public Rectangle NodeRect()
 		{
-			Rectangle ret = new Rectangle(GetPoint().X, GetPoint().Y, 8, 8);
+			Rectangle ret = new Rectangle(GetPoint().X, GetPoint().Y, GlobalParam.nodeWidth, GlobalParam.nodeHeight);
 			return ret;
 		}
 
@@ -323,7 +323,7 @@ namespace iScadaFBD
             Point pt = new Point();
 			// The anchor is 13 pixels in from the right edge, with rows 16 apart starting 20 below
 			// the top; node 2 of a block at Y=100 sits at Y=136.
-			pt.X = FBRect.Right-8-5;
+			pt.X = FBRect.Right-GlobalParam.nodeWidth-GlobalParam.OffsetToLeftRightBorder;
             pt.Y = FBRect.Y + 15 + 5 + 16 * (NodeNo - 1);
 
 			return pt;
