@@ -22,10 +22,10 @@ namespace iScadaFBD
             OutCount = 1;
 
 			//根据鼠标位置确定功能块所在矩形框的大小和位置
-			int width = 100;
+			int width = GlobalParam.FBWidth;
 			// Height grows 16 per row beyond the first: one row gives 40+8+0 = 48, three rows give
 			// 40+24+16 = 80.
-			int height = 40+8*Math.Max(InCount,OutCount)+8*(Math.Max(InCount,OutCount)-1);
+			int height = 40+GlobalParam.nodeHeight*Math.Max(InCount,OutCount)+GlobalParam.nodeDistance*(Math.Max(InCount,OutCount)-1);
 			FBRect=new Rectangle(point.X,point.Y,width,height);
 
             FBType = GlobalParam.FBType.AO;

@@ -19,12 +19,12 @@ namespace iScadaFBD
 			OutCount = 1;
 			
 			// 确定功能块大小
-			int width = 100;
+			int width = GlobalParam.FBWidth;
 			
 			// Max(0,1) = 1, so the height is 40 + 8 + 0 = 48 pixels.
 			int height = 40 + 
-				8 * Math.Max(InCount, OutCount) +
-				8 * (Math.Max(InCount, OutCount) - 1);
+				GlobalParam.nodeHeight * Math.Max(InCount, OutCount) +
+				GlobalParam.nodeDistance * (Math.Max(InCount, OutCount) - 1);
 			
 			// 设置功能块位置
 			FBRect = new Rectangle(point.X, point.Y, width, height);

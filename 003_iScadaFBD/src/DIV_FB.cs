@@ -18,10 +18,10 @@ namespace iScadaFBD
 			OutCount = 1;
 			
 			// 确定功能块大小
-			int width = 100;
+			int width = GlobalParam.FBWidth;
 			// Two inputs give 40 + 16 + 8 = 64 pixels high.
-			int height = 40 + 8*Math.Max(InCount, OutCount) 
-				+ 8*(Math.Max(InCount, OutCount) - 1);
+			int height = 40 + GlobalParam.nodeHeight*Math.Max(InCount, OutCount) 
+				+ GlobalParam.nodeDistance*(Math.Max(InCount, OutCount) - 1);
 			
 			// 设置输入输出结点以及功能块基准点
 			FBRect = new Rectangle(point.X, point.Y, width, height);

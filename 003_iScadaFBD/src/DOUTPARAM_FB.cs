@@ -26,10 +26,10 @@ namespace iScadaFBD
 			OutCount = 1;
 
 			//大小计算
-			int width = 100;
+			int width = GlobalParam.FBWidth;
 			// Height grows with the larger terminal count n as 40 + 16n - 8. Here n is 1, so the
 			// height is 48.
-			int height = 40 + 8 * Math.Max(InCount, OutCount) + 8 * (Math.Max(InCount, OutCount) - 1);
+			int height = 40 + GlobalParam.nodeHeight * Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (Math.Max(InCount, OutCount) - 1);
 
             //功能块矩形初始化
 			FBRect = new Rectangle(point.X, point.Y, width, height);

@@ -375,7 +375,7 @@ namespace iScadaFBD
             g.DrawRectangle(pen, rect);
             g.FillRectangle(brush, rect);
 
-            int Midline = rect.Top +15+10 + 8 * System.Math.Max(InCount, OutCount) + 8 * (System.Math.Max(InCount, OutCount) - 1) - 2;
+            int Midline = rect.Top +15+10 + GlobalParam.nodeHeight * System.Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (System.Math.Max(InCount, OutCount) - 1) - 2;
 
             g.DrawLine(pen, rect.Left, rect.Top, rect.Right, rect.Top);
             g.DrawLine(pen, rect.Left, rect.Top, rect.Left, rect.Bottom);
@@ -529,11 +529,11 @@ namespace iScadaFBD
                 case 1:
                     break;
                 case 2:
-                    if (point.X - left > 50 && point.X - left < 180)
+                    if (point.X - left > GlobalParam.MinFBWidth && point.X - left < GlobalParam.MaxFBWidth)
                         right = point.X;
                     break;
                 case 3:
-                    if (point.X - left > 50 && point.X - left < 180)
+                    if (point.X - left > GlobalParam.MinFBWidth && point.X - left < GlobalParam.MaxFBWidth)
                         right = point.X;
                     break;
                 case 4:
@@ -590,8 +590,8 @@ namespace iScadaFBD
             InCount = 0;
             OutCount = 1;
             
-            int width = 100;
-            int height = 40 + 8 * System.Math.Max(InCount, OutCount) + 8 * (System.Math.Max(InCount, OutCount) - 1);
+            int width = GlobalParam.FBWidth;
+            int height = 40 + GlobalParam.nodeHeight * System.Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (System.Math.Max(InCount, OutCount) - 1);
             
             this.FBRect = new Rectangle(point.X, point.Y, width, height);
             this.FBType = GlobalParam.FBType.AI;
@@ -623,8 +623,8 @@ namespace iScadaFBD
             InCount = 2;
             OutCount = 1;
             
-            int width = 100;
-            int height = 40 + 8 * System.Math.Max(InCount, OutCount) + 8 * (System.Math.Max(InCount, OutCount) - 1);
+            int width = GlobalParam.FBWidth;
+            int height = 40 + GlobalParam.nodeHeight * System.Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (System.Math.Max(InCount, OutCount) - 1);
            
             this.FBRect = new Rectangle(point.X, point.Y, width, height);
             this.FBType = GlobalParam.FBType.ADD;
@@ -673,8 +673,8 @@ namespace iScadaFBD
             OutCount = 1;
             
             //绘制FB外框
-            int width = 100;
-            int height = 40 + 8 * System.Math.Max(InCount, OutCount) + 8 * (System.Math.Max(InCount, OutCount) - 1);
+            int width = GlobalParam.FBWidth;
+            int height = 40 + GlobalParam.nodeHeight * System.Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (System.Math.Max(InCount, OutCount) - 1);
             this.FBRect = new Rectangle(point.X, point.Y, width, height);
             this.FBType = GlobalParam.FBType.DI;
             //绘制连接点
@@ -704,8 +704,8 @@ namespace iScadaFBD
             OutCount = 1;
 
             //绘制FB外框
-            int width = 100;
-            int height = 40 + 8 * System.Math.Max(InCount, OutCount) + 8 * (System.Math.Max(InCount, OutCount) - 1);
+            int width = GlobalParam.FBWidth;
+            int height = 40 + GlobalParam.nodeHeight * System.Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (System.Math.Max(InCount, OutCount) - 1);
             this.FBRect = new Rectangle(point.X, point.Y, width, height);
             this.FBType = GlobalParam.FBType.COS;
             InNodeObject inNode = new InNodeObject(FBRect, 1, "IN");
@@ -745,8 +745,8 @@ namespace iScadaFBD
             OutCount = 1;
 
             //绘制FB外框
-            int width = 100;
-            int height = 40 + 8 * System.Math.Max(InCount, OutCount) + 8 * (System.Math.Max(InCount, OutCount) - 1);
+            int width = GlobalParam.FBWidth;
+            int height = 40 + GlobalParam.nodeHeight * System.Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (System.Math.Max(InCount, OutCount) - 1);
             this.FBRect = new Rectangle(point.X, point.Y, width, height);
             this.FBType = GlobalParam.FBType.TOF;
             InNodeObject inNode = new InNodeObject(FBRect, 1, "IN_D");

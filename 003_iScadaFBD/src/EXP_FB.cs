@@ -22,8 +22,8 @@ namespace iScadaFBD
 			OutCount = 1;
 
 			// 计算大小
-			int width = 100;
-			int height = 40 + 8 * Math.Max(InCount, OutCount) + 8 * (Math.Max(InCount, OutCount) - 1);
+			int width = GlobalParam.FBWidth;
+			int height = 40 + GlobalParam.nodeHeight * Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (Math.Max(InCount, OutCount) - 1);
 
 			// 初始化矩形
 			FBRect = new Rectangle(point.X, point.Y, width, height);

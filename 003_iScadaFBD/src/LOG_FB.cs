@@ -21,9 +21,9 @@ namespace iScadaFBD
 			OutCount = 1;
 
 			// 计算大小
-			int width = 100;
+			int width = GlobalParam.FBWidth;
 			// With two inputs n is 2, so the height is 40 + 16 + 8 = 64.
-			int height = 40 + 8 * Math.Max(InCount, OutCount) + 8 * (Math.Max(InCount, OutCount) - 1);
+			int height = 40 + GlobalParam.nodeHeight * Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (Math.Max(InCount, OutCount) - 1);
 
 			// 初始化矩形
 			FBRect = new Rectangle(point.X, point.Y, width, height);

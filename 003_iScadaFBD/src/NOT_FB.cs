@@ -11,9 +11,9 @@ namespace iScadaFBD
             ObjName = drawArea.CreateObjName();
             InCount = 1;
             OutCount = 1;
-            int FB_W = 100;
+            int FB_W = GlobalParam.FBWidth;
             // With one node the height is 40 + 8*1 + 8*0 = 48.
-            int FB_H = 40 + (8 * Math.Max(InCount, OutCount)) + (8 * (Math.Max(InCount, OutCount) - 1));	//模块高度:基础40,中间每个连接点8个位置,连接点之间间距为8
+            int FB_H = 40 + (GlobalParam.nodeHeight * Math.Max(InCount, OutCount)) + (GlobalParam.nodeDistance * (Math.Max(InCount, OutCount) - 1));	//模块高度:基础40,中间每个连接点8个位置,连接点之间间距为8
             FBRect = new Rectangle(point.X, point.Y, FB_W, FB_H);
             FBType = GlobalParam.FBType.NOT;
 

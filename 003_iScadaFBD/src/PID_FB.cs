@@ -16,8 +16,8 @@ namespace iScadaFBD
 			InCount = 5;
 			OutCount = 1;
 
-			int width = 100;
-			int height = 40 + 8 * System.Math.Max(InCount, OutCount) + 8 * (System.Math.Max(InCount, OutCount) - 1);
+			int width = GlobalParam.FBWidth;
+			int height = 40 + GlobalParam.nodeHeight * System.Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (System.Math.Max(InCount, OutCount) - 1);
 			this.FBRect = new Rectangle(point.X, point.Y, width, height);
 			this.FBType = GlobalParam.FBType.PID;
 

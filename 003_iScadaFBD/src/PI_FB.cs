@@ -21,9 +21,9 @@ namespace iScadaFBD
             OutCount = 1;
 
             //根据鼠标位置确定功能块所在矩形框的大小和位置
-            int width = 100;
+            int width = GlobalParam.FBWidth;
             // With zero inputs Max still gives 1, so the height is 48 rather than shrinking.
-            int height = 40 + 8 * Math.Max(InCount, OutCount) + 8 * (Math.Max(InCount, OutCount) - 1);
+            int height = 40 + GlobalParam.nodeHeight * Math.Max(InCount, OutCount) + GlobalParam.nodeDistance * (Math.Max(InCount, OutCount) - 1);
             FBRect = new Rectangle(point.X, point.Y, width, height);
 
             FBType = GlobalParam.FBType.PI;

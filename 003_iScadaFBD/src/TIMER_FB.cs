@@ -18,11 +18,11 @@ namespace iScadaFBD
 			OutCount = 1;
 			
 			// 确定功能块大小
-			int width = 100;
+			int width = GlobalParam.FBWidth;
 			// With two inputs: 40 + 8*2 + 8*1 = 64 pixels high; each extra node adds a node height
 			// plus one gap.
-			int height = 40 + 8*Math.Max(InCount, OutCount) 
-				+ 8*(Math.Max(InCount, OutCount) - 1);
+			int height = 40 + GlobalParam.nodeHeight*Math.Max(InCount, OutCount) 
+				+ GlobalParam.nodeDistance*(Math.Max(InCount, OutCount) - 1);
 			
 			// 设置输入输出结点以及功能块基准点
 			FBRect = new Rectangle(point.X, point.Y, width, height);
