@@ -547,8 +547,7 @@ namespace iScadaFBD
         private Rectangle FontRect(int fontHeight, int CharNo)
         {
             int x = FBRect.Left + FBRect.Width / 2;
-            Rectangle rect = new Rectangle(x - fontHeight * CharNo / 2, FBRect.Top+3, fontHeight * CharNo, fontHeight);
-            return rect;
+            return new Rectangle(x - fontHeight * CharNo / 2, FBRect.Top+3, fontHeight * CharNo, fontHeight);
         }
         /// <summary>
         /// 描绘FB类型
@@ -556,8 +555,7 @@ namespace iScadaFBD
         private Rectangle FBTypeRect(int fontHeight, int CharNo)
         {
             int x = FBRect.Left + FBRect.Width / 2;
-            Rectangle rect = new Rectangle(x - fontHeight * CharNo / 2, FBRect.Top - fontHeight, fontHeight * CharNo, fontHeight);
-            return rect;
+            return new Rectangle(x - fontHeight * CharNo / 2, FBRect.Top - fontHeight, fontHeight * CharNo, fontHeight);
         }
 
         /// <summary>

@@ -302,8 +302,7 @@ namespace iScadaFBD
         /// <returns>在功能块右侧绘制</returns>
         public Rectangle NodeRect()
 		{
-			Rectangle ret = new Rectangle(GetPoint().X, GetPoint().Y, GlobalParam.nodeWidth, GlobalParam.nodeHeight);
-			return ret;
+			return new Rectangle(GetPoint().X, GetPoint().Y, GlobalParam.nodeWidth, GlobalParam.nodeHeight);
 		}
 
         /// <summary>

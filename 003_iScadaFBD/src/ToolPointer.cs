@@ -40,8 +40,7 @@ namespace iScadaFBD
 		// 响应鼠标按下事件
 		public override void OnMouseDown(DrawArea drawArea, MouseEventArgs e)
 		{
-			Point scaledPoint = new Point(e.X, e.Y);
-			scaledPoint = drawArea.ScalePoint(new Point(e.X, e.Y))[0];
+			Point scaledPoint = drawArea.ScalePoint(new Point(e.X, e.Y))[0];
 
 			// Each press starts from None; every later check below runs only while the mode is
 			// still None, which sets the priority order.
@@ -179,8 +178,7 @@ namespace iScadaFBD
 		// 响应鼠标移动事件
 		public override void OnMouseMove(DrawArea drawArea, MouseEventArgs e)
 		{
-			Point scaledPoint = new Point(e.X, e.Y);
-			scaledPoint = drawArea.ScalePoint(new Point(e.X, e.Y))[0];
+			Point scaledPoint = drawArea.ScalePoint(new Point(e.X, e.Y))[0];
 
 			// No button held: only the hover cursor is updated; node hover beats the other
 			// cursors, and a resize handle beats a selected connection's line cursor.
@@ -310,8 +308,7 @@ namespace iScadaFBD
 		// 响应鼠标释放事件
 		public override void OnMouseUp(DrawArea drawArea, MouseEventArgs e)
 		{
-			Point scaledPoint = new Point(e.X, e.Y);
-			scaledPoint = drawArea.ScalePoint(new Point(e.X, e.Y))[0];
+			Point scaledPoint = drawArea.ScalePoint(new Point(e.X, e.Y))[0];
 
 			// Completing a link must happen before the reset below clears Link mode.
 			if (selectMode == SelectionMode.Link)

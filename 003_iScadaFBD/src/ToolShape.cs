@@ -32,20 +32,16 @@ namespace iScadaFBD
 
         public override void OnMouseDown(DrawArea drawArea, System.Windows.Forms.MouseEventArgs e)
         {
-            Point ptTemp = new Point(e.X, e.Y);
-
 			// Mouse coordinates are in device space and must be scaled to drawing coordinates
 			// before use; the first element of the returned array is the point.
-			ptTemp = drawArea.ScalePoint(new Point(e.X,e.Y))[0]; //获取鼠标所点击的实际像素点
+			Point ptTemp = drawArea.ScalePoint(new Point(e.X,e.Y))[0]; //获取鼠标所点击的实际像素点
 
             drawArea.Cursor = Cursors.Cross;
         }
 
         public override void OnMouseMove(DrawArea drawArea, System.Windows.Forms.MouseEventArgs e)
         {
-            Point ptTemp = new Point(e.X, e.Y);
-
-			ptTemp = drawArea.ScalePoint(new Point(e.X,e.Y))[0]; //由设备坐标转换为实际平面坐标
+			Point ptTemp = drawArea.ScalePoint(new Point(e.X,e.Y))[0]; //由设备坐标转换为实际平面坐标
 
             drawArea.Cursor = Cursors.Cross;
 
