@@ -70,9 +70,9 @@ namespace iScadaFBD
                 int numSel = 0;
                 DrawObject o;
 
-                foreach (object tempLoopVar_o in objList)
+                foreach (object listEntry in objList)
                 {
-                    o = (DrawObject)tempLoopVar_o;
+                    o = (DrawObject)listEntry;
                     if (o.Selected == true)
                         numSel += 1;
                 }
@@ -89,9 +89,9 @@ namespace iScadaFBD
             int numSel = -1;
             DrawObject o;
 
-            foreach (object tempLoopVar_o in objList)
+            foreach (object listEntry in objList)
             {
-                o = (DrawObject)tempLoopVar_o;
+                o = (DrawObject)listEntry;
                 if (o.Selected == true)		//只要搜索到一个被选的对象
                 {
                     numSel += 1;
@@ -107,9 +107,9 @@ namespace iScadaFBD
         /// </summary>
         public DrawObject GetSelectedObject(Point point)	//根据坐标搜索图像链表，返回所选图元
         {
-            foreach (object tempLoopVar_o in objList)
+            foreach (object listEntry in objList)
             {
-                DrawObject o = (DrawObject)tempLoopVar_o;
+                DrawObject o = (DrawObject)listEntry;
                 if (o.PointInObject(point))
                     return o;
             }
@@ -123,9 +123,9 @@ namespace iScadaFBD
         public void SelectInRectangle(Rectangle rectangle)		//选择所有区域内对象
         {
             UnselectAll();
-            foreach (object tempLoopVar_o in objList)
+            foreach (object listEntry in objList)
             {
-                DrawObject o = (DrawObject)tempLoopVar_o;
+                DrawObject o = (DrawObject)listEntry;
                 if (o.IntersectsWith(rectangle))
                     o.Selected = true;
             }
@@ -133,18 +133,18 @@ namespace iScadaFBD
 
         public void UnselectAll()				//不选所有对象
         {
-            foreach (object tempLoopVar_o in objList)
+            foreach (object listEntry in objList)
             {
-                DrawObject o = (DrawObject)tempLoopVar_o;
+                DrawObject o = (DrawObject)listEntry;
                 o.Selected = false;
             }
         }
 
         public void SelectAll()				//选择所有对象
         {
-            foreach (object tempLoopVar_o in objList)
+            foreach (object listEntry in objList)
             {
-                DrawObject o = (DrawObject)tempLoopVar_o;
+                DrawObject o = (DrawObject)listEntry;
                 o.Selected = true;
             }
         }
@@ -291,10 +291,10 @@ namespace iScadaFBD
         }
 
         /// <summary>
-        /// Closes the gap left by removing the block with order c. For example, deleting order 3
+        /// Closes the gap left by removing the block with order deletedOrder. For example, deleting order 3
         /// out of 1..5 leaves 1,2,3,4.
         /// </summary>
-        public void Exeorder(int c)
+        public void Exeorder(int deletedOrder)
         {
             int objCount = objList.Count;
             for (int i = objCount - 1; i >= 0; i += -1)
@@ -303,7 +303,7 @@ namespace iScadaFBD
                 if (((DrawObject)objList[i]).ObjectType == GlobalParam.ObjectType.FunctionBlock)
                 {
                     o = (FBObject)objList[i];
-                    if (o.ExecuteOrder > c)
+                    if (o.ExecuteOrder > deletedOrder)
                     {
                         o.ExecuteOrder -= 1;
                     }
@@ -377,16 +377,16 @@ namespace iScadaFBD
             Point newPoint;				//克隆后的功能块位置
             string strCopyType;
 
-            ArrayList tempList = new ArrayList();	//t创建临时链表装克隆的FB
-            tempList.Clear();
+            ArrayList selectedObjects = new ArrayList();	//t创建临时链表装克隆的FB
+            selectedObjects.Clear();
 
-            // The selection is copied into tempList first, so deselecting a source or adding a
+            // The selection is copied into selectedObjects first, so deselecting a source or adding a
             // selected clone does not change which objects the loop visits.
             for (int i = 0; i <= numSelect - 1; i ++)
-                tempList.Add(GetSelectedObject(i));
+                selectedObjects.Add(GetSelectedObject(i));
             for (int i = 0; i <= numSelect - 1; i ++)
             {
-                DrawObject o = (DrawObject)tempList[i];
+                DrawObject o = (DrawObject)selectedObjects[i];
                 newPoint = new Point(o.FBRect.X + 10, o.FBRect.Y + 10);
                 o.Selected = false;
                 strCopyType = o.GetType().Name;
