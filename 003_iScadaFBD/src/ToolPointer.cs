@@ -72,10 +72,10 @@ namespace iScadaFBD
 			{
 				moveConnection = null;
 
-				DrawObject dog = drawArea.ObjList.GetSelectedObject(scaledPoint);
-				if (dog != null)
+				DrawObject hitObject = drawArea.ObjList.GetSelectedObject(scaledPoint);
+				if (hitObject != null)
 				{
-					if (dog.ObjectType == GlobalParam.ObjectType.Connection) //Connection
+					if (hitObject.ObjectType == GlobalParam.ObjectType.Connection) //Connection
 					{
 						// Segments can be dragged only on a connection that is already selected,
 						// and only when that segment is marked movable.
@@ -112,11 +112,11 @@ namespace iScadaFBD
 			if (selectMode == SelectionMode.None)
 			{		
 			// 测试是否点击在对象上
-			int count1 = drawArea.ObjList.Count();
+			int objectCount = drawArea.ObjList.Count();
 			DrawObject fb = null;
 			// Walks the list backwards so the topmost (last drawn) object wins; HitTest returning
 			// 0 means a hit on the body rather than a handle.
-			for(int i = count1 - 1; i >= 0; i--) 
+			for(int i = objectCount - 1; i >= 0; i--) 
 			{
 				if(drawArea.ObjList[i].HitTest(scaledPoint) == 0) 
 				{
@@ -200,8 +200,8 @@ namespace iScadaFBD
 				// 检测Connection移动块的光标
 				for(int i = drawArea.ObjList.Count() - 1; i >= 0; i--)
 				{
-					DrawObject dog = drawArea.ObjList[i];
-					if(dog.ObjectType == GlobalParam.ObjectType.Connection) //Connection
+					DrawObject hitObject = drawArea.ObjList[i];
+					if(hitObject.ObjectType == GlobalParam.ObjectType.Connection) //Connection
 					{
 						Connection connection = (Connection)drawArea.ObjList[i];
 
@@ -253,10 +253,10 @@ namespace iScadaFBD
 						drawArea.ObjList.GetSelectedObject(i).Move(mx, my);
 					}  
 
-					DrawObject dog = drawArea.ObjList.GetSelectedObject(scaledPoint);
-					if (dog != null)
+					DrawObject hitObject = drawArea.ObjList.GetSelectedObject(scaledPoint);
+					if (hitObject != null)
 					{
-						if (dog.ObjectType != GlobalParam.ObjectType.Connection)
+						if (hitObject.ObjectType != GlobalParam.ObjectType.Connection)
 						{
 							drawArea.Cursor = Cursors.SizeAll;
 						}
@@ -369,10 +369,10 @@ namespace iScadaFBD
 
 		protected Cursor GetMoveLineCursor(DrawArea drawArea, Point point) 
 		{
-			DrawObject dog = drawArea.ObjList.GetSelectedObject(point);
-			if (dog != null)
+			DrawObject hitObject = drawArea.ObjList.GetSelectedObject(point);
+			if (hitObject != null)
 			{
-				if (dog.ObjectType == GlobalParam.ObjectType.Connection)
+				if (hitObject.ObjectType == GlobalParam.ObjectType.Connection)
 				{
 					Connection connection = (Connection)drawArea.ObjList.GetSelectedObject(point);
 					if (connection.Selected == true)
@@ -387,10 +387,10 @@ namespace iScadaFBD
 
 		protected bool PointInNode(DrawArea drawArea, Point point)
 		{
-			DrawObject dog = drawArea.ObjList.GetSelectedObject(point);
-			if (dog != null)
+			DrawObject hitObject = drawArea.ObjList.GetSelectedObject(point);
+			if (hitObject != null)
 			{
-				if (dog.ObjectType == GlobalParam.ObjectType.FunctionBlock)
+				if (hitObject.ObjectType == GlobalParam.ObjectType.FunctionBlock)
 				{
 					FBObject fb = (FBObject)drawArea.ObjList.GetSelectedObject(point);
 					if (fb != null)
@@ -425,10 +425,10 @@ namespace iScadaFBD
 		/// </summary>
 		protected void GetStartNode(DrawArea drawArea, Point point)
 		{
-			DrawObject dog = drawArea.ObjList.GetSelectedObject(point);
-			if (dog != null)
+			DrawObject hitObject = drawArea.ObjList.GetSelectedObject(point);
+			if (hitObject != null)
 			{
-				if (dog.ObjectType == GlobalParam.ObjectType.FunctionBlock)
+				if (hitObject.ObjectType == GlobalParam.ObjectType.FunctionBlock)
 				{
 					FBObject fb = (FBObject)drawArea.ObjList.GetSelectedObject(point);
 					if (fb != null)
@@ -473,10 +473,10 @@ namespace iScadaFBD
 		/// </summary>
 		protected void GetEndNode(DrawArea drawArea, Point point)
 		{
-			DrawObject dog = drawArea.ObjList.GetSelectedObject(point);
-			if (dog != null)
+			DrawObject hitObject = drawArea.ObjList.GetSelectedObject(point);
+			if (hitObject != null)
 			{
-				if (dog.ObjectType == GlobalParam.ObjectType.FunctionBlock)
+				if (hitObject.ObjectType == GlobalParam.ObjectType.FunctionBlock)
 				{
 					FBObject fb = (FBObject)drawArea.ObjList.GetSelectedObject(point);
 					if (fb != null)
