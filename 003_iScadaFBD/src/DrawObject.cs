@@ -228,29 +228,29 @@ namespace iScadaFBD
         /// <summary>
         /// One generator for all objects, so objects made within the same clock tick get different IDs.
         /// </summary>
-        private static readonly Random rnd1 = new Random();
+        private static readonly Random idRandom = new Random();
 
         /// <summary>
         /// 产生object ID
         /// </summary>
         public void GenerateID(GlobalParam.ObjectType type)
         {
-            int hz, hm;
-            int m = rnd1.Next(10000, 100000);
+            int newID, typeCode;
+            int randomPart = idRandom.Next(10000, 100000);
             switch (type)
             {
                 case GlobalParam.ObjectType.FunctionBlock:
-                    hm = 211;
+                    typeCode = 211;
                     break;
                 case GlobalParam.ObjectType.Connection:
-                    hm = 212;
+                    typeCode = 212;
                     break;
                 default:
-                    hm = 244;
+                    typeCode = 244;
                     break;
             }
-            hz = hm*100000 + m;
-            this.id = (uint)hz;
+            newID = typeCode*100000 + randomPart;
+            this.id = (uint)newID;
         }
     }
 
@@ -364,7 +364,7 @@ namespace iScadaFBD
 
             Font f = new Font("Bold", 7);
 
-            SolidBrush tbsh = new SolidBrush(Color.Brown);
+            SolidBrush textBrush = new SolidBrush(Color.Brown);
 
             StringFormat sf = new StringFormat();
             sf.Alignment = StringAlignment.Center;
@@ -390,19 +390,19 @@ namespace iScadaFBD
             g.DrawLine(pen, rect.Left, rect.Top + 15 + 1, rect.Right - 1, rect.Top + 15 + 1);
             g.DrawLine(pen, rect.Left, Midline + 1, rect.Right - 1, Midline + 1);
 
-            g.DrawString(ObjName, f, tbsh, FontRect(f.Height, 8), sf);
-            g.DrawString(FBType.ToString(), f, tbsh, FBTypeRect(f.Height, 8), sf);
+            g.DrawString(ObjName, f, textBrush, FontRect(f.Height, 8), sf);
+            g.DrawString(FBType.ToString(), f, textBrush, FBTypeRect(f.Height, 8), sf);
             int x = FBRect.Left + FBRect.Width / 2;
-            Rectangle criN = new Rectangle(x - f.Height * 8 / 2, FBRect.Bottom - f.Height-1, f.Height * 8, f.Height);
-            tbsh.Color = Color.Blue;
+            Rectangle orderRect = new Rectangle(x - f.Height * 8 / 2, FBRect.Bottom - f.Height-1, f.Height * 8, f.Height);
+            textBrush.Color = Color.Blue;
 
-            g.DrawString("#" + ExecuteOrder.ToString(), f, tbsh, criN, sf);
+            g.DrawString("#" + ExecuteOrder.ToString(), f, textBrush, orderRect, sf);
 
             pen.Dispose();
             brush.Dispose();
             f.Dispose();
             sf.Dispose();
-            tbsh.Dispose();
+            textBrush.Dispose();
         }
         /// <summary>
         /// FB对象可以改变尺寸，定义对象需要的控制柄
