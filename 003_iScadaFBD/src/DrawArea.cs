@@ -26,7 +26,7 @@ namespace iScadaFBD
 		private System.Drawing.Rectangle	netRectangle;		//框选矩形变量
 		private bool						drawNetRectangle = false;	//框选矩形标志
 		private GlobalParam.RunMode				runMode;	//系统运行方式： 编辑模式、执行模式 
-		private System.Collections.ArrayList tempList;	// 触点集合
+		private System.Collections.ArrayList orderList;	// 排序集合
 		private System.Drawing.Point		connectStartPoint;	//托端子点
 		private System.Drawing.Point		connectEndPoint;	//另一个端子点
 		private ObjList						objList;		//底板上功能块集合
@@ -78,11 +78,11 @@ namespace iScadaFBD
 		{
 			get
 			{
-				return tempList;
+				return orderList;
 			}
 			set
 			{
-				tempList = value;
+				orderList = value;
 			}
 
 		}
@@ -891,7 +891,7 @@ namespace iScadaFBD
 			// constructor returns.
 			ObjList = new ObjList();
 
-			tempList = new ArrayList();
+			orderList = new ArrayList();
 			
 			//描绘控件的样式
 			SetStyle(ControlStyles.ContainerControl | 
@@ -1127,24 +1127,24 @@ namespace iScadaFBD
 
 		}
 		//缩放时根据缩放因子计算点位置的方法
-		public Point[] ScalePoint(Point MousePoint)
+		public Point[] ScalePoint(Point mousePoint)
 		{
 			// Builds a throwaway Graphics with the same scroll offset and page scale as the paint
 			// code, so the conversion matches what is on screen.
-			Graphics Test_Graphics = this.CreateGraphics();
+			Graphics scaleGraphics = this.CreateGraphics();
 			//进行偏移和缩放变换
-			Test_Graphics.TranslateTransform(this.AutoScrollPosition.X / M_Scalef, this.AutoScrollPosition.Y / M_Scalef);
-			Test_Graphics.PageUnit = GraphicsUnit.Pixel;
-			Test_Graphics.PageScale = M_Scalef;
-			Size d = new Size(this.AutoScrollPosition);
-			Point[] MP = new Point[1];
-			MP[0] = new Point(MousePoint.X - d.Width, MousePoint.Y - d.Height);
+			scaleGraphics.TranslateTransform(this.AutoScrollPosition.X / M_Scalef, this.AutoScrollPosition.Y / M_Scalef);
+			scaleGraphics.PageUnit = GraphicsUnit.Pixel;
+			scaleGraphics.PageScale = M_Scalef;
+			Size scrollOffset = new Size(this.AutoScrollPosition);
+			Point[] mappedPoints = new Point[1];
+			mappedPoints[0] = new Point(mousePoint.X - scrollOffset.Width, mousePoint.Y - scrollOffset.Height);
 			// Converts from device to page space, which divides by the scale. Example: at scale 2
 			// with no scroll, (200,100) becomes (100,50).
-			Test_Graphics.TransformPoints(System.Drawing.Drawing2D.CoordinateSpace.Page, System.Drawing.Drawing2D.CoordinateSpace.Device, MP);
-			Test_Graphics.Dispose();
+			scaleGraphics.TransformPoints(System.Drawing.Drawing2D.CoordinateSpace.Page, System.Drawing.Drawing2D.CoordinateSpace.Device, mappedPoints);
+			scaleGraphics.Dispose();
 			// The result is always a one-element array; callers read index 0.
-			return MP;
+			return mappedPoints;
 		}
 
 		private void DrawArea_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
