@@ -335,11 +335,11 @@ namespace iScadaFBD
         public Point LinkPoint()
         {
             int count = ConnectionCount;
-            Point ptPoint = new Point(0, 0);
-            Point point2 = new Point(0, 0);
-            ptPoint.X = FBRect.Right;
-            point2.X = FBRect.Right;
-            ptPoint.Y = GetPoint().Y + 4;
+            Point centrePoint = new Point(0, 0);
+            Point offsetPoint = new Point(0, 0);
+            centrePoint.X = FBRect.Right;
+            offsetPoint.X = FBRect.Right;
+            centrePoint.Y = GetPoint().Y + 4;
 
             // Each further connection is offset a pixel alternately above and below centre, up to
             // ±3 for the 6th and 7th, so parallel lines stay apart; a count of 0 or above 7 uses
@@ -347,31 +347,31 @@ namespace iScadaFBD
             switch (count)
             {
                 case 1:
-                    point2.Y = ptPoint.Y;
+                    offsetPoint.Y = centrePoint.Y;
                     break;
                 case 2:
-                    point2.Y = ptPoint.Y - 1;
+                    offsetPoint.Y = centrePoint.Y - 1;
                     break;
                 case 3:
-                    point2.Y = ptPoint.Y + 1;
+                    offsetPoint.Y = centrePoint.Y + 1;
                     break;
                 case 4:
-                    point2.Y = ptPoint.Y - 2;
+                    offsetPoint.Y = centrePoint.Y - 2;
                     break;
                 case 5:
-                    point2.Y = ptPoint.Y + 2;
+                    offsetPoint.Y = centrePoint.Y + 2;
                     break;
                 case 6:
-                    point2.Y = ptPoint.Y - 3;
+                    offsetPoint.Y = centrePoint.Y - 3;
                     break;
                 case 7:
-                    point2.Y = ptPoint.Y + 3;
+                    offsetPoint.Y = centrePoint.Y + 3;
                     break;
                 default:
-                    point2.Y = ptPoint.Y;
+                    offsetPoint.Y = centrePoint.Y;
                     break;
             }
-            return point2;
+            return offsetPoint;
         }
     }
 }
