@@ -31,14 +31,14 @@ namespace iScadaFBD
 			FBType = GlobalParam.FBType.ABS;
 			
 			// 输出输入节点名称
-			string inNode;
+			string inNodeName;
 			// 创建输入点列表
 			for(int i=1; i<=InCount; i++) 
 			{
-				inNode = "IN" + i.ToString();
-				InNodeObject in1 = new InNodeObject(FBRect, i, inNode);
-				InNodeList.Add(in1);
-				in1.ValueType = GlobalParam.ValueType.DOUBLE;
+				inNodeName = "IN" + i.ToString();
+				InNodeObject inNode = new InNodeObject(FBRect, i, inNodeName);
+				InNodeList.Add(inNode);
+				inNode.ValueType = GlobalParam.ValueType.DOUBLE;
 			}
 
 			// 创建输出点列表

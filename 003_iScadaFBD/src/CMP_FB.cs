@@ -40,12 +40,12 @@ namespace iScadaFBD
             }
 
             //设置输出节点参数
-            OutNodeObject objOutNode = new OutNodeObject(FBRect, 1, "GT");
-            OutNodeList.Add(objOutNode);
-            OutNodeObject objOutNode1 = new OutNodeObject(FBRect, 2, "EQ");
-            OutNodeList.Add(objOutNode1);
-            OutNodeObject objOutNode2 = new OutNodeObject(FBRect, 3, "LT");
-            OutNodeList.Add(objOutNode2);
+            OutNodeObject gtNode = new OutNodeObject(FBRect, 1, "GT");
+            OutNodeList.Add(gtNode);
+            OutNodeObject eqNode = new OutNodeObject(FBRect, 2, "EQ");
+            OutNodeList.Add(eqNode);
+            OutNodeObject ltNode = new OutNodeObject(FBRect, 3, "LT");
+            OutNodeList.Add(ltNode);
         }
 
         public override void Draw(Graphics g, DrawArea drawArea)

@@ -31,18 +31,18 @@ namespace iScadaFBD
 			FBType = GlobalParam.FBType.TIMER;
 			
 			// 输出输入节点名称
-			string inNode;
+			string inNodeName;
 
 			// 创建输入点列表
 			// IN1
-			inNode = "IN";
-			InNodeObject in1 = new InNodeObject(FBRect, 1, inNode);
+			inNodeName = "IN";
+			InNodeObject in1 = new InNodeObject(FBRect, 1, inNodeName);
 			InNodeList.Add(in1);
 
 			// TIME
-			inNode = "TIME";
-			InNodeObject TIME = new InNodeObject(FBRect, 2, inNode);
-			InNodeList.Add(TIME);
+			inNodeName = "TIME";
+			InNodeObject timeNode = new InNodeObject(FBRect, 2, inNodeName);
+			InNodeList.Add(timeNode);
 
 			// 创建输出点列表
 			// OUT1
