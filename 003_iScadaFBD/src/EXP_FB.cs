@@ -34,12 +34,12 @@ namespace iScadaFBD
 			// 初始化输入端子
 			string netName;
 			// 设置输入功能块名字 
-			InNodeObject tempin1 = new InNodeObject(FBRect, 1, "IN");
-			InNodeList.Add(tempin1);
-			tempin1.ValueType = GlobalParam.ValueType.DOUBLE;
+			InNodeObject inputNode = new InNodeObject(FBRect, 1, "IN");
+			InNodeList.Add(inputNode);
+			inputNode.ValueType = GlobalParam.ValueType.DOUBLE;
 			// BASE takes slot 2, below IN.
-			InNodeObject tempin2 = new InNodeObject(FBRect, 2, "BASE");
-			InNodeList.Add(tempin2);
+			InNodeObject baseNode = new InNodeObject(FBRect, 2, "BASE");
+			InNodeList.Add(baseNode);
 
 			// 初始化输出端子
 			for(int i=1; i<=OutCount; i++)

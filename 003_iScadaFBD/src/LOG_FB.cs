@@ -34,13 +34,13 @@ namespace iScadaFBD
 			// 初始化输入端子
 		
 			// 设置输入功能块名字 
-			InNodeObject tempin1 = new InNodeObject(FBRect, 1, "IN");
-			InNodeList.Add(tempin1);
-			tempin1.ValueType = GlobalParam.ValueType.DOUBLE;
+			InNodeObject inputNode = new InNodeObject(FBRect, 1, "IN");
+			InNodeList.Add(inputNode);
+			inputNode.ValueType = GlobalParam.ValueType.DOUBLE;
 			// Terminal indexes are 1-based and set the vertical slot: IN is slot 1 and BASE is
 			// slot 2.
-			InNodeObject tempin2 = new InNodeObject(FBRect, 2, "BASE");
-			InNodeList.Add(tempin2);
+			InNodeObject baseNode = new InNodeObject(FBRect, 2, "BASE");
+			InNodeList.Add(baseNode);
 
 			// 初始化输出端子
 			OutNodeObject outNode = new OutNodeObject(FBRect, 1, "OUT");
