@@ -404,7 +404,7 @@ namespace Tests
             Dev("数据库设备", Conn, E("C1", "变化存储", "", "", "变化"));
             Sql("delete from iscada");
             Load("虚拟设备1", "数据库设备");
-            Assert.True((bool)Call("ConnectDataBae"));
+            Assert.True((bool)Call("ConnectDataBase"));
             foreach (string s in new[] { "5", "5", "6", "6" })
             {
                 Var("C1").Value = new string(s.ToCharArray());

@@ -1507,7 +1507,7 @@ namespace JaldaLix
 
 
         //连接数据库
-        private bool ConnectDataBae()
+        private bool ConnectDataBase()
         {
             bool bExit=false;
             string sConnect="";
@@ -1659,12 +1659,12 @@ namespace JaldaLix
             }
             return true;
         }
-        private bool ConnnectDriver()
+        private bool ConnectDriver()
         {
 
             // The database connects first. If it fails, no variables, timers or OPC connections
             // are started.
-            bool bExit1 = ConnectDataBae();
+            bool bExit1 = ConnectDataBase();
             if (!bExit1)
             {
                 MessageBox.Show("数据库连接失败，监控未启动，请按要求修改错误!");
@@ -5433,7 +5433,7 @@ namespace JaldaLix
                             // Drivers only start once a screen is shown. If there are no screens,
                             // the method returns first and nothing connects; if connecting fails,
                             // the control logic does not start.
-                            if (!ConnnectDriver()) return;
+                            if (!ConnectDriver()) return;
                         }
                         else
                         {
@@ -5443,7 +5443,7 @@ namespace JaldaLix
                                     m_editWindow.Show();
                                     m_editWindow.BringToFront();
                              
-                                if (!ConnnectDriver()) return;
+                                if (!ConnectDriver()) return;
                             }
                         }
                     }
@@ -6154,7 +6154,7 @@ namespace JaldaLix
             return false;
         }
           
-        private void Form1_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             OpenSolution();         
         }
@@ -6197,7 +6197,7 @@ namespace JaldaLix
             this.Name = "MainForm";
             this.Text = "MainRun";
             this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
-            this.Load += new System.EventHandler(this.Form1_Load);
+            this.Load += new System.EventHandler(this.MainForm_Load);
             this.ResumeLayout(false);
 
         }
