@@ -282,874 +282,874 @@ namespace JaldaLix
 
                     if (type.Name.Equals("Button"))
                     {
-                        Button button1 = (Button)Activator.CreateInstance(type);
-                        Button button2 = (Button)_hostSurfaceManager.basicHostLoader.mComponents[i] as Button;
+                        Button newButton = (Button)Activator.CreateInstance(type);
+                        Button loadedButton = (Button)_hostSurfaceManager.basicHostLoader.mComponents[i] as Button;
 
-                        button1.BackColor = button2.BackColor;
-                        button1.Image = button2.Image;
-                        button1.ImageAlign = button2.ImageAlign;
-                        button1.Font = button2.Font;
-                        button1.ForeColor = button2.ForeColor;
-                        button1.FlatStyle = button2.FlatStyle;
-                        button1.Text = button2.Text;
-                        button1.TextAlign = button2.TextAlign;
-                        button1.TextImageRelation = button2.TextImageRelation;
-                        button1.Size = button2.Size;
-                        button1.Location = button2.Location;
-                        button1.Name = button2.Name;
+                        newButton.BackColor = loadedButton.BackColor;
+                        newButton.Image = loadedButton.Image;
+                        newButton.ImageAlign = loadedButton.ImageAlign;
+                        newButton.Font = loadedButton.Font;
+                        newButton.ForeColor = loadedButton.ForeColor;
+                        newButton.FlatStyle = loadedButton.FlatStyle;
+                        newButton.Text = loadedButton.Text;
+                        newButton.TextAlign = loadedButton.TextAlign;
+                        newButton.TextImageRelation = loadedButton.TextImageRelation;
+                        newButton.Size = loadedButton.Size;
+                        newButton.Location = loadedButton.Location;
+                        newButton.Name = loadedButton.Name;
 
                         //侦察
-                        button1.isRuntime = true;
-                        button1.isVisible = button2.isVisible;
+                        newButton.isRuntime = true;
+                        newButton.isVisible = loadedButton.isVisible;
                         //属性绑定
-                        button1.bHaveAction = button2.bHaveAction;
-                        button1.Format = button2.Format;
-                        button1.textName = button2.textName;
-                        button1.xName = button2.xName;
-                        button1.yName = button2.yName;
-                        button1.widthName = button2.widthName;
-                        button1.heightName = button2.heightName;
-                        button1.visibleName = button2.visibleName;
+                        newButton.bHaveAction = loadedButton.bHaveAction;
+                        newButton.Format = loadedButton.Format;
+                        newButton.textName = loadedButton.textName;
+                        newButton.xName = loadedButton.xName;
+                        newButton.yName = loadedButton.yName;
+                        newButton.widthName = loadedButton.widthName;
+                        newButton.heightName = loadedButton.heightName;
+                        newButton.visibleName = loadedButton.visibleName;
 
-                        button1.FillColorName = button2.FillColorName;
-                        button1.newFillColor = button2.newFillColor;
-                        button1.oldFillColor = button2.oldFillColor;
+                        newButton.FillColorName = loadedButton.FillColorName;
+                        newButton.newFillColor = loadedButton.newFillColor;
+                        newButton.oldFillColor = loadedButton.oldFillColor;
                         // The "off" colour is always the control's designed colour, so the copied
                         // oldFillColor is replaced.
-                        button1.oldFillColor = button1.BackColor;
+                        newButton.oldFillColor = newButton.BackColor;
 
                         //事件绑定
-                        button1.ClickEvent = button2.ClickEvent;
-                        button1.DoubleEvent = button2.DoubleEvent;
-                        if (button1.ClickEvent != null)
+                        newButton.ClickEvent = loadedButton.ClickEvent;
+                        newButton.DoubleEvent = loadedButton.DoubleEvent;
+                        if (newButton.ClickEvent != null)
                         {
-                            button1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newButton.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (button1.DoubleEvent != null)
+                        if (newButton.DoubleEvent != null)
                         {
-                            button1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newButton.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        button1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newButton.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(button1);
+                        control.Controls.Add(newButton);
                     }
                     else if (type.Name.Equals("Lable"))
                     {
-                        Lable lable1 = (Lable)Activator.CreateInstance(type);
-                        Lable lable2 = (Lable)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lable;
+                        Lable newLable = (Lable)Activator.CreateInstance(type);
+                        Lable loadedLable = (Lable)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lable;
 
-                        lable1.BackColor = lable2.BackColor;
-                        lable1.BorderStyle = lable2.BorderStyle;
-                        lable1.Font = lable2.Font;
-                        lable1.ForeColor = lable2.ForeColor;
-                        lable1.Image = lable2.Image;
-                        lable1.ImageAlign = lable2.ImageAlign;
-                        lable1.Text = lable2.Text;
-                        lable1.TextAlign = lable2.TextAlign;
-                        lable1.Size = lable2.Size;
-                        lable1.Location = lable2.Location;
-                        lable1.Name = lable2.Name;
+                        newLable.BackColor = loadedLable.BackColor;
+                        newLable.BorderStyle = loadedLable.BorderStyle;
+                        newLable.Font = loadedLable.Font;
+                        newLable.ForeColor = loadedLable.ForeColor;
+                        newLable.Image = loadedLable.Image;
+                        newLable.ImageAlign = loadedLable.ImageAlign;
+                        newLable.Text = loadedLable.Text;
+                        newLable.TextAlign = loadedLable.TextAlign;
+                        newLable.Size = loadedLable.Size;
+                        newLable.Location = loadedLable.Location;
+                        newLable.Name = loadedLable.Name;
 
                         //侦察
-                        lable1.isRuntime = true;
-                        lable1.isVisible = lable2.isVisible;
+                        newLable.isRuntime = true;
+                        newLable.isVisible = loadedLable.isVisible;
                         //属性绑定
-                        lable1.bHaveAction = lable2.bHaveAction;
-                        lable1.Format = lable2.Format;
-                        lable1.textName = lable2.textName;
-                        lable1.xName = lable2.xName;
-                        lable1.yName = lable2.yName;
-                        lable1.widthName = lable2.widthName;
-                        lable1.heightName = lable2.heightName;
-                        lable1.visibleName = lable2.visibleName;
+                        newLable.bHaveAction = loadedLable.bHaveAction;
+                        newLable.Format = loadedLable.Format;
+                        newLable.textName = loadedLable.textName;
+                        newLable.xName = loadedLable.xName;
+                        newLable.yName = loadedLable.yName;
+                        newLable.widthName = loadedLable.widthName;
+                        newLable.heightName = loadedLable.heightName;
+                        newLable.visibleName = loadedLable.visibleName;
 
-                        lable1.FillColorName = lable2.FillColorName;
-                        lable1.newFillColor = lable2.newFillColor;
-                        lable1.oldFillColor = lable2.oldFillColor;
-                        lable1.oldFillColor = lable1.BackColor;
+                        newLable.FillColorName = loadedLable.FillColorName;
+                        newLable.newFillColor = loadedLable.newFillColor;
+                        newLable.oldFillColor = loadedLable.oldFillColor;
+                        newLable.oldFillColor = newLable.BackColor;
 
                         //事件绑定
-                        lable1.ClickEvent = lable2.ClickEvent;
-                        lable1.DoubleEvent = lable2.DoubleEvent;
-                        if (lable1.ClickEvent != null)
+                        newLable.ClickEvent = loadedLable.ClickEvent;
+                        newLable.DoubleEvent = loadedLable.DoubleEvent;
+                        if (newLable.ClickEvent != null)
                         {
-                            lable1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newLable.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (lable1.DoubleEvent != null)
+                        if (newLable.DoubleEvent != null)
                         {
-                            lable1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newLable.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        lable1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newLable.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(lable1);
+                        control.Controls.Add(newLable);
                     }
                     else if (type.Name.Equals("PictureBox"))
                     {
-                        PictureBox pic1 = (PictureBox)Activator.CreateInstance(type);
-                        PictureBox pic2 = (PictureBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as PictureBox;
-                        pic1.BackColor = pic2.BackColor;
-                        pic1.BorderStyle = pic2.BorderStyle;
-                        pic1.Image = pic2.Image;
-                        pic1.SizeMode = pic2.SizeMode;
-                        pic1.Size = pic2.Size;
-                        pic1.Location = pic2.Location;
-                        pic1.Name = pic2.Name;
+                        PictureBox newPicture = (PictureBox)Activator.CreateInstance(type);
+                        PictureBox loadedPicture = (PictureBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as PictureBox;
+                        newPicture.BackColor = loadedPicture.BackColor;
+                        newPicture.BorderStyle = loadedPicture.BorderStyle;
+                        newPicture.Image = loadedPicture.Image;
+                        newPicture.SizeMode = loadedPicture.SizeMode;
+                        newPicture.Size = loadedPicture.Size;
+                        newPicture.Location = loadedPicture.Location;
+                        newPicture.Name = loadedPicture.Name;
 
                         //侦察
-                        pic1.isRuntime = true;
-                        pic1.isVisible = pic2.isVisible;
+                        newPicture.isRuntime = true;
+                        newPicture.isVisible = loadedPicture.isVisible;
                         //属性绑定
-                        pic1.bHaveAction = pic2.bHaveAction;
-                        pic1.xName = pic2.xName;
-                        pic1.yName = pic2.yName;
-                        pic1.widthName = pic2.widthName;
-                        pic1.heightName = pic2.heightName;
-                        pic1.visibleName = pic2.visibleName;
+                        newPicture.bHaveAction = loadedPicture.bHaveAction;
+                        newPicture.xName = loadedPicture.xName;
+                        newPicture.yName = loadedPicture.yName;
+                        newPicture.widthName = loadedPicture.widthName;
+                        newPicture.heightName = loadedPicture.heightName;
+                        newPicture.visibleName = loadedPicture.visibleName;
 
                         //事件绑定
-                        pic1.ClickEvent = pic2.ClickEvent;
-                        pic1.DoubleEvent = pic2.DoubleEvent;
-                        if (pic1.ClickEvent != null)
+                        newPicture.ClickEvent = loadedPicture.ClickEvent;
+                        newPicture.DoubleEvent = loadedPicture.DoubleEvent;
+                        if (newPicture.ClickEvent != null)
                         {
-                            pic1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newPicture.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (pic1.DoubleEvent != null)
+                        if (newPicture.DoubleEvent != null)
                         {
-                            pic1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newPicture.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        pic1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newPicture.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(pic1);
+                        control.Controls.Add(newPicture);
                     }
                     else if (type.Name.Equals("RadioButton"))
                     {
-                        RadioButton rbtn1 = (RadioButton)Activator.CreateInstance(type);
-                        RadioButton rbtn2 = (RadioButton)_hostSurfaceManager.basicHostLoader.mComponents[i] as RadioButton;
-                        rbtn1.BackColor = rbtn2.BackColor;
-                        rbtn1.CheckAlign = rbtn2.CheckAlign;
-                        rbtn1.Checked = rbtn2.Checked;
-                        rbtn1.FlatStyle = rbtn2.FlatStyle;
-                        rbtn1.Font = rbtn2.Font;
-                        rbtn1.ForeColor = rbtn2.ForeColor;
-                        rbtn1.Text = rbtn2.Text;
-                        rbtn1.RightToLeft = rbtn2.RightToLeft;
-                        rbtn1.Size = rbtn2.Size;
-                        rbtn1.Location = rbtn2.Location;
-                        rbtn1.Name = rbtn2.Name;
+                        RadioButton newRadio = (RadioButton)Activator.CreateInstance(type);
+                        RadioButton loadedRadio = (RadioButton)_hostSurfaceManager.basicHostLoader.mComponents[i] as RadioButton;
+                        newRadio.BackColor = loadedRadio.BackColor;
+                        newRadio.CheckAlign = loadedRadio.CheckAlign;
+                        newRadio.Checked = loadedRadio.Checked;
+                        newRadio.FlatStyle = loadedRadio.FlatStyle;
+                        newRadio.Font = loadedRadio.Font;
+                        newRadio.ForeColor = loadedRadio.ForeColor;
+                        newRadio.Text = loadedRadio.Text;
+                        newRadio.RightToLeft = loadedRadio.RightToLeft;
+                        newRadio.Size = loadedRadio.Size;
+                        newRadio.Location = loadedRadio.Location;
+                        newRadio.Name = loadedRadio.Name;
 
                         //事件绑定
-                        rbtn1.ClickEvent = rbtn2.ClickEvent;
-                        rbtn1.DoubleEvent = rbtn2.DoubleEvent;
-                        if (rbtn1.ClickEvent != null)
+                        newRadio.ClickEvent = loadedRadio.ClickEvent;
+                        newRadio.DoubleEvent = loadedRadio.DoubleEvent;
+                        if (newRadio.ClickEvent != null)
                         {
-                            rbtn1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newRadio.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (rbtn1.DoubleEvent != null)
+                        if (newRadio.DoubleEvent != null)
                         {
-                            rbtn1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newRadio.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        rbtn1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newRadio.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(rbtn1);
+                        control.Controls.Add(newRadio);
                     }
                     else if (type.Name.Equals("TextBox"))
                     {
-                        TextBox txt1 = (TextBox)Activator.CreateInstance(type);
-                        TextBox txt2 = (TextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as TextBox;
-                        txt1.BackColor = txt2.BackColor;
-                        txt1.BorderStyle = txt2.BorderStyle;
-                        txt1.Font = txt2.Font;
-                        txt1.ForeColor = txt2.ForeColor;
-                        txt1.Text = txt2.Text;
-                        txt1.TextAlign = txt2.TextAlign;
-                        txt1.Size = txt2.Size;
-                        txt1.Location = txt2.Location;
-                        txt1.Name = txt2.Name;
+                        TextBox newTextBox = (TextBox)Activator.CreateInstance(type);
+                        TextBox loadedTextBox = (TextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as TextBox;
+                        newTextBox.BackColor = loadedTextBox.BackColor;
+                        newTextBox.BorderStyle = loadedTextBox.BorderStyle;
+                        newTextBox.Font = loadedTextBox.Font;
+                        newTextBox.ForeColor = loadedTextBox.ForeColor;
+                        newTextBox.Text = loadedTextBox.Text;
+                        newTextBox.TextAlign = loadedTextBox.TextAlign;
+                        newTextBox.Size = loadedTextBox.Size;
+                        newTextBox.Location = loadedTextBox.Location;
+                        newTextBox.Name = loadedTextBox.Name;
 
                         //侦察
-                        txt1.isRuntime = true;
-                        txt1.isVisible = txt2.isVisible;
+                        newTextBox.isRuntime = true;
+                        newTextBox.isVisible = loadedTextBox.isVisible;
                         //属性绑定
-                        txt1.bHaveAction = txt2.bHaveAction;
-                        txt1.Format = txt2.Format;
-                        txt1.textName = txt2.textName;
-                        txt1.xName = txt2.xName;
-                        txt1.yName = txt2.yName;
-                        txt1.widthName = txt2.widthName;
-                        txt1.heightName = txt2.heightName;
-                        txt1.visibleName = txt2.visibleName;
+                        newTextBox.bHaveAction = loadedTextBox.bHaveAction;
+                        newTextBox.Format = loadedTextBox.Format;
+                        newTextBox.textName = loadedTextBox.textName;
+                        newTextBox.xName = loadedTextBox.xName;
+                        newTextBox.yName = loadedTextBox.yName;
+                        newTextBox.widthName = loadedTextBox.widthName;
+                        newTextBox.heightName = loadedTextBox.heightName;
+                        newTextBox.visibleName = loadedTextBox.visibleName;
 
-                        txt1.FillColorName = txt2.FillColorName;
-                        txt1.newFillColor = txt2.newFillColor;
-                        txt1.oldFillColor = txt2.oldFillColor;
-                        txt1.oldFillColor = txt1.BackColor;
+                        newTextBox.FillColorName = loadedTextBox.FillColorName;
+                        newTextBox.newFillColor = loadedTextBox.newFillColor;
+                        newTextBox.oldFillColor = loadedTextBox.oldFillColor;
+                        newTextBox.oldFillColor = newTextBox.BackColor;
 
                         //事件绑定
-                        txt1.ClickEvent = txt2.ClickEvent;
-                        txt1.DoubleEvent = txt2.DoubleEvent;
-                        if (txt1.ClickEvent != null)
+                        newTextBox.ClickEvent = loadedTextBox.ClickEvent;
+                        newTextBox.DoubleEvent = loadedTextBox.DoubleEvent;
+                        if (newTextBox.ClickEvent != null)
                         {
-                            txt1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newTextBox.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (txt1.DoubleEvent != null)
+                        if (newTextBox.DoubleEvent != null)
                         {
-                            txt1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newTextBox.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        txt1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newTextBox.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(txt1);
+                        control.Controls.Add(newTextBox);
                     }
                     else if (type.Name.Equals("RichTextBox"))
                     {
-                        RichTextBox rmt1 = (RichTextBox)Activator.CreateInstance(type);
-                        RichTextBox rmt2 = (RichTextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as RichTextBox;
+                        RichTextBox newRichTextBox = (RichTextBox)Activator.CreateInstance(type);
+                        RichTextBox loadedRichTextBox = (RichTextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as RichTextBox;
 
-                        rmt1.BackColor = rmt2.BackColor;
-                        rmt1.BorderStyle = rmt2.BorderStyle;
-                        rmt1.Font = rmt2.Font;
-                        rmt1.ForeColor = rmt2.ForeColor;
-                        rmt1.Text = rmt2.Text;
-                        rmt1.Size = rmt2.Size;
-                        rmt1.Location = rmt2.Location;
-                        rmt1.Name = rmt2.Name;
+                        newRichTextBox.BackColor = loadedRichTextBox.BackColor;
+                        newRichTextBox.BorderStyle = loadedRichTextBox.BorderStyle;
+                        newRichTextBox.Font = loadedRichTextBox.Font;
+                        newRichTextBox.ForeColor = loadedRichTextBox.ForeColor;
+                        newRichTextBox.Text = loadedRichTextBox.Text;
+                        newRichTextBox.Size = loadedRichTextBox.Size;
+                        newRichTextBox.Location = loadedRichTextBox.Location;
+                        newRichTextBox.Name = loadedRichTextBox.Name;
 
                         //侦察
-                        rmt1.isRuntime = true;
-                        rmt1.isVisible = rmt2.isVisible;
+                        newRichTextBox.isRuntime = true;
+                        newRichTextBox.isVisible = loadedRichTextBox.isVisible;
                         //属性绑定
-                        rmt1.bHaveAction = rmt2.bHaveAction;
-                        rmt1.Format = rmt2.Format;
-                        rmt1.textName = rmt2.textName;
-                        rmt1.xName = rmt2.xName;
-                        rmt1.yName = rmt2.yName;
-                        rmt1.widthName = rmt2.widthName;
-                        rmt1.heightName = rmt2.heightName;
-                        rmt1.visibleName = rmt2.visibleName;
+                        newRichTextBox.bHaveAction = loadedRichTextBox.bHaveAction;
+                        newRichTextBox.Format = loadedRichTextBox.Format;
+                        newRichTextBox.textName = loadedRichTextBox.textName;
+                        newRichTextBox.xName = loadedRichTextBox.xName;
+                        newRichTextBox.yName = loadedRichTextBox.yName;
+                        newRichTextBox.widthName = loadedRichTextBox.widthName;
+                        newRichTextBox.heightName = loadedRichTextBox.heightName;
+                        newRichTextBox.visibleName = loadedRichTextBox.visibleName;
 
-                        rmt1.FillColorName = rmt2.FillColorName;
-                        rmt1.newFillColor = rmt2.newFillColor;
-                        rmt1.oldFillColor = rmt2.oldFillColor;
-                        rmt1.oldFillColor = rmt1.BackColor;
+                        newRichTextBox.FillColorName = loadedRichTextBox.FillColorName;
+                        newRichTextBox.newFillColor = loadedRichTextBox.newFillColor;
+                        newRichTextBox.oldFillColor = loadedRichTextBox.oldFillColor;
+                        newRichTextBox.oldFillColor = newRichTextBox.BackColor;
 
                         //事件绑定
-                        rmt1.ClickEvent = rmt2.ClickEvent;
-                        rmt1.DoubleEvent = rmt2.DoubleEvent;
-                        if (rmt1.ClickEvent != null)
+                        newRichTextBox.ClickEvent = loadedRichTextBox.ClickEvent;
+                        newRichTextBox.DoubleEvent = loadedRichTextBox.DoubleEvent;
+                        if (newRichTextBox.ClickEvent != null)
                         {
-                            rmt1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newRichTextBox.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (rmt1.DoubleEvent != null)
+                        if (newRichTextBox.DoubleEvent != null)
                         {
-                            rmt1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newRichTextBox.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        rmt1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newRichTextBox.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(rmt1);
+                        control.Controls.Add(newRichTextBox);
                     }
                     else if (type.Name.Equals("Lines"))
                     {
-                        Lines lin1 = (Lines)Activator.CreateInstance(type);
-                        Lines lin2 = (Lines)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lines;
+                        Lines newLines = (Lines)Activator.CreateInstance(type);
+                        Lines loadedLines = (Lines)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lines;
 
-                        lin1.LineColor = lin2.LineColor;
-                        lin1.LineWidth = lin2.LineWidth;
-                        lin1.DashStyle = lin2.DashStyle;
-                        lin1.LineAlpha = lin2.LineAlpha;
-                        lin1.LinePattern = lin2.LinePattern;
-                        lin1.Size = lin2.Size;
-                        lin1.Location = lin2.Location;
-                        lin1.Name = lin2.Name;
+                        newLines.LineColor = loadedLines.LineColor;
+                        newLines.LineWidth = loadedLines.LineWidth;
+                        newLines.DashStyle = loadedLines.DashStyle;
+                        newLines.LineAlpha = loadedLines.LineAlpha;
+                        newLines.LinePattern = loadedLines.LinePattern;
+                        newLines.Size = loadedLines.Size;
+                        newLines.Location = loadedLines.Location;
+                        newLines.Name = loadedLines.Name;
 
                         //侦察
-                        lin1.isRuntime = true;
-                        lin1.isVisible = lin2.isVisible;
+                        newLines.isRuntime = true;
+                        newLines.isVisible = loadedLines.isVisible;
                         //属性绑定
-                        lin1.bHaveAction = lin2.bHaveAction;
-                        lin1.xName = lin2.xName;
-                        lin1.yName = lin2.yName;
-                        lin1.widthName = lin2.widthName;
-                        lin1.heightName = lin2.heightName;
-                        lin1.visibleName = lin2.visibleName;
+                        newLines.bHaveAction = loadedLines.bHaveAction;
+                        newLines.xName = loadedLines.xName;
+                        newLines.yName = loadedLines.yName;
+                        newLines.widthName = loadedLines.widthName;
+                        newLines.heightName = loadedLines.heightName;
+                        newLines.visibleName = loadedLines.visibleName;
 
-                        lin1.FillColorName = lin2.FillColorName;
-                        lin1.newFillColor = lin2.newFillColor;
-                        lin1.oldFillColor = lin2.oldFillColor;
-                        lin1.oldFillColor = lin1.LineColor;
+                        newLines.FillColorName = loadedLines.FillColorName;
+                        newLines.newFillColor = loadedLines.newFillColor;
+                        newLines.oldFillColor = loadedLines.oldFillColor;
+                        newLines.oldFillColor = newLines.LineColor;
 
                         //事件绑定
-                        lin1.ClickEvent = lin2.ClickEvent;
-                        lin1.DoubleEvent = lin2.DoubleEvent;
-                        if (lin1.ClickEvent != null)
+                        newLines.ClickEvent = loadedLines.ClickEvent;
+                        newLines.DoubleEvent = loadedLines.DoubleEvent;
+                        if (newLines.ClickEvent != null)
                         {
-                            lin1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newLines.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (lin1.DoubleEvent != null)
+                        if (newLines.DoubleEvent != null)
                         {
-                            lin1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newLines.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        lin1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newLines.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(lin1);
+                        control.Controls.Add(newLines);
                     }
                     else if (type.Name.Equals("Bezier"))
                     {
-                        Bezier bez1 = (Bezier)Activator.CreateInstance(type);
-                        Bezier bez2 = (Bezier)_hostSurfaceManager.basicHostLoader.mComponents[i] as Bezier;
+                        Bezier newBezier = (Bezier)Activator.CreateInstance(type);
+                        Bezier loadedBezier = (Bezier)_hostSurfaceManager.basicHostLoader.mComponents[i] as Bezier;
 
-                        bez1.LineColor = bez2.LineColor;
-                        bez1.LineWidth = bez2.LineWidth;
-                        bez1.DashStyle = bez2.DashStyle;
-                        bez1.LineAlpha = bez2.LineAlpha;
-                        bez1.Size = bez2.Size;
-                        bez1.Location = bez2.Location;
-                        bez1.Name = bez2.Name;
+                        newBezier.LineColor = loadedBezier.LineColor;
+                        newBezier.LineWidth = loadedBezier.LineWidth;
+                        newBezier.DashStyle = loadedBezier.DashStyle;
+                        newBezier.LineAlpha = loadedBezier.LineAlpha;
+                        newBezier.Size = loadedBezier.Size;
+                        newBezier.Location = loadedBezier.Location;
+                        newBezier.Name = loadedBezier.Name;
 
-                        bez1.p1 = bez2.p1;
-                        bez1.p2 = bez2.p2;
-                        bez1.p3 = bez2.p3;
-                        bez1.p4 = bez2.p4;
+                        newBezier.p1 = loadedBezier.p1;
+                        newBezier.p2 = loadedBezier.p2;
+                        newBezier.p3 = loadedBezier.p3;
+                        newBezier.p4 = loadedBezier.p4;
 
                         //侦察
-                        bez1.isRuntime = true;
-                        bez1.isVisible = bez2.isVisible;
+                        newBezier.isRuntime = true;
+                        newBezier.isVisible = loadedBezier.isVisible;
                         //属性绑定
-                        bez1.bHaveAction = bez2.bHaveAction;
-                        bez1.xName = bez2.xName;
-                        bez1.yName = bez2.yName;
-                        bez1.widthName = bez2.widthName;
-                        bez1.heightName = bez2.heightName;
-                        bez1.visibleName = bez2.visibleName;
+                        newBezier.bHaveAction = loadedBezier.bHaveAction;
+                        newBezier.xName = loadedBezier.xName;
+                        newBezier.yName = loadedBezier.yName;
+                        newBezier.widthName = loadedBezier.widthName;
+                        newBezier.heightName = loadedBezier.heightName;
+                        newBezier.visibleName = loadedBezier.visibleName;
 
-                        bez1.FillColorName = bez2.FillColorName;
-                        bez1.newFillColor = bez2.newFillColor;
-                        bez1.oldFillColor = bez2.oldFillColor;
-                        bez1.oldFillColor = bez1.LineColor;
+                        newBezier.FillColorName = loadedBezier.FillColorName;
+                        newBezier.newFillColor = loadedBezier.newFillColor;
+                        newBezier.oldFillColor = loadedBezier.oldFillColor;
+                        newBezier.oldFillColor = newBezier.LineColor;
 
                         //事件绑定
-                        bez1.ClickEvent = bez2.ClickEvent;
-                        bez1.DoubleEvent = bez2.DoubleEvent;
-                        if (bez1.ClickEvent != null)
+                        newBezier.ClickEvent = loadedBezier.ClickEvent;
+                        newBezier.DoubleEvent = loadedBezier.DoubleEvent;
+                        if (newBezier.ClickEvent != null)
                         {
-                            bez1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newBezier.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (bez1.DoubleEvent != null)
+                        if (newBezier.DoubleEvent != null)
                         {
-                            bez1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newBezier.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        bez1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newBezier.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(bez1);
+                        control.Controls.Add(newBezier);
                     }
                     else if (type.Name.Equals("Arc"))
                     {
 
-                        Arc arc1 = (Arc)Activator.CreateInstance(type);
-                        Arc arc2 = (Arc)_hostSurfaceManager.basicHostLoader.mComponents[i] as Arc;
+                        Arc newArc = (Arc)Activator.CreateInstance(type);
+                        Arc loadedArc = (Arc)_hostSurfaceManager.basicHostLoader.mComponents[i] as Arc;
 
-                        arc1.LineColor = arc2.LineColor;
-                        arc1.LineWidth = arc2.LineWidth;
-                        arc1.DashStyle = arc2.DashStyle;
-                        arc1.LineAlpha = arc2.LineAlpha;
-                        arc1.Size = arc2.Size;
-                        arc1.Location = arc2.Location;
-                        arc1.Name = arc2.Name;
+                        newArc.LineColor = loadedArc.LineColor;
+                        newArc.LineWidth = loadedArc.LineWidth;
+                        newArc.DashStyle = loadedArc.DashStyle;
+                        newArc.LineAlpha = loadedArc.LineAlpha;
+                        newArc.Size = loadedArc.Size;
+                        newArc.Location = loadedArc.Location;
+                        newArc.Name = loadedArc.Name;
 
-                        arc1.StartAngle = arc2.StartAngle;
-                        arc1.SweepAngle = arc2.SweepAngle;
+                        newArc.StartAngle = loadedArc.StartAngle;
+                        newArc.SweepAngle = loadedArc.SweepAngle;
 
                         //侦察
-                        arc1.isRuntime = true;
-                        arc1.isVisible = arc2.isVisible;
+                        newArc.isRuntime = true;
+                        newArc.isVisible = loadedArc.isVisible;
                         //属性绑定
-                        arc1.bHaveAction = arc2.bHaveAction;
-                        arc1.xName = arc2.xName;
-                        arc1.yName = arc2.yName;
-                        arc1.widthName = arc2.widthName;
-                        arc1.heightName = arc2.heightName;
-                        arc1.visibleName = arc2.visibleName;
+                        newArc.bHaveAction = loadedArc.bHaveAction;
+                        newArc.xName = loadedArc.xName;
+                        newArc.yName = loadedArc.yName;
+                        newArc.widthName = loadedArc.widthName;
+                        newArc.heightName = loadedArc.heightName;
+                        newArc.visibleName = loadedArc.visibleName;
 
-                        arc1.FillColorName = arc2.FillColorName;
-                        arc1.newFillColor = arc2.newFillColor;
-                        arc1.oldFillColor = arc2.oldFillColor;
-                        arc1.oldFillColor = arc1.LineColor;
+                        newArc.FillColorName = loadedArc.FillColorName;
+                        newArc.newFillColor = loadedArc.newFillColor;
+                        newArc.oldFillColor = loadedArc.oldFillColor;
+                        newArc.oldFillColor = newArc.LineColor;
 
                         //事件绑定
-                        arc1.ClickEvent = arc2.ClickEvent;
-                        arc1.DoubleEvent = arc2.DoubleEvent;
-                        if (arc1.ClickEvent != null)
+                        newArc.ClickEvent = loadedArc.ClickEvent;
+                        newArc.DoubleEvent = loadedArc.DoubleEvent;
+                        if (newArc.ClickEvent != null)
                         {
-                            arc1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newArc.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (arc1.DoubleEvent != null)
+                        if (newArc.DoubleEvent != null)
                         {
-                            arc1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newArc.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        arc1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newArc.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(arc1);
+                        control.Controls.Add(newArc);
                     }
                     else if (type.Name.Equals("Polygon"))
                     {
-                        Polygon pol1 = (Polygon)Activator.CreateInstance(type);
-                        Polygon pol2 = (Polygon)_hostSurfaceManager.basicHostLoader.mComponents[i] as Polygon;
+                        Polygon newPolygon = (Polygon)Activator.CreateInstance(type);
+                        Polygon loadedPolygon = (Polygon)_hostSurfaceManager.basicHostLoader.mComponents[i] as Polygon;
 
-                        pol1.FillPattern = pol2.FillPattern;
-                        pol1.FillColor = pol2.FillColor;
-                        pol1.HatchStyle = pol2.HatchStyle;
+                        newPolygon.FillPattern = loadedPolygon.FillPattern;
+                        newPolygon.FillColor = loadedPolygon.FillColor;
+                        newPolygon.HatchStyle = loadedPolygon.HatchStyle;
 
-                        pol1.LineColor = pol2.LineColor;
-                        pol1.LineWidth = pol2.LineWidth;
-                        pol1.DashStyle = pol2.DashStyle;
-                        pol1.LineAlpha = pol2.LineAlpha;
+                        newPolygon.LineColor = loadedPolygon.LineColor;
+                        newPolygon.LineWidth = loadedPolygon.LineWidth;
+                        newPolygon.DashStyle = loadedPolygon.DashStyle;
+                        newPolygon.LineAlpha = loadedPolygon.LineAlpha;
 
-                        pol1.isVisible = pol2.isVisible;
-                        pol1.Size = pol2.Size;
-                        pol1.Location = pol2.Location;
-                        pol1.Name = pol2.Name;
+                        newPolygon.isVisible = loadedPolygon.isVisible;
+                        newPolygon.Size = loadedPolygon.Size;
+                        newPolygon.Location = loadedPolygon.Location;
+                        newPolygon.Name = loadedPolygon.Name;
 
-                        pol1.p1 = pol2.p1;
-                        pol1.p2 = pol2.p2;
-                        pol1.p3 = pol2.p3;
-                        pol1.p4 = pol2.p4;
-                        pol1.p5 = pol2.p5;
-                        pol1.p6 = pol2.p6;
+                        newPolygon.p1 = loadedPolygon.p1;
+                        newPolygon.p2 = loadedPolygon.p2;
+                        newPolygon.p3 = loadedPolygon.p3;
+                        newPolygon.p4 = loadedPolygon.p4;
+                        newPolygon.p5 = loadedPolygon.p5;
+                        newPolygon.p6 = loadedPolygon.p6;
 
                         //侦察
-                        pol1.isRuntime = true;
-                        pol1.isVisible = pol2.isVisible;
+                        newPolygon.isRuntime = true;
+                        newPolygon.isVisible = loadedPolygon.isVisible;
                         //属性绑定
-                        pol1.bHaveAction = pol2.bHaveAction;
-                        pol1.xName = pol2.xName;
-                        pol1.yName = pol2.yName;
-                        pol1.widthName = pol2.widthName;
-                        pol1.heightName = pol2.heightName;
-                        pol1.visibleName = pol2.visibleName;
+                        newPolygon.bHaveAction = loadedPolygon.bHaveAction;
+                        newPolygon.xName = loadedPolygon.xName;
+                        newPolygon.yName = loadedPolygon.yName;
+                        newPolygon.widthName = loadedPolygon.widthName;
+                        newPolygon.heightName = loadedPolygon.heightName;
+                        newPolygon.visibleName = loadedPolygon.visibleName;
 
-                        pol1.FillColorName = pol2.FillColorName;
-                        pol1.newFillColor = pol2.newFillColor;
-                        pol1.oldFillColor = pol2.oldFillColor;
-                        pol1.oldFillColor = pol1.FillColor;
+                        newPolygon.FillColorName = loadedPolygon.FillColorName;
+                        newPolygon.newFillColor = loadedPolygon.newFillColor;
+                        newPolygon.oldFillColor = loadedPolygon.oldFillColor;
+                        newPolygon.oldFillColor = newPolygon.FillColor;
 
                         //事件绑定
-                        pol1.ClickEvent = pol2.ClickEvent;
-                        pol1.DoubleEvent = pol2.DoubleEvent;
-                        if (pol1.ClickEvent != null)
+                        newPolygon.ClickEvent = loadedPolygon.ClickEvent;
+                        newPolygon.DoubleEvent = loadedPolygon.DoubleEvent;
+                        if (newPolygon.ClickEvent != null)
                         {
-                            pol1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newPolygon.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (pol1.DoubleEvent != null)
+                        if (newPolygon.DoubleEvent != null)
                         {
-                            pol1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newPolygon.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        pol1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newPolygon.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(pol1);
+                        control.Controls.Add(newPolygon);
                     }
                     else if (type.Name.Equals("Pie"))
                     {
-                        Pie pie1 = (Pie)Activator.CreateInstance(type);
-                        Pie pie2 = (Pie)_hostSurfaceManager.basicHostLoader.mComponents[i] as Pie;
-                        pie1.FillPattern = pie2.FillPattern;
-                        pie1.FillColor = pie2.FillColor;
-                        pie1.HatchStyle = pie2.HatchStyle;
+                        Pie newPie = (Pie)Activator.CreateInstance(type);
+                        Pie loadedPie = (Pie)_hostSurfaceManager.basicHostLoader.mComponents[i] as Pie;
+                        newPie.FillPattern = loadedPie.FillPattern;
+                        newPie.FillColor = loadedPie.FillColor;
+                        newPie.HatchStyle = loadedPie.HatchStyle;
 
-                        pie1.LineColor = pie2.LineColor;
-                        pie1.LineWidth = pie2.LineWidth;
-                        pie1.DashStyle = pie2.DashStyle;
-                        pie1.LineAlpha = pie2.LineAlpha;
+                        newPie.LineColor = loadedPie.LineColor;
+                        newPie.LineWidth = loadedPie.LineWidth;
+                        newPie.DashStyle = loadedPie.DashStyle;
+                        newPie.LineAlpha = loadedPie.LineAlpha;
 
-                        pie1.isVisible = pie2.isVisible;
-                        pie1.Size = pie2.Size;
-                        pie1.Location = pie2.Location;
-                        pie1.Name = pie2.Name;
+                        newPie.isVisible = loadedPie.isVisible;
+                        newPie.Size = loadedPie.Size;
+                        newPie.Location = loadedPie.Location;
+                        newPie.Name = loadedPie.Name;
 
-                        pie1.StartAngle = pie2.StartAngle;
-                        pie1.SweepAngle = pie2.SweepAngle;
+                        newPie.StartAngle = loadedPie.StartAngle;
+                        newPie.SweepAngle = loadedPie.SweepAngle;
 
                         //侦察
-                        pie1.isRuntime = true;
-                        pie1.isVisible = pie2.isVisible;
+                        newPie.isRuntime = true;
+                        newPie.isVisible = loadedPie.isVisible;
                         //属性绑定
-                        pie1.bHaveAction = pie2.bHaveAction;
-                        pie1.xName = pie2.xName;
-                        pie1.yName = pie2.yName;
-                        pie1.widthName = pie2.widthName;
-                        pie1.heightName = pie2.heightName;
-                        pie1.visibleName = pie2.visibleName;
+                        newPie.bHaveAction = loadedPie.bHaveAction;
+                        newPie.xName = loadedPie.xName;
+                        newPie.yName = loadedPie.yName;
+                        newPie.widthName = loadedPie.widthName;
+                        newPie.heightName = loadedPie.heightName;
+                        newPie.visibleName = loadedPie.visibleName;
 
-                        pie1.FillColorName = pie2.FillColorName;
-                        pie1.newFillColor = pie2.newFillColor;
-                        pie1.oldFillColor = pie2.oldFillColor;
+                        newPie.FillColorName = loadedPie.FillColorName;
+                        newPie.newFillColor = loadedPie.newFillColor;
+                        newPie.oldFillColor = loadedPie.oldFillColor;
 
-                        pie1.angleName = pie2.angleName;
+                        newPie.angleName = loadedPie.angleName;
 
-                        pie1.oldFillColor = pie1.FillColor;
+                        newPie.oldFillColor = newPie.FillColor;
 
                         //事件绑定
 
-                        pie1.ClickEvent = pie2.ClickEvent;
-                        pie1.DoubleEvent = pie2.DoubleEvent;
-                        if (pie1.ClickEvent != null)
+                        newPie.ClickEvent = loadedPie.ClickEvent;
+                        newPie.DoubleEvent = loadedPie.DoubleEvent;
+                        if (newPie.ClickEvent != null)
                         {
-                            pie1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newPie.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (pie1.DoubleEvent != null)
+                        if (newPie.DoubleEvent != null)
                         {
-                            pie1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newPie.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        pie1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newPie.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(pie1);
+                        control.Controls.Add(newPie);
                     }
                     else if (type.Name.Equals("Ellipse"))
                     {
-                        Ellipse ell1 = (Ellipse)Activator.CreateInstance(type);
-                        Ellipse ell2 = (Ellipse)_hostSurfaceManager.basicHostLoader.mComponents[i] as Ellipse;
+                        Ellipse newEllipse = (Ellipse)Activator.CreateInstance(type);
+                        Ellipse loadedEllipse = (Ellipse)_hostSurfaceManager.basicHostLoader.mComponents[i] as Ellipse;
 
-                        ell1.FillPattern = ell2.FillPattern;
-                        ell1.FillColor = ell2.FillColor;
-                        ell1.HatchStyle = ell2.HatchStyle;
+                        newEllipse.FillPattern = loadedEllipse.FillPattern;
+                        newEllipse.FillColor = loadedEllipse.FillColor;
+                        newEllipse.HatchStyle = loadedEllipse.HatchStyle;
 
-                        ell1.LineColor = ell2.LineColor;
-                        ell1.LineWidth = ell2.LineWidth;
-                        ell1.DashStyle = ell2.DashStyle;
-                        ell1.LineAlpha = ell2.LineAlpha;
+                        newEllipse.LineColor = loadedEllipse.LineColor;
+                        newEllipse.LineWidth = loadedEllipse.LineWidth;
+                        newEllipse.DashStyle = loadedEllipse.DashStyle;
+                        newEllipse.LineAlpha = loadedEllipse.LineAlpha;
 
-                        ell1.isVisible = ell2.isVisible;
-                        ell1.Size = ell2.Size;
-                        ell1.Location = ell2.Location;
-                        ell1.Name = ell2.Name;
+                        newEllipse.isVisible = loadedEllipse.isVisible;
+                        newEllipse.Size = loadedEllipse.Size;
+                        newEllipse.Location = loadedEllipse.Location;
+                        newEllipse.Name = loadedEllipse.Name;
 
                         //侦察
-                        ell1.isRuntime = true;
-                        ell1.isVisible = ell2.isVisible;
+                        newEllipse.isRuntime = true;
+                        newEllipse.isVisible = loadedEllipse.isVisible;
                         //属性绑定
-                        ell1.bHaveAction = ell2.bHaveAction;
-                        ell1.xName = ell2.xName;
-                        ell1.yName = ell2.yName;
-                        ell1.widthName = ell2.widthName;
-                        ell1.heightName = ell2.heightName;
-                        ell1.visibleName = ell2.visibleName;
+                        newEllipse.bHaveAction = loadedEllipse.bHaveAction;
+                        newEllipse.xName = loadedEllipse.xName;
+                        newEllipse.yName = loadedEllipse.yName;
+                        newEllipse.widthName = loadedEllipse.widthName;
+                        newEllipse.heightName = loadedEllipse.heightName;
+                        newEllipse.visibleName = loadedEllipse.visibleName;
 
-                        ell1.FillColorName = ell2.FillColorName;
-                        ell1.newFillColor = ell2.newFillColor;
-                        ell1.oldFillColor = ell2.oldFillColor;
-                        ell1.oldFillColor = ell1.FillColor;
+                        newEllipse.FillColorName = loadedEllipse.FillColorName;
+                        newEllipse.newFillColor = loadedEllipse.newFillColor;
+                        newEllipse.oldFillColor = loadedEllipse.oldFillColor;
+                        newEllipse.oldFillColor = newEllipse.FillColor;
 
                         //事件绑定
-                        ell1.ClickEvent = ell2.ClickEvent;
-                        ell1.DoubleEvent = ell2.DoubleEvent;
-                        if (ell1.ClickEvent != null)
+                        newEllipse.ClickEvent = loadedEllipse.ClickEvent;
+                        newEllipse.DoubleEvent = loadedEllipse.DoubleEvent;
+                        if (newEllipse.ClickEvent != null)
                         {
-                            ell1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newEllipse.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (ell1.DoubleEvent != null)
+                        if (newEllipse.DoubleEvent != null)
                         {
-                            ell1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newEllipse.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        ell1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newEllipse.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(ell1);
+                        control.Controls.Add(newEllipse);
                     }
                     else if (type.Name.Equals("Rectangles"))
                     {
-                        Rectangles rec1 = (Rectangles)Activator.CreateInstance(type);
-                        Rectangles rec2 = (Rectangles)_hostSurfaceManager.basicHostLoader.mComponents[i] as Rectangles;
+                        Rectangles newRectangles = (Rectangles)Activator.CreateInstance(type);
+                        Rectangles loadedRectangles = (Rectangles)_hostSurfaceManager.basicHostLoader.mComponents[i] as Rectangles;
 
-                        rec1.FillPattern = rec2.FillPattern;
-                        rec1.FillColor = rec2.FillColor;
-                        rec1.HatchStyle = rec2.HatchStyle;
+                        newRectangles.FillPattern = loadedRectangles.FillPattern;
+                        newRectangles.FillColor = loadedRectangles.FillColor;
+                        newRectangles.HatchStyle = loadedRectangles.HatchStyle;
 
-                        rec1.LineColor = rec2.LineColor;
-                        rec1.LineWidth = rec2.LineWidth;
-                        rec1.DashStyle = rec2.DashStyle;
-                        rec1.LineAlpha = rec2.LineAlpha;
+                        newRectangles.LineColor = loadedRectangles.LineColor;
+                        newRectangles.LineWidth = loadedRectangles.LineWidth;
+                        newRectangles.DashStyle = loadedRectangles.DashStyle;
+                        newRectangles.LineAlpha = loadedRectangles.LineAlpha;
 
-                        rec1.isVisible = rec2.isVisible;
-                        rec1.Size = rec2.Size;
-                        rec1.Location = rec2.Location;
-                        rec1.Name = rec2.Name;
+                        newRectangles.isVisible = loadedRectangles.isVisible;
+                        newRectangles.Size = loadedRectangles.Size;
+                        newRectangles.Location = loadedRectangles.Location;
+                        newRectangles.Name = loadedRectangles.Name;
 
                         //侦察
-                        rec1.isRuntime = true;
-                        rec1.isVisible = rec2.isVisible;
+                        newRectangles.isRuntime = true;
+                        newRectangles.isVisible = loadedRectangles.isVisible;
                         //属性绑定
-                        rec1.bHaveAction = rec2.bHaveAction;
-                        rec1.xName = rec2.xName;
-                        rec1.yName = rec2.yName;
-                        rec1.widthName = rec2.widthName;
-                        rec1.heightName = rec2.heightName;
-                        rec1.visibleName = rec2.visibleName;
+                        newRectangles.bHaveAction = loadedRectangles.bHaveAction;
+                        newRectangles.xName = loadedRectangles.xName;
+                        newRectangles.yName = loadedRectangles.yName;
+                        newRectangles.widthName = loadedRectangles.widthName;
+                        newRectangles.heightName = loadedRectangles.heightName;
+                        newRectangles.visibleName = loadedRectangles.visibleName;
 
-                        rec1.FillColorName = rec2.FillColorName;
-                        rec1.newFillColor = rec2.newFillColor;
-                        rec1.oldFillColor = rec2.oldFillColor;
-                        rec1.oldFillColor = rec1.FillColor;
+                        newRectangles.FillColorName = loadedRectangles.FillColorName;
+                        newRectangles.newFillColor = loadedRectangles.newFillColor;
+                        newRectangles.oldFillColor = loadedRectangles.oldFillColor;
+                        newRectangles.oldFillColor = newRectangles.FillColor;
 
                         //事件绑定
-                        rec1.ClickEvent = rec2.ClickEvent;
-                        rec1.DoubleEvent = rec2.DoubleEvent;
-                        if (rec1.ClickEvent != null)
+                        newRectangles.ClickEvent = loadedRectangles.ClickEvent;
+                        newRectangles.DoubleEvent = loadedRectangles.DoubleEvent;
+                        if (newRectangles.ClickEvent != null)
                         {
-                            rec1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newRectangles.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (rec1.DoubleEvent != null)
+                        if (newRectangles.DoubleEvent != null)
                         {
-                            rec1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newRectangles.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        rec1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newRectangles.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(rec1);
+                        control.Controls.Add(newRectangles);
                     }
                     else if (type.Name.Equals("RotaryImage"))
                     {
-                        RotaryImage rio1 = (RotaryImage)Activator.CreateInstance(type);
-                        RotaryImage rio2 = (RotaryImage)_hostSurfaceManager.basicHostLoader.mComponents[i] as RotaryImage;
+                        RotaryImage newRotaryImage = (RotaryImage)Activator.CreateInstance(type);
+                        RotaryImage loadedRotaryImage = (RotaryImage)_hostSurfaceManager.basicHostLoader.mComponents[i] as RotaryImage;
 
-                        rio1.bHavePic = rio2.bHavePic;
-                        rio1.angle = rio2.angle;
-                        rio1.Rect = rio2.Rect;
-                        rio1.Path = rio2.Path;
-                        rio1.Size = rio2.Size;
-                        rio1.Location = rio2.Location;
-                        rio1.Name = rio2.Name;
+                        newRotaryImage.bHavePic = loadedRotaryImage.bHavePic;
+                        newRotaryImage.angle = loadedRotaryImage.angle;
+                        newRotaryImage.Rect = loadedRotaryImage.Rect;
+                        newRotaryImage.Path = loadedRotaryImage.Path;
+                        newRotaryImage.Size = loadedRotaryImage.Size;
+                        newRotaryImage.Location = loadedRotaryImage.Location;
+                        newRotaryImage.Name = loadedRotaryImage.Name;
 
                         //侦察
-                        rio1.bHaveAction = rio2.bHaveAction;
-                        rio1.rotateName = rio2.rotateName;
+                        newRotaryImage.bHaveAction = loadedRotaryImage.bHaveAction;
+                        newRotaryImage.rotateName = loadedRotaryImage.rotateName;
 
                         //事件绑定
-                        rio1.ClickEvent = rio2.ClickEvent;
-                        rio1.DoubleEvent = rio2.DoubleEvent;
-                        if (rio1.ClickEvent != null)
+                        newRotaryImage.ClickEvent = loadedRotaryImage.ClickEvent;
+                        newRotaryImage.DoubleEvent = loadedRotaryImage.DoubleEvent;
+                        if (newRotaryImage.ClickEvent != null)
                         {
-                            rio1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newRotaryImage.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (rio1.DoubleEvent != null)
+                        if (newRotaryImage.DoubleEvent != null)
                         {
-                            rio1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newRotaryImage.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        rio1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newRotaryImage.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(rio1);
+                        control.Controls.Add(newRotaryImage);
                     }
                     else if (type.Name.Equals("Switch"))
                     {
-                        Switch swt1 = (Switch)Activator.CreateInstance(type);
-                        Switch swt2 = (Switch)_hostSurfaceManager.basicHostLoader.mComponents[i] as Switch;
+                        Switch newSwitch = (Switch)Activator.CreateInstance(type);
+                        Switch loadedSwitch = (Switch)_hostSurfaceManager.basicHostLoader.mComponents[i] as Switch;
 
-                        swt1.bHavePic1 = swt2.bHavePic1;
-                        swt1.bHavePic2 = swt2.bHavePic2;
-                        swt1.value1 = swt2.value1;
-                        swt1.value2 = swt2.value2;
-                        swt1.Rect = swt2.Rect;
-                        swt1.Path1 = swt2.Path1;
-                        swt1.Path2 = swt2.Path2;
-                        swt1.Size = swt2.Size;
-                        swt1.Location = swt2.Location;
-                        swt1.Name = swt2.Name;
+                        newSwitch.bHavePic1 = loadedSwitch.bHavePic1;
+                        newSwitch.bHavePic2 = loadedSwitch.bHavePic2;
+                        newSwitch.value1 = loadedSwitch.value1;
+                        newSwitch.value2 = loadedSwitch.value2;
+                        newSwitch.Rect = loadedSwitch.Rect;
+                        newSwitch.Path1 = loadedSwitch.Path1;
+                        newSwitch.Path2 = loadedSwitch.Path2;
+                        newSwitch.Size = loadedSwitch.Size;
+                        newSwitch.Location = loadedSwitch.Location;
+                        newSwitch.Name = loadedSwitch.Name;
 
                         //侦察
-                        swt1.bHaveAction = swt2.bHaveAction;
-                        swt1.LinkName = swt2.LinkName;
+                        newSwitch.bHaveAction = loadedSwitch.bHaveAction;
+                        newSwitch.LinkName = loadedSwitch.LinkName;
 
                         //事件绑定
-                        swt1.ClickEvent = swt2.ClickEvent;
-                        swt1.DoubleEvent = swt2.DoubleEvent;
-                        if (swt1.ClickEvent != null)
+                        newSwitch.ClickEvent = loadedSwitch.ClickEvent;
+                        newSwitch.DoubleEvent = loadedSwitch.DoubleEvent;
+                        if (newSwitch.ClickEvent != null)
                         {
-                            swt1.MouseClick += new MouseEventHandler(control_MouseClick);
+                            newSwitch.MouseClick += new MouseEventHandler(control_MouseClick);
                         }
-                        if (swt1.DoubleEvent != null)
+                        if (newSwitch.DoubleEvent != null)
                         {
-                            swt1.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
+                            newSwitch.MouseDoubleClick += new MouseEventHandler(control_MouseDoubleClick);
                         }
-                        swt1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newSwitch.KeyDown += new KeyEventHandler(control_KeyDown);
 
-                        control.Controls.Add(swt1);
+                        control.Controls.Add(newSwitch);
                     }
                     else if (type.Name.Equals("Date"))
                     {
-                        Date sys1 = (Date)Activator.CreateInstance(type);
-                        Date sys2 = (Date)_hostSurfaceManager.basicHostLoader.mComponents[i] as Date;
+                        Date newDate = (Date)Activator.CreateInstance(type);
+                        Date loadedDate = (Date)_hostSurfaceManager.basicHostLoader.mComponents[i] as Date;
 
-                        sys1.BackColor = sys2.BackColor;
-                        sys1.BorderStyle = sys2.BorderStyle;
-                        sys1.Size = sys2.Size;
-                        sys1.Location = sys2.Location;
-                        sys1.Name = sys2.Name;
+                        newDate.BackColor = loadedDate.BackColor;
+                        newDate.BorderStyle = loadedDate.BorderStyle;
+                        newDate.Size = loadedDate.Size;
+                        newDate.Location = loadedDate.Location;
+                        newDate.Name = loadedDate.Name;
 
-                        sys1.Font = sys2.Font;
-                        sys1.ForeColor = sys2.ForeColor;
-                        sys1.Text = sys2.Text;
-                        sys1.TextAlign = sys2.TextAlign;
-                        sys1.Image = sys2.Image;
-                        sys1.ImageAlign = sys2.ImageAlign;
+                        newDate.Font = loadedDate.Font;
+                        newDate.ForeColor = loadedDate.ForeColor;
+                        newDate.Text = loadedDate.Text;
+                        newDate.TextAlign = loadedDate.TextAlign;
+                        newDate.Image = loadedDate.Image;
+                        newDate.ImageAlign = loadedDate.ImageAlign;
 
-                        control.Controls.Add(sys1);
+                        control.Controls.Add(newDate);
 
-                        sys1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newDate.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     else if (type.Name.Equals("AlarmList"))
                     {
-                        AlarmList ala1 = (AlarmList)Activator.CreateInstance(type);
-                        AlarmList ala2 = (AlarmList)_hostSurfaceManager.basicHostLoader.mComponents[i] as AlarmList;
+                        AlarmList newAlarmList = (AlarmList)Activator.CreateInstance(type);
+                        AlarmList loadedAlarmList = (AlarmList)_hostSurfaceManager.basicHostLoader.mComponents[i] as AlarmList;
 
-                        ala1.AlarmBackColor = ala2.AlarmBackColor;
-                        ala1.BorderStyle = ala2.BorderStyle;
-                        ala1.Size = ala2.Size;
-                        ala1.Location = ala2.Location;
-                        ala1.Name = ala2.Name;
-                        ala1.Font = ala2.Font;
+                        newAlarmList.AlarmBackColor = loadedAlarmList.AlarmBackColor;
+                        newAlarmList.BorderStyle = loadedAlarmList.BorderStyle;
+                        newAlarmList.Size = loadedAlarmList.Size;
+                        newAlarmList.Location = loadedAlarmList.Location;
+                        newAlarmList.Name = loadedAlarmList.Name;
+                        newAlarmList.Font = loadedAlarmList.Font;
 
-                        control.Controls.Add(ala1);
+                        control.Controls.Add(newAlarmList);
 
-                        ala1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newAlarmList.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     else if (type.Name.Equals("Led"))
                     {
-                        Led led1 = (Led)Activator.CreateInstance(type);
-                        Led led2 = (Led)_hostSurfaceManager.basicHostLoader.mComponents[i] as Led;
-                        led1.FillColor = led2.FillColor;
-                        led1.CenterColor = led2.CenterColor;
-                        led1.Size = led2.Size;
-                        led1.Location = led2.Location;
-                        led1.Name = led2.Name;
+                        Led newLed = (Led)Activator.CreateInstance(type);
+                        Led loadedLed = (Led)_hostSurfaceManager.basicHostLoader.mComponents[i] as Led;
+                        newLed.FillColor = loadedLed.FillColor;
+                        newLed.CenterColor = loadedLed.CenterColor;
+                        newLed.Size = loadedLed.Size;
+                        newLed.Location = loadedLed.Location;
+                        newLed.Name = loadedLed.Name;
 
-                        led1.LedName = led2.LedName;
-                        led1.bHaveAction = led2.bHaveAction;
-                        led1.newFillColor = led2.newFillColor;
-                        led1.oldFillColor = led2.oldFillColor;
-                        led1.oldFillColor = led1.FillColor;
+                        newLed.LedName = loadedLed.LedName;
+                        newLed.bHaveAction = loadedLed.bHaveAction;
+                        newLed.newFillColor = loadedLed.newFillColor;
+                        newLed.oldFillColor = loadedLed.oldFillColor;
+                        newLed.oldFillColor = newLed.FillColor;
 
-                        control.Controls.Add(led1);
+                        control.Controls.Add(newLed);
 
-                        led1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newLed.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     else if (type.Name.Equals("Scale"))
                     {
-                        Scale sca1 = (Scale)Activator.CreateInstance(type);
-                        Scale sca2 = (Scale)_hostSurfaceManager.basicHostLoader.mComponents[i] as Scale;
+                        Scale newScale = (Scale)Activator.CreateInstance(type);
+                        Scale loadedScale = (Scale)_hostSurfaceManager.basicHostLoader.mComponents[i] as Scale;
 
-                        sca1.ScaleRange = sca2.ScaleRange;
-                        sca1.LargeTicksCount = sca2.LargeTicksCount;
-                        sca1.LargeTicksLength = sca2.LargeTicksLength;
+                        newScale.ScaleRange = loadedScale.ScaleRange;
+                        newScale.LargeTicksCount = loadedScale.LargeTicksCount;
+                        newScale.LargeTicksLength = loadedScale.LargeTicksLength;
 
-                        sca1.SmallTickCount = sca2.SmallTickCount;
-                        sca1.SmallTickLength = sca2.SmallTickLength;
-                        sca1.ShadowEnabled = sca2.ShadowEnabled;
-                        sca1.ShadowColor = sca2.ShadowColor;
-                        sca1.NeedleColor = sca2.NeedleColor;
-                        sca1.Orientation = sca2.Orientation;
-                        sca1.Size = sca2.Size;
-                        sca1.Location = sca2.Location;
-                        sca1.Name = sca2.Name;
+                        newScale.SmallTickCount = loadedScale.SmallTickCount;
+                        newScale.SmallTickLength = loadedScale.SmallTickLength;
+                        newScale.ShadowEnabled = loadedScale.ShadowEnabled;
+                        newScale.ShadowColor = loadedScale.ShadowColor;
+                        newScale.NeedleColor = loadedScale.NeedleColor;
+                        newScale.Orientation = loadedScale.Orientation;
+                        newScale.Size = loadedScale.Size;
+                        newScale.Location = loadedScale.Location;
+                        newScale.Name = loadedScale.Name;
 
-                        sca1.Value = sca2.Value;
-                        sca1.ScaleName = sca2.ScaleName;
-                        sca1.bHaveAction = sca2.bHaveAction;
+                        newScale.Value = loadedScale.Value;
+                        newScale.ScaleName = loadedScale.ScaleName;
+                        newScale.bHaveAction = loadedScale.bHaveAction;
 
-                        control.Controls.Add(sca1);
-                        sca1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        control.Controls.Add(newScale);
+                        newScale.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     else if (type.Name.Equals("Meter"))
                     {
-                        Meter mer1 = (Meter)Activator.CreateInstance(type);
-                        Meter mer2 = (Meter)_hostSurfaceManager.basicHostLoader.mComponents[i] as Meter;
+                        Meter newMeter = (Meter)Activator.CreateInstance(type);
+                        Meter loadedMeter = (Meter)_hostSurfaceManager.basicHostLoader.mComponents[i] as Meter;
 
-                        mer1.BodyColor = mer2.BodyColor;
-                        mer1.NeedleColor = mer2.NeedleColor;
-                        mer1.ViewGlass = mer2.ViewGlass;
-                        mer1.ScaleColor = mer2.ScaleColor;
-                        mer1.MinValue = mer2.MinValue;
-                        mer1.MaxValue = mer2.MaxValue;
-                        mer1.ScaleDivisions = mer2.ScaleDivisions;
+                        newMeter.BodyColor = loadedMeter.BodyColor;
+                        newMeter.NeedleColor = loadedMeter.NeedleColor;
+                        newMeter.ViewGlass = loadedMeter.ViewGlass;
+                        newMeter.ScaleColor = loadedMeter.ScaleColor;
+                        newMeter.MinValue = loadedMeter.MinValue;
+                        newMeter.MaxValue = loadedMeter.MaxValue;
+                        newMeter.ScaleDivisions = loadedMeter.ScaleDivisions;
 
-                        mer1.NeedleColor = mer2.NeedleColor;
-                        mer1.ScaleSubDivisions = mer2.ScaleSubDivisions;
-                        mer1.Size = mer2.Size;
-                        mer1.Location = mer2.Location;
-                        mer1.Name = mer2.Name;
+                        newMeter.NeedleColor = loadedMeter.NeedleColor;
+                        newMeter.ScaleSubDivisions = loadedMeter.ScaleSubDivisions;
+                        newMeter.Size = loadedMeter.Size;
+                        newMeter.Location = loadedMeter.Location;
+                        newMeter.Name = loadedMeter.Name;
 
-                        mer1.Value = mer2.Value;
-                        mer1.ScaleName = mer2.ScaleName;
-                        mer1.bHaveAction = mer2.bHaveAction;
+                        newMeter.Value = loadedMeter.Value;
+                        newMeter.ScaleName = loadedMeter.ScaleName;
+                        newMeter.bHaveAction = loadedMeter.bHaveAction;
 
-                        control.Controls.Add(mer1);
-                        mer1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        control.Controls.Add(newMeter);
+                        newMeter.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     else if (type.Name.Equals("Curve"))
                     {
-                        Curve cur1 = (Curve)Activator.CreateInstance(type);
-                        Curve cur2 = (Curve)_hostSurfaceManager.basicHostLoader.mComponents[i] as Curve;
+                        Curve newCurve = (Curve)Activator.CreateInstance(type);
+                        Curve loadedCurve = (Curve)_hostSurfaceManager.basicHostLoader.mComponents[i] as Curve;
 
-                        cur1.MaxValue = cur2.MaxValue;
-                        cur1.sName = cur2.sName;
-                        cur1.Title = cur2.Title;
+                        newCurve.MaxValue = loadedCurve.MaxValue;
+                        newCurve.sName = loadedCurve.sName;
+                        newCurve.Title = loadedCurve.Title;
 
-                        cur1.TextColor = cur2.TextColor;
-                        cur1.AxisColor = cur2.AxisColor;
-                        cur1.CurveColor = cur2.CurveColor;
-                        cur1.DashStyle = cur2.DashStyle;
-                        cur1.LineStyle = cur2.LineStyle;
-                        cur1.FontSize = cur2.FontSize;
-                        cur1.Font = cur2.Font;
+                        newCurve.TextColor = loadedCurve.TextColor;
+                        newCurve.AxisColor = loadedCurve.AxisColor;
+                        newCurve.CurveColor = loadedCurve.CurveColor;
+                        newCurve.DashStyle = loadedCurve.DashStyle;
+                        newCurve.LineStyle = loadedCurve.LineStyle;
+                        newCurve.FontSize = loadedCurve.FontSize;
+                        newCurve.Font = loadedCurve.Font;
 
-                        cur1.CurveSize = cur2.CurveSize;
-                        cur1.LineColor = cur2.LineColor;
-                        cur1.LineWidth = cur2.LineWidth;
-                        cur1.LineAlpha = cur2.LineAlpha;
+                        newCurve.CurveSize = loadedCurve.CurveSize;
+                        newCurve.LineColor = loadedCurve.LineColor;
+                        newCurve.LineWidth = loadedCurve.LineWidth;
+                        newCurve.LineAlpha = loadedCurve.LineAlpha;
 
-                        cur1.Size = cur2.Size;
-                        cur1.Location = cur2.Location;
-                        cur1.Name = cur2.Name;
+                        newCurve.Size = loadedCurve.Size;
+                        newCurve.Location = loadedCurve.Location;
+                        newCurve.Name = loadedCurve.Name;
 
-                        cur1.CurrentValue = cur2.CurrentValue;
-                        cur1.ScaleName = cur2.ScaleName;
-                        cur1.bHaveAction = cur2.bHaveAction;
+                        newCurve.CurrentValue = loadedCurve.CurrentValue;
+                        newCurve.ScaleName = loadedCurve.ScaleName;
+                        newCurve.bHaveAction = loadedCurve.bHaveAction;
 
-                        control.Controls.Add(cur1);
+                        control.Controls.Add(newCurve);
 
-                        cur1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newCurve.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     else if (type.Name.Equals("Report"))
                     {
-                        Report.Report rep1 = (Report.Report)Activator.CreateInstance(type);
-                        Report.Report rep2 = (Report.Report)_hostSurfaceManager.basicHostLoader.mComponents[i] as Report.Report;
+                        Report.Report newReport = (Report.Report)Activator.CreateInstance(type);
+                        Report.Report loadedReport = (Report.Report)_hostSurfaceManager.basicHostLoader.mComponents[i] as Report.Report;
 
-                        rep1.BorderStyle = rep2.BorderStyle; 
-                        rep1.Font = rep2.Font;
-                        rep1.ForeColor = rep2.ForeColor;
-                        rep1.Size = rep2.Size;
-                        rep1.Location = rep2.Location;
-                        rep1.Name = rep2.Name;
+                        newReport.BorderStyle = loadedReport.BorderStyle; 
+                        newReport.Font = loadedReport.Font;
+                        newReport.ForeColor = loadedReport.ForeColor;
+                        newReport.Size = loadedReport.Size;
+                        newReport.Location = loadedReport.Location;
+                        newReport.Name = loadedReport.Name;
 
-                        control.Controls.Add(rep1);
+                        control.Controls.Add(newReport);
 
-                        rep1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newReport.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     else if (type.Name.Equals("Temperature"))
                     {
-                        Temperature.Temperature tem1 = (Temperature.Temperature)Activator.CreateInstance(type);
-                        Temperature.Temperature tem2 = (Temperature.Temperature)_hostSurfaceManager.basicHostLoader.mComponents[i] as Temperature.Temperature;
+                        Temperature.Temperature newTemperature = (Temperature.Temperature)Activator.CreateInstance(type);
+                        Temperature.Temperature loadedTemperature = (Temperature.Temperature)_hostSurfaceManager.basicHostLoader.mComponents[i] as Temperature.Temperature;
 
-                        tem1.BorderStyle = tem2.BorderStyle;
-                        tem1.BackgroundImage = tem2.BackgroundImage;
-                        tem1.BackgroundImageLayout = tem2.BackgroundImageLayout;
-                        tem1.Size = tem2.Size;
-                        tem1.Location = tem2.Location;
-                        tem1.Name = tem2.Name;
+                        newTemperature.BorderStyle = loadedTemperature.BorderStyle;
+                        newTemperature.BackgroundImage = loadedTemperature.BackgroundImage;
+                        newTemperature.BackgroundImageLayout = loadedTemperature.BackgroundImageLayout;
+                        newTemperature.Size = loadedTemperature.Size;
+                        newTemperature.Location = loadedTemperature.Location;
+                        newTemperature.Name = loadedTemperature.Name;
 
-                        tem1.Value = tem2.Value;
-                        tem1.bRun = tem2.bRun;
+                        newTemperature.Value = loadedTemperature.Value;
+                        newTemperature.bRun = loadedTemperature.bRun;
                         // The thermometer is always set running at runtime, whatever was saved.
-                        tem1.bRun = true;
-                        tem1.ScaleName = tem2.ScaleName;
-                        tem1.bHaveAction = tem2.bHaveAction;
+                        newTemperature.bRun = true;
+                        newTemperature.ScaleName = loadedTemperature.ScaleName;
+                        newTemperature.bHaveAction = loadedTemperature.bHaveAction;
 
-                        control.Controls.Add(tem1);
+                        control.Controls.Add(newTemperature);
 
-                        tem1.KeyDown += new KeyEventHandler(control_KeyDown);
+                        newTemperature.KeyDown += new KeyEventHandler(control_KeyDown);
                     }
                     
                 }
