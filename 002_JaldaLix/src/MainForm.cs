@@ -283,7 +283,7 @@ namespace JaldaLix
                     if (type.Name.Equals("Button"))
                     {
                         Button newButton = (Button)Activator.CreateInstance(type);
-                        Button loadedButton = (Button)_hostSurfaceManager.basicHostLoader.mComponents[i] as Button;
+                        Button loadedButton = (Button)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newButton.BackColor = loadedButton.BackColor;
                         newButton.Image = loadedButton.Image;
@@ -336,7 +336,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Lable"))
                     {
                         Lable newLable = (Lable)Activator.CreateInstance(type);
-                        Lable loadedLable = (Lable)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lable;
+                        Lable loadedLable = (Lable)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newLable.BackColor = loadedLable.BackColor;
                         newLable.BorderStyle = loadedLable.BorderStyle;
@@ -386,7 +386,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("PictureBox"))
                     {
                         PictureBox newPicture = (PictureBox)Activator.CreateInstance(type);
-                        PictureBox loadedPicture = (PictureBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as PictureBox;
+                        PictureBox loadedPicture = (PictureBox)_hostSurfaceManager.basicHostLoader.mComponents[i];
                         newPicture.BackColor = loadedPicture.BackColor;
                         newPicture.BorderStyle = loadedPicture.BorderStyle;
                         newPicture.Image = loadedPicture.Image;
@@ -424,7 +424,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("RadioButton"))
                     {
                         RadioButton newRadio = (RadioButton)Activator.CreateInstance(type);
-                        RadioButton loadedRadio = (RadioButton)_hostSurfaceManager.basicHostLoader.mComponents[i] as RadioButton;
+                        RadioButton loadedRadio = (RadioButton)_hostSurfaceManager.basicHostLoader.mComponents[i];
                         newRadio.BackColor = loadedRadio.BackColor;
                         newRadio.CheckAlign = loadedRadio.CheckAlign;
                         newRadio.Checked = loadedRadio.Checked;
@@ -455,7 +455,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("TextBox"))
                     {
                         TextBox newTextBox = (TextBox)Activator.CreateInstance(type);
-                        TextBox loadedTextBox = (TextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as TextBox;
+                        TextBox loadedTextBox = (TextBox)_hostSurfaceManager.basicHostLoader.mComponents[i];
                         newTextBox.BackColor = loadedTextBox.BackColor;
                         newTextBox.BorderStyle = loadedTextBox.BorderStyle;
                         newTextBox.Font = loadedTextBox.Font;
@@ -502,7 +502,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("RichTextBox"))
                     {
                         RichTextBox newRichTextBox = (RichTextBox)Activator.CreateInstance(type);
-                        RichTextBox loadedRichTextBox = (RichTextBox)_hostSurfaceManager.basicHostLoader.mComponents[i] as RichTextBox;
+                        RichTextBox loadedRichTextBox = (RichTextBox)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newRichTextBox.BackColor = loadedRichTextBox.BackColor;
                         newRichTextBox.BorderStyle = loadedRichTextBox.BorderStyle;
@@ -549,7 +549,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Lines"))
                     {
                         Lines newLines = (Lines)Activator.CreateInstance(type);
-                        Lines loadedLines = (Lines)_hostSurfaceManager.basicHostLoader.mComponents[i] as Lines;
+                        Lines loadedLines = (Lines)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newLines.LineColor = loadedLines.LineColor;
                         newLines.LineWidth = loadedLines.LineWidth;
@@ -594,7 +594,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Bezier"))
                     {
                         Bezier newBezier = (Bezier)Activator.CreateInstance(type);
-                        Bezier loadedBezier = (Bezier)_hostSurfaceManager.basicHostLoader.mComponents[i] as Bezier;
+                        Bezier loadedBezier = (Bezier)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newBezier.LineColor = loadedBezier.LineColor;
                         newBezier.LineWidth = loadedBezier.LineWidth;
@@ -644,7 +644,7 @@ namespace JaldaLix
                     {
 
                         Arc newArc = (Arc)Activator.CreateInstance(type);
-                        Arc loadedArc = (Arc)_hostSurfaceManager.basicHostLoader.mComponents[i] as Arc;
+                        Arc loadedArc = (Arc)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newArc.LineColor = loadedArc.LineColor;
                         newArc.LineWidth = loadedArc.LineWidth;
@@ -691,7 +691,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Polygon"))
                     {
                         Polygon newPolygon = (Polygon)Activator.CreateInstance(type);
-                        Polygon loadedPolygon = (Polygon)_hostSurfaceManager.basicHostLoader.mComponents[i] as Polygon;
+                        Polygon loadedPolygon = (Polygon)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newPolygon.FillPattern = loadedPolygon.FillPattern;
                         newPolygon.FillColor = loadedPolygon.FillColor;
@@ -748,7 +748,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Pie"))
                     {
                         Pie newPie = (Pie)Activator.CreateInstance(type);
-                        Pie loadedPie = (Pie)_hostSurfaceManager.basicHostLoader.mComponents[i] as Pie;
+                        Pie loadedPie = (Pie)_hostSurfaceManager.basicHostLoader.mComponents[i];
                         newPie.FillPattern = loadedPie.FillPattern;
                         newPie.FillColor = loadedPie.FillColor;
                         newPie.HatchStyle = loadedPie.HatchStyle;
@@ -804,7 +804,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Ellipse"))
                     {
                         Ellipse newEllipse = (Ellipse)Activator.CreateInstance(type);
-                        Ellipse loadedEllipse = (Ellipse)_hostSurfaceManager.basicHostLoader.mComponents[i] as Ellipse;
+                        Ellipse loadedEllipse = (Ellipse)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newEllipse.FillPattern = loadedEllipse.FillPattern;
                         newEllipse.FillColor = loadedEllipse.FillColor;
@@ -854,7 +854,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Rectangles"))
                     {
                         Rectangles newRectangles = (Rectangles)Activator.CreateInstance(type);
-                        Rectangles loadedRectangles = (Rectangles)_hostSurfaceManager.basicHostLoader.mComponents[i] as Rectangles;
+                        Rectangles loadedRectangles = (Rectangles)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newRectangles.FillPattern = loadedRectangles.FillPattern;
                         newRectangles.FillColor = loadedRectangles.FillColor;
@@ -904,7 +904,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("RotaryImage"))
                     {
                         RotaryImage newRotaryImage = (RotaryImage)Activator.CreateInstance(type);
-                        RotaryImage loadedRotaryImage = (RotaryImage)_hostSurfaceManager.basicHostLoader.mComponents[i] as RotaryImage;
+                        RotaryImage loadedRotaryImage = (RotaryImage)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newRotaryImage.bHavePic = loadedRotaryImage.bHavePic;
                         newRotaryImage.angle = loadedRotaryImage.angle;
@@ -936,7 +936,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Switch"))
                     {
                         Switch newSwitch = (Switch)Activator.CreateInstance(type);
-                        Switch loadedSwitch = (Switch)_hostSurfaceManager.basicHostLoader.mComponents[i] as Switch;
+                        Switch loadedSwitch = (Switch)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newSwitch.bHavePic1 = loadedSwitch.bHavePic1;
                         newSwitch.bHavePic2 = loadedSwitch.bHavePic2;
@@ -971,7 +971,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Date"))
                     {
                         Date newDate = (Date)Activator.CreateInstance(type);
-                        Date loadedDate = (Date)_hostSurfaceManager.basicHostLoader.mComponents[i] as Date;
+                        Date loadedDate = (Date)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newDate.BackColor = loadedDate.BackColor;
                         newDate.BorderStyle = loadedDate.BorderStyle;
@@ -993,7 +993,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("AlarmList"))
                     {
                         AlarmList newAlarmList = (AlarmList)Activator.CreateInstance(type);
-                        AlarmList loadedAlarmList = (AlarmList)_hostSurfaceManager.basicHostLoader.mComponents[i] as AlarmList;
+                        AlarmList loadedAlarmList = (AlarmList)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newAlarmList.AlarmBackColor = loadedAlarmList.AlarmBackColor;
                         newAlarmList.BorderStyle = loadedAlarmList.BorderStyle;
@@ -1009,7 +1009,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Led"))
                     {
                         Led newLed = (Led)Activator.CreateInstance(type);
-                        Led loadedLed = (Led)_hostSurfaceManager.basicHostLoader.mComponents[i] as Led;
+                        Led loadedLed = (Led)_hostSurfaceManager.basicHostLoader.mComponents[i];
                         newLed.FillColor = loadedLed.FillColor;
                         newLed.CenterColor = loadedLed.CenterColor;
                         newLed.Size = loadedLed.Size;
@@ -1029,7 +1029,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Scale"))
                     {
                         Scale newScale = (Scale)Activator.CreateInstance(type);
-                        Scale loadedScale = (Scale)_hostSurfaceManager.basicHostLoader.mComponents[i] as Scale;
+                        Scale loadedScale = (Scale)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newScale.ScaleRange = loadedScale.ScaleRange;
                         newScale.LargeTicksCount = loadedScale.LargeTicksCount;
@@ -1055,7 +1055,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Meter"))
                     {
                         Meter newMeter = (Meter)Activator.CreateInstance(type);
-                        Meter loadedMeter = (Meter)_hostSurfaceManager.basicHostLoader.mComponents[i] as Meter;
+                        Meter loadedMeter = (Meter)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newMeter.BodyColor = loadedMeter.BodyColor;
                         newMeter.NeedleColor = loadedMeter.NeedleColor;
@@ -1081,7 +1081,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Curve"))
                     {
                         Curve newCurve = (Curve)Activator.CreateInstance(type);
-                        Curve loadedCurve = (Curve)_hostSurfaceManager.basicHostLoader.mComponents[i] as Curve;
+                        Curve loadedCurve = (Curve)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newCurve.MaxValue = loadedCurve.MaxValue;
                         newCurve.sName = loadedCurve.sName;
@@ -1115,7 +1115,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Report"))
                     {
                         Report.Report newReport = (Report.Report)Activator.CreateInstance(type);
-                        Report.Report loadedReport = (Report.Report)_hostSurfaceManager.basicHostLoader.mComponents[i] as Report.Report;
+                        Report.Report loadedReport = (Report.Report)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newReport.BorderStyle = loadedReport.BorderStyle; 
                         newReport.Font = loadedReport.Font;
@@ -1131,7 +1131,7 @@ namespace JaldaLix
                     else if (type.Name.Equals("Temperature"))
                     {
                         Temperature.Temperature newTemperature = (Temperature.Temperature)Activator.CreateInstance(type);
-                        Temperature.Temperature loadedTemperature = (Temperature.Temperature)_hostSurfaceManager.basicHostLoader.mComponents[i] as Temperature.Temperature;
+                        Temperature.Temperature loadedTemperature = (Temperature.Temperature)_hostSurfaceManager.basicHostLoader.mComponents[i];
 
                         newTemperature.BorderStyle = loadedTemperature.BorderStyle;
                         newTemperature.BackgroundImage = loadedTemperature.BackgroundImage;
