@@ -1205,80 +1205,80 @@ namespace JaldaLix
 
             if (type.Name.Equals("Button"))
             {
-                Button button1 = (Button)sender;
-                DealEvent(dbl ? button1.DoubleEvent : button1.ClickEvent);
+                Button clickedControl = (Button)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Lable"))
             {
-                Lable lable1 = (Lable)sender;
-                DealEvent(dbl ? lable1.DoubleEvent : lable1.ClickEvent);
+                Lable clickedControl = (Lable)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("TextBox"))
             {
-                TextBox tex1 = (TextBox)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                TextBox clickedControl = (TextBox)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("RichTextBox"))
             {
-                RichTextBox tex1 = (RichTextBox)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                RichTextBox clickedControl = (RichTextBox)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("RadioButton"))
             {
-                RadioButton tex1 = (RadioButton)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                RadioButton clickedControl = (RadioButton)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("PictureBox"))
             {
-                PictureBox tex1 = (PictureBox)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                PictureBox clickedControl = (PictureBox)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Lines"))
             {
-                Lines tex1 = (Lines)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                Lines clickedControl = (Lines)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Arc"))
             {
-                Arc tex1 = (Arc)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                Arc clickedControl = (Arc)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Bezier"))
             {
-                Bezier tex1 = (Bezier)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                Bezier clickedControl = (Bezier)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Pie"))
             {
-                Pie tex1 = (Pie)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                Pie clickedControl = (Pie)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Polygon"))
             {
-                Polygon tex1 = (Polygon)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                Polygon clickedControl = (Polygon)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Ellipse"))
             {
-                Ellipse tex1 = (Ellipse)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                Ellipse clickedControl = (Ellipse)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Rectangles"))
             {
-                Rectangles tex1 = (Rectangles)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                Rectangles clickedControl = (Rectangles)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }            
             else if (type.Name.Equals("RotaryImage"))
             {
-                RotaryImage tex1 = (RotaryImage)sender;
-                DealEvent(dbl ? tex1.DoubleEvent : tex1.ClickEvent);
+                RotaryImage clickedControl = (RotaryImage)sender;
+                DealEvent(dbl ? clickedControl.DoubleEvent : clickedControl.ClickEvent);
             }
             else if (type.Name.Equals("Switch"))
             {
-                Switch tex1 = (Switch)sender;
+                Switch clickedControl = (Switch)sender;
                 // A Switch toggles its displayed picture on click. It does not run an event
                 // string.
-                tex1.infront = !tex1.infront;
+                clickedControl.infront = !clickedControl.infront;
             }
         }
 
