@@ -1879,18 +1879,18 @@ namespace JaldaLix
                             {
                                 if (v.Name.Contains(var.Name))
                                 {
-                                    bool bFa = express.Parse(v.Varway);
+                                    bool isParsed = express.Parse(v.Varway);
 
-                                    if (bFa)
+                                    if (isParsed)
                                     {
-                                        bool bIn = false;
+                                        bool isEvaluated = false;
                                         
-                                        object m = express.Evaluate(out bIn);
-                                        if (bIn)
+                                        object exprResult = express.Evaluate(out isEvaluated);
+                                        if (isEvaluated)
                                         {
-                                            if (m is bool)
+                                            if (exprResult is bool)
                                             {
-                                                if (Convert.ToBoolean(m))
+                                                if (Convert.ToBoolean(exprResult))
                                                 {
                                                     insert2DataBase(var, v);
                                                 }                                
@@ -1899,9 +1899,9 @@ namespace JaldaLix
                                             {
                                                 decimal d;
 
-                                                if (decimal.TryParse(Convert.ToString(m), out d))
+                                                if (decimal.TryParse(Convert.ToString(exprResult), out d))
                                                 {
-                                                    if (Convert.ToDecimal(m) != 0)
+                                                    if (Convert.ToDecimal(exprResult) != 0)
                                                     {
                                                         insert2DataBase(var, v);
                                                     }
@@ -2168,7 +2168,7 @@ namespace JaldaLix
         }
 
         // inset or delete the event and alarm dataBase record.
-        private void var_OnEventDataBaseChange(Variable var,bool bFa)
+        private void var_OnEventDataBaseChange(Variable var,bool hasOccurred)
         {
             string sSQL ;
 
@@ -2189,7 +2189,7 @@ namespace JaldaLix
                     oleDbParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
                     oleDbParameters[2].Value = var.DateStamp.ToString();
 
-                    if (bFa)
+                    if (hasOccurred)
                     {
                         oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
                         oleDbParameters[3].Value = var.Addr;
@@ -2200,7 +2200,7 @@ namespace JaldaLix
                         oleDbParameters[3].Value = var.sType;
                     }
 
-                    if (bFa)
+                    if (hasOccurred)
                     {
                         oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
                         oleDbParameters[4].Value = "事件发生:" + var.Description;
@@ -2250,17 +2250,17 @@ namespace JaldaLix
                             // variable's name are re-evaluated.
                             if (v.Varway.Contains(sender.Name))
                             {
-                                bool bFa = express.Parse(v.Varway);
+                                bool isParsed = express.Parse(v.Varway);
 
-                                if (bFa)
+                                if (isParsed)
                                 {
-                                    bool bIn = false;
-                                    object m = express.Evaluate(out bIn);
-                                    if (bIn)
+                                    bool isEvaluated = false;
+                                    object exprResult = express.Evaluate(out isEvaluated);
+                                    if (isEvaluated)
                                     {
-                                        if (m is bool)
+                                        if (exprResult is bool)
                                         {
-                                            if (Convert.ToBoolean(m))
+                                            if (Convert.ToBoolean(exprResult))
                                             {
                                                 // nCounter latches the event state. 0 means inactive
                                                 // and 99 means active. The Addr action fires only on
@@ -2272,7 +2272,7 @@ namespace JaldaLix
                                                     sAddr = v.Addr;
                                                     DealEvent(sAddr);
                                                     v.nCounter = 99;
-                                                    v.Value = m;
+                                                    v.Value = exprResult;
                                                     d = new DateTime();
                                                     d = DateTime.Now;
                                                     v.DateStamp = d;
@@ -2287,7 +2287,7 @@ namespace JaldaLix
                                                     v.nCounter = 0;
                                                     sContent = v.sType;
                                                     DealEvent(sContent);
-                                                    v.Value = m;
+                                                    v.Value = exprResult;
                                                     d = new DateTime();
                                                     d = DateTime.Now;
                                                     v.DateStamp = d;
@@ -2298,16 +2298,16 @@ namespace JaldaLix
                                         else
                                         {
                                             decimal dr;
-                                            if (decimal.TryParse(Convert.ToString(m), out dr))
+                                            if (decimal.TryParse(Convert.ToString(exprResult), out dr))
                                             {
-                                                if (Convert.ToDecimal(m) != 0)
+                                                if (Convert.ToDecimal(exprResult) != 0)
                                                 {
                                                     if (v.nCounter == 0)
                                                     {
                                                         sAddr = v.Addr;
                                                         DealEvent(sAddr);
                                                         v.nCounter = 99;
-                                                        v.Value = m;
+                                                        v.Value = exprResult;
                                                         d = new DateTime();
                                                         d = DateTime.Now;
                                                         v.DateStamp = d;
@@ -2322,7 +2322,7 @@ namespace JaldaLix
 
                                                         sContent = v.sType;
                                                         DealEvent(sContent);
-                                                        v.Value = m;
+                                                        v.Value = exprResult;
                                                         d = new DateTime();
                                                         d = DateTime.Now;
                                                         v.DateStamp = d;
@@ -2396,22 +2396,22 @@ namespace JaldaLix
                                     }
                                     else if (tb.textName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tb.textName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tb.textName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                tb.Text = ot.ToString();
+                                                tb.Text = exprValue.ToString();
                                             }
                                             else
                                             {
-                                                if (ot.ToString().IndexOf('.') < 0)
+                                                if (exprValue.ToString().IndexOf('.') < 0)
                                                 {
-                                                    tb.Text = string.Format(tb.Format, ot);
+                                                    tb.Text = string.Format(tb.Format, exprValue);
                                                 }
                                                 else
                                                 {
-                                                    tb.Text = ot.ToString();
+                                                    tb.Text = exprValue.ToString();
                                                 }
                                             }
                                         }
@@ -2426,18 +2426,18 @@ namespace JaldaLix
                                     }
                                     else if (tb.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tb.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tb.xName);
+                                        if (exprValue != null)
                                         {
                                             // Boolean results are ignored for position and size.
                                             // Only numeric results move or resize the control.
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                tb.Left = Convert.ToInt32(ot);
+                                                tb.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2450,16 +2450,16 @@ namespace JaldaLix
                                     }
                                     else if (tb.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tb.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tb.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                tb.Top = Convert.ToInt32(ot);
+                                                tb.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2473,16 +2473,16 @@ namespace JaldaLix
                                     }
                                     else if (tb.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tb.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tb.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                tb.Width = Convert.ToInt32(ot);
+                                                tb.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2495,16 +2495,16 @@ namespace JaldaLix
                                     }
                                     else if (tb.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tb.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tb.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                tb.Height = Convert.ToInt32(ot);
+                                                tb.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2524,24 +2524,24 @@ namespace JaldaLix
                                             // Non-boolean values count as true when nonzero.
                                             // Convert.ToDecimal throws on non-numeric text, which
                                             // ends the update through the catch.
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            tb.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            tb.isVisible = isOn;
                                         }
 
                                     }
                                     else if (tb.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tb.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tb.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                tb.isVisible = Convert.ToBoolean(ot);
+                                                tb.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                tb.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                tb.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -2553,11 +2553,11 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
+                                            bool isOn = Convert.ToBoolean(var.Value);
                                             // True shows newFillColor. False returns to
                                             // oldFillColor, which OpenOneForm sets to the
                                             // control's designed colour.
-                                            if (bm)
+                                            if (isOn)
                                             {
                                                 tb.BackColor = tb.newFillColor;
                                             }
@@ -2568,8 +2568,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 tb.BackColor = tb.newFillColor;
                                             }
@@ -2582,13 +2582,13 @@ namespace JaldaLix
                                     }
                                     else if (tb.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tb.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tb.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     tb.BackColor = tb.newFillColor;
                                                 }
@@ -2599,8 +2599,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     tb.BackColor = tb.newFillColor;
                                                 }
@@ -2634,22 +2634,22 @@ namespace JaldaLix
                                     }
                                     else if (rtb.textName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rtb.textName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rtb.textName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                rtb.Text = ot.ToString();
+                                                rtb.Text = exprValue.ToString();
                                             }
                                             else
                                             {
-                                                if (ot.ToString().IndexOf('.') < 0)
+                                                if (exprValue.ToString().IndexOf('.') < 0)
                                                 {
-                                                    rtb.Text = string.Format(rtb.Format, ot);
+                                                    rtb.Text = string.Format(rtb.Format, exprValue);
                                                 }
                                                 else
                                                 {
-                                                    rtb.Text = ot.ToString();
+                                                    rtb.Text = exprValue.ToString();
                                                 }
                                             }
                                         }
@@ -2663,16 +2663,16 @@ namespace JaldaLix
                                     }
                                     else if (rtb.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rtb.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rtb.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rtb.Left = Convert.ToInt32(ot);
+                                                rtb.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2685,16 +2685,16 @@ namespace JaldaLix
                                     }
                                     else if (rtb.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rtb.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rtb.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rtb.Top = Convert.ToInt32(ot);
+                                                rtb.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2708,16 +2708,16 @@ namespace JaldaLix
                                     }
                                     else if (rtb.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rtb.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rtb.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rtb.Width = Convert.ToInt32(ot);
+                                                rtb.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2730,16 +2730,16 @@ namespace JaldaLix
                                     }
                                     else if (rtb.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rtb.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rtb.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rtb.Height = Convert.ToInt32(ot);
+                                                rtb.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2756,24 +2756,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            rtb.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            rtb.isVisible = isOn;
                                         }
 
                                     }
                                     else if (rtb.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rtb.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rtb.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                rtb.isVisible = Convert.ToBoolean(ot);
+                                                rtb.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                rtb.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                rtb.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -2785,8 +2785,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 rtb.BackColor = rtb.newFillColor;
                                             }
@@ -2797,8 +2797,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 rtb.BackColor = rtb.newFillColor;
                                             }
@@ -2811,13 +2811,13 @@ namespace JaldaLix
                                     }
                                     else if (rtb.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rtb.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rtb.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     rtb.BackColor = rtb.newFillColor;
                                                 }
@@ -2828,8 +2828,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     rtb.BackColor = rtb.newFillColor;
                                                 }
@@ -2864,22 +2864,22 @@ namespace JaldaLix
                                     }
                                     else if (btn.textName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(btn.textName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(btn.textName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                btn.Text = ot.ToString();
+                                                btn.Text = exprValue.ToString();
                                             }
                                             else
                                             {
-                                                if (ot.ToString().IndexOf('.') < 0)
+                                                if (exprValue.ToString().IndexOf('.') < 0)
                                                 {
-                                                    btn.Text = string.Format(btn.Format, ot);
+                                                    btn.Text = string.Format(btn.Format, exprValue);
                                                 }
                                                 else
                                                 {
-                                                    btn.Text = ot.ToString();
+                                                    btn.Text = exprValue.ToString();
                                                 }
                                             }
                                         }
@@ -2893,16 +2893,16 @@ namespace JaldaLix
                                     }
                                     else if (btn.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(btn.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(btn.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                btn.Left = Convert.ToInt32(ot);
+                                                btn.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2915,16 +2915,16 @@ namespace JaldaLix
                                     }
                                     else if (btn.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(btn.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(btn.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                btn.Top = Convert.ToInt32(ot);
+                                                btn.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2938,16 +2938,16 @@ namespace JaldaLix
                                     }
                                     else if (btn.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(btn.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(btn.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                btn.Width = Convert.ToInt32(ot);
+                                                btn.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2960,16 +2960,16 @@ namespace JaldaLix
                                     }
                                     else if (btn.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(btn.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(btn.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                btn.Height = Convert.ToInt32(ot);
+                                                btn.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -2985,24 +2985,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            btn.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            btn.isVisible = isOn;
                                         }
 
                                     }
                                     else if (btn.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(btn.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(btn.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                btn.isVisible = Convert.ToBoolean(ot);
+                                                btn.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                btn.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                btn.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -3014,8 +3014,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 btn.BackColor = btn.newFillColor;
                                             }
@@ -3026,8 +3026,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 btn.BackColor = btn.newFillColor;
                                             }
@@ -3040,13 +3040,13 @@ namespace JaldaLix
                                     }
                                     else if (btn.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(btn.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(btn.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     btn.BackColor = btn.newFillColor;
                                                 }
@@ -3057,8 +3057,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     btn.BackColor = btn.newFillColor;
                                                 }
@@ -3094,22 +3094,22 @@ namespace JaldaLix
                                     }
                                     else if (lb.textName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lb.textName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lb.textName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                lb.Text = ot.ToString();
+                                                lb.Text = exprValue.ToString();
                                             }
                                             else
                                             {
-                                                if (ot.ToString().IndexOf('.') < 0)
+                                                if (exprValue.ToString().IndexOf('.') < 0)
                                                 {
-                                                    lb.Text = string.Format(lb.Format, ot);
+                                                    lb.Text = string.Format(lb.Format, exprValue);
                                                 }
                                                 else
                                                 {
-                                                    lb.Text = ot.ToString();
+                                                    lb.Text = exprValue.ToString();
                                                 }
                                             }
                                         }
@@ -3123,16 +3123,16 @@ namespace JaldaLix
                                     }
                                     else if (lb.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lb.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lb.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lb.Left = Convert.ToInt32(ot);
+                                                lb.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3145,16 +3145,16 @@ namespace JaldaLix
                                     }
                                     else if (lb.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lb.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lb.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lb.Top = Convert.ToInt32(ot);
+                                                lb.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3168,16 +3168,16 @@ namespace JaldaLix
                                     }
                                     else if (lb.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lb.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lb.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lb.Width = Convert.ToInt32(ot);
+                                                lb.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3190,16 +3190,16 @@ namespace JaldaLix
                                     }
                                     else if (lb.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lb.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lb.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lb.Height = Convert.ToInt32(ot);
+                                                lb.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3215,24 +3215,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            lb.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            lb.isVisible = isOn;
                                         }
 
                                     }
                                     else if (lb.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lb.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lb.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                lb.isVisible = Convert.ToBoolean(ot);
+                                                lb.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                lb.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                lb.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -3244,8 +3244,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 lb.BackColor = lb.newFillColor;
                                             }
@@ -3256,8 +3256,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 lb.BackColor = lb.newFillColor;
                                             }
@@ -3270,13 +3270,13 @@ namespace JaldaLix
                                     }
                                     else if (lb.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lb.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lb.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     lb.BackColor = lb.newFillColor;
                                                 }
@@ -3287,8 +3287,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     lb.BackColor = lb.newFillColor;
                                                 }
@@ -3315,16 +3315,16 @@ namespace JaldaLix
                                     }
                                     else if (pb.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pb.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pb.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pb.Left = Convert.ToInt32(ot);
+                                                pb.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3337,16 +3337,16 @@ namespace JaldaLix
                                     }
                                     else if (pb.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pb.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pb.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pb.Top = Convert.ToInt32(ot);
+                                                pb.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3360,16 +3360,16 @@ namespace JaldaLix
                                     }
                                     else if (pb.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pb.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pb.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pb.Width = Convert.ToInt32(ot);
+                                                pb.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3382,16 +3382,16 @@ namespace JaldaLix
                                     }
                                     else if (pb.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pb.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pb.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pb.Height = Convert.ToInt32(ot);
+                                                pb.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3407,24 +3407,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            pb.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            pb.isVisible = isOn;
                                         }
 
                                     }
                                     else if (pb.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pb.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pb.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                pb.isVisible = Convert.ToBoolean(ot);
+                                                pb.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                pb.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                pb.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -3445,16 +3445,16 @@ namespace JaldaLix
                                     }
                                     else if (lin.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lin.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lin.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lin.Left = Convert.ToInt32(ot);
+                                                lin.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3467,16 +3467,16 @@ namespace JaldaLix
                                     }
                                     else if (lin.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lin.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lin.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lin.Top = Convert.ToInt32(ot);
+                                                lin.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3490,16 +3490,16 @@ namespace JaldaLix
                                     }
                                     else if (lin.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lin.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lin.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lin.Width = Convert.ToInt32(ot);
+                                                lin.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3514,16 +3514,16 @@ namespace JaldaLix
                                     }
                                     else if (lin.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lin.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lin.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                lin.Height = Convert.ToInt32(ot);
+                                                lin.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3541,24 +3541,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            lin.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            lin.isVisible = isOn;
                                         }
 
                                     }
                                     else if (lin.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lin.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lin.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                lin.isVisible = Convert.ToBoolean(ot);
+                                                lin.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                lin.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                lin.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -3570,8 +3570,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 lin.LineColor = lin.newFillColor;
                                             }
@@ -3582,8 +3582,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 lin.LineColor = lin.newFillColor;
                                             }
@@ -3596,13 +3596,13 @@ namespace JaldaLix
                                     }
                                     else if (lin.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(lin.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(lin.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     lin.LineColor = lin.newFillColor;
                                                 }
@@ -3613,8 +3613,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     lin.LineColor = lin.newFillColor;
                                                 }
@@ -3642,16 +3642,16 @@ namespace JaldaLix
                                     }
                                     else if (bez.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(bez.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(bez.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                bez.Left = Convert.ToInt32(ot);
+                                                bez.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3664,16 +3664,16 @@ namespace JaldaLix
                                     }
                                     else if (bez.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(bez.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(bez.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                bez.Top = Convert.ToInt32(ot);
+                                                bez.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3687,16 +3687,16 @@ namespace JaldaLix
                                     }
                                     else if (bez.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(bez.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(bez.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                bez.Width = Convert.ToInt32(ot);
+                                                bez.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3710,16 +3710,16 @@ namespace JaldaLix
                                     }
                                     else if (bez.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(bez.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(bez.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                bez.Height = Convert.ToInt32(ot);
+                                                bez.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3736,24 +3736,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            bez.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            bez.isVisible = isOn;
                                         }
 
                                     }
                                     else if (bez.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(bez.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(bez.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bez.isVisible = Convert.ToBoolean(ot);
+                                                bez.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                bez.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                bez.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -3765,8 +3765,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 bez.LineColor = bez.newFillColor;
                                             }
@@ -3777,8 +3777,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 bez.LineColor = bez.newFillColor;
                                             }
@@ -3791,13 +3791,13 @@ namespace JaldaLix
                                     }
                                     else if (bez.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(bez.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(bez.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     bez.LineColor = bez.newFillColor;
                                                 }
@@ -3808,8 +3808,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     bez.LineColor = bez.newFillColor;
                                                 }
@@ -3837,16 +3837,16 @@ namespace JaldaLix
                                     }
                                     else if (arc.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(arc.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(arc.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                arc.Left = Convert.ToInt32(ot);
+                                                arc.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3859,16 +3859,16 @@ namespace JaldaLix
                                     }
                                     else if (arc.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(arc.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(arc.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                arc.Top = Convert.ToInt32(ot);
+                                                arc.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3882,16 +3882,16 @@ namespace JaldaLix
                                     }
                                     else if (arc.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(arc.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(arc.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                arc.Width = Convert.ToInt32(ot);
+                                                arc.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3905,16 +3905,16 @@ namespace JaldaLix
                                     }
                                     else if (arc.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(arc.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(arc.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                arc.Height = Convert.ToInt32(ot);
+                                                arc.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -3931,24 +3931,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            arc.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            arc.isVisible = isOn;
                                         }
 
                                     }
                                     else if (arc.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(arc.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(arc.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                arc.isVisible = Convert.ToBoolean(ot);
+                                                arc.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                arc.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                arc.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -3960,8 +3960,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 arc.LineColor = arc.newFillColor;
                                             }
@@ -3972,8 +3972,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 arc.LineColor = arc.newFillColor;
                                             }
@@ -3986,13 +3986,13 @@ namespace JaldaLix
                                     }
                                     else if (arc.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(arc.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(arc.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     arc.LineColor = arc.newFillColor;
                                                 }
@@ -4003,8 +4003,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     arc.LineColor = arc.newFillColor;
                                                 }
@@ -4032,16 +4032,16 @@ namespace JaldaLix
                                     }
                                     else if (pie.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pie.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pie.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pie.Left = Convert.ToInt32(ot);
+                                                pie.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4054,16 +4054,16 @@ namespace JaldaLix
                                     }
                                     else if (pie.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pie.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pie.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pie.Top = Convert.ToInt32(ot);
+                                                pie.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4077,16 +4077,16 @@ namespace JaldaLix
                                     }
                                     else if (pie.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pie.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pie.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pie.Width = Convert.ToInt32(ot);
+                                                pie.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4100,16 +4100,16 @@ namespace JaldaLix
                                     }
                                     else if (pie.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pie.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pie.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pie.Height = Convert.ToInt32(ot);
+                                                pie.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4126,24 +4126,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            pie.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            pie.isVisible = isOn;
                                         }
 
                                     }
                                     else if (pie.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pie.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pie.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                pie.isVisible = Convert.ToBoolean(ot);
+                                                pie.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                pie.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                pie.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -4159,16 +4159,16 @@ namespace JaldaLix
                                     }
                                     else if (pie.angleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pie.angleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pie.angleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pie.SweepAngle = Convert.ToSingle(ot);
+                                                pie.SweepAngle = Convert.ToSingle(exprValue);
                                             }
                                         }
                                     }
@@ -4180,8 +4180,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 pie.FillColor = pie.newFillColor;
                                             }
@@ -4192,8 +4192,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 pie.FillColor = pie.newFillColor;
                                             }
@@ -4206,13 +4206,13 @@ namespace JaldaLix
                                     }
                                     else if (pie.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pie.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pie.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     pie.FillColor = pie.newFillColor;
                                                 }
@@ -4223,8 +4223,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     pie.FillColor = pie.newFillColor;
                                                 }
@@ -4253,16 +4253,16 @@ namespace JaldaLix
                                     }
                                     else if (pol.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pol.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pol.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pol.Left = Convert.ToInt32(ot);
+                                                pol.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4275,16 +4275,16 @@ namespace JaldaLix
                                     }
                                     else if (pol.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pol.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pol.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pol.Top = Convert.ToInt32(ot);
+                                                pol.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4298,16 +4298,16 @@ namespace JaldaLix
                                     }
                                     else if (pol.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pol.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pol.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pol.Width = Convert.ToInt32(ot);
+                                                pol.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4321,16 +4321,16 @@ namespace JaldaLix
                                     }
                                     else if (pol.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pol.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pol.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                pol.Height = Convert.ToInt32(ot);
+                                                pol.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4347,24 +4347,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            pol.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            pol.isVisible = isOn;
                                         }
 
                                     }
                                     else if (pol.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pol.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pol.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                pol.isVisible = Convert.ToBoolean(ot);
+                                                pol.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                pol.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                pol.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -4376,8 +4376,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 pol.FillColor = pol.newFillColor;
                                             }
@@ -4388,8 +4388,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 pol.FillColor = pol.newFillColor;
                                             }
@@ -4402,13 +4402,13 @@ namespace JaldaLix
                                     }
                                     else if (pol.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(pol.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(pol.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     pol.FillColor = pol.newFillColor;
                                                 }
@@ -4419,8 +4419,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     pol.FillColor = pol.newFillColor;
                                                 }
@@ -4448,16 +4448,16 @@ namespace JaldaLix
                                     }
                                     else if (ell.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(ell.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(ell.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                ell.Left = Convert.ToInt32(ot);
+                                                ell.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4470,16 +4470,16 @@ namespace JaldaLix
                                     }
                                     else if (ell.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(ell.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(ell.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                ell.Top = Convert.ToInt32(ot);
+                                                ell.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4493,16 +4493,16 @@ namespace JaldaLix
                                     }
                                     else if (ell.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(ell.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(ell.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                ell.Width = Convert.ToInt32(ot);
+                                                ell.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4516,16 +4516,16 @@ namespace JaldaLix
                                     }
                                     else if (ell.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(ell.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(ell.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                ell.Height = Convert.ToInt32(ot);
+                                                ell.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4542,24 +4542,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            ell.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            ell.isVisible = isOn;
                                         }
 
                                     }
                                     else if (ell.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(ell.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(ell.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                ell.isVisible = Convert.ToBoolean(ot);
+                                                ell.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                ell.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                ell.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -4571,8 +4571,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 ell.FillColor = ell.newFillColor;
                                             }
@@ -4583,8 +4583,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 ell.FillColor = ell.newFillColor;
                                             }
@@ -4597,13 +4597,13 @@ namespace JaldaLix
                                     }
                                     else if (ell.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(ell.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(ell.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     ell.FillColor = ell.newFillColor;
                                                 }
@@ -4614,8 +4614,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     ell.FillColor = ell.newFillColor;
                                                 }
@@ -4643,16 +4643,16 @@ namespace JaldaLix
                                     }
                                     else if (rec.xName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rec.xName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rec.xName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rec.Left = Convert.ToInt32(ot);
+                                                rec.Left = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4665,16 +4665,16 @@ namespace JaldaLix
                                     }
                                     else if (rec.yName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rec.yName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rec.yName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rec.Top = Convert.ToInt32(ot);
+                                                rec.Top = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4688,16 +4688,16 @@ namespace JaldaLix
                                     }
                                     else if (rec.widthName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rec.widthName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rec.widthName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rec.Width = Convert.ToInt32(ot);
+                                                rec.Width = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4711,16 +4711,16 @@ namespace JaldaLix
                                     }
                                     else if (rec.heightName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rec.heightName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rec.heightName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rec.Height = Convert.ToInt32(ot);
+                                                rec.Height = Convert.ToInt32(exprValue);
                                             }
                                         }
                                     }
@@ -4737,24 +4737,24 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            rec.isVisible = bm;
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            rec.isVisible = isOn;
                                         }
 
                                     }
                                     else if (rec.visibleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rec.visibleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rec.visibleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                rec.isVisible = Convert.ToBoolean(ot);
+                                                rec.isVisible = Convert.ToBoolean(exprValue);
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                rec.isVisible = bm;
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                rec.isVisible = isOn;
                                             }
                                         }
                                     }
@@ -4766,8 +4766,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 rec.FillColor = rec.newFillColor;
                                             }
@@ -4778,8 +4778,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 rec.FillColor = rec.newFillColor;
                                             }
@@ -4792,13 +4792,13 @@ namespace JaldaLix
                                     }
                                     else if (rec.FillColorName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rec.FillColorName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rec.FillColorName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     rec.FillColor = rec.newFillColor;
                                                 }
@@ -4809,8 +4809,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     rec.FillColor = rec.newFillColor;
                                                 }
@@ -4838,16 +4838,16 @@ namespace JaldaLix
                                     }
                                     else if (rio.rotateName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(rio.rotateName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(rio.rotateName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                rio.angle = Convert.ToSingle(ot);
+                                                rio.angle = Convert.ToSingle(exprValue);
                                             }
                                         }
                                     }
@@ -4878,8 +4878,8 @@ namespace JaldaLix
                                     {
                                         if (var.Valuetype == TypeCode.Boolean)
                                         {
-                                            bool bm = Convert.ToBoolean(var.Value);
-                                            if (bm)
+                                            bool isOn = Convert.ToBoolean(var.Value);
+                                            if (isOn)
                                             {
                                                 led.FillColor = led.newFillColor;
                                             }
@@ -4890,8 +4890,8 @@ namespace JaldaLix
                                         }
                                         else
                                         {
-                                            bool bm = Convert.ToDecimal(var.Value) == 0 ? false : true;
-                                            if (bm)
+                                            bool isOn = Convert.ToDecimal(var.Value) == 0 ? false : true;
+                                            if (isOn)
                                             {
                                                 led.FillColor = led.newFillColor;
                                             }
@@ -4903,13 +4903,13 @@ namespace JaldaLix
                                     }
                                     else if (led.LedName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(led.LedName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(led.LedName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
-                                                bool bm = Convert.ToBoolean(ot);
-                                                if (bm)
+                                                bool isOn = Convert.ToBoolean(exprValue);
+                                                if (isOn)
                                                 {
                                                     led.FillColor = led.newFillColor;
                                                 }
@@ -4920,8 +4920,8 @@ namespace JaldaLix
                                             }
                                             else
                                             {
-                                                bool bm = Convert.ToDecimal(ot) == 0 ? false : true;
-                                                if (bm)
+                                                bool isOn = Convert.ToDecimal(exprValue) == 0 ? false : true;
+                                                if (isOn)
                                                 {
                                                     led.FillColor = led.newFillColor;
                                                 }
@@ -4955,16 +4955,16 @@ namespace JaldaLix
                                     }
                                     else if (scale.ScaleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(scale.ScaleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(scale.ScaleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                scale.Value = Convert.ToDouble(ot);
+                                                scale.Value = Convert.ToDouble(exprValue);
                                             }
                                         }
                                     }
@@ -4990,16 +4990,16 @@ namespace JaldaLix
                                     }
                                     else if (mer.ScaleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(mer.ScaleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(mer.ScaleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                mer.Value = Convert.ToDouble(ot);
+                                                mer.Value = Convert.ToDouble(exprValue);
                                             }
                                         }
                                     }
@@ -5029,16 +5029,16 @@ namespace JaldaLix
                                     }
                                     else if (curv.ScaleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(curv.ScaleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(curv.ScaleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                curv.AddPoint(Convert.ToSingle(ot));
+                                                curv.AddPoint(Convert.ToSingle(exprValue));
                                             }
                                         }
                                     }
@@ -5065,16 +5065,16 @@ namespace JaldaLix
                                     }
                                     else if (tem.ScaleName.Contains(var.Name))
                                     {
-                                        object ot = ExpressValue(tem.ScaleName);
-                                        if (ot != null)
+                                        object exprValue = ExpressValue(tem.ScaleName);
+                                        if (exprValue != null)
                                         {
-                                            if ((ot is bool))
+                                            if ((exprValue is bool))
                                             {
 
                                             }
                                             else
                                             {
-                                                tem.Value = Convert.ToSingle(ot);
+                                                tem.Value = Convert.ToSingle(exprValue);
                                             }
                                         }
                                     }
@@ -5099,30 +5099,30 @@ namespace JaldaLix
                                             // per edge.
                                             if (v.Varway.Contains(var.Name))
                                             {
-                                                bool bFa = express.Parse(v.Varway);
+                                                bool isParsed = express.Parse(v.Varway);
 
-                                                if (bFa)
+                                                if (isParsed)
                                                 {
-                                                    bool bIn = false;
-                                                    object m = express.Evaluate(out bIn);
-                                                    if (bIn)
+                                                    bool isEvaluated = false;
+                                                    object exprResult = express.Evaluate(out isEvaluated);
+                                                    if (isEvaluated)
                                                     {
-                                                        if (m is bool)
+                                                        if (exprResult is bool)
                                                         {
-                                                            bool bm = Convert.ToBoolean(m);
+                                                            bool isOn = Convert.ToBoolean(exprResult);
                                                             DateTime d = new DateTime();
                                                             d = DateTime.Now;
                                                             v.DateStamp = d;
                                                             // The alarm list gets an entry on every evaluation.
                                                             // The database row is written only on edges, with
                                                             // nCounter 0 = clear and 66 = active.
-                                                            ala.AddToList(v.Addr,v.Name, v.DateStamp.ToString(), v.Description, v.sType, bm);
-                                                            if (bm)
+                                                            ala.AddToList(v.Addr,v.Name, v.DateStamp.ToString(), v.Description, v.sType, isOn);
+                                                            if (isOn)
                                                             {
                                                                 if (v.nCounter == 0)
                                                                 {
                                                                     v.nCounter = 66;
-                                                                    var_OnAlarmDataBaseChange(v, bm);
+                                                                    var_OnAlarmDataBaseChange(v, isOn);
                                                                 }
                                                             }
                                                             else
@@ -5130,27 +5130,27 @@ namespace JaldaLix
                                                                 if (v.nCounter == 66)
                                                                 {
                                                                     v.nCounter = 0;
-                                                                    var_OnAlarmDataBaseChange(v, bm);
+                                                                    var_OnAlarmDataBaseChange(v, isOn);
                                                                 }
                                                             }
                                                         }
                                                         else
                                                         {
                                                             decimal dr;
-                                                            if (decimal.TryParse(Convert.ToString(m), out dr))
+                                                            if (decimal.TryParse(Convert.ToString(exprResult), out dr))
                                                             {
-                                                                bool bv = Convert.ToDecimal(m) == 0 ? false : true;
+                                                                bool isOn = Convert.ToDecimal(exprResult) == 0 ? false : true;
 
                                                                 DateTime d = new DateTime();
                                                                 d = DateTime.Now;
                                                                 v.DateStamp = d;
-                                                                ala.AddToList(v.Addr, v.Name, v.DateStamp.ToString(), v.Description, v.sType, bv);
-                                                                if (bv)
+                                                                ala.AddToList(v.Addr, v.Name, v.DateStamp.ToString(), v.Description, v.sType, isOn);
+                                                                if (isOn)
                                                                 {
                                                                     if (v.nCounter == 0)
                                                                     {
                                                                         v.nCounter = 66;
-                                                                        var_OnAlarmDataBaseChange(v, bv);
+                                                                        var_OnAlarmDataBaseChange(v, isOn);
                                                                     }
                                                                 }
                                                                 else
@@ -5158,7 +5158,7 @@ namespace JaldaLix
                                                                     if (v.nCounter == 66)
                                                                     {
                                                                         v.nCounter = 0;
-                                                                        var_OnAlarmDataBaseChange(v, bv);
+                                                                        var_OnAlarmDataBaseChange(v, isOn);
                                                                     }
                                                                 }
 
@@ -5222,7 +5222,7 @@ namespace JaldaLix
         }
 
         // inset or delete the alarm dataBase record.
-        private void var_OnAlarmDataBaseChange(Variable var, bool bFa)
+        private void var_OnAlarmDataBaseChange(Variable var, bool hasOccurred)
         {
             string sSQL ;
 
@@ -5247,7 +5247,7 @@ namespace JaldaLix
                     // The alarm ID and type are stored together in one text field.
                     oleDbParameters[3].Value = "报警ID" + var.Addr + ":" + var.sType;
 
-                    if (bFa)
+                    if (hasOccurred)
                     {
                         oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
                         oleDbParameters[4].Value = "报警发生:" + var.Description;
@@ -5549,15 +5549,15 @@ namespace JaldaLix
 
         private object ExpressValue(string sExpress)
         {
-            bool bFa = express.Parse(sExpress);
+            bool isParsed = express.Parse(sExpress);
 
-            if (bFa)
+            if (isParsed)
             {
-                bool bIn = false;
-                object m = express.Evaluate(out bIn);
-                if (bIn)
+                bool isEvaluated = false;
+                object exprResult = express.Evaluate(out isEvaluated);
+                if (isEvaluated)
                 {
-                    return m;                    
+                    return exprResult;                    
                 }
             }        
             return null;
@@ -5585,12 +5585,12 @@ namespace JaldaLix
                         }
                         else if (name.Contains(v.Name))
                         {
-                            object ot = ExpressValue(name);
-                            if (ot != null)
+                            object exprValue = ExpressValue(name);
+                            if (exprValue != null)
                             {
-                                if ((ot is bool))
+                                if ((exprValue is bool))
                                 {
-                                    if (Convert.ToBoolean(ot))
+                                    if (Convert.ToBoolean(exprValue))
                                     {
                                         return 1;
                                     }
@@ -5601,7 +5601,7 @@ namespace JaldaLix
                                 }
                                 else
                                 {
-                                    return ot;
+                                    return exprValue;
                                 }
                             }
                             else
