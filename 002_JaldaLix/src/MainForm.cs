@@ -1806,39 +1806,39 @@ namespace JaldaLix
         private void insert2DataBase(Variable p, Variable s)
         {
             string sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
-            MySqlParameter[] oleDbParameters = new MySqlParameter[6];
-            oleDbParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
-            oleDbParameters[0].Value = p.Name;
-            oleDbParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
+            MySqlParameter[] sqlParameters = new MySqlParameter[6];
+            sqlParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
+            sqlParameters[0].Value = p.Name;
+            sqlParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
             if (p.Valuetype == TypeCode.Boolean)
             {
                 // Boolean values are stored as 1 or 0 in the text column.
                 if ( Convert.ToBoolean(p.Value))
                 {
-                    oleDbParameters[1].Value = 1;
+                    sqlParameters[1].Value = 1;
                 }
                 else
                 {
-                    oleDbParameters[1].Value = 0;
+                    sqlParameters[1].Value = 0;
                 }
             }
             else
             {
-                oleDbParameters[1].Value = p.Value.ToString();
+                sqlParameters[1].Value = p.Value.ToString();
             }
-            oleDbParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
-            oleDbParameters[2].Value = p.DateStamp.ToString();
+            sqlParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
+            sqlParameters[2].Value = p.DateStamp.ToString();
 
-            oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar,255);
-            oleDbParameters[3].Value = s.Varway;
+            sqlParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar,255);
+            sqlParameters[3].Value = s.Varway;
 
-            oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
-            oleDbParameters[4].Value = s.Description;
+            sqlParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
+            sqlParameters[4].Value = s.Description;
 
-            oleDbParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
+            sqlParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
             // Record type "1" marks a value row. Events use "2" and alarms "3", all in the same
             // iscada table.
-            oleDbParameters[5].Value = "1";
+            sqlParameters[5].Value = "1";
 
             MySqlCommand myCommand;
 
@@ -1847,7 +1847,7 @@ namespace JaldaLix
                 if (connection.State == ConnectionState.Open)
                 {
                     myCommand = new MySqlCommand(sSQL, connection);
-                    myCommand.Parameters.AddRange(oleDbParameters);
+                    myCommand.Parameters.AddRange(sqlParameters);
                     myCommand.ExecuteNonQuery();
 
                 }
@@ -2172,7 +2172,7 @@ namespace JaldaLix
         {
             string sSQL ;
 
-            MySqlParameter[] oleDbParameters;
+            MySqlParameter[] sqlParameters;
 
             MySqlCommand myCommand;
 
@@ -2181,45 +2181,45 @@ namespace JaldaLix
                 if (service.Text.Contains("数据库设备"))
                 {
                     sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
-                    oleDbParameters = new MySqlParameter[6];
-                    oleDbParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
-                    oleDbParameters[0].Value = var.Name;
-                    oleDbParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
-                    oleDbParameters[1].Value = var.Varway;
-                    oleDbParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
-                    oleDbParameters[2].Value = var.DateStamp.ToString();
+                    sqlParameters = new MySqlParameter[6];
+                    sqlParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
+                    sqlParameters[0].Value = var.Name;
+                    sqlParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
+                    sqlParameters[1].Value = var.Varway;
+                    sqlParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
+                    sqlParameters[2].Value = var.DateStamp.ToString();
 
                     if (hasOccurred)
                     {
-                        oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
-                        oleDbParameters[3].Value = var.Addr;
+                        sqlParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
+                        sqlParameters[3].Value = var.Addr;
                     }
                     else
                     {
-                        oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
-                        oleDbParameters[3].Value = var.sType;
+                        sqlParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
+                        sqlParameters[3].Value = var.sType;
                     }
 
                     if (hasOccurred)
                     {
-                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
-                        oleDbParameters[4].Value = "事件发生:" + var.Description;
+                        sqlParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
+                        sqlParameters[4].Value = "事件发生:" + var.Description;
                     }
                     else
                     {
-                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
-                        oleDbParameters[4].Value = "事件消失:" + var.Description;
+                        sqlParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
+                        sqlParameters[4].Value = "事件消失:" + var.Description;
                     }
 
-                    oleDbParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
-                    oleDbParameters[5].Value = "2";
+                    sqlParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
+                    sqlParameters[5].Value = "2";
 
                     try
                     {
                         if (connection.State == ConnectionState.Open)
                         {
                             myCommand = new MySqlCommand(sSQL, connection);
-                            myCommand.Parameters.AddRange(oleDbParameters);
+                            myCommand.Parameters.AddRange(sqlParameters);
                             myCommand.ExecuteNonQuery();
 
                         }
@@ -5226,7 +5226,7 @@ namespace JaldaLix
         {
             string sSQL ;
 
-            MySqlParameter[] oleDbParameters;
+            MySqlParameter[] sqlParameters;
 
             MySqlCommand myCommand;
 
@@ -5235,38 +5235,38 @@ namespace JaldaLix
                 if (service.Text.Contains("数据库设备"))
                 {
                     sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
-                    oleDbParameters = new MySqlParameter[6];
-                    oleDbParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
-                    oleDbParameters[0].Value = var.Name;
-                    oleDbParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
-                    oleDbParameters[1].Value = var.Varway;
-                    oleDbParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
-                    oleDbParameters[2].Value = var.DateStamp.ToString();
+                    sqlParameters = new MySqlParameter[6];
+                    sqlParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
+                    sqlParameters[0].Value = var.Name;
+                    sqlParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
+                    sqlParameters[1].Value = var.Varway;
+                    sqlParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
+                    sqlParameters[2].Value = var.DateStamp.ToString();
 
-                    oleDbParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
+                    sqlParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar, 255);
                     // The alarm ID and type are stored together in one text field.
-                    oleDbParameters[3].Value = "报警ID" + var.Addr + ":" + var.sType;
+                    sqlParameters[3].Value = "报警ID" + var.Addr + ":" + var.sType;
 
                     if (hasOccurred)
                     {
-                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
-                        oleDbParameters[4].Value = "报警发生:" + var.Description;
+                        sqlParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
+                        sqlParameters[4].Value = "报警发生:" + var.Description;
                     }
                     else
                     {
-                        oleDbParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
-                        oleDbParameters[4].Value = "报警消失:" + var.Description;
+                        sqlParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
+                        sqlParameters[4].Value = "报警消失:" + var.Description;
                     }
 
-                    oleDbParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
-                    oleDbParameters[5].Value = "3";
+                    sqlParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
+                    sqlParameters[5].Value = "3";
 
                     try
                     {
                         if (connection.State == ConnectionState.Open)
                         {
                             myCommand = new MySqlCommand(sSQL, connection);
-                            myCommand.Parameters.AddRange(oleDbParameters);
+                            myCommand.Parameters.AddRange(sqlParameters);
                             myCommand.ExecuteNonQuery();
 
                         }
