@@ -2232,7 +2232,7 @@ namespace JaldaLix
             }
         }
 
-        private void var_OnVirEventDataChange(Variable sender)
+        private void var_OnVirEventDataChange(Variable var)
         {
             string sAddr;
             DateTime d;
@@ -2248,7 +2248,7 @@ namespace JaldaLix
                         {
                             // Only event definitions whose expression text contains the changed
                             // variable's name are re-evaluated.
-                            if (v.Varway.Contains(sender.Name))
+                            if (v.Varway.Contains(var.Name))
                             {
                                 bool isParsed = express.Parse(v.Varway);
 
@@ -2348,18 +2348,17 @@ namespace JaldaLix
         /// 通过接受驱动变量改变事件，改变显示屏中相应图素的属性
         /// 当变量的数值有改变时，判断显示屏中有哪些屏幕元素引用了这个变量,有引用该变量的图素则相应更改
         /// </summary>
-        /// <param name="sender"></param>
-        private void var_OnVirDataChanged(Variable sender)
+        /// <param name="var"></param>
+        private void var_OnVirDataChanged(Variable var)
         {
             // Locks on the variable object so that two updates of the same variable do not
             // interleave. A conversion error skips only the control it happened on, so the
             // remaining controls and alarm rows still get this change.
-            Monitor.Enter(sender);
+            Monitor.Enter(var);
 
             try
             {
    
-            Variable var = sender;
             foreach (EditForm f in editFormList)
             {
                 //逐屏幕存放多组值
@@ -5195,7 +5194,7 @@ namespace JaldaLix
             {
                 
             }
-            Monitor.Exit(sender);
+            Monitor.Exit(var);
         }
         public System.TypeCode VT2TypeCode(System.Runtime.InteropServices.VarEnum vevt)
         {
