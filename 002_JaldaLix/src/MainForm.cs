@@ -1796,10 +1796,9 @@ namespace JaldaLix
 
         private void theGrp_DataChanged(object sender, DataChangeEventArgs e)
         {
-            DataArrivedMessage d = DataMessage;
             // The OPC wrapper raises DataChanged off the UI thread. BeginInvoke queues the handler
             // onto the form's thread, where controls and the shared lists are touched.
-            BeginInvoke(d, new object[] { sender, e });
+            BeginInvoke(DataMessage, new object[] { sender, e });
         }
 
         // insert at my sql database.
@@ -2157,9 +2156,7 @@ namespace JaldaLix
                         // nCounter.
                         serverHandles[0] = driver.handlesSrv[v.nCounter];
 
-                        bool bres= driver.theGrp.Write(serverHandles, values, driver.transactionID, out WriteCount, out errors);
-
-                        return bres;
+                        return driver.theGrp.Write(serverHandles, values, driver.transactionID, out WriteCount, out errors);
                     }
                     
                 }
@@ -2234,10 +2231,6 @@ namespace JaldaLix
 
         private void var_OnVirEventDataChange(Variable var)
         {
-            string sAddr;
-            DateTime d;
-            string sContent;
-
             foreach (virtualForm service in DeviceFormList)
             {
                 if (service.Text.Contains("事件设备"))
@@ -2269,13 +2262,10 @@ namespace JaldaLix
                                                 // result therefore do not fire again.
                                                 if (v.nCounter == 0)
                                                 {
-                                                    sAddr = v.Addr;
-                                                    DealEvent(sAddr);
+                                                    DealEvent(v.Addr);
                                                     v.nCounter = 99;
                                                     v.Value = exprResult;
-                                                    d = new DateTime();
-                                                    d = DateTime.Now;
-                                                    v.DateStamp = d;
+                                                    v.DateStamp = DateTime.Now;
                                                     var_OnEventDataBaseChange(v, true);
                                                 }
                                             }
@@ -2285,12 +2275,9 @@ namespace JaldaLix
                                                 if (v.nCounter == 99)
                                                 {
                                                     v.nCounter = 0;
-                                                    sContent = v.sType;
-                                                    DealEvent(sContent);
+                                                    DealEvent(v.sType);
                                                     v.Value = exprResult;
-                                                    d = new DateTime();
-                                                    d = DateTime.Now;
-                                                    v.DateStamp = d;
+                                                    v.DateStamp = DateTime.Now;
                                                     var_OnEventDataBaseChange(v, false);
                                                 }
                                             }
@@ -2304,13 +2291,10 @@ namespace JaldaLix
                                                 {
                                                     if (v.nCounter == 0)
                                                     {
-                                                        sAddr = v.Addr;
-                                                        DealEvent(sAddr);
+                                                        DealEvent(v.Addr);
                                                         v.nCounter = 99;
                                                         v.Value = exprResult;
-                                                        d = new DateTime();
-                                                        d = DateTime.Now;
-                                                        v.DateStamp = d;
+                                                        v.DateStamp = DateTime.Now;
                                                         var_OnEventDataBaseChange(v, true);
                                                     }
                                                 }
@@ -2320,12 +2304,9 @@ namespace JaldaLix
                                                     {
                                                         v.nCounter = 0;
 
-                                                        sContent = v.sType;
-                                                        DealEvent(sContent);
+                                                        DealEvent(v.sType);
                                                         v.Value = exprResult;
-                                                        d = new DateTime();
-                                                        d = DateTime.Now;
-                                                        v.DateStamp = d;
+                                                        v.DateStamp = DateTime.Now;
                                                         var_OnEventDataBaseChange(v, false);
                                                     }
                                                 }
@@ -5109,9 +5090,7 @@ namespace JaldaLix
                                                         if (exprResult is bool)
                                                         {
                                                             bool isOn = Convert.ToBoolean(exprResult);
-                                                            DateTime d = new DateTime();
-                                                            d = DateTime.Now;
-                                                            v.DateStamp = d;
+                                                            v.DateStamp = DateTime.Now;
                                                             // The alarm list gets an entry on every evaluation.
                                                             // The database row is written only on edges, with
                                                             // nCounter 0 = clear and 66 = active.
@@ -5140,9 +5119,7 @@ namespace JaldaLix
                                                             {
                                                                 bool isOn = Convert.ToDecimal(exprResult) == 0 ? false : true;
 
-                                                                DateTime d = new DateTime();
-                                                                d = DateTime.Now;
-                                                                v.DateStamp = d;
+                                                                v.DateStamp = DateTime.Now;
                                                                 ala.AddToList(v.Addr, v.Name, v.DateStamp.ToString(), v.Description, v.sType, isOn);
                                                                 if (isOn)
                                                                 {
@@ -6076,8 +6053,7 @@ namespace JaldaLix
                                 // AO/DO blocks pass their input straight through and then write it
                                 // to the named variable. Variables on OPC devices are also written
                                 // to the server.
-                                string str = outputStr.CurrentValue;
-                                WriteValueByName(outputStr.Owner, str);
+                                WriteValueByName(outputStr.Owner, outputStr.CurrentValue);
                             }
                             //Cfg
                             if (o.FBType == GlobalParam.FBType.DO_OUT || o.FBType == GlobalParam.FBType.AO_OUT)
