@@ -1310,12 +1310,10 @@ namespace JaldaLix
             frmControl.ControlDrawArea.Invalidate();           
         }
 
-        private void OpenDevForm(string spath)
+        private void OpenDevForm(string devName)
         {
-            string spath0;
-            spath0 = myProjectPath + spath + ".dev";
-            
-            string _projectName = spath;
+            string devPath;
+            devPath = myProjectPath + devName + ".dev";
 
             // Each .dev file gets its own form with a single device named after the tree node.
             // Later code finds device kinds by searching the form text for fixed words.
@@ -1323,11 +1321,11 @@ namespace JaldaLix
             DeviceFormList.Add(DevForm);
             DeviceManage dev = new DeviceManage();
             DevForm.DeviceList.Add(dev);
-            dev.DeviceName = _projectName;
-            DevForm.Text = _projectName;
-            DevForm.TabText = _projectName;
+            dev.DeviceName = devName;
+            DevForm.Text = devName;
+            DevForm.TabText = devName;
 
-            DevForm.LoadVar(spath0);
+            DevForm.LoadVar(devPath);
         }
 
         private void ChildNodes(XmlNode ParentNode, System.Windows.Forms.TreeNode tvNode)
