@@ -1507,7 +1507,7 @@ namespace JaldaLix
         //连接数据库
         private bool ConnectDataBase()
         {
-            bool bExit=false;
+            bool hasDatabaseDevice=false;
             string sConnect="";
             //找到虚拟设备下的设备属性信息
             foreach (virtualForm service in DeviceFormList)
@@ -1518,7 +1518,7 @@ namespace JaldaLix
                     {
                         sConnect = dev.DeviceAddr;
 
-                        bExit = true;
+                        hasDatabaseDevice = true;
                         break;
                     }
                     break;
@@ -1544,7 +1544,7 @@ namespace JaldaLix
                     return false;
                 }
             }
-            if (bExit)
+            if (hasDatabaseDevice)
             {
                 if (sConnect == "")
                 {
@@ -1662,8 +1662,8 @@ namespace JaldaLix
 
             // The database connects first. If it fails, no variables, timers or OPC connections
             // are started.
-            bool bExit1 = ConnectDataBase();
-            if (!bExit1)
+            bool dbConnected = ConnectDataBase();
+            if (!dbConnected)
             {
                 MessageBox.Show("数据库连接失败，监控未启动，请按要求修改错误!");
                 return false;
@@ -1681,9 +1681,9 @@ namespace JaldaLix
 
             // Virtual variables and their 10 ms timer are already running if the OPC connection
             // fails.
-            bool bExit = ConnectOPCServer();
+            bool opcConnected = ConnectOPCServer();
 
-            if (!bExit)
+            if (!opcConnected)
             {
                 MessageBox.Show("OPC服务器连接错误!");
                 return false;
