@@ -214,19 +214,19 @@ namespace JaldaLix
                     {
                         if (dev.DeviceName == myGroup.Name)
                         {
-                            foreach (OPCItemState iterm in e.sts)
+                            foreach (OPCItemState opcItem in e.sts)
                             {
-                                if (OPC.Common.HRESULTS.Succeeded(iterm.Error))
+                                if (OPC.Common.HRESULTS.Succeeded(opcItem.Error))
                                 {
                                     foreach (Variable v in dev.AllVarList)
                                     {
                                         // HandleClient is the index given in ConnectOPCServer, so
                                         // this finds the variable that was registered at that
                                         // position.
-                                        if ((long)v.nCounter == iterm.HandleClient)
+                                        if (v.nCounter == opcItem.HandleClient)
                                         {
-                                            v.Value = iterm.DataValue;
-                                            v.DateStamp = DateTime.FromFileTime(iterm.TimeStamp);
+                                            v.Value = opcItem.DataValue;
+                                            v.DateStamp = DateTime.FromFileTime(opcItem.TimeStamp);
                                             //Write to SCADA
                                             var_OnVirDataChanged(v);
                                             var_OnVirEventDataChange(v);
