@@ -2124,9 +2124,9 @@ namespace JaldaLix
                 case "播放声音":
                     if (sEventContent != "")
                     {
-                        // 0x00020001 combines SND_FILENAME and SND_ASYNC: the content is a file
+                        // SND_FILENAME with SND_ASYNC: the content is a file
                         // path, and the call returns without waiting for playback.
-                        PlaySound(sEventContent, 0, (int)0x00020001);
+                        PlaySound(sEventContent, 0, SND_FILENAME | SND_ASYNC);
                     }
                     break;
             }
