@@ -5687,9 +5687,9 @@ namespace JaldaLix
                                     iScadaFBD.InNodeObject inmAddC = (InNodeObject)o.InNodeList[1];
                                     if (innAddC.CurrentValue != "" && inmAddC.CurrentValue != "")
                                     {
-                                        double Altertemp = Convert.ToDouble(innAddC.CurrentValue);
-                                        double Alterresult = Convert.ToDouble(inmAddC.CurrentValue);
-                                        double AddValue = Altertemp + Alterresult;
+                                        double Addtemp = Convert.ToDouble(innAddC.CurrentValue);
+                                        double Addresult = Convert.ToDouble(inmAddC.CurrentValue);
+                                        double AddValue = Addtemp + Addresult;
                                         iScadaFBD.OutNodeObject outputAdd = (OutNodeObject)o.OutNodeList[0];
                                         outputAdd.CurrentValue = AddValue.ToString();
                                     }
@@ -5700,9 +5700,9 @@ namespace JaldaLix
                                     iScadaFBD.InNodeObject inmSubC = (InNodeObject)o.InNodeList[1];
                                     if (innSubC.CurrentValue != "" && inmSubC.CurrentValue != "")
                                     {
-                                        double Suptemp = Convert.ToDouble(innSubC.CurrentValue);
-                                        double Supresult = Convert.ToDouble(inmSubC.CurrentValue);
-                                        double SubValue = Suptemp - Supresult;
+                                        double Subtemp = Convert.ToDouble(innSubC.CurrentValue);
+                                        double Subresult = Convert.ToDouble(inmSubC.CurrentValue);
+                                        double SubValue = Subtemp - Subresult;
                                         iScadaFBD.OutNodeObject outputSub = (OutNodeObject)o.OutNodeList[0];
                                         outputSub.CurrentValue = SubValue.ToString();
                                     }
@@ -5758,9 +5758,9 @@ namespace JaldaLix
                                     {
                                         int temp1 = Convert.ToInt32(in1A1.CurrentValue);
                                         int temp2 = Convert.ToInt32(in1A2.CurrentValue);
-                                        int tr = temp1 | temp2;
-                                        iScadaFBD.OutNodeObject psrc = (OutNodeObject)o.OutNodeList[0];
-                                        psrc.CurrentValue = tr.ToString();
+                                        int OrValue = temp1 | temp2;
+                                        iScadaFBD.OutNodeObject outputOr = (OutNodeObject)o.OutNodeList[0];
+                                        outputOr.CurrentValue = OrValue.ToString();
                                     }
                                     break;
                                     //Cfg
@@ -5823,13 +5823,13 @@ namespace JaldaLix
                                     iScadaFBD.InNodeObject inmProC = (InNodeObject)o.InNodeList[1];
                                     if (innProC.CurrentValue != "" && inmProC.CurrentValue != "")
                                     {
-                                        double Pbr = Convert.ToDouble(innProC.CurrentValue);
-                                        double Prm = Convert.ToDouble(inmProC.CurrentValue);
+                                        double LogNumber = Convert.ToDouble(innProC.CurrentValue);
+                                        double LogBase = Convert.ToDouble(inmProC.CurrentValue);
                                         // Math.Log(in1, in2): in1 is the value and in2 the base.
                                         // With 8 and 2 the output is 3.
-                                        double PrValue = Math.Log(Pbr, Prm);
-                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                        outputAlt.CurrentValue = PrValue.ToString();
+                                        double LogValue = Math.Log(LogNumber, LogBase);
+                                        iScadaFBD.OutNodeObject outputLog = (OutNodeObject)o.OutNodeList[0];
+                                        outputLog.CurrentValue = LogValue.ToString();
                                     }
                                     break;
 
@@ -5844,8 +5844,8 @@ namespace JaldaLix
                                         if (Sqr >= 0)
                                         {
                                             SqrValue = Math.Sqrt(Sqr);
-                                            iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                            outputAlt.CurrentValue = SqrValue.ToString();
+                                            iScadaFBD.OutNodeObject outputSqr = (OutNodeObject)o.OutNodeList[0];
+                                            outputSqr.CurrentValue = SqrValue.ToString();
                                         }
                                     }
                                     break;
@@ -5856,8 +5856,8 @@ namespace JaldaLix
                                         double Abs = Convert.ToDouble(innAbsC.CurrentValue);
                                         double AbsValue;
                                         AbsValue = Math.Abs(Abs);
-                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                        outputAlt.CurrentValue = AbsValue.ToString();
+                                        iScadaFBD.OutNodeObject outputAbs = (OutNodeObject)o.OutNodeList[0];
+                                        outputAbs.CurrentValue = AbsValue.ToString();
                                     }
                                     break;
                                 case GlobalParam.FBType.SIN: //正弦
@@ -5867,8 +5867,8 @@ namespace JaldaLix
                                         double Sin = Convert.ToDouble(innSinC.CurrentValue);
                                         double SinValue;
                                         SinValue = Math.Sin(Sin);
-                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                        outputAlt.CurrentValue = SinValue.ToString();
+                                        iScadaFBD.OutNodeObject outputSin = (OutNodeObject)o.OutNodeList[0];
+                                        outputSin.CurrentValue = SinValue.ToString();
                                     }
                                     break;
                                 case GlobalParam.FBType.COS: //余弦
@@ -5878,8 +5878,8 @@ namespace JaldaLix
                                         double Cos = Convert.ToDouble(innCosC.CurrentValue);
                                         double CosValue;
                                         CosValue = Math.Cos(Cos);
-                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                        outputAlt.CurrentValue = CosValue.ToString();
+                                        iScadaFBD.OutNodeObject outputCos = (OutNodeObject)o.OutNodeList[0];
+                                        outputCos.CurrentValue = CosValue.ToString();
                                     }
                                     break;
                                 case GlobalParam.FBType.TIMER: //上升
@@ -5900,8 +5900,8 @@ namespace JaldaLix
                                                 if (innUpC.UpStream *20 >= UpTimes)
                                                 {
                                                     innUpC.UpStream = 0;
-                                                    iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                                    outputAlt.CurrentValue = UpTemp.ToString();
+                                                    iScadaFBD.OutNodeObject outputTimer = (OutNodeObject)o.OutNodeList[0];
+                                                    outputTimer.CurrentValue = UpTemp.ToString();
                                                 }
                                             }
                                             else
@@ -5929,15 +5929,15 @@ namespace JaldaLix
                                                 if (innPuC.UpStream >= PuTimes)
                                                 {
                                                     innPuC.UpStream = 0;
-                                                    iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                                    outputAlt.CurrentValue = "1";
+                                                    iScadaFBD.OutNodeObject outputCounter = (OutNodeObject)o.OutNodeList[0];
+                                                    outputCounter.CurrentValue = "1";
                                                 }
                                             }
                                             else
                                             {
                                                 innPuC.UpStream = 0;
-                                                iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                                outputAlt.CurrentValue = "0";
+                                                iScadaFBD.OutNodeObject outputCounter = (OutNodeObject)o.OutNodeList[0];
+                                                outputCounter.CurrentValue = "0";
                                             }
                                         }
                                     break;
@@ -5957,15 +5957,15 @@ namespace JaldaLix
                                             // counting and the output stays "1".
                                             if (innCtiC.UpStream*20 >= Ctiresult)
                                             {
-                                                iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                                outputAlt.CurrentValue = "1";
+                                                iScadaFBD.OutNodeObject outputTon = (OutNodeObject)o.OutNodeList[0];
+                                                outputTon.CurrentValue = "1";
                                             }
                                         }
                                         else
                                         {
                                             innCtiC.UpStream = 0;
-                                            iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                            outputAlt.CurrentValue = "0";
+                                            iScadaFBD.OutNodeObject outputTon = (OutNodeObject)o.OutNodeList[0];
+                                            outputTon.CurrentValue = "0";
                                         }
                                     }
                                     break;
@@ -5984,15 +5984,15 @@ namespace JaldaLix
                                             innCtdC.UpStream ++;
                                             if (innCtdC.UpStream*20 >= Ctdresult)
                                             {
-                                                iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                                outputAlt.CurrentValue = "0";
+                                                iScadaFBD.OutNodeObject outputTof = (OutNodeObject)o.OutNodeList[0];
+                                                outputTof.CurrentValue = "0";
                                             }
                                         }
                                         else
                                         {
                                             innCtdC.UpStream = 0;
-                                            iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                            outputAlt.CurrentValue = "1";
+                                            iScadaFBD.OutNodeObject outputTof = (OutNodeObject)o.OutNodeList[0];
+                                            outputTof.CurrentValue = "1";
                                         }
                                     }
                                     break;
@@ -6005,33 +6005,33 @@ namespace JaldaLix
                                     iScadaFBD.InNodeObject PIn5 = (InNodeObject)o.InNodeList[4];
                                     if (PIn1.CurrentValue != "" && PIn2.CurrentValue != "" && PIn3.CurrentValue != "" && PIn4.CurrentValue != "" && PIn5.CurrentValue != "")
                                     {
-                                        double Pa = Convert.ToDouble(PIn1.CurrentValue);
-                                        double Pb = Convert.ToDouble(PIn2.CurrentValue);
+                                        double pv = Convert.ToDouble(PIn1.CurrentValue);
+                                        double sp = Convert.ToDouble(PIn2.CurrentValue);
                                         //比例
-                                        double Pp = Convert.ToDouble(PIn3.CurrentValue);
+                                        double kp = Convert.ToDouble(PIn3.CurrentValue);
                                         //积分
-                                        double Pi = Convert.ToDouble(PIn4.CurrentValue);
+                                        double ki = Convert.ToDouble(PIn4.CurrentValue);
                                         //微分
-                                        double Pd = Convert.ToDouble(PIn5.CurrentValue);
-                                        double Pp1 = 0;//误差，用于微分
-                                        double Pr = 0;
-                                        Pr = Pb - Pa;
+                                        double kd = Convert.ToDouble(PIn5.CurrentValue);
+                                        double errorChange = 0;//误差，用于微分
+                                        double pidError = 0;
+                                        pidError = sp - pv;
                                         // SumError only grows and is never reset here, so the
                                         // integral term keeps state for as long as the runtime
                                         // runs.
-                                        PIn1.SumError = PIn1.SumError + Pr;
+                                        PIn1.SumError = PIn1.SumError + pidError;
                                         // Change from the previous error to this one, taken before
                                         // this error becomes LastError.
-                                        Pp1 = Pr - PIn1.LastError;
+                                        errorChange = pidError - PIn1.LastError;
                                         PIn1.PrevError = PIn1.LastError;
-                                        PIn1.LastError = Pr;
+                                        PIn1.LastError = pidError;
                                         // PID output = Kp·e + Ki·Σe + Kd·(e − LastError),
                                         // with e = in2 − in1. With Kp=1,
                                         // Ki=0.1, Kd=0, setpoint 10 and measured 8, the first tick
                                         // gives e=2, Σe=2 and output 2.2.
-                                        double Presult = Pp * Pr + Pi * PIn1.SumError + Pd * Pp1;
-                                        iScadaFBD.OutNodeObject outputAlt = (OutNodeObject)o.OutNodeList[0];
-                                        outputAlt.CurrentValue = Presult.ToString();
+                                        double pidOutput = kp * pidError + ki * PIn1.SumError + kd * errorChange;
+                                        iScadaFBD.OutNodeObject outputPid = (OutNodeObject)o.OutNodeList[0];
+                                        outputPid.CurrentValue = pidOutput.ToString();
                                     }
                                     break;
 
