@@ -2134,7 +2134,7 @@ namespace JaldaLix
 
 
         // write to OPC server
-        private bool WriteToOPC(Variable v, DeviceManage dev, string var)
+        private bool WriteToOPC(Variable v, DeviceManage dev, string newValue)
         {
             int WriteCount;
             int[] errors;
@@ -2148,7 +2148,7 @@ namespace JaldaLix
                     if (driver.DriverName == dev.DeviceName)
                     {
                         object[] values = new object[1];//new一个写入的值的数据
-                        values[0] = var; //给数据赋值      
+                        values[0] = newValue; //给数据赋值      
                         int[] serverHandles = new int[1];
                         // Server handle for this item, looked up by the client index stored in
                         // nCounter.
@@ -5614,10 +5614,10 @@ namespace JaldaLix
                             //变量赋值
                             iScadaFBD.OutNodeObject outNodeRead = (OutNodeObject)o.OutNodeList[0];
                             //Cfg
-                            object var = GetValueByName(outNodeRead.Owner);
-                            if (var != null)
+                            object readValue = GetValueByName(outNodeRead.Owner);
+                            if (readValue != null)
                             {
-                                outNodeRead.CurrentValue = var.ToString();
+                                outNodeRead.CurrentValue = readValue.ToString();
                             }
                         }
                         //常数
@@ -6069,7 +6069,7 @@ namespace JaldaLix
 
         //Cfg
         //写变量赋值函数
-        private bool WriteValueByName(string name,string var)
+        private bool WriteValueByName(string name,string newValue)
         {
             //按变量名查找
             if (name.IndexOf('.') < 0)
@@ -6086,10 +6086,10 @@ namespace JaldaLix
                         {
                             if (v.Name.Equals(name))
                             {
-                                v.Value = var;
+                                v.Value = newValue;
                                 if (dev.DeviceName.Contains("OPC设备"))
                                 {
-                                    WriteToOPC(v, dev, var);
+                                    WriteToOPC(v, dev, newValue);
                                 }
 
                                 return true;
@@ -6113,10 +6113,10 @@ namespace JaldaLix
                         {
                             if (v.Name.Equals(name))
                             {
-                                v.Value = var;
+                                v.Value = newValue;
                                 if (dev.DeviceName.Contains("OPC设备"))
                                 {
-                                    WriteToOPC(v, dev, var);
+                                    WriteToOPC(v, dev, newValue);
                                 }
                                 return true;
                             }
