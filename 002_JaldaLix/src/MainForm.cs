@@ -5478,18 +5478,18 @@ namespace JaldaLix
 
             int m, n;
             object tempObject;
-            bool pd = false;
+            bool noSwap = false;
             n = 1;
-            // pd stays true after a pass with no swap, which ends the sort early. Each pass n
+            // noSwap stays true after a pass with no swap, which ends the sort early. Each pass n
             // leaves the n largest ExecuteOrder values at the end.
-            while (n < SelectedFBD.ControlDrawArea.OrderList.Count && !pd)
+            while (n < SelectedFBD.ControlDrawArea.OrderList.Count && !noSwap)
             {
-                pd = true;
+                noSwap = true;
                 for (m = 0; m < SelectedFBD.ControlDrawArea.OrderList.Count - n; m++)
                 {
                     if (((FBObject)SelectedFBD.ControlDrawArea.OrderList[m]).ExecuteOrder > ((FBObject)SelectedFBD.ControlDrawArea.OrderList[m + 1]).ExecuteOrder)
                     {
-                        pd = false;
+                        noSwap = false;
                         tempObject = (FBObject)SelectedFBD.ControlDrawArea.OrderList[m];
                         SelectedFBD.ControlDrawArea.OrderList[m] = SelectedFBD.ControlDrawArea.OrderList[m + 1];
                         SelectedFBD.ControlDrawArea.OrderList[m + 1] = tempObject;
