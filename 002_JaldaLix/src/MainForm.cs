@@ -5490,7 +5490,7 @@ namespace JaldaLix
                     if (((FBObject)SelectedFBD.ControlDrawArea.OrderList[m]).ExecuteOrder > ((FBObject)SelectedFBD.ControlDrawArea.OrderList[m + 1]).ExecuteOrder)
                     {
                         noSwap = false;
-                        tempObject = (FBObject)SelectedFBD.ControlDrawArea.OrderList[m];
+                        tempObject = SelectedFBD.ControlDrawArea.OrderList[m];
                         SelectedFBD.ControlDrawArea.OrderList[m] = SelectedFBD.ControlDrawArea.OrderList[m + 1];
                         SelectedFBD.ControlDrawArea.OrderList[m + 1] = tempObject;
                     }
