@@ -23,18 +23,18 @@ namespace JaldaLix
             get { return this.drawArea1; }
         }
 
-        public void OpenControl(string s)
+        public void OpenControl(string path)
         {
             try
             {
-                using (FileStream Myfs = new FileStream(s, FileMode.Open))
+                using (FileStream fileStream = new FileStream(path, FileMode.Open))
                 {
-                    BinaryFormatter Mmt = new BinaryFormatter();
+                    BinaryFormatter formatter = new BinaryFormatter();
                     // Only the types a diagram file is written with are read.
-                    Mmt.Binder = new Basic.ProjectFileBinder();
-                    drawArea1.ObjList = (ObjList)Mmt.Deserialize(Myfs);
-                    GlobalParam.order = (int)Mmt.Deserialize(Myfs);
-                    Myfs.Close();
+                    formatter.Binder = new Basic.ProjectFileBinder();
+                    drawArea1.ObjList = (ObjList)formatter.Deserialize(fileStream);
+                    GlobalParam.order = (int)formatter.Deserialize(fileStream);
+                    fileStream.Close();
                 }
             }
             catch (Exception e)
@@ -44,15 +44,15 @@ namespace JaldaLix
         }
 
         // Writes what OpenControl reads: the diagram's ObjList, then GlobalParam.order.
-        public void SaveControl(string s)
+        public void SaveControl(string path)
         {
             try
             {
-                using (FileStream Myfs = new FileStream(s, FileMode.Create))
+                using (FileStream fileStream = new FileStream(path, FileMode.Create))
                 {
-                    BinaryFormatter Mmt = new BinaryFormatter();
-                    Mmt.Serialize(Myfs, drawArea1.ObjList);
-                    Mmt.Serialize(Myfs, GlobalParam.order);
+                    BinaryFormatter formatter = new BinaryFormatter();
+                    formatter.Serialize(fileStream, drawArea1.ObjList);
+                    formatter.Serialize(fileStream, GlobalParam.order);
                 }
             }
             catch (Exception e)
