@@ -1707,14 +1707,14 @@ namespace JaldaLix
                     {
                         foreach (DeviceManage dev in service.DeviceList)
                         {
-                            string sDriverName = dev.DeviceAddr;
+                            string serverProgId = dev.DeviceAddr;
                             int nodeRefTime = dev.RefreshTime;
 
                             OPCDriver driver = new OPCDriver();
                             OPCList.Add(driver);
                             driver.DriverName = dev.DeviceName;
                             driver.theSrv = new OpcServer();
-                            driver.theSrv.Connect(sDriverName);     //连接opc服务器
+                            driver.theSrv.Connect(serverProgId);     //连接opc服务器
                             // A fixed 500 ms pause after connecting to each server, before its
                             // group is created.
                             Thread.Sleep(500);
@@ -1726,11 +1726,11 @@ namespace JaldaLix
                                 driver.theGrp = driver.theSrv.AddGroup(driver.DriverName, true, nodeRefTime);	//创建组
                             }
                             int i = 0;
-                            int num = dev.AllVarList.Count;
-                            if (num >0)
+                            int varCount = dev.AllVarList.Count;
+                            if (varCount >0)
                             {
-                                itemDefs = new OPCItemDef[num];
-                                driver.handlesSrv = new int[num];
+                                itemDefs = new OPCItemDef[varCount];
+                                driver.handlesSrv = new int[varCount];
                             }
                             else
                             {
