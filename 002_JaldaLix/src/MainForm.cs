@@ -1800,17 +1800,17 @@ namespace JaldaLix
         }
 
         // insert at my sql database.
-        private void insert2DataBase(Variable p, Variable s)
+        private void insert2DataBase(Variable var, Variable storeRule)
         {
             string sSQL = "insert into iscada(名称,参数值,时间,内容,描述,类型)values(?,?,?,?,?,?);";
             MySqlParameter[] sqlParameters = new MySqlParameter[6];
             sqlParameters[0] = new MySqlParameter("@名称", MySqlDbType.VarChar, 255);
-            sqlParameters[0].Value = p.Name;
+            sqlParameters[0].Value = var.Name;
             sqlParameters[1] = new MySqlParameter("@参数值", MySqlDbType.VarChar, 50);
-            if (p.Valuetype == TypeCode.Boolean)
+            if (var.Valuetype == TypeCode.Boolean)
             {
                 // Boolean values are stored as 1 or 0 in the text column.
-                if ( Convert.ToBoolean(p.Value))
+                if ( Convert.ToBoolean(var.Value))
                 {
                     sqlParameters[1].Value = 1;
                 }
@@ -1821,16 +1821,16 @@ namespace JaldaLix
             }
             else
             {
-                sqlParameters[1].Value = p.Value.ToString();
+                sqlParameters[1].Value = var.Value.ToString();
             }
             sqlParameters[2] = new MySqlParameter("@时间", MySqlDbType.VarChar, 50);
-            sqlParameters[2].Value = p.DateStamp.ToString();
+            sqlParameters[2].Value = var.DateStamp.ToString();
 
             sqlParameters[3] = new MySqlParameter("@内容", MySqlDbType.VarChar,255);
-            sqlParameters[3].Value = s.Varway;
+            sqlParameters[3].Value = storeRule.Varway;
 
             sqlParameters[4] = new MySqlParameter("@描述", MySqlDbType.VarChar, 255);
-            sqlParameters[4].Value = s.Description;
+            sqlParameters[4].Value = storeRule.Description;
 
             sqlParameters[5] = new MySqlParameter("@类型", MySqlDbType.VarChar, 50);
             // Record type "1" marks a value row. Events use "2" and alarms "3", all in the same
