@@ -1428,70 +1428,70 @@ namespace JaldaLix
         private static object express_OnCallBack(string funcName, object[] param, ref bool isOk)
         {
             isOk = true;
-            string str = funcName.ToUpper();
+            string upperName = funcName.ToUpper();
 
-            if (str.Equals("SIN"))
+            if (upperName.Equals("SIN"))
             {
                 return Math.Sin(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("COS"))
+            else if (upperName.Equals("COS"))
             {
                 return Math.Cos(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("LOG10"))
+            else if (upperName.Equals("LOG10"))
             {
                 return Math.Log10(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("EXP"))
+            else if (upperName.Equals("EXP"))
             {
                 return Math.Exp(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("ASIN"))
+            else if (upperName.Equals("ASIN"))
             {
                 return Math.Asin(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("ACOS"))
+            else if (upperName.Equals("ACOS"))
             {
                 return Math.Acos(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("ABS"))
+            else if (upperName.Equals("ABS"))
             {
                 // ABS uses decimal, so very large or non-finite doubles throw here.
                 return Math.Abs(Convert.ToDecimal(param[0]));
             }
-            else if (str.Equals("ATAN"))
+            else if (upperName.Equals("ATAN"))
             {
                 return Math.Atan(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("CEILING"))
+            else if (upperName.Equals("CEILING"))
             {
                 return Math.Ceiling(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("COSH"))
+            else if (upperName.Equals("COSH"))
             {
                 return Math.Cosh(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("FLOOR"))
+            else if (upperName.Equals("FLOOR"))
             {
                 return Math.Floor(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("SINH"))
+            else if (upperName.Equals("SINH"))
             {
                 return Math.Sinh(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("SQRT"))
+            else if (upperName.Equals("SQRT"))
             {
                 return Math.Sqrt(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("TAN"))
+            else if (upperName.Equals("TAN"))
             {
                 return Math.Tan(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("TANH"))
+            else if (upperName.Equals("TANH"))
             {
                 return Math.Tanh(Convert.ToDouble(param[0]));
             }
-            else if (str.Equals("TRUNCATE"))
+            else if (upperName.Equals("TRUNCATE"))
             {
                 return Math.Truncate(Convert.ToDouble(param[0]));
             }
@@ -1957,25 +1957,25 @@ namespace JaldaLix
             // Event strings take the form "#type#content#value#" or "#type#content#". For example,
             // "#设置变量值#Tank1#5#" sets Tank1 to "5". Any text after the last '#' makes the string
             // invalid and returns false.
-            string str = sEvent;
-            if (str == "") return false;
+            string unparsed = sEvent;
+            if (unparsed == "") return false;
             sEventType = "";
             sEventContent = "";
             sEventValue = "";
 
             int nPos;
-            if (str.Length > 0)
+            if (unparsed.Length > 0)
             {
-                nPos = str.IndexOf('#');
+                nPos = unparsed.IndexOf('#');
                 // The string must start with '#'. Otherwise it is rejected.
                 if (nPos == 0)
                 {
-                    str = str.Remove(0, 1);
-                    nPos = str.IndexOf('#');
+                    unparsed = unparsed.Remove(0, 1);
+                    nPos = unparsed.IndexOf('#');
                     if (nPos > 0)
                     {
-                        sEventType = str.Substring(0, nPos);
-                        str = str.Remove(0, nPos + 1);
+                        sEventType = unparsed.Substring(0, nPos);
+                        unparsed = unparsed.Remove(0, nPos + 1);
                     }
                     else
                     {
@@ -1987,11 +1987,11 @@ namespace JaldaLix
                     return false;
                 }
 
-                nPos = str.IndexOf('#');
+                nPos = unparsed.IndexOf('#');
                 if (nPos > 0)
                 {
-                    sEventContent = str.Substring(0, nPos);
-                    str = str.Remove(0, nPos + 1);
+                    sEventContent = unparsed.Substring(0, nPos);
+                    unparsed = unparsed.Remove(0, nPos + 1);
                 }
                 else
                 {
@@ -1999,14 +1999,14 @@ namespace JaldaLix
                 }
 
                 // An empty remainder means the event has no value part.
-                if (str != "")
+                if (unparsed != "")
                 {
-                    nPos = str.IndexOf('#');
+                    nPos = unparsed.IndexOf('#');
                     if (nPos > 0)
                     {
-                        sEventValue = str.Substring(0, nPos);
-                        str = str.Remove(0, nPos + 1);
-                        if (str != "")
+                        sEventValue = unparsed.Substring(0, nPos);
+                        unparsed = unparsed.Remove(0, nPos + 1);
+                        if (unparsed != "")
                         {
                             return false;
                         }
