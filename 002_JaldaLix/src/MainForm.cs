@@ -1162,7 +1162,7 @@ namespace JaldaLix
                 this.SetVisibleCore(true);               
                 m_editWindow.Controls.Add(control);
                 // Alt+Q/Alt+E also works when focus is on the screen's background.
-                control.KeyDown += new KeyEventHandler(f_KeyDown);
+                control.KeyDown += new KeyEventHandler(screen_KeyDown);
             }
             catch 
             {
@@ -1187,7 +1187,7 @@ namespace JaldaLix
             }
         }
         //支持Alt+Q退出
-        private void f_KeyDown(object sender, KeyEventArgs e)
+        private void screen_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Alt && (e.KeyCode == Keys.Q || e.KeyCode == Keys.E))
             {
