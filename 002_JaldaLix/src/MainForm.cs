@@ -252,7 +252,7 @@ namespace JaldaLix
             {
                 string spath;
                 spath = myProjectPath + name + ".xml";
-                HostControl hostControl = _hostSurfaceManager.LoadNewHost(spath);//调用加载窗口，Host类
+                _hostSurfaceManager.LoadNewHost(spath);//调用加载窗口，Host类
                 m_editWindow = new EditForm();
                 editFormList.Add(m_editWindow);
                 m_editWindow.Text = name;
