@@ -5655,12 +5655,12 @@ namespace JaldaLix
                                 {
                                     continue;
                                 }
-                                iScadaFBD.OutNodeObject tempOn = (OutNodeObject)From.OutNodeList[t.AttachFromNode];
-                                iScadaFBD.InNodeObject tempIn = (InNodeObject)To.InNodeList[t.AttachToNode];
+                                iScadaFBD.OutNodeObject sourceNode = (OutNodeObject)From.OutNodeList[t.AttachFromNode];
+                                iScadaFBD.InNodeObject targetNode = (InNodeObject)To.InNodeList[t.AttachToNode];
                                 // Values move as strings. Each block parses them again with
                                 // Convert, so a non-numeric string from a variable makes the
                                 // Convert call throw on this timer tick.
-                                tempIn.CurrentValue = tempOn.CurrentValue;
+                                targetNode.CurrentValue = sourceNode.CurrentValue;
                             }
 
                             switch (o.FBType)
@@ -5741,13 +5741,13 @@ namespace JaldaLix
                                     iScadaFBD.InNodeObject in1A0 = (InNodeObject)o.InNodeList[0];
                                     if (in1A0.CurrentValue != "")
                                     {
-                                        int tempA0 = Convert.ToInt32(in1A0.CurrentValue);
-                                        int t = 0;
-                                        if (tempA0 == 0)
-                                            t = 1;
-                                        else t = 0;
+                                        int in1Value = Convert.ToInt32(in1A0.CurrentValue);
+                                        int NotValue = 0;
+                                        if (in1Value == 0)
+                                            NotValue = 1;
+                                        else NotValue = 0;
                                         iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
-                                        outputA0.CurrentValue = t.ToString();
+                                        outputA0.CurrentValue = NotValue.ToString();
                                     }
                                     break;
                                     //Cfg
@@ -5756,9 +5756,9 @@ namespace JaldaLix
                                     iScadaFBD.InNodeObject in1A2 = (InNodeObject)o.InNodeList[1];
                                     if (in1A1.CurrentValue != "" && in1A2.CurrentValue != "")
                                     {
-                                        int temp1 = Convert.ToInt32(in1A1.CurrentValue);
-                                        int temp2 = Convert.ToInt32(in1A2.CurrentValue);
-                                        int OrValue = temp1 | temp2;
+                                        int in1Value = Convert.ToInt32(in1A1.CurrentValue);
+                                        int in2Value = Convert.ToInt32(in1A2.CurrentValue);
+                                        int OrValue = in1Value | in2Value;
                                         iScadaFBD.OutNodeObject outputOr = (OutNodeObject)o.OutNodeList[0];
                                         outputOr.CurrentValue = OrValue.ToString();
                                     }
@@ -5769,9 +5769,9 @@ namespace JaldaLix
                                     iScadaFBD.InNodeObject in2 = (InNodeObject)o.InNodeList[1];
                                     if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                     {
-                                        double temp1 = Convert.ToDouble(in1.CurrentValue);
-                                        double temp2 = Convert.ToDouble(in2.CurrentValue);
-                                        if (temp1 > temp2)
+                                        double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                        double in2Value = Convert.ToDouble(in2.CurrentValue);
+                                        if (in1Value > in2Value)
                                         {
                                             iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
                                             outputA0.CurrentValue = "1";
@@ -5780,7 +5780,7 @@ namespace JaldaLix
                                             iScadaFBD.OutNodeObject outputA2 = (OutNodeObject)o.OutNodeList[2];
                                             outputA2.CurrentValue = "0";
                                         }
-                                        if (temp1 < temp2)
+                                        if (in1Value < in2Value)
                                         {
                                             iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
                                             outputA0.CurrentValue = "0";
@@ -5792,7 +5792,7 @@ namespace JaldaLix
                                         // The equality test compares the values themselves, so
                                         // 1.2 and 1.7 keep the "less" pattern and only equal
                                         // values, such as 2.0 and 2.0, get this one.
-                                        if (temp1 == temp2)
+                                        if (in1Value == in2Value)
                                         {
                                             iScadaFBD.OutNodeObject outputA0 = (OutNodeObject)o.OutNodeList[0];
                                             outputA0.CurrentValue = "0";
