@@ -65,7 +65,7 @@ namespace Tests
             pie.angleName = "TAG2";
             pie.SweepAngle = 45.5f;
             pie.FillColor = Color.FromArgb(10, 20, 30);
-            // The designer enables undo and select-all by this count (MainForm.2.cs:128).
+            // The designer enables undo and select-all by this count (MainForm.State.cs, SetStateOfControls).
             Assert.Equal(2, editForm.Controls[0].Controls[0].Controls[0].Controls.Count);
 
             string path = Path.Combine(Path.GetTempPath(), "HostTests_Form1.xml");
