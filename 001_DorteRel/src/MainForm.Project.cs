@@ -24,75 +24,75 @@ namespace DorteRel
             // The sender is the grid's property descriptor, and the value edited is the event
             // binding string of that property; the value returned is what the grid keeps, so every
             // early return hands back the unchanged value.
-            PropertyGridEx.CustomProperty customProperty1 = (PropertyGridEx.CustomProperty) ((PropertyGridEx.CustomProperty.CustomPropertyDescriptor) sender).CustomProperty;
-            EventSetupForm form1 = new EventSetupForm();
+            PropertyGridEx.CustomProperty gridItem = (PropertyGridEx.CustomProperty) ((PropertyGridEx.CustomProperty.CustomPropertyDescriptor) sender).CustomProperty;
+            EventSetupForm eventDialog = new EventSetupForm();
             // An event binding is stored as "#kind#content#" or "#kind#content#value#". For
             // example, kind A, content B and value C are stored as "#A#B#C#", and without a value
             // as "#A#B#".
-            string text1 = customProperty1.Value.ToString();
+            string unparsed = gridItem.Value.ToString();
             // An empty string means no event is bound, so the dialog opens with all three fields
             // blank.
-            if (text1 == "")
+            if (unparsed == "")
             {
-                form1.sComboxContent = "";
-                form1.sContent = "";
-                form1.sValue = "";
+                eventDialog.sComboxContent = "";
+                eventDialog.sContent = "";
+                eventDialog.sValue = "";
             }
-            else if (text1.Length > 0)
+            else if (unparsed.Length > 0)
             {
-                int num1 = text1.IndexOf('#');
+                int hashIndex = unparsed.IndexOf('#');
                 // The string must start with '#'. Anything else is rejected without opening the
                 // dialog.
-                if (num1 == 0)
+                if (hashIndex == 0)
                 {
-                    text1 = text1.Remove(0, 1);
-                    num1 = text1.IndexOf('#');
+                    unparsed = unparsed.Remove(0, 1);
+                    hashIndex = unparsed.IndexOf('#');
                     // The kind must be at least one character long; "##..." fails here because the
                     // next '#' would be at index 0.
-                    if (num1 > 0)
+                    if (hashIndex > 0)
                     {
-                        form1.sComboxContent = text1.Substring(0, num1);
-                        text1 = text1.Remove(0, num1 + 1);
+                        eventDialog.sComboxContent = unparsed.Substring(0, hashIndex);
+                        unparsed = unparsed.Remove(0, hashIndex + 1);
                     }
                     else
                     {
                         MessageBox.Show("事件字符串格式错误!");
-                        form1.Dispose();
-                        return customProperty1.Value;
+                        eventDialog.Dispose();
+                        return gridItem.Value;
                     }
                 }
                 else
                 {
                     MessageBox.Show("事件字符串格式错误!");
-                    form1.Dispose();
-                    return customProperty1.Value;
+                    eventDialog.Dispose();
+                    return gridItem.Value;
                 }
                 // The content segment is required. A string that ends after the kind is rejected.
-                num1 = text1.IndexOf('#');
-                if (num1 > 0)
+                hashIndex = unparsed.IndexOf('#');
+                if (hashIndex > 0)
                 {
-                    form1.sContent = text1.Substring(0, num1);
-                    text1 = text1.Remove(0, num1 + 1);
+                    eventDialog.sContent = unparsed.Substring(0, hashIndex);
+                    unparsed = unparsed.Remove(0, hashIndex + 1);
                 }
                 else
                 {
                     MessageBox.Show("事件字符串格式错误,没有选择事件内容!");
-                    form1.Dispose();
-                    return customProperty1.Value;
+                    eventDialog.Dispose();
+                    return gridItem.Value;
                 }
                 // After "#kind#content#" the rest is either empty, meaning no value, or one more
                 // "value#" segment.
-                if (text1 != "")
+                if (unparsed != "")
                 {
-                    num1 = text1.IndexOf('#');
-                    if (num1 > 0)
+                    hashIndex = unparsed.IndexOf('#');
+                    if (hashIndex > 0)
                     {
-                        form1.sValue = text1.Substring(0, num1);
-                        text1 = text1.Remove(0, num1 + 1);
+                        eventDialog.sValue = unparsed.Substring(0, hashIndex);
+                        unparsed = unparsed.Remove(0, hashIndex + 1);
                         // Any text after the value's closing '#' only raises a warning. Unlike the
                         // other format errors, it does not return, so the dialog still opens with
                         // the parsed fields.
-                        if (text1 != "")
+                        if (unparsed != "")
                         {
                             MessageBox.Show("事件字符串格式错误!");
                         }
@@ -100,134 +100,126 @@ namespace DorteRel
                     else
                     {
                         MessageBox.Show("事件字符串格式错误,没有设置变量串!");
-                        form1.Dispose();
-                        return customProperty1.Value;
+                        eventDialog.Dispose();
+                        return gridItem.Value;
                     }
                 }
                 else
                 {
-                    form1.sValue = "";
+                    eventDialog.sValue = "";
                 }
             }
-            form1.ShowDialog();
-            if (form1.DialogResult == DialogResult.OK)
+            eventDialog.ShowDialog();
+            if (eventDialog.DialogResult == DialogResult.OK)
             {
                 // Clearing the kind in the dialog removes the binding entirely.
-                if (form1.sComboxContent == "")
+                if (eventDialog.sComboxContent == "")
                 {
-                    customProperty1.Value = "";
+                    gridItem.Value = "";
                 }
                 else
                 {
                     // A kind without content is refused, and the old value is kept.
-                    if (form1.sContent == "")
+                    if (eventDialog.sContent == "")
                     {
                         MessageBox.Show("没有选择事件内容!");
-                        form1.Dispose();
-                        return customProperty1.Value;
+                        eventDialog.Dispose();
+                        return gridItem.Value;
                     }
                     // Only this kind carries a third value segment, and it must be non-empty.
                     // Every other kind is saved in the two-segment form.
-                    if (form1.sComboxContent == "设置变量值")
+                    if (eventDialog.sComboxContent == "设置变量值")
                     {
-                        if (form1.sValue == "")
+                        if (eventDialog.sValue == "")
                         {
                             MessageBox.Show("没有设定变量串!");
-                            form1.Dispose();
-                            return customProperty1.Value;
+                            eventDialog.Dispose();
+                            return gridItem.Value;
                         }
-                        PropertyGridEx.CustomProperty local1 = customProperty1;
-                        string[] textArray1 = new string[] { "#", form1.sComboxContent, "#", form1.sContent, "#", form1.sValue, "#" };
-                        local1.Value = string.Concat(textArray1);
+                        gridItem.Value = string.Concat(new string[] { "#", eventDialog.sComboxContent, "#", eventDialog.sContent, "#", eventDialog.sValue, "#" });
 
                     }
                     else
                     {
-                        PropertyGridEx.CustomProperty local2 = customProperty1;
-                        string[] textArray2 = new string[] { "#", form1.sComboxContent, "#", form1.sContent, "#" };
-                        local2.Value = string.Concat(textArray2);
+                        gridItem.Value = string.Concat(new string[] { "#", eventDialog.sComboxContent, "#", eventDialog.sContent, "#" });
                     }
                 }
             }
-            form1.Dispose();
-            return customProperty1.Value;
+            eventDialog.Dispose();
+            return gridItem.Value;
         }
 
         private object CustomActionItem_OnClick(object sender, EventArgs e)
         {
             // Animation bindings are edited through VarForm. The fill-color property uses a
             // structured string; every other property stores the bare variable expression.
-            PropertyGridEx.CustomProperty customProperty1 = (PropertyGridEx.CustomProperty) ((PropertyGridEx.CustomProperty.CustomPropertyDescriptor) sender).CustomProperty;
-            VarForm form1 = new VarForm();
-            if (customProperty1.Name == "填充色")
+            PropertyGridEx.CustomProperty gridItem = (PropertyGridEx.CustomProperty) ((PropertyGridEx.CustomProperty.CustomPropertyDescriptor) sender).CustomProperty;
+            VarForm varDialog = new VarForm();
+            if (gridItem.Name == "填充色")
             {
-                if (customProperty1.Value.ToString() != "")
+                if (gridItem.Value.ToString() != "")
                 {
                     // Fill-color format is "#expression#argb#", where argb is the signed decimal
                     // from Color.ToArgb. Opaque red, for example, is stored as "#expr#-65536#".
-                    string text1 = customProperty1.Value.ToString();
-                    int num1 = text1.IndexOf('#');
-                    if (num1 == 0)
+                    string unparsed = gridItem.Value.ToString();
+                    int hashIndex = unparsed.IndexOf('#');
+                    if (hashIndex == 0)
                     {
-                        text1 = text1.Remove(0, 1);
-                        num1 = text1.IndexOf('#');
-                        if (num1 > 0)
+                        unparsed = unparsed.Remove(0, 1);
+                        hashIndex = unparsed.IndexOf('#');
+                        if (hashIndex > 0)
                         {
-                            form1.VarExpress = text1.Substring(0, num1);
-                            text1 = text1.Remove(0, num1 + 1);
+                            varDialog.VarExpress = unparsed.Substring(0, hashIndex);
+                            unparsed = unparsed.Remove(0, hashIndex + 1);
                         }
                         else
                         {
                             MessageBox.Show("动画字符串格式错误!");
-                            return customProperty1.Value;
+                            return gridItem.Value;
                         }
                     }
                     else
                     {
                         MessageBox.Show("动画字符串格式错误!");
-                        return customProperty1.Value;
+                        return gridItem.Value;
                     }
-                    num1 = text1.IndexOf('#');
+                    hashIndex = unparsed.IndexOf('#');
                     // The color segment must be non-empty. Convert.ToInt32 throws if it is not an
                     // integer, and nothing here catches that.
-                    if (num1 > 0)
+                    if (hashIndex > 0)
                     {
-                        form1.FillColor = Color.FromArgb(Convert.ToInt32(text1.Substring(0, num1)));
-                        text1 = text1.Remove(0, num1 + 1);
+                        varDialog.FillColor = Color.FromArgb(Convert.ToInt32(unparsed.Substring(0, hashIndex)));
+                        unparsed = unparsed.Remove(0, hashIndex + 1);
                         // Unlike the event parser, trailing text after the color segment rejects
                         // the whole string.
-                        if (text1 != "")
+                        if (unparsed != "")
                         {
                             MessageBox.Show("动画字符串格式错误!");
-                            return customProperty1.Value;
+                            return gridItem.Value;
                         }
                     }
                     else
                     {
                         MessageBox.Show("动画字符串格式错误,没有选择动画内容!");
-                        return customProperty1.Value;
+                        return gridItem.Value;
                     }
-                    form1.actionList(DeviceFormList);
-                    form1.SetFillColorVisible(true);
-                    form1.ShowDialog();
-                    if (form1.DialogResult == DialogResult.OK)
+                    varDialog.actionList(DeviceFormList);
+                    varDialog.SetFillColorVisible(true);
+                    varDialog.ShowDialog();
+                    if (varDialog.DialogResult == DialogResult.OK)
                     {
-                        PropertyGridEx.CustomProperty local1 = customProperty1;
-                        string[] textArray1 = new string[] { "#", form1.VarExpress, "#", form1.FillColor.ToArgb().ToString(), "#" };
-                        local1.Value = string.Concat(textArray1);
+                        gridItem.Value = string.Concat(new string[] { "#", varDialog.VarExpress, "#", varDialog.FillColor.ToArgb().ToString(), "#" });
                     }
                 }
                 else
                 {
-                    form1.VarExpress = "";
-                    form1.actionList(DeviceFormList);
-                    form1.SetFillColorVisible(true);
-                    form1.ShowDialog();
-                    if (form1.DialogResult == DialogResult.OK)
+                    varDialog.VarExpress = "";
+                    varDialog.actionList(DeviceFormList);
+                    varDialog.SetFillColorVisible(true);
+                    varDialog.ShowDialog();
+                    if (varDialog.DialogResult == DialogResult.OK)
                     {
-                        PropertyGridEx.CustomProperty local2 = customProperty1;
-                        string[] textArray2 = new string[] { "#", form1.VarExpress, "#", form1.FillColor.ToArgb().ToString(), "#" };
-                        local2.Value = string.Concat(textArray2);
+                        gridItem.Value = string.Concat(new string[] { "#", varDialog.VarExpress, "#", varDialog.FillColor.ToArgb().ToString(), "#" });
                     }
                 }
             }
@@ -235,17 +227,17 @@ namespace DorteRel
             {
                 // Non-fill properties are copied straight into the expression and back with no '#'
                 // framing.
-                form1.VarExpress = customProperty1.Value.ToString();
-                form1.actionList(DeviceFormList);
-                form1.SetFillColorVisible(false);
-                form1.ShowDialog();
-                if (form1.DialogResult == DialogResult.OK)
+                varDialog.VarExpress = gridItem.Value.ToString();
+                varDialog.actionList(DeviceFormList);
+                varDialog.SetFillColorVisible(false);
+                varDialog.ShowDialog();
+                if (varDialog.DialogResult == DialogResult.OK)
                 {
-                    customProperty1.Value = form1.VarExpress;
+                    gridItem.Value = varDialog.VarExpress;
                 }
             }
-            form1.Dispose();
-            return customProperty1.Value;
+            varDialog.Dispose();
+            return gridItem.Value;
         }
 
         /// <summary>
