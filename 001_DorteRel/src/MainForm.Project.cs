@@ -250,17 +250,17 @@ namespace DorteRel
             if (this.editFormList.Count > 0)
             {
                 // Each editor is first assigned to m_editWindow; no editor is current afterwards.
-                foreach (EditForm form3 in this.editFormList)
+                foreach (EditForm screenEditor in this.editFormList)
                 {
-                    this.m_editWindow = form3;
+                    this.m_editWindow = screenEditor;
                     this.m_editWindow.Close();
                 }
                 this.editFormList.Clear();
                 // The host controls are disposed separately from their editor windows and kept in
                 // their own list, hcList.
-                foreach (HostControl control1 in this.hcList)
+                foreach (HostControl screenHost in this.hcList)
                 {
-                    this.activeHostControl = control1;
+                    this.activeHostControl = screenHost;
                     this.activeHostControl.Dispose();
                 }
                 this.hcList.Clear();
@@ -269,9 +269,9 @@ namespace DorteRel
             }
             if (DeviceFormList.Count > 0)
             {
-                foreach (virtualForm form2 in DeviceFormList)
+                foreach (virtualForm deviceForm in DeviceFormList)
                 {
-                    this.DevForm = form2;
+                    this.DevForm = deviceForm;
                     // Variable lists of each device are emptied before the form closes.
                     foreach (DeviceManage manage in this.DevForm.DeviceList)
                     {
@@ -286,9 +286,9 @@ namespace DorteRel
             }
             if (this.controlFormlist.Count > 0)
             {
-                foreach (FBDForm form1 in this.controlFormlist)
+                foreach (FBDForm schemeForm in this.controlFormlist)
                 {
-                    this.frmControl = form1;
+                    this.frmControl = schemeForm;
                     this.frmControl.Close();
                 }
                 this.controlFormlist.Clear();
@@ -317,30 +317,30 @@ namespace DorteRel
                     this.myProjectPath = "";
                 }
             }
-            FormNewProject project1 = new FormNewProject();
-            if (project1.ShowDialog() == DialogResult.OK)
+            FormNewProject newProjectDialog = new FormNewProject();
+            if (newProjectDialog.ShowDialog() == DialogResult.OK)
             {
-                string text1 = project1.prjPath;
-                string text2 = project1.prjName;
+                string chosenPath = newProjectDialog.prjPath;
+                string chosenName = newProjectDialog.prjName;
                 // The project folder is the chosen path plus the project name, with a single
                 // backslash between them. For example, "D:\Proj" and "P1" give folder
                 // "D:\Proj\P1\" and file "D:\Proj\P1\P1.daltedor". A path that already ends in "\"
                 // gets no second one.
-                string text3 = text1.Substring(text1.Length - 1, 1);
-                if (text3 == @"\")
+                string lastChar = chosenPath.Substring(chosenPath.Length - 1, 1);
+                if (lastChar == @"\")
                 {
-                    this.myProjectPath = text1 + text2 + @"\";
-                    this.myProjectFullName = this.myProjectPath + text2 + ".daltedor";
+                    this.myProjectPath = chosenPath + chosenName + @"\";
+                    this.myProjectFullName = this.myProjectPath + chosenName + ".daltedor";
                 }
                 else
                 {
-                    this.myProjectPath = text1 + @"\" + text2 + @"\";
-                    this.myProjectFullName = this.myProjectPath + text2 + ".daltedor";
+                    this.myProjectPath = chosenPath + @"\" + chosenName + @"\";
+                    this.myProjectFullName = this.myProjectPath + chosenName + ".daltedor";
                 }
                 // DirectoryInfo.Create does nothing if the folder already exists, so reusing a
                 // name does not fail here.
-                DirectoryInfo info1 = new DirectoryInfo(this.myProjectPath);
-                info1.Create();
+                DirectoryInfo projectDir = new DirectoryInfo(this.myProjectPath);
+                projectDir.Create();
                 this.m_soluWindow.saveTreeSolution(this.myProjectFullName);
                 this.bDirty = true;
             }
@@ -375,46 +375,46 @@ namespace DorteRel
                 return;
             this.m_soluWindow.saveTreeSolution(this.myProjectFullName);
             EditForm current = this.m_editWindow;
-            foreach (EditForm form4 in this.editFormList)
+            foreach (EditForm screenEditor in this.editFormList)
             {
                 // CurrentDocumentsHostControl reads m_editWindow, so the field must be pointed at
                 // each editor before its host is fetched.
-                this.m_editWindow = form4;
-                string text1 = this.myProjectPath + form4.Text + ".xml";
-                HostControl control1 = this.CurrentDocumentsHostControl;
-                ((BasicHostLoader) control1.HostSurface.Loader).Save(text1);
+                this.m_editWindow = screenEditor;
+                string screenFile = this.myProjectPath + screenEditor.Text + ".xml";
+                HostControl screenHost = this.CurrentDocumentsHostControl;
+                ((BasicHostLoader) screenHost.HostSurface.Loader).Save(screenFile);
             }
             // The edit commands stay with the screen that was current before saving.
             this.m_editWindow = current;
-            foreach (virtualForm form3 in DeviceFormList)
+            foreach (virtualForm deviceForm in DeviceFormList)
             {
-                string text2 = this.myProjectPath + form3.Text + ".dev";
-                form3.SaveVar(text2);
+                string devFile = this.myProjectPath + deviceForm.Text + ".dev";
+                deviceForm.SaveVar(devFile);
             }
-            foreach (FBDForm form2 in this.controlFormlist)
+            foreach (FBDForm schemeForm in this.controlFormlist)
             {
-                string text3 = this.myProjectPath + form2.Text + ".ctrl";
-                form2.SaveControl(text3);
+                string ctrlFile = this.myProjectPath + schemeForm.Text + ".ctrl";
+                schemeForm.SaveControl(ctrlFile);
             }
             try
             {
-                string text4 = this.myProjectPath + "first.form";
+                string firstFormFile = this.myProjectPath + "first.form";
                 // FileMode.Create truncates an existing first.form, so the file holds only the
                 // current start screen name, written as UTF-8.
-                using (FileStream stream1 = new FileStream(text4, FileMode.Create))
+                using (FileStream fileStream = new FileStream(firstFormFile, FileMode.Create))
                 {
-                    if (stream1 != null)
+                    if (fileStream != null)
                     {
-                        StreamWriter writer1 = new StreamWriter(stream1, Encoding.UTF8);
-                        writer1.Write(this.MainFirstForm);
-                        writer1.Flush();
-                        stream1.Close();
+                        StreamWriter writer = new StreamWriter(fileStream, Encoding.UTF8);
+                        writer.Write(this.MainFirstForm);
+                        writer.Flush();
+                        fileStream.Close();
                     }
                 }
             }
-            catch (Exception exception1)
+            catch (Exception saveError)
             {
-                MessageBox.Show("Exception:" + exception1.ToString(), " 载入启动画面错误!");
+                MessageBox.Show("Exception:" + saveError.ToString(), " 载入启动画面错误!");
             }
 
         }
@@ -439,43 +439,43 @@ namespace DorteRel
                     this.myProjectPath = "";
                 }
             }
-            OpenFileDialog dialog1 = new OpenFileDialog();
-            dialog1.Filter = "DALTEDOR Files (*.daltedor)|*.daltedor";
-            dialog1.InitialDirectory = "";
-            dialog1.Title = "打开工程文件";
-            dialog1.FileName = "";
-            if (dialog1.ShowDialog() == DialogResult.OK)
+            OpenFileDialog openDialog = new OpenFileDialog();
+            openDialog.Filter = "DALTEDOR Files (*.daltedor)|*.daltedor";
+            openDialog.InitialDirectory = "";
+            openDialog.Title = "打开工程文件";
+            openDialog.FileName = "";
+            if (openDialog.ShowDialog() == DialogResult.OK)
             {
-                string text1 = dialog1.FileName;
-                this.myProjectFullName = text1;
+                string projectFile = openDialog.FileName;
+                this.myProjectFullName = projectFile;
                 // The project folder is the directory of the chosen .daltedor file, with a trailing
                 // backslash so that file names can be appended directly.
-                this.myProjectPath = new FileInfo(text1).DirectoryName;
+                this.myProjectPath = new FileInfo(projectFile).DirectoryName;
                 this.myProjectPath = this.myProjectPath + @"\";
-                string text2 = new FileInfo(text1).Name;
+                string projectFileName = new FileInfo(projectFile).Name;
                 string text3 = "";
-                if (text2.Contains(".daltedor"))
+                if (projectFileName.Contains(".daltedor"))
                 {
-                    text3 = text2.Substring(0, text2.Length - 5);
+                    text3 = projectFileName.Substring(0, projectFileName.Length - 5);
                 }
                 // The solution tree is loaded before first.form is read. The tree loader receives
                 // this form, so screens and devices can be opened through it.
-                this.m_soluWindow.openTreeSolution(text1, this);
+                this.m_soluWindow.openTreeSolution(projectFile, this);
                 try
                 {
-                    string text4 = this.myProjectPath + "first.form";
+                    string firstFormFile = this.myProjectPath + "first.form";
                     // A missing first.form raises an exception that is shown in a message box. The
                     // project stays open, and MainFirstForm keeps its previous value.
-                    using (FileStream stream1 = new FileStream(text4, FileMode.Open))
+                    using (FileStream fileStream = new FileStream(firstFormFile, FileMode.Open))
                     {
-                        StreamReader reader1 = new StreamReader(stream1, Encoding.UTF8);
-                        this.MainFirstForm = reader1.ReadToEnd();
-                        stream1.Close();
+                        StreamReader reader = new StreamReader(fileStream, Encoding.UTF8);
+                        this.MainFirstForm = reader.ReadToEnd();
+                        fileStream.Close();
                     }
                 }
-                catch (Exception exception1)
+                catch (Exception loadError)
                 {
-                    MessageBox.Show("Exception:" + exception1.ToString(), "载入启动画面错误!");
+                    MessageBox.Show("Exception:" + loadError.ToString(), "载入启动画面错误!");
                 }
                 this.bDirty = true;
             }
@@ -488,8 +488,8 @@ namespace DorteRel
         public void openControlForm(string name)
         {
             this.newFBDForm(name);
-            string text1 = this.myProjectPath + name + ".ctrl";
-            this.frmControl.OpenControl(text1);
+            string ctrlFile = this.myProjectPath + name + ".ctrl";
+            this.frmControl.OpenControl(ctrlFile);
             this.frmControl.ControlDrawArea.Invalidate();
         }
 
@@ -502,8 +502,8 @@ namespace DorteRel
         {
             try
             {
-                string text1 = this.myProjectPath + name + ".xml";
-                this.activeHostControl = this._hostSurfaceManager.GetNewHost(text1);
+                string screenFile = this.myProjectPath + name + ".xml";
+                this.activeHostControl = this._hostSurfaceManager.GetNewHost(screenFile);
                 this.m_toolWindow.ToolBox.DesignerHost = this.activeHostControl.DesignerHost;
                 this.hcList.Add(this.activeHostControl);
                 this.m_editWindow = new EditForm();
@@ -525,10 +525,10 @@ namespace DorteRel
                 this.m_editWindow.DockStateChanged += new EventHandler(this.m_editWindow_DockStateChanged);
                 // The property grid for the screen itself is built from the "UserControl" entry of
                 // mXDoc, and applied to the first component of the host's container.
-                XmlNode node1 = this.mXDoc.SelectSingleNode("Components/Component[@Name=\"UserControl\"]");
-                XmlNodeList list1 = node1.SelectNodes("Propertys/Property");
-                CustomProperty property1 = new CustomProperty(this.activeHostControl.HostSurface.ComponentContainer.Components[0], list1);
-                this.m_propertyWindow.property.SelectedObject = property1;
+                XmlNode screenNode = this.mXDoc.SelectSingleNode("Components/Component[@Name=\"UserControl\"]");
+                XmlNodeList propertyNodes = screenNode.SelectNodes("Propertys/Property");
+                CustomProperty screenProperties = new CustomProperty(this.activeHostControl.HostSurface.ComponentContainer.Components[0], propertyNodes);
+                this.m_propertyWindow.property.SelectedObject = screenProperties;
                 this.m_propertyWindow.Invalidate();
 
             }
@@ -545,8 +545,8 @@ namespace DorteRel
             }
             else
             {
-                UndoEngineExt ext1 = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(UndoEngine)) as UndoEngineExt;
-                ext1.Undo();
+                UndoEngineExt undoEngine = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(UndoEngine)) as UndoEngineExt;
+                undoEngine.Undo();
             }
         }
 
@@ -558,8 +558,8 @@ namespace DorteRel
             }
             else
             {
-                UndoEngineExt ext1 = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(UndoEngine)) as UndoEngineExt;
-                ext1.Redo();
+                UndoEngineExt undoEngine = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(UndoEngine)) as UndoEngineExt;
+                undoEngine.Redo();
             }
         }
 
@@ -597,69 +597,69 @@ namespace DorteRel
             }
             else
             {
-                IMenuCommandService service1 = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(IMenuCommandService)) as IMenuCommandService;
+                IMenuCommandService menuCommands = this.CurrentDocumentsHostControl.HostSurface.GetService(typeof(IMenuCommandService)) as IMenuCommandService;
                 try
                 {
                     switch (text)
                     {
                         case "剪切(&T)":
-                            service1.GlobalInvoke(StandardCommands.Cut);
+                            menuCommands.GlobalInvoke(StandardCommands.Cut);
                             break;
 
                         case "复制(&C)":
-                            service1.GlobalInvoke(StandardCommands.Copy);
+                            menuCommands.GlobalInvoke(StandardCommands.Copy);
                             break;
 
                         case "粘贴(&P)":
-                            service1.GlobalInvoke(StandardCommands.Paste);
+                            menuCommands.GlobalInvoke(StandardCommands.Paste);
                             break;
 
                         case "删除(&D)":
-                            service1.GlobalInvoke(StandardCommands.Delete);
+                            menuCommands.GlobalInvoke(StandardCommands.Delete);
                             break;
 
                         case "全选(&S)":
-                            service1.GlobalInvoke(StandardCommands.SelectAll);
+                            menuCommands.GlobalInvoke(StandardCommands.SelectAll);
                             break;
 
                         case "左对齐(&L)":
-                            service1.GlobalInvoke(StandardCommands.AlignLeft);
+                            menuCommands.GlobalInvoke(StandardCommands.AlignLeft);
                             break;
 
                         case "居中对齐(&C)":
-                            service1.GlobalInvoke(StandardCommands.AlignHorizontalCenters);
+                            menuCommands.GlobalInvoke(StandardCommands.AlignHorizontalCenters);
                             break;
 
                         case "右对齐(&R)":
-                            service1.GlobalInvoke(StandardCommands.AlignRight);
+                            menuCommands.GlobalInvoke(StandardCommands.AlignRight);
                             break;
 
                         case "顶端对齐(&S)":
-                            service1.GlobalInvoke(StandardCommands.AlignTop);
+                            menuCommands.GlobalInvoke(StandardCommands.AlignTop);
                             break;
 
                         case "中间对齐(&M)":
-                            service1.GlobalInvoke(StandardCommands.AlignVerticalCenters);
+                            menuCommands.GlobalInvoke(StandardCommands.AlignVerticalCenters);
                             break;
 
                         case "底部对齐(&B)":
-                            service1.GlobalInvoke(StandardCommands.AlignBottom);
+                            menuCommands.GlobalInvoke(StandardCommands.AlignBottom);
                             break;
 
                         case "置于顶层(&B)":
-                            service1.GlobalInvoke(StandardCommands.BringToFront);
+                            menuCommands.GlobalInvoke(StandardCommands.BringToFront);
                             break;
 
                         case "置于底层(&S)":
-                            service1.GlobalInvoke(StandardCommands.SendToBack);
+                            menuCommands.GlobalInvoke(StandardCommands.SendToBack);
                             break;
 
                         case "前移一层(&U)":
-                            bool flag1 = service1.GlobalInvoke(StandardCommands.BringForward);
+                            bool flag1 = menuCommands.GlobalInvoke(StandardCommands.BringForward);
                             break;
 
                         case "后移一层(&D)":
-                            bool flag2 = service1.GlobalInvoke(StandardCommands.SendBackward);
+                            bool flag2 = menuCommands.GlobalInvoke(StandardCommands.SendBackward);
                             break;
                     }
                 }
@@ -804,16 +804,16 @@ namespace DorteRel
             if (this.editFormList.Count > 0)
             {
                 List<string> formList = new List<string>();
-                foreach (EditForm form3 in this.editFormList)
+                foreach (EditForm screenEditor in this.editFormList)
                 {
-                    formList.Add(form3.Text);
+                    formList.Add(screenEditor.Text);
                 }
-                SetupForm form2 = new SetupForm();
-                form2.SetFormList(formList);
-                form2.FirstForm = this.MainFirstForm;
-                if (form2.ShowDialog() == DialogResult.OK)
+                SetupForm setupDialog = new SetupForm();
+                setupDialog.SetFormList(formList);
+                setupDialog.FirstForm = this.MainFirstForm;
+                if (setupDialog.ShowDialog() == DialogResult.OK)
                 {
-                    this.MainFirstForm = form2.FirstForm;
+                    this.MainFirstForm = setupDialog.FirstForm;
                 }
             }
         }
@@ -827,36 +827,36 @@ namespace DorteRel
         {
             // Only one driver node of each kind may exist under the selected tree node. The check
             // compares node text.
-            foreach (TreeNode node2 in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
+            foreach (TreeNode existingDriver in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
             {
-                if (node2.Text == "虚拟驱动")
+                if (existingDriver.Text == "虚拟驱动")
                 {
                     MessageBox.Show("该设备已经建立!");
                     return;
                 }
             }
             string text2 = "虚拟驱动";
-            TreeNode node1 = new TreeNode(text2);
-            node1.ImageIndex = 4;
-            node1.SelectedImageIndex = 4;
-            this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node1);
+            TreeNode driverNode = new TreeNode(text2);
+            driverNode.ImageIndex = 4;
+            driverNode.SelectedImageIndex = 4;
+            this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(driverNode);
             this.m_soluWindow.solutionwindow.ExpandAll();
         }
         private void OPCMenuItem_Click(object sender, EventArgs e)
         {
-            foreach (TreeNode node2 in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
+            foreach (TreeNode existingDriver in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
             {
-                if (node2.Text == "OPC驱动")
+                if (existingDriver.Text == "OPC驱动")
                 {
                     MessageBox.Show("该设备已经建立!");
                     return;
                 }
             }
             string text2 = "OPC驱动";
-            TreeNode node1 = new TreeNode(text2);
-            node1.ImageIndex = 4;
-            node1.SelectedImageIndex = 4;
-            this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node1);
+            TreeNode driverNode = new TreeNode(text2);
+            driverNode.ImageIndex = 4;
+            driverNode.SelectedImageIndex = 4;
+            this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(driverNode);
             this.m_soluWindow.solutionwindow.ExpandAll();
         }
 
@@ -870,24 +870,24 @@ namespace DorteRel
         /// </summary>
         private void MenuItemNewDevice_Click(object sender, EventArgs e)
         {
-            string text1 = this.m_soluWindow.solutionwindow.SelectedNode.Text;
-            if (text1.Contains("虚拟驱动"))
+            string driverName = this.m_soluWindow.solutionwindow.SelectedNode.Text;
+            if (driverName.Contains("虚拟驱动"))
             {
                 // The device name becomes the tree node text, the form title and the tab text.
                 // Save later uses that title as the .dev file name.
-                string text3 = this.CreateFormName(text1);
-                TreeNode node1 = new TreeNode(text3);
-                node1.ImageIndex = 5;
-                node1.SelectedImageIndex = 5;
-                this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node1);
+                string deviceName = this.CreateFormName(driverName);
+                TreeNode deviceNode = new TreeNode(deviceName);
+                deviceNode.ImageIndex = 5;
+                deviceNode.SelectedImageIndex = 5;
+                this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(deviceNode);
                 this.m_soluWindow.solutionwindow.ExpandAll();
                 this.DevForm = new virtualForm();
                 DeviceFormList.Add(this.DevForm);
-                DeviceManage manage1 = new DeviceManage();
-                this.DevForm.DeviceList.Add(manage1);
-                manage1.DeviceName = text3;
-                this.DevForm.Text = text3;
-                this.DevForm.TabText = text3;
+                DeviceManage newDevice = new DeviceManage();
+                this.DevForm.DeviceList.Add(newDevice);
+                newDevice.DeviceName = deviceName;
+                this.DevForm.Text = deviceName;
+                this.DevForm.TabText = deviceName;
                 this.DevForm.loadvirtualme();
                 this.DevForm.Show(this.dockPanel1);
 
@@ -899,21 +899,21 @@ namespace DorteRel
                 this.DevForm.Activated += new EventHandler(this.DevForm_Activated);
 
             }
-            else if (text1.Contains("OPC驱动"))
+            else if (driverName.Contains("OPC驱动"))
             {
-                string text4 = this.CreateFormName(text1);
-                TreeNode node2 = new TreeNode(text4);
-                node2.ImageIndex = 5;
-                node2.SelectedImageIndex = 5;
-                this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(node2);
+                string deviceName = this.CreateFormName(driverName);
+                TreeNode deviceNode = new TreeNode(deviceName);
+                deviceNode.ImageIndex = 5;
+                deviceNode.SelectedImageIndex = 5;
+                this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(deviceNode);
                 this.m_soluWindow.solutionwindow.ExpandAll();
                 this.DevForm = new virtualForm();
                 DeviceFormList.Add(this.DevForm);
-                DeviceManage manage2 = new DeviceManage();
-                this.DevForm.DeviceList.Add(manage2);
-                manage2.DeviceName = text4;
-                this.DevForm.Text = text4;
-                this.DevForm.TabText = text4;
+                DeviceManage newDevice = new DeviceManage();
+                this.DevForm.DeviceList.Add(newDevice);
+                newDevice.DeviceName = deviceName;
+                this.DevForm.Text = deviceName;
+                this.DevForm.TabText = deviceName;
                 this.DevForm.loadOPCme();
                 this.DevForm.Show(this.dockPanel1);
 
@@ -931,11 +931,11 @@ namespace DorteRel
         /// </summary>
         public bool ShowDevForm(string sFormname)
         {
-            foreach (virtualForm form2 in DeviceFormList)
+            foreach (virtualForm deviceForm in DeviceFormList)
             {
-                if (form2.Text == sFormname)
+                if (deviceForm.Text == sFormname)
                 {
-                    this.DevForm = form2;
+                    this.DevForm = deviceForm;
                     return true;
                 }
             }
@@ -944,12 +944,12 @@ namespace DorteRel
 
         private void DevForm_Activated(object sender,EventArgs e)
         {
-            bool flag = false;
-            virtualForm form1 = (virtualForm) sender;
-            flag = this.ShowDevForm(form1.Text);
+            bool deviceFound = false;
+            virtualForm activatedForm = (virtualForm) sender;
+            deviceFound = this.ShowDevForm(activatedForm.Text);
             // bActiveIForm is set to 3 even when no matching form is found.
             this.bActiveIForm = 3;
-            if (!flag)
+            if (!deviceFound)
             {
                 MessageBox.Show("没发现该设备窗体！");
             }
@@ -960,12 +960,12 @@ namespace DorteRel
         /// </summary>
         public void AddALLOPCItem(ListView list)
         {
-            int num1 = list.Items.Count;
-            for (int num2 = 0; num2 < num1; num2++)
+            int itemCount = list.Items.Count;
+            for (int itemRow = 0; itemRow < itemCount; itemRow++)
             {
-                string text1 = list.Items[num2].SubItems[0].Text;
-                string text2 = list.Items[num2].SubItems[1].Text;
-                this.AddOPCItem(text1, text2);
+                string itemName = list.Items[itemRow].SubItems[0].Text;
+                string itemTag = list.Items[itemRow].SubItems[1].Text;
+                this.AddOPCItem(itemName, itemTag);
             }
         }
 
@@ -976,11 +976,11 @@ namespace DorteRel
 
         public void AddOPCServer(string sServer)
         {
-            foreach (virtualForm form1 in DeviceFormList)
+            foreach (virtualForm deviceForm in DeviceFormList)
             {
-                if (form1.IsActivated && form1.Text.Contains("OPC设备"))
+                if (deviceForm.IsActivated && deviceForm.Text.Contains("OPC设备"))
                 {
-                    foreach (DeviceManage device in form1.DeviceList)
+                    foreach (DeviceManage device in deviceForm.DeviceList)
                         device.DeviceAddr = sServer;
                 }
             }
