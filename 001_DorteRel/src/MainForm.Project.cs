@@ -452,12 +452,6 @@ namespace DorteRel
                 // backslash so that file names can be appended directly.
                 this.myProjectPath = new FileInfo(projectFile).DirectoryName;
                 this.myProjectPath = this.myProjectPath + @"\";
-                string projectFileName = new FileInfo(projectFile).Name;
-                string text3 = "";
-                if (projectFileName.Contains(".daltedor"))
-                {
-                    text3 = projectFileName.Substring(0, projectFileName.Length - 5);
-                }
                 // The solution tree is loaded before first.form is read. The tree loader receives
                 // this form, so screens and devices can be opened through it.
                 this.m_soluWindow.openTreeSolution(projectFile, this);
@@ -511,14 +505,14 @@ namespace DorteRel
                 this.m_editWindow.Tag = this.CurrentMenuSelectionLoaderType;
                 this.activeHostControl.Parent = this.m_editWindow;
                 // The fixed 1024 x 768 size is overridden by Dock.Fill once the host is shown.
-                this.activeHostControl.Width = 0x400;
-                this.activeHostControl.Height = 0x300;
+                this.activeHostControl.Width = 1024;
+                this.activeHostControl.Height = 768;
                 this.activeHostControl.Dock = DockStyle.Fill;
                 this.activeHostControl.Refresh();
                 this.m_editWindow.Text = name;
                 this.m_editWindow.TabText = name;
                 this.m_editWindow.Show(this.dockPanel1);
-                this._hostSurfaceManager.ActiveDesignSurface = (DesignSurface) this.activeHostControl.HostSurface;
+                this._hostSurfaceManager.ActiveDesignSurface = this.activeHostControl.HostSurface;
                 this.bActiveIForm = 1;
                 this.activeHostControl.HostSurface._selectionService.SelectionChanged += new EventHandler(this._selectionService_SelectionChanged);
                 this.m_editWindow.Activated += new EventHandler(this.m_editWindow_Activated);
@@ -655,11 +649,11 @@ namespace DorteRel
                             break;
 
                         case "前移一层(&U)":
-                            bool flag1 = menuCommands.GlobalInvoke(StandardCommands.BringForward);
+                            menuCommands.GlobalInvoke(StandardCommands.BringForward);
                             break;
 
                         case "后移一层(&D)":
-                            bool flag2 = menuCommands.GlobalInvoke(StandardCommands.SendBackward);
+                            menuCommands.GlobalInvoke(StandardCommands.SendBackward);
                             break;
                     }
                 }
@@ -820,8 +814,7 @@ namespace DorteRel
 
         private void Help_Click(object sender, EventArgs e)
         {
-            About about1 = new About();
-            about1.ShowDialog();
+            new About().ShowDialog();
         }
         private void VirtualMenuItem_Click(object sender, EventArgs e)
         {
@@ -835,8 +828,7 @@ namespace DorteRel
                     return;
                 }
             }
-            string text2 = "虚拟驱动";
-            TreeNode driverNode = new TreeNode(text2);
+            TreeNode driverNode = new TreeNode("虚拟驱动");
             driverNode.ImageIndex = 4;
             driverNode.SelectedImageIndex = 4;
             this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(driverNode);
@@ -852,8 +844,7 @@ namespace DorteRel
                     return;
                 }
             }
-            string text2 = "OPC驱动";
-            TreeNode driverNode = new TreeNode(text2);
+            TreeNode driverNode = new TreeNode("OPC驱动");
             driverNode.ImageIndex = 4;
             driverNode.SelectedImageIndex = 4;
             this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(driverNode);
@@ -944,9 +935,8 @@ namespace DorteRel
 
         private void DevForm_Activated(object sender,EventArgs e)
         {
-            bool deviceFound = false;
             virtualForm activatedForm = (virtualForm) sender;
-            deviceFound = this.ShowDevForm(activatedForm.Text);
+            bool deviceFound = this.ShowDevForm(activatedForm.Text);
             // bActiveIForm is set to 3 even when no matching form is found.
             this.bActiveIForm = 3;
             if (!deviceFound)
