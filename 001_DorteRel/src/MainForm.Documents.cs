@@ -37,9 +37,9 @@ namespace DorteRel
         /// </summary>
         private void virGrid_MouseDoubleClick(Object sender, MouseEventArgs e)
         {
-            SourceGrid.Grid cnGrid = (Grid)sender;
-            int RowIndex = cnGrid.MouseDownPosition.Row; //当前点击行的行号
-            int ColumnIndex = cnGrid.MouseDownPosition.Column;  //当前点击列的列号
+            SourceGrid.Grid deviceGrid = (Grid)sender;
+            int RowIndex = deviceGrid.MouseDownPosition.Row; //当前点击行的行号
+            int ColumnIndex = deviceGrid.MouseDownPosition.Column;  //当前点击列的列号
             // Row 0 is the header row; a negative row or column means the mouse was not over a
             // cell. Neither has anything to edit.
             if(RowIndex < 1 || ColumnIndex < 0)//如果该位置为标题行或者列则直接返回
@@ -50,103 +50,103 @@ namespace DorteRel
             // Columns are matched by the exact header string in row 0. If a header caption is
             // renamed in the table layout, it must be changed here too, or the column stops
             // opening its dialog.
-            if (cnGrid[0, ColumnIndex].DisplayText == "时间或表达式" || cnGrid[0, ColumnIndex].DisplayText == "存储名称") //如果双击（鼠标左键抬起）的是变量表达式列
+            if (deviceGrid[0, ColumnIndex].DisplayText == "时间或表达式" || deviceGrid[0, ColumnIndex].DisplayText == "存储名称") //如果双击（鼠标左键抬起）的是变量表达式列
             {
                 //获得SourceGrid.Cells.ICellVirtual
-                SourceGrid.Cells.ICellVirtual cell = cnGrid.GetCell(RowIndex, ColumnIndex);
+                SourceGrid.Cells.ICellVirtual cell = deviceGrid.GetCell(RowIndex, ColumnIndex);
                 //获得SourceGrid.Position
                 SourceGrid.Position pos = new SourceGrid.Position(RowIndex, ColumnIndex);
                 //创建SourceGrid CellContext对象
-                SourceGrid.CellContext cltnCtxt = new SourceGrid.CellContext(cnGrid, pos, cell);
+                SourceGrid.CellContext cellContext = new SourceGrid.CellContext(deviceGrid, pos, cell);
                 VarForm frm = new VarForm();
-                frm.VarExpress = cltnCtxt.DisplayText;
+                frm.VarExpress = cellContext.DisplayText;
                 frm.actionList(DeviceFormList);
                 frm.SetFillColorVisible(false);
                 frm.ShowDialog();
                 if (frm.DialogResult == DialogResult.OK)
                 {
-                    cnGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(frm.VarExpress, typeof(System.String)); //重写介绍
+                    deviceGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(frm.VarExpress, typeof(System.String)); //重写介绍
                 }
                 frm.Dispose();
             }
-            else if (cnGrid[0, ColumnIndex].DisplayText == "OPC地址")
+            else if (deviceGrid[0, ColumnIndex].DisplayText == "OPC地址")
             {
                 // Lets the user pick an OPC server. The choice is applied to the device form, not
                 // to the clicked cell.
-                SelTag selfrm = new SelTag();
-                selfrm.SetMainForm(this);
+                SelTag tagDialog = new SelTag();
+                tagDialog.SetMainForm(this);
 
-                if(selfrm.ShowDialog()== DialogResult.OK)
+                if(tagDialog.ShowDialog()== DialogResult.OK)
                 {
                     // Shows the chosen server and refresh time in the property window. The grid
                     // cell itself is not rewritten.
-                    OPCServerInfo oinfo = new OPCServerInfo();
-                    oinfo.OpcServerName = selfrm.selectedOpcSrv;
-                    oinfo.RefreshTime = 1000;
+                    OPCServerInfo serverInfo = new OPCServerInfo();
+                    serverInfo.OpcServerName = tagDialog.selectedOpcSrv;
+                    serverInfo.RefreshTime = 1000;
                     // Every device in the current DevForm gets the same server name and refresh
                     // time, not only the one in the clicked row.
                     foreach (Basic.DeviceManage dev in DevForm.DeviceList)
                     {
-                        dev.DeviceAddr = oinfo.OpcServerName;
-                        dev.RefreshTime = oinfo.RefreshTime;
+                        dev.DeviceAddr = serverInfo.OpcServerName;
+                        dev.RefreshTime = serverInfo.RefreshTime;
                     }
 
-                    m_propertyWindow.property.SelectedObject = oinfo;
+                    m_propertyWindow.property.SelectedObject = serverInfo;
                     m_propertyWindow.property.Refresh();
                 }
             }
-            else if (cnGrid[0, ColumnIndex].DisplayText == "报警条件") //如果双击（鼠标左键抬起）的是变量表达式列
+            else if (deviceGrid[0, ColumnIndex].DisplayText == "报警条件") //如果双击（鼠标左键抬起）的是变量表达式列
             {
                 //获得SourceGrid.Cells.ICellVirtual
-                SourceGrid.Cells.ICellVirtual cell = cnGrid.GetCell(RowIndex, ColumnIndex);
+                SourceGrid.Cells.ICellVirtual cell = deviceGrid.GetCell(RowIndex, ColumnIndex);
                 //获得SourceGrid.Position
                 SourceGrid.Position pos = new SourceGrid.Position(RowIndex, ColumnIndex);
                 //创建SourceGrid CellContext对象
-                SourceGrid.CellContext cltnCtxt = new SourceGrid.CellContext(cnGrid, pos, cell);
+                SourceGrid.CellContext cellContext = new SourceGrid.CellContext(deviceGrid, pos, cell);
                 VarForm frm = new VarForm();
-                frm.VarExpress = cltnCtxt.DisplayText;
+                frm.VarExpress = cellContext.DisplayText;
                 frm.actionList(DeviceFormList);
                 frm.SetFillColorVisible(false);
                 frm.ShowDialog();
                 if (frm.DialogResult == DialogResult.OK)
                 {
-                    cnGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(frm.VarExpress, typeof(System.String)); //重写介绍
+                    deviceGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(frm.VarExpress, typeof(System.String)); //重写介绍
                 }
                 frm.Dispose();
             }
-            else if (cnGrid[0, ColumnIndex].DisplayText == "事件条件") //如果双击（鼠标左键抬起）的是变量表达式列
+            else if (deviceGrid[0, ColumnIndex].DisplayText == "事件条件") //如果双击（鼠标左键抬起）的是变量表达式列
             {
                 //获得SourceGrid.Cells.ICellVirtual
-                SourceGrid.Cells.ICellVirtual cell = cnGrid.GetCell(RowIndex, ColumnIndex);
+                SourceGrid.Cells.ICellVirtual cell = deviceGrid.GetCell(RowIndex, ColumnIndex);
                 //获得SourceGrid.Position
                 SourceGrid.Position pos = new SourceGrid.Position(RowIndex, ColumnIndex);
                 //创建SourceGrid CellContext对象
-                SourceGrid.CellContext cltnCtxt = new SourceGrid.CellContext(cnGrid, pos, cell);
+                SourceGrid.CellContext cellContext = new SourceGrid.CellContext(deviceGrid, pos, cell);
                 VarForm frm = new VarForm();
-                frm.VarExpress = cltnCtxt.DisplayText;
+                frm.VarExpress = cellContext.DisplayText;
                 frm.actionList(DeviceFormList);
                 frm.SetFillColorVisible(false);
                 frm.ShowDialog();
                 if (frm.DialogResult == DialogResult.OK)
                 {
-                    cnGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(frm.VarExpress, typeof(System.String)); //重写介绍
+                    deviceGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(frm.VarExpress, typeof(System.String)); //重写介绍
                 }
                 frm.Dispose();
             }
-            else if (cnGrid[0, ColumnIndex].DisplayText == "触发时内容" || cnGrid[0, ColumnIndex].DisplayText == "结束时内容") //如果双击（鼠标左键抬起）的是变量表达式列
+            else if (deviceGrid[0, ColumnIndex].DisplayText == "触发时内容" || deviceGrid[0, ColumnIndex].DisplayText == "结束时内容") //如果双击（鼠标左键抬起）的是变量表达式列
             {
                 //获得SourceGrid.Cells.ICellVirtual
-                SourceGrid.Cells.ICellVirtual cell = cnGrid.GetCell(RowIndex, ColumnIndex);
+                SourceGrid.Cells.ICellVirtual cell = deviceGrid.GetCell(RowIndex, ColumnIndex);
                 //获得SourceGrid.Position
                 SourceGrid.Position pos = new SourceGrid.Position(RowIndex, ColumnIndex);
                 //创建SourceGrid CellContext对象
-                SourceGrid.CellContext cltnCtxt = new SourceGrid.CellContext(cnGrid, pos, cell);
+                SourceGrid.CellContext cellContext = new SourceGrid.CellContext(deviceGrid, pos, cell);
 
                 EventSetupForm frm = new EventSetupForm();
-                string s = cltnCtxt.DisplayText;
+                string unparsed = cellContext.DisplayText;
                 // Event cells store "#kind#content#" or "#kind#content#value#". A blank or
                 // single-space cell opens the dialog with every field empty.
-                if(s == "" || s == " ")
+                if(unparsed == "" || unparsed == " ")
                 {
                     frm.sComboxContent = "";
                     frm.sContent = "";
@@ -155,24 +155,24 @@ namespace DorteRel
                 else
                 {
                      //语法分析
-                    if(s.Length>0)
+                    if(unparsed.Length>0)
                     {
                         // The string must start with '#'. Anything else is rejected before the
                         // dialog opens, and the cell is left unchanged.
-                        int pos1 = s.IndexOf('#');
-                        if(pos1 == 0)
+                        int hashIndex = unparsed.IndexOf('#');
+                        if(hashIndex == 0)
                         {
                             // Worked example for "#A#B#C#": dropping the leading '#' leaves
                             // "A#B#C#". The next '#' is at index 1, so the kind is "A" and "B#C#"
                             // remains.
-                            s = s.Remove(0,1);
-                            pos1 = s.IndexOf('#');
+                            unparsed = unparsed.Remove(0,1);
+                            hashIndex = unparsed.IndexOf('#');
                             // A '#' at index 0 here means the kind part is empty, and that is
                             // treated as a format error.
-                            if(pos1 > 0)
+                            if(hashIndex > 0)
                             {
-                                frm.sComboxContent = s.Substring(0,pos1);
-                                s = s.Remove(0,pos1 + 1);
+                                frm.sComboxContent = unparsed.Substring(0,hashIndex);
+                                unparsed = unparsed.Remove(0,hashIndex + 1);
                             }
                             else
                             {
@@ -188,11 +188,11 @@ namespace DorteRel
 
                         // The content part must be present and non-empty. In the example, "B" is
                         // taken and "C#" remains.
-                        pos1 = s.IndexOf('#');
-                        if(pos1 > 0)
+                        hashIndex = unparsed.IndexOf('#');
+                        if(hashIndex > 0)
                         {
-                            frm.sContent = s.Substring(0,pos1);
-                            s = s.Remove(0,pos1 + 1);
+                            frm.sContent = unparsed.Substring(0,hashIndex);
+                            unparsed = unparsed.Remove(0,hashIndex + 1);
                         }
                         else
                         {
@@ -202,19 +202,19 @@ namespace DorteRel
 
                         // When nothing follows the content terminator, the string had no value
                         // part, so the value field is cleared.
-                        if(s != "")
+                        if(unparsed != "")
                         {
-                            pos1 = s.IndexOf('#');
-                            if(pos1 > 0)
+                            hashIndex = unparsed.IndexOf('#');
+                            if(hashIndex > 0)
                             {
                                 // In the example, the value is "C" and the remainder becomes "",
                                 // which is the well-formed case.
-                                frm.sValue = s.Substring(0,pos1);
-                                s = s.Remove(0,pos1 + 1);
+                                frm.sValue = unparsed.Substring(0,hashIndex);
+                                unparsed = unparsed.Remove(0,hashIndex + 1);
                                 // Text left after the value terminator is reported, but parsing
                                 // still continues and the dialog still opens with the fields
                                 // already read.
-                                if(s != "")
+                                if(unparsed != "")
                                 {
                                     MessageBox.Show("事件字符串格式错误!");
                                 }
@@ -262,13 +262,13 @@ namespace DorteRel
                             }
                             // Rebuilds the same '#'-delimited form the parser above reads. For
                             // example, kind "设置变量值", content "X" and value "1" give "#设置变量值#X#1#".
-                            string s1 = "#"+frm.sComboxContent +"#" +frm.sContent+"#"+frm.sValue+"#";
-                            cnGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(s1, typeof(System.String)); //重写介绍
+                            string eventString = "#"+frm.sComboxContent +"#" +frm.sContent+"#"+frm.sValue+"#";
+                            deviceGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(eventString, typeof(System.String)); //重写介绍
                         }
                         else
                         {
-                            string s1 = "#"+frm.sComboxContent +"#" +frm.sContent+"#";
-                            cnGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(s1, typeof(System.String)); //重写介绍
+                            string eventString = "#"+frm.sComboxContent +"#" +frm.sContent+"#";
+                            deviceGrid[RowIndex, ColumnIndex] = new SourceGrid.Cells.Cell(eventString, typeof(System.String)); //重写介绍
                         }
                     }
                 }
@@ -276,7 +276,7 @@ namespace DorteRel
             }
             // Resizes after any branch, because replacing a cell can change the width its text
             // needs.
-            cnGrid.AutoSizeCells(); 
+            deviceGrid.AutoSizeCells(); 
         }
 
         //右击菜单
@@ -357,7 +357,7 @@ namespace DorteRel
             // Shows an already open screen editor with this exact title and returns true.
             // Otherwise it creates a new editor and returns false, so callers can tell the two
             // apart.
-            bool bexit = false;
+            bool bFound = false;
             foreach (EditForm editframe in editFormList)
             {
                 if (editframe.Text.Equals(sFormname))
@@ -366,12 +366,12 @@ namespace DorteRel
                     // later edits rely on.
                     m_editWindow = editframe;
                     m_editWindow.Show();
-                    bexit = true;
+                    bFound = true;
                     break;
                 }
             }
             //如果没有找到重新创建画面编辑器
-            if (!bexit)
+            if (!bFound)
             {
                 NewOneForm(sFormname);
                 return false;
@@ -408,19 +408,19 @@ namespace DorteRel
         {
             // Same contract as LookOrCreateForm, for control-logic diagrams: true means an
             // existing diagram was shown, false means one was created.
-            bool bexit = false;
-            foreach (FBDForm controlform in controlFormlist)
+            bool bFound = false;
+            foreach (FBDForm schemeForm in controlFormlist)
             {
-                if (controlform.Text.Equals(sFormname))
+                if (schemeForm.Text.Equals(sFormname))
                 {
-                    frmControl = controlform;
+                    frmControl = schemeForm;
                     frmControl.Show();
-                    bexit = true;
+                    bFound = true;
                     break;
                 }
             }
             //如果没有找到重新创建画面编辑器
-            if (!bexit)
+            if (!bFound)
             {
                 newFBDForm(sFormname);
                 return false;
@@ -485,8 +485,8 @@ namespace DorteRel
                         || fobj.FBType == iScadaFBD.GlobalParam.FBType.AO_OUT || fobj.FBType == iScadaFBD.GlobalParam.FBType.DO_OUT
                         || fobj.FBType == iScadaFBD.GlobalParam.FBType.PI)
                     {
-                        iScadaFBD.OutNodeObject inobj = (iScadaFBD.OutNodeObject)fobj.OutNodeList[0];
-                        m_propertyWindow.property.SelectedObject = inobj;
+                        iScadaFBD.OutNodeObject firstOut = (iScadaFBD.OutNodeObject)fobj.OutNodeList[0];
+                        m_propertyWindow.property.SelectedObject = firstOut;
                     }
                     else  if (fobj.FBType == iScadaFBD.GlobalParam.FBType.SR
                         || fobj.FBType == iScadaFBD.GlobalParam.FBType.RS)
@@ -523,20 +523,20 @@ namespace DorteRel
         {
             // Makes the activated diagram the current frmControl by matching titles. A title
             // missing from the list only produces a message.
-            bool bexit = false;
-            FBDForm select_form = (FBDForm)sender;
-            foreach (FBDForm controlform in controlFormlist)
+            bool bFound = false;
+            FBDForm activatedForm = (FBDForm)sender;
+            foreach (FBDForm schemeForm in controlFormlist)
             {
-                if (controlform.Text.Equals(select_form.TabText))
+                if (schemeForm.Text.Equals(activatedForm.TabText))
                 {
-                    frmControl = controlform;
-                    bexit = true;
+                    frmControl = schemeForm;
+                    bFound = true;
                     this.bActiveIForm = 2;
 
                     break;
                 }
             }
-            if (!bexit)
+            if (!bFound)
             {
                 MessageBox.Show("没发现该窗体！");
             }
@@ -588,23 +588,23 @@ namespace DorteRel
             // Same as DeleteForm for control diagrams, using the ".ctrl" file. The diagram's
             // objects are cleared before it is dropped from the list.
             bool bdel = false;
-            foreach (FBDForm controlform in controlFormlist)
+            foreach (FBDForm schemeForm in controlFormlist)
             {
-                if (controlform.Text.Equals(name))
+                if (schemeForm.Text.Equals(name))
                 {
-                    frmControl = controlform;
+                    frmControl = schemeForm;
                     frmControl.Close();
                     // Repeats select-all and delete-selection while the index is below the object
                     // count. The count is re-read on every pass.
-                    for (int i = 0; i < controlform.ControlDrawArea.ObjList.Count(); i++)
+                    for (int i = 0; i < schemeForm.ControlDrawArea.ObjList.Count(); i++)
                     {
-                        controlform.ControlDrawArea.ObjList.SelectAll();
-                        controlform.ControlDrawArea.ObjList.DeleteSelection();
+                        schemeForm.ControlDrawArea.ObjList.SelectAll();
+                        schemeForm.ControlDrawArea.ObjList.DeleteSelection();
                     }
 
                     // Removing from controlFormlist inside the foreach is only valid because of
                     // the break that follows.
-                    controlFormlist.Remove(controlform);
+                    controlFormlist.Remove(schemeForm);
                     //删除文件
                     string fullname = myProjectPath + name + ".ctrl";
                     FileInfo f = new FileInfo(fullname);
@@ -699,13 +699,13 @@ namespace DorteRel
                 {
                     if (dev != null)
                     {
-                        foreach (virtualForm controlform in DeviceFormList)
+                        foreach (virtualForm deviceForm in DeviceFormList)
                         {
                             // Titles are compared exactly, so a child node is matched to at most
                             // one open device form.
-                            if (dev.Text == controlform.Text)
+                            if (dev.Text == deviceForm.Text)
                             {
-                                controlform.Close();
+                                deviceForm.Close();
                                 string fullname = myProjectPath + dev.Text + ".dev";
                                 FileInfo f = new FileInfo(fullname);
                                 if (f.Exists)
@@ -714,7 +714,7 @@ namespace DorteRel
                                 }
                                 // Modifies DeviceFormList while it is being enumerated. The break
                                 // right after is needed to avoid continuing on a changed list.
-                                DeviceFormList.Remove(controlform);
+                                DeviceFormList.Remove(deviceForm);
                                 break;
                             }
                         }
@@ -742,12 +742,12 @@ namespace DorteRel
                     {
                         String sFormname = CreateFormName("画面编辑");
 
-                        TreeNode formtn = new TreeNode(sFormname);
+                        TreeNode itemNode = new TreeNode(sFormname);
                         // Image indexes pick the tree icons from the tree's image list. Each
                         // category uses its own index.
-                        formtn.ImageIndex = 2;
-                        formtn.SelectedImageIndex = 3;
-                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(formtn);
+                        itemNode.ImageIndex = 2;
+                        itemNode.SelectedImageIndex = 3;
+                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(itemNode);
                         this.m_soluWindow.solutionwindow.ExpandAll();
 
                         // The tree node is added before the editor is created. Both use the same
@@ -760,10 +760,10 @@ namespace DorteRel
                     {
                         String sFormname = CreateFormName("控制策略");
 
-                        TreeNode formtn = new TreeNode(sFormname);
-                        formtn.ImageIndex = 9;
-                        formtn.SelectedImageIndex = 3;
-                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(formtn);
+                        TreeNode itemNode = new TreeNode(sFormname);
+                        itemNode.ImageIndex = 9;
+                        itemNode.SelectedImageIndex = 3;
+                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(itemNode);
                         this.m_soluWindow.solutionwindow.ExpandAll();
 
                         newFBDForm(sFormname);
@@ -773,9 +773,9 @@ namespace DorteRel
                     {
                         // Only one alarm table may exist under this category. A second request
                         // only shows a message.
-                        foreach (TreeNode conNode in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
+                        foreach (TreeNode existingNode in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
                         {
-                            if (conNode.Text == "报警设备")
+                            if (existingNode.Text == "报警设备")
                             {
                                 MessageBox.Show("该设备已经建立!");
                                 return;
@@ -783,26 +783,26 @@ namespace DorteRel
                         }
 
                         //
-                        bool bexit = false;
-                        TreeNode formtn = new TreeNode("报警设备");
-                        formtn.ImageIndex = 6;
-                        formtn.SelectedImageIndex = 6;
-                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(formtn);
+                        bool bFound = false;
+                        TreeNode itemNode = new TreeNode("报警设备");
+                        itemNode.ImageIndex = 6;
+                        itemNode.SelectedImageIndex = 6;
+                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(itemNode);
                         this.m_soluWindow.solutionwindow.ExpandAll();
 
                         //在已经打开的窗体里面搜索虚拟驱动片窗体
-                        foreach (virtualForm controlform in DeviceFormList)
+                        foreach (virtualForm deviceForm in DeviceFormList)
                         {
                             // If a form titled "报警设备" is already open, it is shown again instead
                             // of creating a second one. The tree node is still added before this
                             // check.
-                            if (controlform.Text == "报警设备")
+                            if (deviceForm.Text == "报警设备")
                             {
-                                controlform.Show(dockPanel1);
-                                bexit = true;
+                                deviceForm.Show(dockPanel1);
+                                bFound = true;
                             }
                         }
-                        if (!bexit)
+                        if (!bFound)
                         {
                             // A new table gets one DeviceManage whose name equals the form title.
                             // Later lookups by tree text rely on that match.
@@ -825,32 +825,32 @@ namespace DorteRel
                     break;
                 case "事件设置":
                     {
-                        foreach (TreeNode conNode in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
+                        foreach (TreeNode existingNode in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
                         {
-                            if (conNode.Text == "事件设备")
+                            if (existingNode.Text == "事件设备")
                             {
                                 MessageBox.Show("该设备已经建立!");
                                 return;
                             }
                         }
                         //
-                        bool bexit = false;
-                        TreeNode formtn = new TreeNode("事件设备");
-                        formtn.ImageIndex = 7;
-                        formtn.SelectedImageIndex = 7;
-                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(formtn);
+                        bool bFound = false;
+                        TreeNode itemNode = new TreeNode("事件设备");
+                        itemNode.ImageIndex = 7;
+                        itemNode.SelectedImageIndex = 7;
+                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(itemNode);
                         this.m_soluWindow.solutionwindow.ExpandAll();
 
                         //在已经打开的窗体里面搜索虚拟驱动片窗体
-                        foreach (virtualForm controlform in DeviceFormList)
+                        foreach (virtualForm deviceForm in DeviceFormList)
                         {
-                            if (controlform.Text == "事件设备")
+                            if (deviceForm.Text == "事件设备")
                             {
-                                controlform.Show(dockPanel1);
-                                bexit = true;
+                                deviceForm.Show(dockPanel1);
+                                bFound = true;
                             }
                         }
-                        if (!bexit)
+                        if (!bFound)
                         {
                             DevForm = new virtualForm();
                             DeviceFormList.Add(DevForm);
@@ -869,32 +869,32 @@ namespace DorteRel
                     break;
                 case "实时数据库":
                     {
-                        foreach (TreeNode conNode in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
+                        foreach (TreeNode existingNode in this.m_soluWindow.solutionwindow.SelectedNode.Nodes)
                         {
-                            if (conNode.Text == "数据库设备")
+                            if (existingNode.Text == "数据库设备")
                             {
                                 MessageBox.Show("该设备已经建立!");
                                 return;
                             }
                         }
                         //
-                        bool bexit = false;
-                        TreeNode formtn = new TreeNode("数据库设备");
-                        formtn.ImageIndex = 8;
-                        formtn.SelectedImageIndex = 8;
-                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(formtn);
+                        bool bFound = false;
+                        TreeNode itemNode = new TreeNode("数据库设备");
+                        itemNode.ImageIndex = 8;
+                        itemNode.SelectedImageIndex = 8;
+                        this.m_soluWindow.solutionwindow.SelectedNode.Nodes.Add(itemNode);
                         this.m_soluWindow.solutionwindow.ExpandAll();
 
                         //在已经打开的窗体里面搜索虚拟驱动片窗体
-                        foreach (virtualForm controlform in DeviceFormList)
+                        foreach (virtualForm deviceForm in DeviceFormList)
                         {
-                            if (controlform.Text == "数据库设备")
+                            if (deviceForm.Text == "数据库设备")
                             {
-                                controlform.Show(dockPanel1);
-                                bexit = true;
+                                deviceForm.Show(dockPanel1);
+                                bFound = true;
                             }
                         }
-                        if (!bexit)
+                        if (!bFound)
                         {
                             DevForm = new virtualForm();
                             DeviceFormList.Add(DevForm);
@@ -934,7 +934,7 @@ namespace DorteRel
                     || this.m_soluWindow.solutionwindow.SelectedNode.Parent.Text == "实时数据库"
                     || this.m_soluWindow.solutionwindow.SelectedNode.Parent.Text == "OPC驱动")
                 {
-                    bool bexit = false;
+                    bool bFound = false;
                     String sname = this.m_soluWindow.solutionwindow.SelectedNode.Text;
 
                     //在已经打开的窗体里面搜索虚拟设备片窗体
@@ -946,11 +946,11 @@ namespace DorteRel
                         {
                             DevForm = devform;
                             DevForm.Show();
-                            bexit = true;
+                            bFound = true;
                             break;
                         }
                     }
-                    if (!bexit)
+                    if (!bFound)
                     {
                     }
                 }
@@ -1070,9 +1070,9 @@ namespace DorteRel
                 {
                     // Device tables are searched in DeviceFormList. If no form title matches the
                     // node, nothing is removed, not even the tree node.
-                    foreach (virtualForm controlform in DeviceFormList)
+                    foreach (virtualForm deviceForm in DeviceFormList)
                     {
-                        if (sname == controlform.Text)
+                        if (sname == deviceForm.Text)
                         {
                             if (DialogResult.No == MessageBox.Show("确实要删除该设备吗？", "重要提示", MessageBoxButtons.YesNo))
                             {
@@ -1080,7 +1080,7 @@ namespace DorteRel
                                 return;
                             }
                             //单调窗体
-                            controlform.Close();
+                            deviceForm.Close();
                             //看文件是否存在
                             string fullname = myProjectPath + sname + ".dev";
                             FileInfo f = new FileInfo(fullname);
@@ -1091,7 +1091,7 @@ namespace DorteRel
 
                             // The list is changed inside the foreach, so the break below must stay
                             // immediately after it.
-                            DeviceFormList.Remove(controlform);
+                            DeviceFormList.Remove(deviceForm);
                             this.m_soluWindow.solutionwindow.SelectedNode.Remove();
                             break;
                         }
