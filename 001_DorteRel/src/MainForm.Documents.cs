@@ -293,12 +293,9 @@ namespace DorteRel
                     return;
                 }
                 Point mousepos = new Point(e.X, e.Y);
-                ContextMenuStrip rightmenu = new ContextMenuStrip();
-                // The shared MenuGridRight strip is shown, and the freshly created strip is
-                // replaced by it. The menu items therefore always raise MenuItemADD_Click and
-                // MenuItemDEL_Click.
-                rightmenu = MenuGridRight;
-                rightmenu.Show(DevForm, mousepos);
+                // The shared MenuGridRight strip is shown, so the menu items always raise
+                // MenuItemADD_Click and MenuItemDEL_Click.
+                MenuGridRight.Show(DevForm, mousepos);
             }
         }
 
@@ -972,13 +969,12 @@ namespace DorteRel
 
         }
         //打开一个设备编辑器
-        public void OpenDevForm(string spath)
+        public void OpenDevForm(string sdevname)
         {
             //产生路径
-             string fullname = myProjectPath + spath + ".dev";
+             string fullname = myProjectPath + sdevname + ".dev";
             // Opens a device table from "<project path><name>.dev". The table type is inferred
             // from substrings in the name, so the name must contain one of the type words.
-            string sdevname = spath;
             DevForm = new virtualForm();
             DeviceFormList.Add(DevForm);
             Basic.DeviceManage dev = new Basic.DeviceManage();
@@ -1117,7 +1113,7 @@ namespace DorteRel
                         {
                             if (brun)
                             {
-                                var.Start((var.MTime));
+                                var.Start(var.MTime);
                             }
                             else
                             {
