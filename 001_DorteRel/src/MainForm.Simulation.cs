@@ -291,8 +291,8 @@ namespace DorteRel
         /// </summary>
         private object ExpressValue(string sExpress)
         {
-            bool k = express.Parse(sExpress);
-            if (k)
+            bool parseOk = express.Parse(sExpress);
+            if (parseOk)
             {
                 bool ret = false;
                 object exval = express.Evaluate(out ret);
@@ -311,7 +311,7 @@ namespace DorteRel
         /// </summary>
         private object GetValueByName(string name)
         {
-            object vv;
+            object exprValue;
             foreach (virtualForm frm in DeviceFormList)
             {
                 foreach (DeviceManage o in frm.DeviceList)
@@ -329,14 +329,14 @@ namespace DorteRel
                             }
                             if (name.Contains(v.Name))
                             {
-                                vv = ExpressValue(name);   //因为名字不匹配，说明是一个表达式，需要进行表达式分析
-                                if (vv != null)
+                                exprValue = ExpressValue(name);   //因为名字不匹配，说明是一个表达式，需要进行表达式分析
+                                if (exprValue != null)
                                 {
                                     // Boolean results become 1 or 0, so the downstream blocks that
                                     // parse integers can read them.
-                                    if (vv is bool)    //当计算结果返回布尔值
+                                    if (exprValue is bool)    //当计算结果返回布尔值
                                     {
-                                        if (Convert.ToBoolean(vv))
+                                        if (Convert.ToBoolean(exprValue))
                                         {
                                             return 1;
                                         }
@@ -347,7 +347,7 @@ namespace DorteRel
                                     }
                                     else
                                     {
-                                        return vv;  //返回计算值
+                                        return exprValue;  //返回计算值
                                     }
                                 }
                                 return null;
@@ -389,11 +389,11 @@ namespace DorteRel
                         FBObject thisfbo = (FBObject)form.ControlDrawArea.OrderList[j];
                         if (thisfbo.FBType == GlobalParam.FBType.AI || thisfbo.FBType == GlobalParam.FBType.DI || thisfbo.FBType == GlobalParam.FBType.PI)
                         {
-                            OutNodeObject oo = (OutNodeObject)thisfbo.OutNodeList[0];
-                            object val = GetValueByName(oo.Owner);  //获取变量值
+                            OutNodeObject firstOut = (OutNodeObject)thisfbo.OutNodeList[0];
+                            object val = GetValueByName(firstOut.Owner);  //获取变量值
                             if (val != null)
                             {
-                                oo.CurrentValue = val.ToString();
+                                firstOut.CurrentValue = val.ToString();
                             }
                         }
                         // Constant sources take their value from the node's Owner text. Numeric
@@ -401,19 +401,19 @@ namespace DorteRel
                         // an empty Owner leaves the value as it was.
                         if (thisfbo.FBType == GlobalParam.FBType.DI_IN || thisfbo.FBType == GlobalParam.FBType.AI_IN)  //日期时间输入类和整形数值输入类
                         {
-                            OutNodeObject oo = (OutNodeObject)thisfbo.OutNodeList[0];
-                            if (oo.Owner != "")
+                            OutNodeObject firstOut = (OutNodeObject)thisfbo.OutNodeList[0];
+                            if (firstOut.Owner != "")
                             {
                                 string pattern = @"^[-+]?[0-9]+[.]?[0-9]*([eE][-+]?[0-9]+)?$";
                                 Regex reg = new Regex(pattern);
-                                Match match = reg.Match(oo.Owner);
+                                Match match = reg.Match(firstOut.Owner);
                                 if (match.Success)
                                 {
-                                    oo.CurrentValue = oo.Owner;
+                                    firstOut.CurrentValue = firstOut.Owner;
                                 }
                                 else
                                 {
-                                    oo.CurrentValue = "0";
+                                    firstOut.CurrentValue = "0";
                                 }
                             }
                         }
@@ -426,20 +426,20 @@ namespace DorteRel
                             for (int k = 0; k < linkCount; k++)
                             {
                                 Connection link = (Connection)thisfbo.AttachConnections[k];
-                                FBObject frmFB = link.AttachFromFB;
+                                FBObject fromFB = link.AttachFromFB;
                                 FBObject toFB = link.AttachToFB;
                                 // A connection whose source is this block itself is skipped, so
                                 // only the outgoing side of a link is ignored and inputs come from
                                 // other blocks.
-                                if (frmFB.ObjName == thisfbo.ObjName)  //如果是同一FB则忽视
+                                if (fromFB.ObjName == thisfbo.ObjName)  //如果是同一FB则忽视
                                 {
 
                                 }
                                 else
                                 {
-                                    OutNodeObject frmFBOutNode = (OutNodeObject)frmFB.OutNodeList[link.AttachFromNode];
+                                    OutNodeObject fromFBOutNode = (OutNodeObject)fromFB.OutNodeList[link.AttachFromNode];
                                     InNodeObject toFBInNode = (InNodeObject)toFB.InNodeList[link.AttachToNode];
-                                    toFBInNode.CurrentValue = frmFBOutNode.CurrentValue;
+                                    toFBInNode.CurrentValue = fromFBOutNode.CurrentValue;
                                 }
                             }
                             switch (thisfbo.FBType)
@@ -450,9 +450,9 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            int in1Int = Convert.ToInt32(in1.CurrentValue);
-                                            int in2Int = Convert.ToInt32(in2.CurrentValue);
-                                            int newout = in1Int & in2Int;
+                                            int in1Value = Convert.ToInt32(in1.CurrentValue);
+                                            int in2Value = Convert.ToInt32(in2.CurrentValue);
+                                            int newout = in1Value & in2Value;
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -464,9 +464,9 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double in2Int = Convert.ToDouble(in2.CurrentValue);
-                                            double newout = in1Int + in2Int;
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double in2Value = Convert.ToDouble(in2.CurrentValue);
+                                            double newout = in1Value + in2Value;
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -478,9 +478,9 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double in2Int = Convert.ToDouble(in2.CurrentValue);
-                                            double newout = in1Int - in2Int;
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double in2Value = Convert.ToDouble(in2.CurrentValue);
+                                            double newout = in1Value - in2Value;
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -492,9 +492,9 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double in2Int = Convert.ToDouble(in2.CurrentValue);
-                                            double newout = in1Int * in2Int;
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double in2Value = Convert.ToDouble(in2.CurrentValue);
+                                            double newout = in1Value * in2Value;
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -506,13 +506,13 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double in2Int = Convert.ToDouble(in2.CurrentValue);
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double in2Value = Convert.ToDouble(in2.CurrentValue);
                                             double newout = 0;
                                             // A zero divisor yields 0 rather than infinity.
-                                            if (in2Int != 0)
+                                            if (in2Value != 0)
                                             {
-                                                newout = in1Int / in2Int;
+                                                newout = in1Value / in2Value;
                                             }
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
@@ -524,9 +524,9 @@ namespace DorteRel
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
                                         {
-                                            int in1Int = Convert.ToInt32(in1.CurrentValue);
+                                            int in1Value = Convert.ToInt32(in1.CurrentValue);
                                             int newout = 0;
-                                            if (in1Int == 0)
+                                            if (in1Value == 0)
                                             {
                                                 newout = 1;
                                             }
@@ -545,9 +545,9 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            int in1Int = Convert.ToInt32(in1.CurrentValue);
-                                            int in2Int = Convert.ToInt32(in2.CurrentValue);
-                                            int newout = in1Int | in2Int;
+                                            int in1Value = Convert.ToInt32(in1.CurrentValue);
+                                            int in2Value = Convert.ToInt32(in2.CurrentValue);
+                                            int newout = in1Value | in2Value;
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -559,9 +559,9 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double in2Int = Convert.ToDouble(in2.CurrentValue);
-                                            if (in1Int > in2Int)
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double in2Value = Convert.ToDouble(in2.CurrentValue);
+                                            if (in1Value > in2Value)
                                             {
                                                 OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                                 outnode.CurrentValue = "1";
@@ -570,7 +570,7 @@ namespace DorteRel
                                                 OutNodeObject outnode3 = (OutNodeObject)thisfbo.OutNodeList[2];
                                                 outnode3.CurrentValue = "0";
                                             }
-                                            if (in1Int < in2Int)
+                                            if (in1Value < in2Value)
                                             {
                                                 OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                                 outnode.CurrentValue = "0";
@@ -581,7 +581,7 @@ namespace DorteRel
                                             }
                                             // Equality compares the values themselves, so 2.3
                                             // against 2.9 only sets the less-than output.
-                                            if (in1Int == in2Int)
+                                            if (in1Value == in2Value)
                                             {
                                                 OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                                 outnode.CurrentValue = "0";
@@ -599,11 +599,11 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double in2Int = Convert.ToDouble(in2.CurrentValue);
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double in2Value = Convert.ToDouble(in2.CurrentValue);
                                             // The second input is the base and the first is the
                                             // exponent: inputs 3 and 2 give 2^3 = 8.
-                                            double newout = Math.Pow(in2Int, in1Int);
+                                            double newout = Math.Pow(in2Value, in1Value);
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -615,11 +615,11 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double in2Int = Convert.ToDouble(in2.CurrentValue);
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double in2Value = Convert.ToDouble(in2.CurrentValue);
                                             // The first input is the value and the second is the
                                             // base: inputs 8 and 2 give 3.
-                                            double newout = Math.Log(in1Int, in2Int);
+                                            double newout = Math.Log(in1Value, in2Value);
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -630,12 +630,12 @@ namespace DorteRel
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
                                             // A negative input leaves the previous output
                                             // unchanged instead of producing NaN.
-                                            if (in1Int >= 0)
+                                            if (in1Value >= 0)
                                             {
-                                                double newout = Math.Sqrt(in1Int);
+                                                double newout = Math.Sqrt(in1Value);
                                                 OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                                 outnode.CurrentValue = newout.ToString();
                                             }
@@ -647,8 +647,8 @@ namespace DorteRel
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double newout = Math.Abs(in1Int);
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double newout = Math.Abs(in1Value);
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -659,8 +659,8 @@ namespace DorteRel
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double newout = Math.Sin(in1Int);
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double newout = Math.Sin(in1Value);
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -671,8 +671,8 @@ namespace DorteRel
                                         InNodeObject in1 = (InNodeObject)thisfbo.InNodeList[0];
                                         if (in1.CurrentValue != "")
                                         {
-                                            double in1Int = Convert.ToDouble(in1.CurrentValue);
-                                            double newout = Math.Cos(in1Int);
+                                            double in1Value = Convert.ToDouble(in1.CurrentValue);
+                                            double newout = Math.Cos(in1Value);
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = newout.ToString();
                                         }
@@ -684,21 +684,21 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            decimal in1Int = Convert.ToDecimal(in1.CurrentValue);
+                                            decimal in1Value = Convert.ToDecimal(in1.CurrentValue);
                                             // UpStream on the first input node serves as the tick
                                             // counter, and the second input is a period compared
                                             // against ticks times 20. With a period of 100, the
                                             // output copies the input on every 5th tick (5 * 20 >=
                                             // 100).
-                                            int in2Int = Convert.ToInt32(in2.CurrentValue); //采样次数上升则让其进行运算处理,如果周期小于1则不采样
-                                            if (in2Int > 0)
+                                            int in2Value = Convert.ToInt32(in2.CurrentValue); //采样次数上升则让其进行运算处理,如果周期小于1则不采样
+                                            if (in2Value > 0)
                                             {
                                                 in1.UpStream++;
-                                                if (in1.UpStream * 20 >= in2Int)
+                                                if (in1.UpStream * 20 >= in2Value)
                                                 {
                                                     in1.UpStream = 0;
                                                     OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
-                                                    outnode.CurrentValue = in1Int.ToString();
+                                                    outnode.CurrentValue = in1Value.ToString();
                                                 }
                                             }
                                             else
@@ -716,16 +716,16 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            int in1Int = Convert.ToInt32(in1.CurrentValue);
-                                            int in2Int = Convert.ToInt32(in2.CurrentValue); //采样次数上升则让其进行运算处理
+                                            int in1Value = Convert.ToInt32(in1.CurrentValue);
+                                            int in2Value = Convert.ToInt32(in2.CurrentValue); //采样次数上升则让其进行运算处理
                                             // While both inputs are positive the counter advances
                                             // each tick; after the second input's count is reached
                                             // the output becomes 1 and the count restarts, but the
                                             // output stays 1 until an input drops to 0 or below.
-                                            if (in1Int > 0 && in2Int > 0)
+                                            if (in1Value > 0 && in2Value > 0)
                                             {
                                                 in1.UpStream++;
-                                                if (in1.UpStream >= in2Int)
+                                                if (in1.UpStream >= in2Value)
                                                 {
                                                     in1.UpStream = 0;
                                                     OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
@@ -747,16 +747,16 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            int in1Int = Convert.ToInt32(in1.CurrentValue);
-                                            int in2Int = Convert.ToInt32(in2.CurrentValue);
-                                            if (in1Int > 0 && in2Int > 0)
+                                            int in1Value = Convert.ToInt32(in1.CurrentValue);
+                                            int in2Value = Convert.ToInt32(in2.CurrentValue);
+                                            if (in1Value > 0 && in2Value > 0)
                                             {
                                                 in1.UpStream++;
                                                 // This branch does not reset the count, so once the
                                                 // delay has elapsed the output stays 1 until the
                                                 // first input drops to 0 or below. A delay of 60
                                                 // takes 3 ticks.
-                                                if (in1.UpStream * 20 >= in2Int)
+                                                if (in1.UpStream * 20 >= in2Value)
                                                 {
                                                     OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                                     outnode.CurrentValue = "1";  //断开延时就是延时到后输出1
@@ -777,16 +777,16 @@ namespace DorteRel
                                         InNodeObject in2 = (InNodeObject)thisfbo.InNodeList[1];
                                         if (in1.CurrentValue != "" && in2.CurrentValue != "")
                                         {
-                                            int in1Int = Convert.ToInt32(in1.CurrentValue);
-                                            int in2Int = Convert.ToInt32(in2.CurrentValue); //采样次数上升则让其进行运算处理
+                                            int in1Value = Convert.ToInt32(in1.CurrentValue);
+                                            int in2Value = Convert.ToInt32(in2.CurrentValue); //采样次数上升则让其进行运算处理
                                             // This is the mirror of the open contact: the delay
                                             // counts while the first input is 0 or less, and any
                                             // positive first input resets it and drives the output
                                             // back to 1.
-                                            if (in1Int <= 0 && in2Int > 0)
+                                            if (in1Value <= 0 && in2Value > 0)
                                             {
                                                 in1.UpStream++;
-                                                if (in1.UpStream * 20 >= in2Int)
+                                                if (in1.UpStream * 20 >= in2Value)
                                                 {
                                                     OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                                     outnode.CurrentValue = "0";  //闭合延时就是延时到后输出0
@@ -819,17 +819,17 @@ namespace DorteRel
                                             // integral and error history persist across ticks.
                                             // SumError grows without limit and is never cleared
                                             // here.
-                                            double TemD = 0.0;
-                                            double sAr = 0.0;
-                                            sAr = Set_Value - Current_value;
-                                            in1.SumError += sAr;
+                                            double deltaError = 0.0;
+                                            double errorNow = 0.0;
+                                            errorNow = Set_Value - Current_value;
+                                            in1.SumError += errorNow;
                                             // The derivative term is the change from the previous
                                             // tick's error to the current one: with errors 5, 3, 2
                                             // the third tick uses 2 - 3 = -1.
-                                            TemD = sAr - in1.LastError;     //进行误差计算处理
+                                            deltaError = errorNow - in1.LastError;     //进行误差计算处理
                                             in1.PrevError = in1.LastError;
-                                            in1.LastError = sAr;
-                                            double output = ratioP * sAr + ratioI * in1.SumError + ratioD * TemD;
+                                            in1.LastError = errorNow;
+                                            double output = ratioP * errorNow + ratioI * in1.SumError + ratioD * deltaError;
                                             OutNodeObject outnode = (OutNodeObject)thisfbo.OutNodeList[0];
                                             outnode.CurrentValue = output.ToString();
                                         }
