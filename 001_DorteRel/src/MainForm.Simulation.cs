@@ -76,14 +76,13 @@ namespace DorteRel
                         }
                         foreach (Variable v in o.AllVarList)
                         {
-                            Variable VAR = (Variable)v;
                             // nCounter is both the variable's index into itemDefs and handlesSrv
                             // and the client handle sent to the server, so DataChanged maps
                             // updates back to variables through it.
-                            VAR.nCounter = (uint)ncount;
+                            v.nCounter = (uint)ncount;
                             // VT_EMPTY requests the server's canonical type, which is then read
                             // back into Valuetype.
-                            opcdriver.itemDefs[ncount] = new OPCItemDef(VAR.Addr, true, ncount, VarEnum.VT_EMPTY);
+                            opcdriver.itemDefs[ncount] = new OPCItemDef(v.Addr, true, ncount, VarEnum.VT_EMPTY);
                             ncount++;
                         }
                         OPCItemResult[] daItemResult = null;
@@ -95,18 +94,17 @@ namespace DorteRel
                         }
                         foreach (Variable v in o.AllVarList)
                         {
-                            Variable VAR = (Variable)v;
                             // A single failed item removes the group, disconnects this server, and
                             // aborts; servers connected earlier in the loop stay connected.
-                            if (OPC.Common.HRESULTS.Failed(daItemResult[VAR.nCounter].Error))
+                            if (OPC.Common.HRESULTS.Failed(daItemResult[v.nCounter].Error))
                             {
                                 MessageBox.Show("OPC添加项错误2!");
                                 opcdriver.theGrp.Remove(true);
                                 opcdriver.theSrv.Disconnect();
                                 return false;
                             }
-                            VAR.Valuetype = VT2TypeCode(daItemResult[VAR.nCounter].CanonicalDataType);   //获取数据类型
-                            opcdriver.handlesSrv[VAR.nCounter] = daItemResult[VAR.nCounter].HandleServer;
+                            v.Valuetype = VT2TypeCode(daItemResult[v.nCounter].CanonicalDataType);   //获取数据类型
+                            opcdriver.handlesSrv[v.nCounter] = daItemResult[v.nCounter].HandleServer;
                         }
                         // The handler is attached only after all items are added and checked, so
                         // no update arrives for a half-built driver.
@@ -155,7 +153,7 @@ namespace DorteRel
                                     {
                                         // HandleClient is the index assigned as nCounter when the
                                         // items were added.
-                                        if ((long)v.nCounter == itemState.HandleClient)
+                                        if (v.nCounter == itemState.HandleClient)
                                         {
                                             v.Value = itemState.DataValue;
                                             // The server timestamp is a FILETIME and is converted
@@ -845,8 +843,7 @@ namespace DorteRel
                             InNodeObject goingInNode = (InNodeObject)thisfbo.InNodeList[0];
                             OutNodeObject goingOutNode = (OutNodeObject)thisfbo.OutNodeList[0];
                             goingOutNode.CurrentValue = goingInNode.CurrentValue;
-                            string var = goingOutNode.CurrentValue;
-                            bool ret = WriteValueByName(goingOutNode.Owner, var);
+                            WriteValueByName(goingOutNode.Owner, goingOutNode.CurrentValue);
                         }
                         if (thisfbo.FBType == GlobalParam.FBType.AO_OUT || thisfbo.FBType == GlobalParam.FBType.DO_OUT)
                         {
@@ -914,8 +911,7 @@ namespace DorteRel
                         hServer[0] = g.handlesSrv[v.nCounter];
                         // This write uses the transaction ID from the last DataChanged event for
                         // this driver, or the default before any event arrives.
-                        bool ret = (g.theGrp.Write(hServer, vals, g.transactionID, out r, out errors));
-                        return ret;
+                        return g.theGrp.Write(hServer, vals, g.transactionID, out r, out errors);
                     }
                 }
                 return false;
