@@ -110,7 +110,7 @@ namespace Tests
         // A block dragged from the FBD tree: MainForm picks its type, the canvas takes the drop.
         FBObject Drop(JaldaLix.FBDForm c, string type, int x, int y)
         {
-            Call("GetActivedFBType", type);
+            Call("SetActivedFBType", type);
             Point s = c.ControlDrawArea.PointToScreen(new Point(x, y));
             typeof(DrawArea).GetMethod("DrawArea_DragDrop", Any).Invoke(c.ControlDrawArea, new object[] { c.ControlDrawArea,
                 new DragEventArgs(new DataObject(DataFormats.Text, type), 0, s.X, s.Y, DragDropEffects.Copy, DragDropEffects.Copy) });

@@ -443,9 +443,9 @@ namespace DorteRel
             frmControl.Text = name;
             frmControl.TabText = name;
             frmControl.Show(dockPanel1);
-            // bActiveIForm = 2 marks a control diagram as the active document type.
+            // activeDocumentKind = 2 marks a control diagram as the active document type.
             // frmControl_Activated sets it the same way.
-            this.bActiveIForm = 2;
+            this.activeDocumentKind = 2;
             frmControl.Activated += new System.EventHandler(this.frmControl_Activated);
             frmControl.ControlDrawArea.MouseClick += new System.Windows.Forms.MouseEventHandler(this.ControlDrawArea_MouseClick);
         }
@@ -528,7 +528,7 @@ namespace DorteRel
                 {
                     frmControl = schemeForm;
                     bFound = true;
-                    this.bActiveIForm = 2;
+                    this.activeDocumentKind = 2;
 
                     break;
                 }

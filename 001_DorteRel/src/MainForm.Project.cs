@@ -513,7 +513,7 @@ namespace DorteRel
                 this.m_editWindow.TabText = name;
                 this.m_editWindow.Show(this.dockPanel1);
                 this._hostSurfaceManager.ActiveDesignSurface = this.activeHostControl.HostSurface;
-                this.bActiveIForm = 1;
+                this.activeDocumentKind = 1;
                 this.activeHostControl.HostSurface._selectionService.SelectionChanged += new EventHandler(this._selectionService_SelectionChanged);
                 this.m_editWindow.Activated += new EventHandler(this.m_editWindow_Activated);
                 this.m_editWindow.DockStateChanged += new EventHandler(this.m_editWindow_DockStateChanged);
@@ -937,8 +937,8 @@ namespace DorteRel
         {
             virtualForm activatedForm = (virtualForm) sender;
             bool deviceFound = this.ShowDevForm(activatedForm.Text);
-            // bActiveIForm is set to 3 even when no matching form is found.
-            this.bActiveIForm = 3;
+            // activeDocumentKind is set to 3 even when no matching form is found.
+            this.activeDocumentKind = 3;
             if (!deviceFound)
             {
                 MessageBox.Show("没发现该设备窗体！");

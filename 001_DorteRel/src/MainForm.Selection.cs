@@ -45,13 +45,13 @@ namespace DorteRel
 				// UserControl met in the loop below overrides whatever is set here.
 				if ( count == 1 )
 				{
-					bOneComponentSeected = true;
-					bMoreComponentSeected = true;
+					bOneComponentSelected = true;
+					bMoreComponentSelected = true;
 				}
 				else if ( count > 1 )
 				{
-					bOneComponentSeected = false ;
-					bMoreComponentSeected = true ;
+					bOneComponentSelected = false ;
+					bMoreComponentSelected = true ;
 				}
 			
 				// objects gets one slot per selected component. index advances once per component
@@ -1606,8 +1606,8 @@ namespace DorteRel
 						// A UserControl forces the single-selection flags even when it is one of
 						// several selected components. Nothing later in the loop sets them back,
 						// so they stay this way for the whole call.
-						bOneComponentSeected = true;
-						bMoreComponentSeected = false ;
+						bOneComponentSelected = true;
+						bMoreComponentSelected = false ;
 						XmlNode xn = mXDoc.SelectSingleNode("Components/Component[@Name=\"UserControl\"]");
 						XmlNodeList xnl = xn.SelectNodes("Propertys/Property");
 						objects[index] = new CustomProperty(oSelComponent, xnl);//叠加选中组件

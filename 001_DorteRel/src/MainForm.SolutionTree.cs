@@ -37,7 +37,7 @@ namespace DorteRel
                 m_editWindow.Show(this.dockPanel1);
 
 			_hostSurfaceManager.ActiveDesignSurface = activeHostControl.HostSurface;
-			bActiveIForm = 1;
+			activeDocumentKind = 1;
 
 			// A handler is attached for each new surface and never detached here, so every open
 			// design surface keeps reporting selection changes.
@@ -215,7 +215,7 @@ namespace DorteRel
                     // This relies on the host control being the first child of the edit window, as
                     // NewOneForm sets it as the only child.
                     activeHostControl = (HostControl)m_editWindow.Controls[0];
-                    bActiveIForm = 1;
+                    activeDocumentKind = 1;
                     break;
                 }
             }

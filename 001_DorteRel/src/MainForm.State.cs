@@ -28,9 +28,9 @@ namespace DorteRel
         private static List<virtualForm> DeviceFormList = new List<virtualForm>();
         private bool bDirty = false;
         private bool bPaste = false;
-        private bool bMoreComponentSeected = false;
-        private bool bOneComponentSeected = true;
-        private int bActiveIForm = 1;
+        private bool bMoreComponentSelected = false;
+        private bool bOneComponentSelected = true;
+        private int activeDocumentKind = 1;
         private string MainFirstForm = "";
         private ArrayList tempList = new ArrayList();
         private bool bFbdIsRun = false;
@@ -160,15 +160,15 @@ namespace DorteRel
             }
 
             #region 按钮使能设置
-            // bActiveIForm selects the command set: 1 for the screen designer, 2 for the logic
+            // activeDocumentKind selects the command set: 1 for the screen designer, 2 for the logic
             // diagram editor, and 3 for a view where both sets are switched off. Any other value
             // leaves the toolbar and menus exactly as the last pass set them.
-            if (bActiveIForm == 1)
+            if (activeDocumentKind == 1)
             {
                 // The alignment commands need at least two components, so they are switched off
                 // whenever the single-selection flag is set. They come back only when that flag is
                 // cleared.
-                if (bOneComponentSeected == true)      //if only one component is selected
+                if (bOneComponentSelected == true)      //if only one component is selected
                 {
                     AlignLeft.Enabled = false;
                     AlignCenter.Enabled = false;
@@ -214,7 +214,7 @@ namespace DorteRel
                 // Cut, Copy, Delete and the z-order commands are all driven by the multi-selection
                 // flag. With that flag false they stay off even if exactly one component is
                 // selected.
-                if (bMoreComponentSeected == true)     //when more than one component is selected
+                if (bMoreComponentSelected == true)     //when more than one component is selected
                 {
                     Cut.Enabled = true;
                     Copy.Enabled = true;
@@ -251,7 +251,7 @@ namespace DorteRel
                 RunToolStripMenuItem.Enabled = false;
                 StopToolStripMenuItem.Enabled = false;
             }
-            else if (bActiveIForm == 2)
+            else if (activeDocumentKind == 2)
             {
                 // The run and build commands are first given their idle state: build and run on,
                 // stop off. The running flag below then swaps run and stop, so only one of the two
@@ -306,7 +306,7 @@ namespace DorteRel
                 sendTobackToolStripMenuItem.Enabled = false;
                 deleteToolStripMenuItem.Enabled = false;
             }
-            else if (bActiveIForm == 3)
+            else if (activeDocumentKind == 3)
             {
                 // In this mode no build, run or editing command is available.
                 Build.Enabled = false;
@@ -439,7 +439,7 @@ namespace DorteRel
         /// will place next. The name must match exactly, including case. A name with no match
         /// leaves the previous type in place. Null resets the type to POINTER.
         /// </summary>
-        protected void GetActivedFBType(string s)
+        protected void SetActivedFBType(string s)
         {
             // Without an open logic diagram form there is nowhere to store the type, so nothing
             // happens.
@@ -601,7 +601,7 @@ namespace DorteRel
 
             // The block type is set before the drag starts so that the drawing area already knows
             // what to create when the drop arrives. The dragged data is only the node's text.
-            GetActivedFBType(strFBType);
+            SetActivedFBType(strFBType);
 
             m_fbdWindow.fbTreeView.DoDragDrop(strFBType,
                 DragDropEffects.Move | DragDropEffects.Copy);
@@ -624,23 +624,23 @@ namespace DorteRel
                     return;
 
                 // Get an array of the selected components
-                int ci = 0;
+                int selIndex = 0;
                 // The selection service returns a plain collection, which is copied into an array
                 // so the first item can be read by index.
                 object[] aSelectedComponent = new object[selCnt];
                 foreach (object selectedComponent in selectedComponents)
                 {
-                    aSelectedComponent[ci] = selectedComponent;
-                    ci++;
+                    aSelectedComponent[selIndex] = selectedComponent;
+                    selIndex++;
                 }
 
-                Type t1 = aSelectedComponent[0].GetType();
+                Type componentType = aSelectedComponent[0].GetType();
                 string label = e.ChangedItem.Label.ToString();
                 // The component kind is found by its short type name, not by its full type. A new
                 // component kind needs its own branch here, or its event edits are silently
                 // dropped. Each branch's cast assumes the type with that short name lives in the
                 // Library namespace.
-                if (t1.Name.Equals("Button"))
+                if (componentType.Name.Equals("Button"))
                 {
                     Library.Button objButton = (Library.Button)aSelectedComponent[0];
                     switch (label)
@@ -655,7 +655,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Lable"))
+                else if (componentType.Name.Equals("Lable"))
                 {
                     Library.Lable objLable = (Library.Lable)aSelectedComponent[0];
                     switch (label)
@@ -668,7 +668,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("PictureBox"))
+                else if (componentType.Name.Equals("PictureBox"))
                 {
                     Library.PictureBox objPicture = (Library.PictureBox)aSelectedComponent[0];
                     switch (label)
@@ -681,7 +681,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("RadioButton"))
+                else if (componentType.Name.Equals("RadioButton"))
                 {
                     Library.RadioButton objRadioButton = (Library.RadioButton)aSelectedComponent[0];
                     switch (label)
@@ -694,7 +694,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("TextBox"))
+                else if (componentType.Name.Equals("TextBox"))
                 {
                     Library.TextBox objTextBox = (Library.TextBox)aSelectedComponent[0];
                     switch (label)
@@ -707,7 +707,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("RichTextBox"))
+                else if (componentType.Name.Equals("RichTextBox"))
                 {
                     Library.RichTextBox objRichTextBox = (Library.RichTextBox)aSelectedComponent[0];
                     switch (label)
@@ -720,7 +720,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Lines"))
+                else if (componentType.Name.Equals("Lines"))
                 {
                     Library.Lines objLine = (Library.Lines)aSelectedComponent[0];
                     switch (label)
@@ -733,7 +733,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Bezier"))
+                else if (componentType.Name.Equals("Bezier"))
                 {
                     Library.Bezier objBezier = (Library.Bezier)aSelectedComponent[0];
                     switch (label)
@@ -746,7 +746,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Arc"))
+                else if (componentType.Name.Equals("Arc"))
                 {
                     Library.Arc objArc = (Library.Arc)aSelectedComponent[0];
                     switch (label)
@@ -759,7 +759,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Polygon"))
+                else if (componentType.Name.Equals("Polygon"))
                 {
                     Library.Polygon objPolygon = (Library.Polygon)aSelectedComponent[0];
                     switch (label)
@@ -772,7 +772,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Ellipse"))
+                else if (componentType.Name.Equals("Ellipse"))
                 {
                     Library.Ellipse objEllipse = (Library.Ellipse)aSelectedComponent[0];
                     switch (label)
@@ -785,7 +785,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Rectangles"))
+                else if (componentType.Name.Equals("Rectangles"))
                 {
                     Library.Rectangles objRectangles = (Library.Rectangles)aSelectedComponent[0];
                     switch (label)
@@ -798,7 +798,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Pie"))
+                else if (componentType.Name.Equals("Pie"))
                 {
                     Library.Pie objPie = (Library.Pie)aSelectedComponent[0];
                     switch (label)
@@ -811,7 +811,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("RotaryImage"))
+                else if (componentType.Name.Equals("RotaryImage"))
                 {
                     Library.RotaryImage objRotaryImage = (Library.RotaryImage)aSelectedComponent[0];
                     switch (label)
@@ -824,7 +824,7 @@ namespace DorteRel
                             break;
                     }
                 }
-                else if (t1.Name.Equals("Switch"))
+                else if (componentType.Name.Equals("Switch"))
                 {
                     Library.Switch objSwitch = (Library.Switch)aSelectedComponent[0];
                     switch (label)
