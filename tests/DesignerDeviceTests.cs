@@ -182,7 +182,7 @@ namespace Tests
         public void AlarmEventAndDatabaseTablesEditTheirColumnsThroughDialogs()
         {
             AddRows(NewDevice("虚拟"), 1);
-            foreach (string s in new[] { "报警设置", "事件设置", "实时数据库" }) Menu(s, "MenuItemNewAlarm_Click");
+            foreach (string s in new[] { "报警设置", "事件设置", "实时数据库" }) Menu(s, "MenuItemNew_Click");
             virtualForm a = Dev("报警设备"), e = Dev("事件设备"), db = Dev("数据库设备");
             Assert.Equal(new[] { "存储名称", "存储方式", "时间或表达式", "存储描述" }, Row(db, 0));
             Assert.Equal("Server=localhost;Database=iscada;User ID=iscada;Password=iscada;CharSet=utf8mb4", db.DeviceList[0].DeviceAddr);
@@ -221,7 +221,7 @@ namespace Tests
         [Fact]
         public void ControlStrategyBlocksShowTheirOwnerAndAreSavedAsCtrl()
         {
-            Menu("控制策略", "MenuItemNewAlarm_Click");
+            Menu("控制策略", "MenuItemNew_Click");
             JaldaLix.FBDForm c = Schemes.Single();
             FBObject ai = Drop(c, "AI", 10, 10), add = Drop(c, "ADD", 200, 10);
             Wire(c, ai, add, 0);
@@ -257,7 +257,7 @@ namespace Tests
 
             // PID(PV = variable 3, SP 10, Kp 1, Ki 0.1, Kd 1); DI_IN 1 to a DO on a variable and one on the OPC item;
             // CMP(1.2, 1.7).
-            Menu("控制策略", "MenuItemNewAlarm_Click");
+            Menu("控制策略", "MenuItemNew_Click");
             JaldaLix.FBDForm c = Schemes.Single();
             FBObject ai = Drop(c, "AI", 10, 10), pid = Drop(c, "PID", 300, 150), one = Drop(c, "DI_IN", 10, 400),
                 dv = Drop(c, "DO", 150, 400), dopc = Drop(c, "DO", 300, 400), lo = Drop(c, "AI_IN", 450, 10), hi = Drop(c, "AI_IN", 450, 80),
@@ -321,7 +321,7 @@ namespace Tests
         {
             NewDevice("虚拟");
             NewDevice("虚拟");
-            Menu("控制策略", "MenuItemNewAlarm_Click");
+            Menu("控制策略", "MenuItemNew_Click");
             Call("Save_Click");
             // 虚拟设备10, opened before 虚拟设备1, must not answer the look-up of 虚拟设备1.
             File.Copy(dir + "虚拟设备1.dev", dir + "虚拟设备10.dev");
@@ -351,7 +351,7 @@ namespace Tests
         [Fact]
         public void DoubleClickOnTheHeaderRowOpensNoDialog()
         {
-            Menu("报警设置", "MenuItemNewAlarm_Click");
+            Menu("报警设置", "MenuItemNew_Click");
             virtualForm a = Dev("报警设备");
             bool opened = false;
             Timer t = Answer(d => { opened = true; d.DialogResult = DialogResult.Cancel; });

@@ -100,7 +100,7 @@ namespace Tests
             return null;
         }
 
-        internal static void NewScreen(MainForm m) { OnNode(m, "画面编辑", "MenuItemNewAlarm_Click"); }
+        internal static void NewScreen(MainForm m) { OnNode(m, "画面编辑", "MenuItemNew_Click"); }
 
         // A tree node's right-click menu item: selects the node and runs the item's handler.
         internal static void OnNode(MainForm m, string node, string handler)
@@ -194,7 +194,7 @@ namespace Tests
             }
             Root(main).Controls.OfType<Library.Led>().Single().newFillColor = Color.Blue;
             screen = Describe(main);
-            OnNode(main, "控制策略", "MenuItemNewAlarm_Click");
+            OnNode(main, "控制策略", "MenuItemNew_Click");
             OnNode(main, "设备驱动", "VirtualMenuItem_Click");
             OnNode(main, "虚拟驱动", "MenuItemNewDevice_Click");
             typeof(MainForm).GetField("MainFirstForm", Any).SetValue(main, "Form1");
@@ -276,7 +276,7 @@ namespace Tests
                 Assert.Equal("", Get<string>(main, "myProjectPath"));
                 // The closed project's screen is no longer the target of the edit commands.
                 AnswerMessage(DialogResult.OK);
-                Call(main, "selectAllToolStripMenuItem_Click");
+                Call(main, "UndoMenuItem_Click");
                 Call(main, "Save_Click");
                 Assert.Equal(saved, File.ReadAllText(file));
             });
@@ -339,7 +339,7 @@ namespace Tests
             With(main =>
             {
                 NewProject(main, "S1");
-                OnNode(main, "控制策略", "MenuItemNewAlarm_Click");
+                OnNode(main, "控制策略", "MenuItemNew_Click");
                 main.SetStateOfControls();
                 Assert.True(Get<ToolStripButton>(main, "RunFBD").Enabled);
                 NewScreen(main);

@@ -12,33 +12,33 @@ namespace DorteRel
             this.components = new System.ComponentModel.Container();
             this.SuspendLayout();
             // 菜单
-            this.openToolStripMenuItem = NewItem("新建(&N)", this.openToolStripMenuItem_Click);
-            this.openToolStripMenuItem1 = NewItem("打开(&O)", this.openToolStripMenuItem1_Click);
+            this.NewMenuItem = NewItem("新建(&N)", this.NewMenuItem_Click);
+            this.OpenMenuItem = NewItem("打开(&O)", this.OpenMenuItem_Click);
             this.saveToolStripMenuItem = NewItem("保存(&S)", this.saveToolStripMenuItem_Click);
             this.closeToolStripMenuItem = NewItem("退出(&X)", this.closeToolStripMenuItem_Click);
-            this.fileToolStripMenuItem = NewItem("文件(&F)", null, this.openToolStripMenuItem, this.openToolStripMenuItem1, this.saveToolStripMenuItem, this.closeToolStripMenuItem);
-            // The edit items' names differ from their commands; PerformAction picks the command by Text.
-            this.selectAllToolStripMenuItem = NewItem("撤销(&U)", this.selectAllToolStripMenuItem_Click);
-            this.copyToolStripMenuItem = NewItem("重做(&R)", this.copyToolStripMenuItem_Click);
-            this.jiaToolStripMenuItem = NewItem("剪切(&T)", this.jiaToolStripMenuItem_Click);
-            this.pasteToolStripMenuItem = NewItem("复制(&C)", this.pasteToolStripMenuItem_Click);
-            this.deleteToolStripMenuItem = NewItem("粘贴(&P)", this.deleteToolStripMenuItem_Click);
-            this.redoToolStripMenuItem = NewItem("删除(&D)", this.redoToolStripMenuItem_Click);
-            this.undoToolStripMenuItem = NewItem("全选(&S)", this.undoToolStripMenuItem_Click);
-            this.editToolStripMenuItem = NewItem("编辑(&E)", null, this.selectAllToolStripMenuItem, this.copyToolStripMenuItem, this.jiaToolStripMenuItem,
-                this.pasteToolStripMenuItem, this.deleteToolStripMenuItem, this.redoToolStripMenuItem, this.undoToolStripMenuItem);
-            this.leftsToolStripMenuItem1 = NewItem("左对齐(&L)", this.leftsToolStripMenuItem1_Click);
+            this.fileToolStripMenuItem = NewItem("文件(&F)", null, this.NewMenuItem, this.OpenMenuItem, this.saveToolStripMenuItem, this.closeToolStripMenuItem);
+            // PerformAction picks the edit command by the item's Text.
+            this.UndoMenuItem = NewItem("撤销(&U)", this.UndoMenuItem_Click);
+            this.RedoMenuItem = NewItem("重做(&R)", this.RedoMenuItem_Click);
+            this.CutMenuItem = NewItem("剪切(&T)", this.CutMenuItem_Click);
+            this.CopyMenuItem = NewItem("复制(&C)", this.CopyMenuItem_Click);
+            this.PasteMenuItem = NewItem("粘贴(&P)", this.PasteMenuItem_Click);
+            this.DeleteMenuItem = NewItem("删除(&D)", this.DeleteMenuItem_Click);
+            this.SelectAllMenuItem = NewItem("全选(&S)", this.SelectAllMenuItem_Click);
+            this.editToolStripMenuItem = NewItem("编辑(&E)", null, this.UndoMenuItem, this.RedoMenuItem, this.CutMenuItem,
+                this.CopyMenuItem, this.PasteMenuItem, this.DeleteMenuItem, this.SelectAllMenuItem);
+            this.leftToolStripMenuItem = NewItem("左对齐(&L)", this.leftToolStripMenuItem_Click);
             this.centerToolStripMenuItem = NewItem("居中对齐(&C)", this.centerToolStripMenuItem_Click);
             this.rightToolStripMenuItem = NewItem("右对齐(&R)", this.rightToolStripMenuItem_Click);
-            this.leftsToolStripMenuItem = NewItem("水平对齐", null, this.leftsToolStripMenuItem1, this.centerToolStripMenuItem, this.rightToolStripMenuItem);
+            this.HorizontalAlignMenuItem = NewItem("水平对齐", null, this.leftToolStripMenuItem, this.centerToolStripMenuItem, this.rightToolStripMenuItem);
             this.topToolStripMenuItem = NewItem("顶端对齐(&S)", this.topToolStripMenuItem_Click);
             this.middlesToolStripMenuItem = NewItem("中间对齐(&M)", this.middlesToolStripMenuItem_Click);
             this.bottomsToolStripMenuItem = NewItem("底部对齐(&B)", this.bottomsToolStripMenuItem_Click);
-            this.rightsToolStripMenuItem = NewItem("垂直对齐", null, this.topToolStripMenuItem, this.middlesToolStripMenuItem, this.bottomsToolStripMenuItem);
-            this.alignToolStripMenuItem = NewItem("对齐", null, this.leftsToolStripMenuItem, this.rightsToolStripMenuItem);
-            this.moveForwordToolStripMenuItem = NewItem("前移一层(&U)", this.moveForwordToolStripMenuItem_Click);
-            this.sendTobackToolStripMenuItem = NewItem("后移一层(&D)", this.sendTobackToolStripMenuItem_Click);
-            this.viewToolStripMenuItem = NewItem("格式(&O)", null, this.alignToolStripMenuItem, this.moveForwordToolStripMenuItem, this.sendTobackToolStripMenuItem);
+            this.VerticalAlignMenuItem = NewItem("垂直对齐", null, this.topToolStripMenuItem, this.middlesToolStripMenuItem, this.bottomsToolStripMenuItem);
+            this.alignToolStripMenuItem = NewItem("对齐", null, this.HorizontalAlignMenuItem, this.VerticalAlignMenuItem);
+            this.moveForwardToolStripMenuItem = NewItem("前移一层(&U)", this.moveForwardToolStripMenuItem_Click);
+            this.sendBackwardToolStripMenuItem = NewItem("后移一层(&D)", this.sendBackwardToolStripMenuItem_Click);
+            this.FormatMenuItem = NewItem("格式(&O)", null, this.alignToolStripMenuItem, this.moveForwardToolStripMenuItem, this.sendBackwardToolStripMenuItem);
             this.ResourceMenuItem = NewItem("资源管理器", this.ResourceMenuItem_Click);
             this.ToolBoxMenuItem = NewItem("工具箱", this.ToolBoxMenuItem_Click);
             this.ControlBoxMenuItem = NewItem("控制策略工具箱", this.ControlBoxMenuItem_Click);
@@ -46,7 +46,7 @@ namespace DorteRel
             this.PropertyMenuItem = NewItem("属性", this.PropertyMenuItem_Click);
             this.ActionMenuItem = NewItem("动作", this.ActionMenuItem_Click);
             this.EventMenuItem = NewItem("事件", this.EventMenuItem_Click);
-            this.windowsToolStripMenuItem = NewItem("视图(&V)", null, this.ResourceMenuItem, this.ToolBoxMenuItem, this.ControlBoxMenuItem,
+            this.ViewMenuItem = NewItem("视图(&V)", null, this.ResourceMenuItem, this.ToolBoxMenuItem, this.ControlBoxMenuItem,
                 this.OutPutMenuItem, this.PropertyMenuItem, this.ActionMenuItem, this.EventMenuItem);
             this.SetStartMenuItem = NewItem("设置起始画面", this.SetStartMenuItem_Click);
             this.userStripMenuItem = NewItem("用户管理", null);
@@ -54,13 +54,13 @@ namespace DorteRel
             this.BuildToolStripMenuItem = NewItem("编译", null);
             this.RunToolStripMenuItem = NewItem("运行", this.RunToolStripMenuItem_Click);
             this.StopToolStripMenuItem = NewItem("停止", this.StopToolStripMenuItem_Click);
-            this.OptmizeToolStripMenuItem = NewItem("优化", null);
-            this.仿真MToolStripMenuItem = NewItem("仿真(&M)", null, this.BuildToolStripMenuItem, this.RunToolStripMenuItem, this.StopToolStripMenuItem, this.OptmizeToolStripMenuItem);
+            this.OptimizeToolStripMenuItem = NewItem("优化", null);
+            this.仿真MToolStripMenuItem = NewItem("仿真(&M)", null, this.BuildToolStripMenuItem, this.RunToolStripMenuItem, this.StopToolStripMenuItem, this.OptimizeToolStripMenuItem);
             this.AboutMenuItem = NewItem("关于", this.AboutMenuItem_Click);
             this.helpToolStripMenuItem = NewItem("帮助(&H)", null, this.AboutMenuItem);
             this.menuStrip1 = new MenuStrip();
-            this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.editToolStripMenuItem, this.viewToolStripMenuItem,
-                this.windowsToolStripMenuItem, this.设置SToolStripMenuItem, this.仿真MToolStripMenuItem, this.helpToolStripMenuItem });
+            this.menuStrip1.Items.AddRange(new ToolStripItem[] { this.fileToolStripMenuItem, this.editToolStripMenuItem, this.FormatMenuItem,
+                this.ViewMenuItem, this.设置SToolStripMenuItem, this.仿真MToolStripMenuItem, this.helpToolStripMenuItem });
             // 工具栏
             this.New = NewButton("新建", this.New_Click);
             this.Open = NewButton("打开", this.Open_Click);
@@ -112,8 +112,8 @@ namespace DorteRel
             this.MenuItemFormLook = NewItem("查看", this.MenuItemFormLook_Click);
             this.MenuItemFormDel = NewItem("删除", this.MenuItemFormDel_Click);
             this.MenuFormRight = NewMenu(this.components, this.MenuItemFormLook, this.MenuItemFormDel);
-            this.MenuItemNewAlarm = NewItem("新建", this.MenuItemNewAlarm_Click);
-            this.contextMenuStripNew = NewMenu(this.components, this.MenuItemNewAlarm);
+            this.MenuItemNew = NewItem("新建", this.MenuItemNew_Click);
+            this.contextMenuStripNew = NewMenu(this.components, this.MenuItemNew);
             this.MenuItemLookUp = NewItem("查看", this.MenuItemLookUp_Click);
             this.MenuItemDeleteForm = NewItem("删除", this.MenuItemDeleteForm_Click);
             this.contextMenuLook = NewMenu(this.components, this.MenuItemLookUp, this.MenuItemDeleteForm);

@@ -729,7 +729,7 @@ namespace DorteRel
         /// Creates a new item under the selected tree category. Screens and diagrams get generated
         /// names, while alarm, event and database tables are single per category.
         /// </summary>
-        private void MenuItemNewAlarm_Click(object sender, EventArgs e)
+        private void MenuItemNew_Click(object sender, EventArgs e)
         {
             String sname = this.m_soluWindow.solutionwindow.SelectedNode.Text;
 

@@ -531,7 +531,7 @@ namespace DorteRel
                 MessageBox.Show("创建画面实例错误", "DALTEDOR Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
         }
-        private void selectAllToolStripMenuItem_Click(object sender, EventArgs e)
+        private void UndoMenuItem_Click(object sender, EventArgs e)
         {
             if (this.CurrentDocumentsHostControl == null)
             {
@@ -544,7 +544,7 @@ namespace DorteRel
             }
         }
 
-        private void copyToolStripMenuItem_Click(object sender, EventArgs e)
+        private void RedoMenuItem_Click(object sender, EventArgs e)
         {
             if (this.CurrentDocumentsHostControl == null)
             {
@@ -557,23 +557,23 @@ namespace DorteRel
             }
         }
 
-        private void pasteToolStripMenuItem_Click(object sender, EventArgs e)
+        private void CopyMenuItem_Click(object sender, EventArgs e)
         {
             this.bPaste = true;
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
 
-        private void deleteToolStripMenuItem_Click(object sender, EventArgs e)
+        private void PasteMenuItem_Click(object sender, EventArgs e)
         {
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
 
-        private void undoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void SelectAllMenuItem_Click(object sender, EventArgs e)
         {
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
 
-        private void redoToolStripMenuItem_Click(object sender, EventArgs e)
+        private void DeleteMenuItem_Click(object sender, EventArgs e)
         {
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
@@ -663,23 +663,23 @@ namespace DorteRel
             }
         }
 
-        private void jiaToolStripMenuItem_Click(object sender, EventArgs e)
+        private void CutMenuItem_Click(object sender, EventArgs e)
         {
             this.bPaste = true;
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
 
-        private void moveForwordToolStripMenuItem_Click(object sender, EventArgs e)
+        private void moveForwardToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
 
-        private void sendTobackToolStripMenuItem_Click(object sender, EventArgs e)
+        private void sendBackwardToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
 
-        private void leftsToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void leftToolStripMenuItem_Click(object sender, EventArgs e)
         {
             this.PerformAction((sender as ToolStripMenuItem).Text);
         }
@@ -715,44 +715,44 @@ namespace DorteRel
         /// </summary>
         private void Undo_Click(object sender, EventArgs e)
         {
-            this.selectAllToolStripMenuItem.PerformClick();
+            this.UndoMenuItem.PerformClick();
         }
 
         private void Redo_Click(object sender, EventArgs e)
         {
-            this.copyToolStripMenuItem.PerformClick();
+            this.RedoMenuItem.PerformClick();
         }
 
         private void Cut_Click(object sender, EventArgs e)
         {
             this.bPaste = true;
-            this.jiaToolStripMenuItem.PerformClick();
+            this.CutMenuItem.PerformClick();
         }
 
         private void Copy_Click(object sender, EventArgs e)
         {
             this.bPaste = true;
-            this.pasteToolStripMenuItem.PerformClick();
+            this.CopyMenuItem.PerformClick();
         }
 
         private void Paste_Click(object sender, EventArgs e)
         {
-            this.deleteToolStripMenuItem.PerformClick();
+            this.PasteMenuItem.PerformClick();
         }
 
         private void Delete_Click(object sender, EventArgs e)
         {
-            this.redoToolStripMenuItem.PerformClick();
+            this.DeleteMenuItem.PerformClick();
         }
 
         private void SelectAll_Click(object sender, EventArgs e)
         {
-            this.undoToolStripMenuItem.PerformClick();
+            this.SelectAllMenuItem.PerformClick();
         }
 
         private void AlignLeft_Click(object sender, EventArgs e)
         {
-            this.leftsToolStripMenuItem1.PerformClick();
+            this.leftToolStripMenuItem.PerformClick();
         }
 
         private void AlignCenter_Click(object sender, EventArgs e)
@@ -782,12 +782,12 @@ namespace DorteRel
 
         private void BringForward_Click(object sender, EventArgs e)
         {
-            this.moveForwordToolStripMenuItem.PerformClick();
+            this.moveForwardToolStripMenuItem.PerformClick();
         }
 
         private void SendBackward_Click(object sender, EventArgs e)
         {
-            this.sendTobackToolStripMenuItem.PerformClick();
+            this.sendBackwardToolStripMenuItem.PerformClick();
         }
 
         /// <summary>

@@ -1020,7 +1020,7 @@ namespace DorteRel
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void openToolStripMenuItem_Click(object sender, System.EventArgs e)
+        private void NewMenuItem_Click(object sender, System.EventArgs e)
         {
             New.PerformClick();
         }
@@ -1029,7 +1029,7 @@ namespace DorteRel
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void openToolStripMenuItem1_Click(object sender, System.EventArgs e)
+        private void OpenMenuItem_Click(object sender, System.EventArgs e)
         {
             Open.PerformClick();
         }

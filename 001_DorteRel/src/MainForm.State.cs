@@ -131,18 +131,18 @@ namespace DorteRel
                     Undo.Enabled = true;
                     Redo.Enabled = true;
                     SelectAll.Enabled = true;
-                    selectAllToolStripMenuItem.Enabled = true;
-                    copyToolStripMenuItem.Enabled = true;
-                    undoToolStripMenuItem.Enabled = true;
+                    UndoMenuItem.Enabled = true;
+                    RedoMenuItem.Enabled = true;
+                    SelectAllMenuItem.Enabled = true;
                 }
                 else // when there is no control on the EditForm
                 {
                     Undo.Enabled = false;
                     Redo.Enabled = false;
                     SelectAll.Enabled = false;
-                    selectAllToolStripMenuItem.Enabled = false;
-                    copyToolStripMenuItem.Enabled = false;
-                    undoToolStripMenuItem.Enabled = false;
+                    UndoMenuItem.Enabled = false;
+                    RedoMenuItem.Enabled = false;
+                    SelectAllMenuItem.Enabled = false;
                 }
                 HomePage.Enabled = true;
                 SetStartMenuItem.Enabled = true;
@@ -152,9 +152,9 @@ namespace DorteRel
                 Undo.Enabled = false;
                 Redo.Enabled = false;
                 SelectAll.Enabled = false;
-                selectAllToolStripMenuItem.Enabled = false;
-                copyToolStripMenuItem.Enabled = false;
-                undoToolStripMenuItem.Enabled = false;
+                UndoMenuItem.Enabled = false;
+                RedoMenuItem.Enabled = false;
+                SelectAllMenuItem.Enabled = false;
                 HomePage.Enabled = false;
                 SetStartMenuItem.Enabled = false;
             }
@@ -176,7 +176,7 @@ namespace DorteRel
                     AlignTop.Enabled = false;
                     AlignMiddle.Enabled = false;
                     AlignBottom.Enabled = false;
-                    leftsToolStripMenuItem1.Enabled = false;
+                    leftToolStripMenuItem.Enabled = false;
                     centerToolStripMenuItem.Enabled = false;
                     rightToolStripMenuItem.Enabled = false;
                     topToolStripMenuItem.Enabled = false;
@@ -192,24 +192,24 @@ namespace DorteRel
                     AlignTop.Enabled = true;
                     AlignMiddle.Enabled = true;
                     AlignBottom.Enabled = true;
-                    leftsToolStripMenuItem1.Enabled = true;
+                    leftToolStripMenuItem.Enabled = true;
                     centerToolStripMenuItem.Enabled = true;
                     rightToolStripMenuItem.Enabled = true;
                     topToolStripMenuItem.Enabled = true;
                     middlesToolStripMenuItem.Enabled = true;
                     bottomsToolStripMenuItem.Enabled = true;
                 }
-                // The Paste button and the delete menu item share one flag, so they are always
+                // The Paste button and the Paste menu item share one flag, so they are always
                 // enabled or disabled together.
                 if (bPaste==true)
                 {
                     Paste.Enabled = true;
-                    deleteToolStripMenuItem.Enabled=true;
+                    PasteMenuItem.Enabled=true;
                 }
                 else
                 {
                     Paste.Enabled = false;
-                    deleteToolStripMenuItem.Enabled = false;
+                    PasteMenuItem.Enabled = false;
                 }
                 // Cut, Copy, Delete and the z-order commands are all driven by the multi-selection
                 // flag. With that flag false they stay off even if exactly one component is
@@ -221,11 +221,11 @@ namespace DorteRel
                     Delete.Enabled = true;
                     BringForward.Enabled = true;
                     SendBackward.Enabled = true;
-                    jiaToolStripMenuItem.Enabled = true;
-                    pasteToolStripMenuItem.Enabled = true;
-                    redoToolStripMenuItem.Enabled = true;
-                    moveForwordToolStripMenuItem.Enabled = true;
-                    sendTobackToolStripMenuItem.Enabled = true;
+                    CutMenuItem.Enabled = true;
+                    CopyMenuItem.Enabled = true;
+                    DeleteMenuItem.Enabled = true;
+                    moveForwardToolStripMenuItem.Enabled = true;
+                    sendBackwardToolStripMenuItem.Enabled = true;
                 }
                 else
                 {
@@ -234,11 +234,11 @@ namespace DorteRel
                     Delete.Enabled = false;
                     BringForward.Enabled = false;
                     SendBackward.Enabled = false;
-                    jiaToolStripMenuItem.Enabled = false;
-                    pasteToolStripMenuItem.Enabled = false;
-                    redoToolStripMenuItem.Enabled = false;
-                    moveForwordToolStripMenuItem.Enabled = false;
-                    sendTobackToolStripMenuItem.Enabled = false;
+                    CutMenuItem.Enabled = false;
+                    CopyMenuItem.Enabled = false;
+                    DeleteMenuItem.Enabled = false;
+                    moveForwardToolStripMenuItem.Enabled = false;
+                    sendBackwardToolStripMenuItem.Enabled = false;
                 }
                 // Build, optimize and run belong only to the logic diagram editor, so the screen
                 // designer switches them all off on every pass.
@@ -247,7 +247,7 @@ namespace DorteRel
                 StopFBD.Enabled = false;
                 RunFBD.Enabled = false;
                 BuildToolStripMenuItem.Enabled = false;
-                OptmizeToolStripMenuItem.Enabled = false;
+                OptimizeToolStripMenuItem.Enabled = false;
                 RunToolStripMenuItem.Enabled = false;
                 StopToolStripMenuItem.Enabled = false;
             }
@@ -261,7 +261,7 @@ namespace DorteRel
                 StopFBD.Enabled = false;
                 RunFBD.Enabled = true;
                 BuildToolStripMenuItem.Enabled = true;
-                OptmizeToolStripMenuItem.Enabled = true;
+                OptimizeToolStripMenuItem.Enabled = true;
                 RunToolStripMenuItem.Enabled = true;
                 StopToolStripMenuItem.Enabled = false;
 
@@ -283,7 +283,7 @@ namespace DorteRel
                 AlignTop.Enabled = false;
                 AlignMiddle.Enabled = false;
                 AlignBottom.Enabled = false;
-                leftsToolStripMenuItem1.Enabled = false;
+                leftToolStripMenuItem.Enabled = false;
                 centerToolStripMenuItem.Enabled = false;
                 rightToolStripMenuItem.Enabled = false;
                 topToolStripMenuItem.Enabled = false;
@@ -298,13 +298,13 @@ namespace DorteRel
                 Delete.Enabled = false;
                 BringForward.Enabled = false;
                 SendBackward.Enabled = false;
-                jiaToolStripMenuItem.Enabled = false;
-                pasteToolStripMenuItem.Enabled = false;
-                undoToolStripMenuItem.Enabled = false;
-                redoToolStripMenuItem.Enabled = false;
-                moveForwordToolStripMenuItem.Enabled = false;
-                sendTobackToolStripMenuItem.Enabled = false;
-                deleteToolStripMenuItem.Enabled = false;
+                CutMenuItem.Enabled = false;
+                CopyMenuItem.Enabled = false;
+                SelectAllMenuItem.Enabled = false;
+                DeleteMenuItem.Enabled = false;
+                moveForwardToolStripMenuItem.Enabled = false;
+                sendBackwardToolStripMenuItem.Enabled = false;
+                PasteMenuItem.Enabled = false;
             }
             else if (activeDocumentKind == 3)
             {
@@ -314,7 +314,7 @@ namespace DorteRel
                 StopFBD.Enabled = false;
                 RunFBD.Enabled = false;
                 BuildToolStripMenuItem.Enabled = false;
-                OptmizeToolStripMenuItem.Enabled = false;
+                OptimizeToolStripMenuItem.Enabled = false;
                 RunToolStripMenuItem.Enabled = false;
                 StopToolStripMenuItem.Enabled = false;
 
@@ -324,7 +324,7 @@ namespace DorteRel
                 AlignTop.Enabled = false;
                 AlignMiddle.Enabled = false;
                 AlignBottom.Enabled = false;
-                leftsToolStripMenuItem1.Enabled = false;
+                leftToolStripMenuItem.Enabled = false;
                 centerToolStripMenuItem.Enabled = false;
                 rightToolStripMenuItem.Enabled = false;
                 topToolStripMenuItem.Enabled = false;
@@ -339,13 +339,13 @@ namespace DorteRel
                 Delete.Enabled = false;
                 BringForward.Enabled = false;
                 SendBackward.Enabled = false;
-                jiaToolStripMenuItem.Enabled = false;
-                pasteToolStripMenuItem.Enabled = false;
-                undoToolStripMenuItem.Enabled = false;
-                redoToolStripMenuItem.Enabled = false;
-                moveForwordToolStripMenuItem.Enabled = false;
-                sendTobackToolStripMenuItem.Enabled = false;
-                deleteToolStripMenuItem.Enabled = false;
+                CutMenuItem.Enabled = false;
+                CopyMenuItem.Enabled = false;
+                SelectAllMenuItem.Enabled = false;
+                DeleteMenuItem.Enabled = false;
+                moveForwardToolStripMenuItem.Enabled = false;
+                sendBackwardToolStripMenuItem.Enabled = false;
+                PasteMenuItem.Enabled = false;
             }          
             #endregion
             // This runs on every idle pass, so the UI thread pauses 1 ms each time the message

@@ -14,33 +14,33 @@ namespace DorteRel
     {
         private MenuStrip menuStrip1;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem NewMenuItem;
         private System.Windows.Forms.ToolStrip toolStrip1;
         private WeifenLuo.WinFormsUI.Docking.DockPanel dockPanel1;
-        private System.Windows.Forms.ToolStripMenuItem openToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem OpenMenuItem;
         private System.Windows.Forms.ToolStripMenuItem saveToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem closeToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem editToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem selectAllToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem copyToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem pasteToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem deleteToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem redoToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem undoToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem UndoMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem RedoMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem CopyMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem PasteMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem DeleteMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem SelectAllMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem FormatMenuItem;
         private System.Windows.Forms.ToolStripMenuItem alignToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem leftsToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem rightsToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem windowsToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem HorizontalAlignMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem VerticalAlignMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem ViewMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem leftsToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem leftToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem centerToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem rightToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem topToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem middlesToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem bottomsToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem moveForwordToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem sendTobackToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem moveForwardToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem sendBackwardToolStripMenuItem;
         private System.Windows.Forms.ToolStripButton New;
         private System.Windows.Forms.ToolStripButton Open;
         private System.Windows.Forms.ToolStripButton Save;
@@ -48,7 +48,7 @@ namespace DorteRel
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
         private System.Windows.Forms.ToolStripMenuItem 设置SToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem SetStartMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem jiaToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem CutMenuItem;
         private System.Windows.Forms.ToolStripButton Undo;
         private System.Windows.Forms.ToolStripButton Redo;
         private System.Windows.Forms.ToolStripButton Cut;
@@ -87,7 +87,7 @@ namespace DorteRel
         private System.Windows.Forms.ToolStripMenuItem MenuItemFormLook;
         private System.Windows.Forms.ToolStripMenuItem MenuItemFormDel;
         private System.Windows.Forms.ContextMenuStrip contextMenuStripNew;
-        private System.Windows.Forms.ToolStripMenuItem MenuItemNewAlarm;
+        private System.Windows.Forms.ToolStripMenuItem MenuItemNew;
         private System.Windows.Forms.ContextMenuStrip contextMenuLook;
         private System.Windows.Forms.ToolStripMenuItem MenuItemLookUp;
         private System.Windows.Forms.ToolStripMenuItem MenuItemDeleteForm;
@@ -113,7 +113,7 @@ namespace DorteRel
         private System.Windows.Forms.ToolStripMenuItem BuildToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem RunToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem StopToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem OptmizeToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem OptimizeToolStripMenuItem;
 
         /// <summary>
         /// Docked panels the main window keeps so it can show, hide or reach them from the View
