@@ -47,8 +47,8 @@ namespace DorteRel
                 // Dispatch uses only the short type name, without the namespace. A type from
                 // another assembly with the same name would reach the cast below and throw
                 // InvalidCastException.
-                Type TypeID = selectComp[0].GetType();
-                if (TypeID.Name.Equals("Button"))   //button控件条件配置
+                Type selectedType = selectComp[0].GetType();
+                if (selectedType.Name.Equals("Button"))   //button控件条件配置
                 {
                     Library.Button button = (Library.Button)selectComp[0];
                     // The cases match the grid's display labels, not property names. Renaming a
@@ -151,7 +151,7 @@ namespace DorteRel
                         button.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Lable"))     //lable控件条件配置
+                else if (selectedType.Name.Equals("Lable"))     //lable控件条件配置
                 {
                     Library.Lable lable = (Library.Lable)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -218,7 +218,7 @@ namespace DorteRel
                         lable.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("TextBox"))     //textbox控件条件配置
+                else if (selectedType.Name.Equals("TextBox"))     //textbox控件条件配置
                 {
                     Library.TextBox textbox = (Library.TextBox)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -285,7 +285,7 @@ namespace DorteRel
                         textbox.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("RichTextBox"))     //richtextbox控件条件配置
+                else if (selectedType.Name.Equals("RichTextBox"))     //richtextbox控件条件配置
                 {
                     Library.RichTextBox textbox = (Library.RichTextBox)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -353,7 +353,7 @@ namespace DorteRel
                         textbox.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("PictureBox"))
+                else if (selectedType.Name.Equals("PictureBox"))
                 {
                     // Picture boxes have no fill-colour or text binding. A fill or text edit on
                     // them changes nothing, and their action flag uses only the five fields shown.
@@ -385,7 +385,7 @@ namespace DorteRel
                         picturebox.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Lines"))
+                else if (selectedType.Name.Equals("Lines"))
                 {
                     Library.Lines lines = (Library.Lines)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -447,7 +447,7 @@ namespace DorteRel
                         lines.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Bezier"))
+                else if (selectedType.Name.Equals("Bezier"))
                 {
                     Library.Bezier bezier = (Library.Bezier)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -508,7 +508,7 @@ namespace DorteRel
                         bezier.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Arc"))
+                else if (selectedType.Name.Equals("Arc"))
                 {
                     Library.Arc arc = (Library.Arc)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -568,7 +568,7 @@ namespace DorteRel
                         arc.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Polygon"))
+                else if (selectedType.Name.Equals("Polygon"))
                 {
                     Library.Polygon polygon = (Library.Polygon)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -630,7 +630,7 @@ namespace DorteRel
                         polygon.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Ellipse"))
+                else if (selectedType.Name.Equals("Ellipse"))
                 {
                     Library.Ellipse ellipse = (Library.Ellipse)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -690,7 +690,7 @@ namespace DorteRel
                         ellipse.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Rectangles"))
+                else if (selectedType.Name.Equals("Rectangles"))
                 {
                     Library.Rectangles rectangle = (Library.Rectangles)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -750,7 +750,7 @@ namespace DorteRel
                         rectangle.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Pie"))
+                else if (selectedType.Name.Equals("Pie"))
                 {
                     Library.Pie pie = (Library.Pie)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -815,7 +815,7 @@ namespace DorteRel
                         pie.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("RotaryImage"))
+                else if (selectedType.Name.Equals("RotaryImage"))
                 {
                     Library.RotaryImage rotaryImage = (Library.RotaryImage)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -836,7 +836,7 @@ namespace DorteRel
                         rotaryImage.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Switch"))
+                else if (selectedType.Name.Equals("Switch"))
                 {
                     Library.Switch switchs = (Library.Switch)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -854,7 +854,7 @@ namespace DorteRel
                         switchs.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Led"))
+                else if (selectedType.Name.Equals("Led"))
                 {
                     Library.Led led = (Library.Led)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -902,7 +902,7 @@ namespace DorteRel
                         led.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Scale"))
+                else if (selectedType.Name.Equals("Scale"))
                 {
                     Library.Scale scale = (Library.Scale)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -920,7 +920,7 @@ namespace DorteRel
                         scale.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Meter"))
+                else if (selectedType.Name.Equals("Meter"))
                 {
                     // Meter and Temperature come from their own namespaces, but each is still
                     // matched by its short type name above.
@@ -942,7 +942,7 @@ namespace DorteRel
                         meter.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Temperature"))
+                else if (selectedType.Name.Equals("Temperature"))
                 {
                     Temperature.Temperature temperature = (Temperature.Temperature)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())
@@ -960,7 +960,7 @@ namespace DorteRel
                         temperature.bHaveAction = true;
                     }
                 }
-                else if (TypeID.Name.Equals("Curve"))
+                else if (selectedType.Name.Equals("Curve"))
                 {
                     Library.Curve curve = (Library.Curve)selectComp[0];
                     switch (e.ChangedItem.Label.ToString())

@@ -37,7 +37,7 @@ namespace DorteRel
 				ICollection oSelComponents = activeHostControl.HostSurface._selectionService.GetSelectedComponents();
 				// The main grid is fetched from the host surface services and cast directly. It
 				// receives the wrapped selection only after the loop has finished.
-				System.Windows.Forms.PropertyGrid pp = ((System.Windows.Forms.PropertyGrid)activeHostControl.HostSurface.GetService(typeof(System.Windows.Forms.PropertyGrid)));
+				System.Windows.Forms.PropertyGrid mainGrid = ((System.Windows.Forms.PropertyGrid)activeHostControl.HostSurface.GetService(typeof(System.Windows.Forms.PropertyGrid)));
 
 				int count = oSelComponents.Count;
 				// With one component, both flags are set to true. With several, only the multi
@@ -1487,7 +1487,7 @@ namespace DorteRel
 						PropertyGridEx.CustomProperty cp = null;
 
 						//创建效果属性面板
-						Meters.Meter m_Scale = (Meters.Meter)oSelComponent;
+						Meters.Meter m_Meter = (Meters.Meter)oSelComponent;
 						// The cast target is Meters.Meter, outside Library. It also has a
 						// ScaleName, shown here as the pointer value.
 						var actionGrid = m_actionWindow.propertyGrid;
@@ -1495,10 +1495,10 @@ namespace DorteRel
 						actionGrid.Item.Clear();
 						
 						//判断属性值
-						if ( m_Scale.ScaleName == null ) m_Scale.ScaleName = "";			
+						if ( m_Meter.ScaleName == null ) m_Meter.ScaleName = "";			
 						
 						//脚本
-						actionGrid.Item.Add("指针值","" + m_Scale.ScaleName , false, "指针","指针值",true);
+						actionGrid.Item.Add("指针值","" + m_Meter.ScaleName , false, "指针","指针值",true);
 						cp = actionGrid.Item[actionGrid.Item.Count-1];
 						cp.OnClick += new UICustomEventEditor.OnClick(CustomActionItem_OnClick);
 						actionGrid.Refresh();
@@ -1633,7 +1633,7 @@ namespace DorteRel
 				// Assigned once, after the loop, so the main grid receives the whole wrapped
 				// selection at once. With more than one entry, a WinForms PropertyGrid shows only
 				// the properties the objects have in common.
-				pp.SelectedObjects = objects;
+				mainGrid.SelectedObjects = objects;
 			}//如果选择发生变化
 
 		}//选择变化

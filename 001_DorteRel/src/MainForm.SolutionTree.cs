@@ -47,16 +47,16 @@ namespace DorteRel
 
 
 			// Only a template named exactly "UserControl" is looked up; if mXDoc has no such
-			// entry, xmlNode is null and the next line throws.
-			XmlNode xmlNode = mXDoc.SelectSingleNode("Components/Component[@Name=" + '\u0022' + "UserControl" + '\u0022' + "]");
+			// entry, screenNode is null and the next line throws.
+			XmlNode screenNode = mXDoc.SelectSingleNode("Components/Component[@Name=" + '\u0022' + "UserControl" + '\u0022' + "]");
 
 
-			XmlNodeList xmlNodeChd = xmlNode.SelectNodes("Propertys/Property");
+			XmlNodeList propertyNodes = screenNode.SelectNodes("Propertys/Property");
 			// Components[0] is taken as the root UserControl of the new surface, so the grid opens
 			// on the whole screen rather than on a child control.
-			CustomProperty customProperty = new CustomProperty(activeHostControl.HostSurface.ComponentContainer.Components[0], xmlNodeChd);
+			CustomProperty screenProperties = new CustomProperty(activeHostControl.HostSurface.ComponentContainer.Components[0], propertyNodes);
 
-			m_propertyWindow.property.SelectedObject = customProperty;
+			m_propertyWindow.property.SelectedObject = screenProperties;
 			m_propertyWindow.Invalidate();
 
 
@@ -206,10 +206,10 @@ namespace DorteRel
         {
             // Edit windows are matched by caption, so two windows with the same Text always
             // resolve to the first one in editFormList.
-            EditForm m_editForm = (EditForm)sender;
+            EditForm activatedEditor = (EditForm)sender;
             foreach (EditForm editForm in editFormList)
             {
-                if (m_editForm.Text.Equals(editForm.Text))
+                if (activatedEditor.Text.Equals(editForm.Text))
                 {
                     m_editWindow = editForm;
                     // This relies on the host control being the first child of the edit window, as
