@@ -18,7 +18,6 @@ namespace DorteRel
     {
         
 
-        private int column;
         private List<DeviceManage> devicelist;
         private Grid grid1;
         private System.ComponentModel.IContainer components = null;
@@ -139,8 +138,7 @@ namespace DorteRel
 
                         foreach(Variable v in a.AllVarList)
                         {
-                            this.column = this.grid1.RowsCount;
-                            int k = this.column;
+                            int k = this.grid1.RowsCount;
                             
                             this.grid1.Rows.Insert(k);
                             this.grid1[k, 0] = new SourceGrid.Cells.Cell(v.Name, typeof(string));
@@ -169,8 +167,7 @@ namespace DorteRel
                     {
                         foreach (Variable v in a.AllVarList)
                         {
-                            this.column = this.grid1.RowsCount;
-                            int k = this.column;
+                            int k = this.grid1.RowsCount;
                             this.grid1.Rows.Insert(k);
                             this.grid1[k, 0] = new SourceGrid.Cells.Cell(v.Name, typeof(string));
                             this.grid1[k, 1] = new SourceGrid.Cells.Cell(v.Addr, typeof(string));
@@ -193,8 +190,7 @@ namespace DorteRel
                     {
                         foreach (Variable v in a.AllVarList)
                         {
-                            this.column = this.grid1.RowsCount;
-                            int k = this.column;
+                            int k = this.grid1.RowsCount;
                             this.grid1.Rows.Insert(k);
                             this.grid1[k, 0] = new SourceGrid.Cells.Cell(v.Name, typeof(string));
                             this.grid1[k, 1] = new SourceGrid.Cells.Cell(v.Addr, typeof(string));                            
@@ -213,8 +209,7 @@ namespace DorteRel
                     {
                         foreach (Variable v in a.AllVarList)
                         {
-                            this.column = this.grid1.RowsCount;
-                            int k = this.column;
+                            int k = this.grid1.RowsCount;
                             this.grid1.Rows.Insert(k);
                             this.grid1[k, 0] = new SourceGrid.Cells.Cell(v.Name, typeof(string));
                             this.grid1[k, 2] = new SourceGrid.Cells.Cell(v.Addr, typeof(string));
@@ -234,8 +229,7 @@ namespace DorteRel
                     {
                         foreach (Variable v in a.AllVarList)
                         {
-                            this.column = this.grid1.RowsCount;
-                            int k = this.column;
+                            int k = this.grid1.RowsCount;
                             this.grid1.Rows.Insert(k);
                             this.grid1[k, 0] = new SourceGrid.Cells.Cell(v.Name, typeof(string));
                             SourceGrid.Cells.Editors.ComboBox comboOptions = new SourceGrid.Cells.Editors.ComboBox(typeof(string), items, false);
@@ -446,8 +440,7 @@ namespace DorteRel
         public void addDatarow(Form frm)
         {
             string[] items = new string[] { "定时存储", "条件存储", "变化存储" };
-            this.column = this.grid1.RowsCount;
-            int k = this.column;
+            int k = this.grid1.RowsCount;
             this.grid1.Rows.Insert(k);
             string s = "双击选择变量名";
             this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
@@ -463,8 +456,7 @@ namespace DorteRel
         //事件
         public void addEventrow(Form frm)
         {
-            this.column = this.grid1.RowsCount;
-            int k = this.column;
+            int k = this.grid1.RowsCount;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
             this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));                        
@@ -478,8 +470,7 @@ namespace DorteRel
         //报警
         public void addAlarmrow(Form frm)
         {
-            this.column = this.grid1.RowsCount;
-            int k = this.column;
+            int k = this.grid1.RowsCount;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
             this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
@@ -492,8 +483,7 @@ namespace DorteRel
 
         public void addOPCItemrow(string sname,string stag)
         {
-            this.column = this.grid1.RowsCount;
-            int k = this.column;
+            int k = this.grid1.RowsCount;
             this.grid1.Rows.Insert(k);            
             this.grid1[k, 0] = new SourceGrid.Cells.Cell(sname, typeof(string));
             this.grid1[k, 1] = new SourceGrid.Cells.Cell(stag, typeof(string));
@@ -504,8 +494,7 @@ namespace DorteRel
         //OPC
         public void addOPCrow(Form frm)
         {
-            this.column = this.grid1.RowsCount;
-            int k = this.column;
+            int k = this.grid1.RowsCount;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
             this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
@@ -519,8 +508,7 @@ namespace DorteRel
         public void addvirrow(Form frm)
         {
             string[] items = new string[] { "循环变化", "正向一周", "BOOL变化", "X^2变化", "SIN变化", "随机变化", "中间变量" };
-            this.column = this.grid1.RowsCount;
-            int k = this.column;
+            int k = this.grid1.RowsCount;
             this.grid1.Rows.Insert(k);
             string s = this.Text+"_Var";
             this.grid1[k, 0] = new SourceGrid.Cells.Cell(NewRowName(s, k), typeof(string));
