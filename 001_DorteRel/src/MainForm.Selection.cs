@@ -6,15 +6,12 @@ using System.Windows.Forms;
 using System.Windows.Forms.Design;
 using System.Xml;
 using Host;
-using MonCon;
 using DevAge.Drawing;   
 using DevAge.Windows.Forms;
-using OPCLib;
 using System.Collections.Generic;
 using WeifenLuo.WinFormsUI.Docking;
 using PropertyGridEx;
 using Library;
-using Library.Components;
 using System.ComponentModel.Design.Serialization;
 namespace DorteRel
 {

@@ -1,10 +1,8 @@
 using System.ComponentModel;
 using System.Windows.Forms;
 using Host;
-using GraphLib;
 using Basic;
 using JaldaLix;
-using FBDLib;
 
 using WeifenLuo.WinFormsUI;
 

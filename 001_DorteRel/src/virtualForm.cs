@@ -10,7 +10,6 @@ using SourceGrid.Cells.Controllers;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 using Basic;
-using OPCLib;
 
 namespace DorteRel
 {

@@ -22,7 +22,6 @@ using Basic;
 using Host;
 using iScadaFBD;
 using Library;
-using MonCon;
 using OPC.Data;
 
 using Meters;
